@@ -1,0 +1,9 @@
+/// <summary>
+/// Raw server entry: tc picture, lty jump type, tl link.
+/// </summary>
+public class BulletinInfoItemData
+{
+    public string tc;
+    public int lty;
+    public string tl;
+}

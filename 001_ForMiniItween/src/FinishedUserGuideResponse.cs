@@ -1,0 +1,11 @@
+using UnityEngine;
+
+/// <summary>
+/// The reply carries nothing to unpack.
+/// </summary>
+public class FinishedUserGuideResponse : Response {
+	//No data
+	public FinishedUserGuideResponse ()
+	{
+	}
+}

@@ -1,0 +1,12 @@
+using UnityEngine;
+
+/// <summary>
+/// Aim entries are kept as received.
+/// </summary>
+public class GetAimInfoResponse :Response{
+
+	public AimInfo[] data;
+	public GetAimInfoResponse ()
+	{
+	}
+}

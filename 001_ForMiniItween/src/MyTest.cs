@@ -1,0 +1,13 @@
+using UnityEngine;
+
+public class MyTest : MonoBehaviour
+{
+    private MessageLoop loop;
+    void Start()
+    {
+    }
+
+    void Update()
+    {
+    }
+}

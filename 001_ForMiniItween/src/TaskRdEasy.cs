@@ -1,0 +1,5 @@
+public class TaskRdEasy
+{
+	public int type;
+	public int quanlity;
+}

@@ -1,0 +1,18 @@
+using UnityEngine;
+
+
+/// <summary>
+/// Empty component with no behaviour.
+/// </summary>
+public class native_load : MonoBehaviour
+{	
+	// Use this for initialization
+	void Start ()
+	{
+		
+	}
+	
+	// Update is called once per frame
+	void Update () {	
+	}
+}
