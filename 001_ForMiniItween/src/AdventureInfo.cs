@@ -10,7 +10,7 @@ public class AdventureInfo
 
 	private GameObject TempAdventure;
 
-	private ScrollList menuList;
+	private TALVENOScrollView menuList;
 
 	private int AdventureBossIndex;
 
@@ -60,7 +60,7 @@ public class AdventureInfo
 		return IDlist;
 	}
 
-	public ScrollList GetScrollList()
+	public TALVENOScrollView GetScrollList()
 	{
 		return menuList;
 	}
@@ -127,9 +127,9 @@ public class AdventureInfo
 			AdventureBossIndex = num;
 			TempAdventure = (GameObject)UnityEngine.Object.Instantiate(TALVENOPart6Controller.getInstance().PartItem2);
 			TempAdventure.transform.parent = ParentObj.transform;
-			// The ScrollList sits on the prefab's first child. Its parent, the prefab root, is
+			// The TALVENOScrollView sits on the prefab's first child. Its parent, the prefab root, is
 			// what gets moved and destroyed.
-			ScrollList scrollList = (menuList = TempAdventure.transform.GetChild(0).GetComponent<ScrollList>());
+			TALVENOScrollView scrollList = (menuList = TempAdventure.transform.GetChild(0).GetComponent<TALVENOScrollView>());
 			// Scroll slots 0 to 9 form the fixed header. Slot 1 holds the intro title, slot 6 the
 			// boss card and slot 9 the loot title. Every other slot gets an empty spacer object,
 			// so the header keeps its height.
@@ -419,7 +419,7 @@ public class AdventureInfo
 			AdventureCommonIndex = num;
 			TempAdventure = (GameObject)UnityEngine.Object.Instantiate(TALVENOPart6Controller.getInstance().PartItem2);
 			TempAdventure.transform.parent = ParentObj.transform;
-			ScrollList scrollList = (menuList = TempAdventure.transform.GetChild(0).GetComponent<ScrollList>());
+			TALVENOScrollView scrollList = (menuList = TempAdventure.transform.GetChild(0).GetComponent<TALVENOScrollView>());
 			// Same fixed header as the regular panel. Slots 0 to 9 are filled and only 1, 6 and 9
 			// have content.
 			for (int j = 0; j < 10; j++)

@@ -1,6 +1,5 @@
 using UnityEngine;
 using System.Collections.Generic;
-using BattleCS;
 
 /// <summary>
 /// Gathers one turn's cleared-tile power per colour, the combo multiplier and the floating attack

@@ -1,4 +1,3 @@
-using UnityEngine;
 
 /// <summary>
 /// Shown value = base (pet attack or team average recover) × f_BeiShu × the current comboBeiShu.

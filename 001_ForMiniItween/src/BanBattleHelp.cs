@@ -78,11 +78,11 @@ public class BanBattleHelp : MonoBehaviour
         if (PlayerPrefs.GetString("Language") == "Japanese")
         {
             UnityEngine.Debug.Log("Japanese");
-            JP_BanBattleHelpTexture.ObjDestroy();
+            BanBattleHelpTexture.ObjDestroy();
         }
         else
         {
-            EN_BanBattleHelpTexture.ObjDestroy();
+            BanBattleHelpTexture.ObjDestroy();
         }
         this.curItem.wave = -1;
         this.curItem = null;
@@ -127,11 +127,11 @@ public class BanBattleHelp : MonoBehaviour
                         if (PlayerPrefs.GetString("Language") == "Japanese")
                         {
                             UnityEngine.Debug.LogError("Japanese");
-                            JP_BanBattleHelpTexture.Instance.Show(itemDetail.param);
+                            BanBattleHelpTexture.Instance.Show(itemDetail.param);
                         }
                         else
                         {
-                            EN_BanBattleHelpTexture.Instance.Show(itemDetail.param);
+                            BanBattleHelpTexture.Instance.Show(itemDetail.param);
                         }
                         break;
                     // The skill icon is targeted only when that pet's skill process is at least 1.
@@ -140,11 +140,11 @@ public class BanBattleHelp : MonoBehaviour
                         if (PlayerPrefs.GetString("Language") == "Japanese")
                         {
                             UnityEngine.Debug.LogError("Japanese");
-                            JP_BanBattleHelpTexture.ObjDestroy();
+                            BanBattleHelpTexture.ObjDestroy();
                         }
                         else
                         {
-                            EN_BanBattleHelpTexture.ObjDestroy();
+                            BanBattleHelpTexture.ObjDestroy();
                         }
                         {
                             // param holds a pet index here, and int.Parse throws on non-numeric
@@ -161,22 +161,22 @@ public class BanBattleHelp : MonoBehaviour
                         if (PlayerPrefs.GetString("Language") == "Japanese")
                         {
                             UnityEngine.Debug.LogError("Japanese");
-                            JP_BanBattleHelpTexture.Instance.Show(itemDetail.param, true);
+                            BanBattleHelpTexture.Instance.Show(itemDetail.param, true);
                         }
                         else
                         {
-                            EN_BanBattleHelpTexture.Instance.Show(itemDetail.param, true);
+                            BanBattleHelpTexture.Instance.Show(itemDetail.param, true);
                         }
                         break;
                     case ItemDetail.Type.Split:
                         if (PlayerPrefs.GetString("Language") == "Japanese")
                         {
                             UnityEngine.Debug.LogError("Japanese");
-                            JP_BanBattleHelpTexture.Instance.SplitShow(itemDetail.param);
+                            BanBattleHelpTexture.Instance.SplitShow(itemDetail.param);
                         }
                         else
                         {
-                            EN_BanBattleHelpTexture.Instance.SplitShow(itemDetail.param);
+                            BanBattleHelpTexture.Instance.SplitShow(itemDetail.param);
                         }
                         break;
                     // This step ends the item at once. It returns before curStep and leftTime are

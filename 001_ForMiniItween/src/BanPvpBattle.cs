@@ -1,6 +1,4 @@
-using _ROOT.SCRIPT.Common;
 using System.Collections.Generic;
-using _ROOT.SCRIPT;
 using UnityEngine;
 
 public class BanPvpBattle : MonoBehaviour

@@ -1,5 +1,3 @@
-using UnityEngine;
-using MU;
 
 public class BattleData {
 	public const int BATTLE_PVE = 1;

@@ -1,4 +1,3 @@
-using UnityEngine;
 
 public class BattleDataController {
 	private static BattleDataController dataCtrl;

@@ -1,4 +1,3 @@
-using UnityEngine;
 
 /// <summary>
 /// Expands the raw per-round monster arrays in data.fl into OneRound records and derives display

@@ -1,9 +1,6 @@
-using UnityEngine;
 using System;
 using System.Collections;
 using System.Collections.Generic;
-using CodeStage.AntiCheat.Detectors;
-using com.u3d.bases.display.character; 
 
 public class BattleUtility
 {

@@ -1,4 +1,3 @@
-using UnityEngine;
 
 /// <summary>
 /// Only sets hasRegisteredBefore; need == 0 means registered. Nothing is saved.

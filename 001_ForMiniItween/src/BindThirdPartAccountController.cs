@@ -1,6 +1,4 @@
 using UnityEngine;
-using Message;
-using ProtoBuf;
 
 /// <summary>
 /// Links a Sina Weibo account; the result is reported through myThirdPartAccountEnd and the object

@@ -1,7 +1,6 @@
 using UnityEngine;
 using System;
 using System.Text;
-using JsonFx.Json;
 using System.Security.Cryptography;
 using System.Collections.Generic;
 using System.Collections;

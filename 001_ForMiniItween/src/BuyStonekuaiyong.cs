@@ -2,7 +2,6 @@ using UnityEngine;
 using System.Collections;
 using System;
 using System.Text;
-using JsonFx.Json;
 using System.Security.Cryptography;
 using System.Runtime.InteropServices;
 using System.Collections.Generic;

@@ -1,4 +1,3 @@
-using UnityEngine;
 
 /// <summary>
 /// at is read by position, so it needs at least 5 entries: gift, fvalue, coin, overload, stone.

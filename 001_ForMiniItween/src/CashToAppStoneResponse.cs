@@ -1,4 +1,3 @@
-using UnityEngine;
 /// <summary>
 /// Same unpacking as Cash91Response: at by position, then mon, then pet skills.
 /// </summary>

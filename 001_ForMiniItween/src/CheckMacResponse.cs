@@ -1,4 +1,3 @@
-using UnityEngine;
 public class UsrID{
 				public int ur_id;
 				public int need;

@@ -1,4 +1,3 @@
-using UnityEngine;
 public class RegisterInfo{
 				public int uid;
 				public int need;

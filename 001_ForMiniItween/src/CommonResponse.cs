@@ -1,4 +1,3 @@
-using UnityEngine;
 
 /// <summary>
 /// data holds raw integers; no extra handling.

@@ -4,7 +4,7 @@ using System;
 
 public class DayMissionManager : MonoBehaviour
 {
-    public ScrollList list;
+    public TALVENOScrollView list;
 
     private GameObject itemTemp;
 

@@ -1,6 +1,5 @@
 using System;
 
-using UnityEngine;
 
 /// <summary>
 /// A rune definition together with its level; arg1 to arg3 mean different things for each rune

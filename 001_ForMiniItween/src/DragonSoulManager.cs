@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using JsonFx.Json;
 
 /// <summary>
 /// Holds the limited-time shop's item list, fetched from the server once per session.

@@ -1,4 +1,3 @@
-using UnityEngine;
 
 public class DSShopItem {
 		public int lh;

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.IO;
 
 using UnityEngine;
-using fastJSON;
 
 /// <summary>
 /// Singleton holding the effect table; it is built on the first getInstance call and never

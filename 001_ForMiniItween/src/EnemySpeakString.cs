@@ -1,6 +1,5 @@
 using System;
 using System.IO;
-using fastJSON;
 using UnityEngine;
 using System.Collections.Generic;
 

@@ -1,8 +1,5 @@
-using UnityEngine;
 using System.Collections.Generic;
 using System.Timers;
-using AssemblyCSharp;
-using JsonFx.Json;
 
 /// <summary>
 /// Tracks the startup data requests and raises the splash-done message once every one of them has

@@ -1,4 +1,3 @@
-using UnityEngine;
 
 /// <summary>
 /// Marks a network failure locally: ERROR status with code -1.

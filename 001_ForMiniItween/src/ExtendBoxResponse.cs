@@ -1,4 +1,3 @@
-using UnityEngine;
 
 public class ExtendBoxData{
 	public int box;

@@ -1,4 +1,3 @@
-using UnityEngine;
 
 /// <summary>
 /// The reply carries nothing to unpack.

@@ -52,7 +52,7 @@ public class FriendCtrl : MonoBehaviour,TALVENOScrollDelegate
     private GameObject Pb_FriendItem;
 
     [SerializeField]
-    private ScrollList cs_menuList;
+    private TALVENOScrollView cs_menuList;
     /// <summary>
     /// The an_ search.出现的地方
     /// </summary>

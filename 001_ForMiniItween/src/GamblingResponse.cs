@@ -1,4 +1,3 @@
-using UnityEngine;
 using System.Collections.Generic;
 [System.Serializable]
 public class DragonSoulData{

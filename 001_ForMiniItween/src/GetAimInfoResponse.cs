@@ -1,4 +1,3 @@
-using UnityEngine;
 
 /// <summary>
 /// Aim entries are kept as received.

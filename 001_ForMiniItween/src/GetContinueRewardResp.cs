@@ -1,4 +1,3 @@
-using UnityEngine;
 
 public class GetTotalRewardResp_1{
 	public int type;

@@ -1,5 +1,3 @@
-using UnityEngine;
-using JsonFx.Json;
 
 /// <summary>
 /// Picks the reply type by reading single characters after "flag" and "type" in the raw JSON.

@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using fastJSON;
 using System.IO;
 using System.Text;
 using UnityEngine;

@@ -1,4 +1,3 @@
-using UnityEngine;
 using System.Collections.Generic;
 using JsonFx.Json;
 
@@ -41,25 +40,25 @@ public class MainTaskTrigger
 			int requestType=request.Act;
 			switch(requestType)
 			{
-			case RequestType.BUY_COIN:
-			case RequestType.PETLVLUPREQUEST:
-			case RequestType.PETEVOLUTIONREQUEST:
+			case (int)RequestType.BUY_COIN:
+			case (int)RequestType.PETLVLUPREQUEST:
+			case (int)RequestType.PETEVOLUTIONREQUEST:
 				handleCommonTask(request);
 				break;
 
-			case RequestType.FDLOTTERY:
-			case RequestType.STONELOTTERY:
+			case (int)RequestType.FDLOTTERY:
+			case (int)RequestType.STONELOTTERY:
 				handleLottery(request);
 				break;
 
-			case RequestType.WINBATTLEREQUEST://通过关卡副本任务
-			case RequestType.PETSMASH:
+			case (int)RequestType.WINBATTLEREQUEST://通过关卡副本任务
+			case (int)RequestType.PETSMASH:
 				handleSubDungeons(request);
 				break;
-			case RequestType.APPLYFRIENDREQUEST://添加好友
+			case (int)RequestType.APPLYFRIENDREQUEST://添加好友
 				handleAddNewFriend(request);
 				break;
-			case RequestType.LOGINREQUEST://每日登陆
+			case (int)RequestType.LOGINREQUEST://每日登陆
 				handleCommonTask(request);
 				break;
 			}
@@ -171,7 +170,7 @@ public class MainTaskTrigger
 
 	private void handleSubDungeons(Request request)
 	{
-		int actId=RequestType.WINBATTLEREQUEST;//无论是关卡还是挑战都变为关卡请求 
+		int actId=(int)RequestType.WINBATTLEREQUEST;//无论是关卡还是挑战都变为关卡请求 
 		string jsonParam=request.paramToJson();
 		WinBattleParam param=JsonReader.Deserialize<WinBattleParam>(jsonParam);
 		// The floor id is passed through MathHelper.rmFirstPos before it is compared with the

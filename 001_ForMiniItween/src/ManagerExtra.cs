@@ -1,6 +1,3 @@
-using UnityEngine;
-using DataStruct;
-using Client;
 
 /// <summary>
 /// Empty class with no members.

@@ -38,7 +38,7 @@ public class Merchant
         UnityEngine.Object.Destroy(ParentObj.transform.FindChild("part3Item").gameObject);
     }
 
-    public ScrollList GetScrollList()
+    public TALVENOScrollView GetScrollList()
     {
         return (menuList[0]);
     }
@@ -70,7 +70,7 @@ public class Merchant
             GameObject gameObject2 = (GameObject)UnityEngine.Object.Instantiate(TALVENOPart3Controller.part3Instance.PartItem);
             gameObject2.transform.parent = ParentObj.transform;
             gameObject2.name = "part3Item";
-            ScrollList component = gameObject2.transform.GetChild(0).GetComponent<ScrollList>();
+            TALVENOScrollView component = gameObject2.transform.GetChild(0).GetComponent<TALVENOScrollView>();
             menuList[0] = component;
             // Slot 0 holds the notice header, so commodity i sits at slot i + 1 and the button
             // values are shifted by one to match.
@@ -128,7 +128,7 @@ public class Merchant
         menuList[0].transform.parent.position = ParentObj.transform.position + v3_OutPosition;
         // Adds the handler on each call without removing it first, so repeated calls subscribe
         // OnClickIndex more than once.
-        menuList[0].myOnTapDeletate += new ScrollList.OnTapDelegate(OnClickIndex);
+        menuList[0].myOnTapDeletate += new TALVENOScrollView.OnTapDelegate(OnClickIndex);
     }
 
     private TALVENOAlertView alertView1;
@@ -447,7 +447,7 @@ public class Merchant
         }
     }
 
-    private ScrollList[] menuList = new ScrollList[1];
+    private TALVENOScrollView[] menuList = new TALVENOScrollView[1];
 
     private Vector3 v3_InPosition = new Vector3(0f, 0f, -0.5f);
 

@@ -1,6 +1,5 @@
 using System;
 using UnityEngine;
-using AssemblyCSharp;
 
 /// <summary>
 /// Receives string messages from the store plugin. Most handlers here do nothing; only the kuaiyong

@@ -1,5 +1,4 @@
 using UnityEngine;
-using FSX.battleTest;
 
 /// <summary>
 /// This lists the reward tiers from PVPDataManager.rankConfig in its own scroll view, and it

@@ -1,5 +1,4 @@
 using System;
-using UnityEngine;
 /// <summary>
 /// Confirmation popup for a single PVP shop offer; it destroys itself once a purchase is confirmed.
 /// </summary>

@@ -1,7 +1,5 @@
 using System;
 using System.Collections.Generic;
-using ProtoBuf;
-using MessagePacker;
 
 /// <summary>排行数据</summary>
 public class PVPRankInfo

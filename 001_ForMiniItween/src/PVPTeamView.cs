@@ -1,6 +1,5 @@
 using System;
 
-using JsonFx.Json;
 
 using UnityEngine;
 

@@ -20,7 +20,7 @@ public class QQShopBuyStoneView : MonoBehaviour, IAPDelegate
     private const int GOOGLE_PLAY_PURCHASE_STATE_ERROR = 0x1001;
     private const int GOOGLE_PLAY_PURCHASE_STATE_SUCCESS = 0x1002;
 
-    public ScrollList buyStoneList;
+    public TALVENOScrollView buyStoneList;
     private List<ItemOnSale> lstItemOnSale = new List<ItemOnSale>();
     private Vector3 v3_InLocalPos = new Vector3(0, 0, -0.3f);
 

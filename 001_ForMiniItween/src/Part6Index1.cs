@@ -1,6 +1,5 @@
 using System;
 using UnityEngine;
-using messages;
 
 /// <summary>
 /// Singleton panel that builds the reward-entry list and opens the third-party account binding
@@ -12,7 +11,7 @@ public class Part6Index1
 	private static Part6Index1 me;
 	private BindThirdPartAccountController csBtpac;
 	private Boolean[] bCreate = new Boolean[6];
-	private ScrollList[] menuList = new ScrollList[6];
+	private TALVENOScrollView[] menuList = new TALVENOScrollView[6];
 	Vector3 vInPosition = new Vector3 (0, 0, -0.5f);
 	Vector3 vOutPosition = new Vector3 (14.5f, 0, -0.5f);
 
@@ -32,7 +31,7 @@ public class Part6Index1
 	{
 		ParentObj = obj;
 	}
-	public ScrollList GetScrollList(int index)
+	public TALVENOScrollView GetScrollList(int index)
 	{
 		return menuList [index];
 	}
@@ -43,7 +42,7 @@ public class Part6Index1
 		if (!bCreate [0]) {
 			GameObject obj = (GameObject)GameObject.Instantiate (TALVENOPart6Controller.getInstance ().PartItem);
 			obj.transform.parent = ParentObj.transform;
-			ScrollList sl = obj.transform.GetChild (0).GetComponent<ScrollList> ();
+			TALVENOScrollView sl = obj.transform.GetChild (0).GetComponent<TALVENOScrollView> ();
 			
 			menuList [0] = sl;
 			// Entry 0 of RewardName is never listed. The loop starts at 1 and places entry j in
@@ -114,7 +113,7 @@ public class Part6Index1
 	/// </summary>
 	public void ResetPos()
 	{
-		foreach(ScrollList sl in this.menuList)
+		foreach(TALVENOScrollView sl in this.menuList)
 		{
 			if(sl!=null)
 			{

@@ -10,7 +10,7 @@ public class Part6Index10{
 	public static Part6Index10 me;
 
 	private Boolean[] bCreate = new Boolean[6];
-	private ScrollList[] menuList = new ScrollList[9];
+	private TALVENOScrollView[] menuList = new TALVENOScrollView[9];
 	Vector3 vInPosition = new Vector3 (0, 0, -0.5f);
 	Vector3 vOutPosition = new Vector3 (14.5f, 0, -0.5f);
 
@@ -25,7 +25,7 @@ public class Part6Index10{
 		}
 		return me;
 	}
-	public ScrollList GetScrollList(int index)
+	public TALVENOScrollView GetScrollList(int index)
 	{
 		return menuList [index];
 	}
@@ -38,7 +38,7 @@ public class Part6Index10{
 		if (!bCreate [0]) {
 			GameObject obj = (GameObject)GameObject.Instantiate (TALVENOPart6Controller.getInstance ().PartItem2);
 			obj.transform.parent = ParentObj.transform;
-			ScrollList sl = obj.transform.GetChild (0).GetComponent<ScrollList> ();
+			TALVENOScrollView sl = obj.transform.GetChild (0).GetComponent<TALVENOScrollView> ();
 			
 			menuList [0] = sl;
 			
@@ -71,7 +71,7 @@ public class Part6Index10{
 	}
 	public void ResetPos()
 	{
-		foreach(ScrollList sl in this.menuList)
+		foreach(TALVENOScrollView sl in this.menuList)
 		{
 			if(sl!=null)
 			{

@@ -1,7 +1,5 @@
 using System;
 using UnityEngine;
-using SmoothMoves;
-using messages;
 
 /// <summary>
 /// Singleton panel showing the login notice text.

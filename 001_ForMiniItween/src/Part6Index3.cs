@@ -37,7 +37,7 @@ public class Part6Index3 {
     /// <summary>
     /// Holds six slots, but only 0 to 3 are filled by the methods below.
     /// </summary>
-    private ScrollList[] menuList = new ScrollList[6];
+    private TALVENOScrollView[] menuList = new TALVENOScrollView[6];
 
     private Vector3 v3_InPosition = new Vector3(0.0f, 0.0f, -0.5f);
     /// <summary>
@@ -54,7 +54,7 @@ public class Part6Index3 {
     /// <summary>
     /// index must be between 0 and 5. A slot that has not been built yet returns null.
     /// </summary>
-    public ScrollList GetScrollList(int index)
+    public TALVENOScrollView GetScrollList(int index)
     {
         return menuList[index];
     }
@@ -77,11 +77,11 @@ public class Part6Index3 {
     {
         if (bCreate[0] == false)
         {
-            // The PartItem prefab holds the ScrollList on its first child, and its parent
+            // The PartItem prefab holds the TALVENOScrollView on its first child, and its parent
             // transform is the object that gets moved on and off screen.
             GameObject tmpObj = (GameObject)Object.Instantiate(TALVENOPart6Controller.getInstance().PartItem);
             tmpObj.transform.parent = ParentObj.transform;
-            ScrollList tmpScrollList = tmpObj.transform.GetChild(0).GetComponent<ScrollList>();
+            TALVENOScrollView tmpScrollList = tmpObj.transform.GetChild(0).GetComponent<TALVENOScrollView>();
             menuList[0] = tmpScrollList;
 
             // Makes one entry per AdventureName. Entry i uses mesh 28 + i, so the first name shows
@@ -126,7 +126,7 @@ public class Part6Index3 {
                     {
                         GameObject tmpObj = (GameObject)Object.Instantiate(TALVENOPart6Controller.getInstance().PartItem);
                         tmpObj.transform.parent = ParentObj.transform;
-                        ScrollList tmpScrollList = tmpObj.transform.GetChild(0).GetComponent<ScrollList>();
+                        TALVENOScrollView tmpScrollList = tmpObj.transform.GetChild(0).GetComponent<TALVENOScrollView>();
                         menuList[1] = tmpScrollList;
 
                         for (int i = 0; i < TALVENOPart6Controller.getInstance().AdventureBossList.Count; ++i)
@@ -171,7 +171,7 @@ public class Part6Index3 {
                     {
                         GameObject tmpObj = (GameObject)Object.Instantiate(TALVENOPart6Controller.getInstance().PartItem);
                         tmpObj.transform.parent = ParentObj.transform;
-                        ScrollList tmpScrollList = tmpObj.transform.GetChild(0).GetComponent<ScrollList>();
+                        TALVENOScrollView tmpScrollList = tmpObj.transform.GetChild(0).GetComponent<TALVENOScrollView>();
                         menuList[2] = tmpScrollList;
 
                         for (int i = 0; i < TALVENOPart6Controller.getInstance().AdventureCommonList.Count; ++i)
@@ -232,7 +232,7 @@ public class Part6Index3 {
 
             TempAdventure = (GameObject)Object.Instantiate(TALVENOPart6Controller.getInstance().PartItem2);
             TempAdventure.transform.parent = ParentObj.transform;
-            ScrollList tmpScrollList = TempAdventure.transform.GetChild(0).GetComponent<ScrollList>();
+            TALVENOScrollView tmpScrollList = TempAdventure.transform.GetChild(0).GetComponent<TALVENOScrollView>();
             menuList[3] = tmpScrollList;
 
             // Ten fixed header rows fill positions 0 to 9. Row 1 is the intro title, row 6 is the
@@ -571,7 +571,7 @@ public class Part6Index3 {
 
             TempAdventure = (GameObject)Object.Instantiate(TALVENOPart6Controller.getInstance().PartItem2);
             TempAdventure.transform.parent = ParentObj.transform;
-            ScrollList tmpScrollList = TempAdventure.transform.GetChild(0).GetComponent<ScrollList>();
+            TALVENOScrollView tmpScrollList = TempAdventure.transform.GetChild(0).GetComponent<TALVENOScrollView>();
             menuList[3] = tmpScrollList;
 
             for (int i = 0; i < 10; ++i)

@@ -19,7 +19,7 @@ public class Part6Index6
     //存储菜单当前状态
     private bool[] bCreate = new bool[6];
     //列表
-    private ScrollList[] menuList = new ScrollList[6];
+    private TALVENOScrollView[] menuList = new TALVENOScrollView[6];
     //图标的位置
     private Vector3 v3_InPosition = new Vector3(0, 0, -0.5f);
     private Vector3 v3_OutPosition = new Vector3(14.5f, 0, -0.5f);
@@ -54,7 +54,7 @@ public class Part6Index6
     }
 
     //获取List
-    public ScrollList GetScrollList(int index)
+    public TALVENOScrollView GetScrollList(int index)
     {
         return menuList[index];
     }
@@ -68,7 +68,7 @@ public class Part6Index6
         {
             GameObject List = (GameObject)UnityEngine.Object.Instantiate(TALVENOPart6Controller.getInstance().PartItem);
             List.transform.parent = ParentObj.transform;
-            ScrollList menu = List.transform.GetChild(0).GetComponent<ScrollList>();
+            TALVENOScrollView menu = List.transform.GetChild(0).GetComponent<TALVENOScrollView>();
             menuList[0] = menu;
 
             //载入子菜单
@@ -101,7 +101,7 @@ public class Part6Index6
             // panel. Any other index, including the version row, does nothing.
             menuList[0].myOnTapDeletate += OnBtnClickIndex2;
             menuList[0].UpdateHeight(true);
-            // The ScrollList is a child of the instantiated prefab, so its parent is the object
+            // The TALVENOScrollView is a child of the instantiated prefab, so its parent is the object
             // that gets moved.
             menuList[0].transform.parent.position = ParentObj.transform.position + v3_OutPosition;
         }

@@ -16,7 +16,7 @@ public class Part6Index7
     //存储菜单当前状态
     private bool[] bCreate = new bool[9];
     //列表
-    private ScrollList[] menuList = new ScrollList[9];
+    private TALVENOScrollView[] menuList = new TALVENOScrollView[9];
     //图标的位置
     private Vector3 v3_InPosition = new Vector3(0, 0, -0.5f);
     private Vector3 v3_OutPosition = new Vector3(14.5f, 0, -0.5f);
@@ -37,7 +37,7 @@ public class Part6Index7
     }
 
     //获取List
-    public ScrollList GetScrollList(int index)
+    public TALVENOScrollView GetScrollList(int index)
     {
         return menuList[index];
     }
@@ -51,7 +51,7 @@ public class Part6Index7
         {
             GameObject List = (GameObject)UnityEngine.Object.Instantiate(TALVENOPart6Controller.getInstance().PartItem);
             List.transform.parent = ParentObj.transform;
-            ScrollList menu = List.transform.GetChild(0).GetComponent<ScrollList>();
+            TALVENOScrollView menu = List.transform.GetChild(0).GetComponent<TALVENOScrollView>();
             menuList[(int)Part6Level.helpIndex0] = menu;
 
             //载入子菜单
@@ -94,7 +94,7 @@ public class Part6Index7
                 {
                     GameObject List = (GameObject)UnityEngine.Object.Instantiate(TALVENOPart6Controller.getInstance().HelpParentItem);
                     List.transform.parent = ParentObj.transform;
-                    ScrollList menu = List.transform.GetChild(0).GetComponent<ScrollList>();
+                    TALVENOScrollView menu = List.transform.GetChild(0).GetComponent<TALVENOScrollView>();
                     menuList[(int)Part6Level.helpIndex1] = menu;
                     //载入子菜单
                     for (int i = 0; i < (int)Part6HelpIndexChildNum.chapter1; i++)
@@ -130,7 +130,7 @@ public class Part6Index7
                 {
                     GameObject List = (GameObject)UnityEngine.Object.Instantiate(TALVENOPart6Controller.getInstance().HelpParentItem);
                     List.transform.parent = ParentObj.transform;
-                    ScrollList menu = List.transform.GetChild(0).GetComponent<ScrollList>();
+                    TALVENOScrollView menu = List.transform.GetChild(0).GetComponent<TALVENOScrollView>();
                     menuList[(int)Part6Level.helpIndex2] = menu;
                     //载入子菜单
                     for (int i = 0; i < (int)Part6HelpIndexChildNum.chapter1; i++)
@@ -159,7 +159,7 @@ public class Part6Index7
                 {
                     GameObject List = (GameObject)UnityEngine.Object.Instantiate(TALVENOPart6Controller.getInstance().HelpParentItem);
                     List.transform.parent = ParentObj.transform;
-                    ScrollList menu = List.transform.GetChild(0).GetComponent<ScrollList>();
+                    TALVENOScrollView menu = List.transform.GetChild(0).GetComponent<TALVENOScrollView>();
                     menuList[(int)Part6Level.helpIndex3] = menu;
                     //载入子菜单
                     for (int i = 0; i < (int)Part6HelpIndexChildNum.chapter2; i++)
@@ -187,7 +187,7 @@ public class Part6Index7
                 {
                     GameObject List = (GameObject)UnityEngine.Object.Instantiate(TALVENOPart6Controller.getInstance().HelpParentItem);
                     List.transform.parent = ParentObj.transform;
-                    ScrollList menu = List.transform.GetChild(0).GetComponent<ScrollList>();
+                    TALVENOScrollView menu = List.transform.GetChild(0).GetComponent<TALVENOScrollView>();
                     menuList[(int)Part6Level.helpIndex4] = menu;
                     //载入子菜单
                     for (int i = 0; i < (int)Part6HelpIndexChildNum.chapter2; i++)
@@ -215,7 +215,7 @@ public class Part6Index7
                 {
                     GameObject List = (GameObject)UnityEngine.Object.Instantiate(TALVENOPart6Controller.getInstance().HelpParentItem);
                     List.transform.parent = ParentObj.transform;
-                    ScrollList menu = List.transform.GetChild(0).GetComponent<ScrollList>();
+                    TALVENOScrollView menu = List.transform.GetChild(0).GetComponent<TALVENOScrollView>();
                     menuList[(int)Part6Level.helpIndex5] = menu;
                     //载入子菜单
                     for (int i = 0; i < (int)Part6HelpIndexChildNum.chapter2; i++)
@@ -244,7 +244,7 @@ public class Part6Index7
                 {
                     GameObject List = (GameObject)UnityEngine.Object.Instantiate(TALVENOPart6Controller.getInstance().HelpParentItem);
                     List.transform.parent = ParentObj.transform;
-                    ScrollList menu = List.transform.GetChild(0).GetComponent<ScrollList>();
+                    TALVENOScrollView menu = List.transform.GetChild(0).GetComponent<TALVENOScrollView>();
                     menuList[(int)Part6Level.helpIndex6] = menu;
                     //载入子菜单
                     for (int i = 0; i < (int)Part6HelpIndexChildNum.chapter1; i++)
@@ -272,7 +272,7 @@ public class Part6Index7
                 {
                     GameObject List = (GameObject)UnityEngine.Object.Instantiate(TALVENOPart6Controller.getInstance().HelpParentItem);
                     List.transform.parent = ParentObj.transform;
-                    ScrollList menu = List.transform.GetChild(0).GetComponent<ScrollList>();
+                    TALVENOScrollView menu = List.transform.GetChild(0).GetComponent<TALVENOScrollView>();
                     menuList[(int)Part6Level.helpIndex7] = menu;
                     //载入子菜单
                     for (int i = 0; i < (int)Part6HelpIndexChildNum.chapter2; i++)

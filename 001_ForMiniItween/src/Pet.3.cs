@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using UnityEngine;
 
 public partial class Pet : PetBasicData, ICloneable, IComparable
 {

@@ -1,8 +1,5 @@
 using System.Collections.Generic;
 using System;
-using messages;
-using MsgSerializer;
-using UnityEngine;
 
 public partial class Pet : PetBasicData, ICloneable, IComparable
 {

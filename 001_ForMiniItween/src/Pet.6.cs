@@ -1,10 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using messages;
-using UnityEngine;
 #if UNITY_WINRT && !UNITY_EDITOR
-using TTT;
 #endif
 
 public partial class Pet : PetBasicData, ICloneable, System.IComparable

@@ -1,7 +1,5 @@
 using System;
 using System.Collections.Generic;
-using d;
-using Object = UnityEngine.Object;
 
 #region skill
 

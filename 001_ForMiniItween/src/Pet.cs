@@ -1,8 +1,7 @@
-using com.snsplugins;
 using System;
 using System.Collections.Generic;
 
-public class Pet : PetBasicData, System.ICloneable, System.IComparable
+public partial class Pet : PetBasicData, System.ICloneable, System.IComparable
 {
     public const int ADDITIONAL_ATT_FACTOR = 3;
     public const int ADDITIONAL_HP_FACTOR = 20;

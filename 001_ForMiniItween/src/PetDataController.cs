@@ -4,7 +4,6 @@ using System.Collections.Generic;
 using System.IO;
 using UnityEngine;
 using JsonFx.Json;
-using fastJSON;
 
 public sealed class PetDataController
 {

@@ -2,7 +2,7 @@ using UnityEngine;
 
 public class PetScrollMenu : MonoBehaviour {
 	public GameObject[] go;
-	public ScrollList list;
+	public TALVENOScrollView list;
 	public GameObject go_Recive;
 	/// <summary>
 	/// Places each item at the list's slot for its index, so the order of go decides which tap

@@ -3,7 +3,6 @@ using System.Collections;
 using System.Collections.Generic;
 using com.adjust.sdk;
 using UnityEngine;
-using jsonReaders;
 
 /// <summary>
 /// Drives a player-versus-computer battle from queued server messages. Our team, enemy waves, skill

@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using com.based.proto.Msg;
 
 /// <summary>
 /// the detail data pass to target battle scene

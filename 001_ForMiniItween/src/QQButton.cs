@@ -1,6 +1,5 @@
 using UnityEngine;
 
-using Message;
 
 
 /// <summary>
@@ -23,7 +22,7 @@ public class QQButton : RedUILisener {
 	public int value;
 	public bool b_SendValue;
 
-	public ScrollList targetList;
+	public TALVENOScrollView targetList;
 	public TALVENOScrollView sqytargetList;
 
 	private float f_MouseDownTime;

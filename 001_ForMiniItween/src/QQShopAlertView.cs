@@ -322,7 +322,7 @@ public partial class QQShopAlertView : MDBaseAlertView
 		int length = petsid.Length;
 		for(int i =0; i < length; i ++)
 		{
-			TALVENOShopPetView petView = TALVENOShopPetView.CreatePetView();
+			TALVENOPetViewTemp petView = TALVENOPetViewTemp.CreatePetView();
 			
 			petView.transform.parent = imgHead[i].transform;
 			

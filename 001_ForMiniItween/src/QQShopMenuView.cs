@@ -1,8 +1,6 @@
 using System.Collections.Generic;
 
 using UnityEngine;
-using Message;
-using ProtoBuf;
 
 /// <summary>
 /// Shop menu screen: shows the VIP level and progress bar, and lays out the shop sections in a
@@ -22,7 +20,7 @@ public class QQShopMenuView : MonoBehaviour {
  
 	private float XScaleFull = 2.6f;
 
-	public ScrollList ShopMenuList; 
+	public TALVENOScrollView ShopMenuList; 
 	public GameObject ShopVip;
 	public GameObject ShopBuyStone;
 	public GameObject ShopUseStone;

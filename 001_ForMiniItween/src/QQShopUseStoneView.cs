@@ -3,8 +3,6 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 
-using Message;
-using ProtoBuf;
 
 /// <summary>
 /// Lists shop items unlocked by VIP level and runs the purchase flow: checks, confirmation, buy
@@ -12,7 +10,7 @@ using ProtoBuf;
 /// </summary>
 public class QQShopUseStoneView : MonoBehaviour {
 	
-	public ScrollList buyStoneList;
+	public TALVENOScrollView buyStoneList;
 
 	public GameObject ShopWater;
 	public GameObject ShopCoin;

@@ -8,7 +8,7 @@ using System.Collections.Generic;
 public class RecruitInviteInfo : UIRecruitBase {
 
     public MDSQYText title;
-    public ScrollList list;
+    public TALVENOScrollView list;
     private GameObject itemTemplate;
     private RecruitInviteDeal deal;
     private GameObject dealTemp;
@@ -19,7 +19,7 @@ public class RecruitInviteInfo : UIRecruitBase {
     private ShowSpoils spoils;
 
     void Start() {
-        list.myOnTapDeletate += new ScrollList.OnTapDelegate(OnItemClicked);
+        list.myOnTapDeletate += new TALVENOScrollView.OnTapDelegate(OnItemClicked);
     }
 
     public override void SetVisible(bool visible, Transform trans) {

@@ -1,6 +1,5 @@
 using System.Collections;
 using System.Collections.Generic;
-using ProtoBuf;
 using UnityEngine;
 
 /// <summary>
@@ -18,7 +17,7 @@ public class SQYUISkillController : MonoBehaviour {
     [SerializeField]
     private TALVENOPetInfoCtrl cs_PetInfo;
     [SerializeField]
-    private ScrollList scrollCells;
+    private TALVENOScrollView scrollCells;
     [SerializeField]
     private MDSQYText lab_LSkillTitle;
     [SerializeField]

@@ -27,7 +27,7 @@ using UnityEngine;
         private GameObject ParentObj = null;
         private AuctionShop CurrentGoods;
 
-        private ScrollList menuList = new ScrollList();
+        private TALVENOScrollView menuList = new TALVENOScrollView();
         private List<AuctionDetail> AuctionDataList = new List<AuctionDetail>();
         private List<AuctionShop> GoodsList = new List<AuctionShop>();
         
@@ -52,7 +52,7 @@ using UnityEngine;
                 GameObject sObj = (GameObject)MonoBehaviour.Instantiate(TALVENOPart4Controller.Instance.ShopListItem);
                 sObj.transform.parent = ParentObj.transform;
 
-                ScrollList sList = sObj.transform.GetChild(0).GetComponent<ScrollList>();
+                TALVENOScrollView sList = sObj.transform.GetChild(0).GetComponent<TALVENOScrollView>();
                 menuList = sList;
                 AuctionDataList.Clear();
                 GoodsList.Clear();
@@ -69,7 +69,7 @@ using UnityEngine;
 
                     bCreate = true;
                     menuList.ResumeDelegate();
-                    menuList.myOnTapDeletate += new ScrollList.OnTapDelegate(OnBtnClickIndex);
+                    menuList.myOnTapDeletate += new TALVENOScrollView.OnTapDelegate(OnBtnClickIndex);
                     menuList.UpdateHeight(true);
                     // The list starts at the "out" offset, 14.5 units to the side of the parent.
                     menuList.transform.parent.position = ParentObj.transform.position + v3_OutPosition;

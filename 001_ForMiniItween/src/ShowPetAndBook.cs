@@ -4,7 +4,6 @@ using System.Collections.Generic;
 using System.IO;
 using System.Text;
 using UnityEngine;
-using UnityEngine.UI;
 
 public class ShowPetAndBook : MonoBehaviour
 {

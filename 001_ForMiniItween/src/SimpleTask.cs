@@ -1,4 +1,3 @@
-using UnityEngine;
 
 /// <summary>
 /// Keeps a task id and its request act for the per-act lookup in TaskController.

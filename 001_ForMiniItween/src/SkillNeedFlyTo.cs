@@ -1,4 +1,3 @@
-using UnityEngine;
 
 /// <summary>
 /// Pairs an identification with the pet model a skill effect flies to.

@@ -27,7 +27,7 @@ public class SuperEVOManager : MonoBehaviour {
         /// </summary>
         ShowEVO,
     }
-    public ScrollList scroll = null;
+    public TALVENOScrollView scroll = null;
     public SuperEVOView view = null;
 
     GameObject itemTemp;

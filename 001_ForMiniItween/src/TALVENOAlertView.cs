@@ -1,6 +1,5 @@
 using UnityEngine;
 using System.Collections.Generic;
-using messages;
 
 /// <summary>
 /// Alert view.

@@ -1,5 +1,4 @@
 using UnityEngine;
-using messages;
 /// <summary>
 /// TALVENOCells skill learned.
 /// </summary>

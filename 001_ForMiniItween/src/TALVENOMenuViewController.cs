@@ -5,7 +5,7 @@ using UnityEngine;
 /// </summary>
 public class TALVENOMenuViewController : MonoBehaviour {
 
-	public ScrollList menuList;
+	public TALVENOScrollView menuList;
 	
 	public static TALVENOMenuViewController CreateMenuView()
 	{

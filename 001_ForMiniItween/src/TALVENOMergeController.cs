@@ -2,8 +2,6 @@ using UnityEngine;
 using System.Collections;
 using System.Collections.Generic;
 using System;
-using GServer.Messages;
-using GServer.Messages.GCEventServer;
 
 public class TALVENOMergeController : MonoBehaviour {
 

@@ -84,9 +84,9 @@ public class TALVENOPart1Controller : TALVENOPartBaseController {
     private TALVENOAdventureTJPView mTJPListView;
     private TALVENOAdventureYXPView mYXPListView;
     private AdventureInfo m_AdventureInfo;
-    private ScrollList menuList;
+    private TALVENOScrollView menuList;
     private TALVENOSubDungeonsListView mSubDgListView;
-    private ScrollList tempScrListSub;
+    private TALVENOScrollView tempScrListSub;
     private TALVENOHelperListView mHelperListView;
     private TALVENOPetInformation mPetInfoView;
     private TALVENOMissionView mMissionView;

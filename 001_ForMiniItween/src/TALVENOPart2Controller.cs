@@ -53,9 +53,9 @@ public partial class TALVENOPart2Controller : TALVENOPartBaseController
     /// pet box reads it to decide where a pick or a back press leads. The two must be updated
     /// together whenever a new flow enters the pet box.
     /// </summary>
-    private TALVENOPart2Controller.VIEWSTATES mGameState;
+    private VIEWSTATES mGameState;
 
-    private TALVENOPart2Controller.VIEWSTATES _mTempState;
+    private VIEWSTATES _mTempState;
 
     /// <summary>
     /// Off-screen parking spot, 20 units along local x. Views are never disabled, only moved
@@ -232,7 +232,7 @@ public partial class TALVENOPart2Controller : TALVENOPartBaseController
     {
         this.uiCtrl = SQYUIController.uiCtrlInstance;
         TALVENOPart2Controller.part2Ctrl = this;
-        this.mGameState = TALVENOPart2Controller.VIEWSTATES.IN_MENU;
+        this.mGameState = VIEWSTATES.IN_MENU;
         this.playerCtrl = onApplicationLaunched.playerController;
         this.petDtCtrl = onApplicationLaunched.petController;
     }
@@ -326,7 +326,7 @@ public partial class TALVENOPart2Controller : TALVENOPartBaseController
         string _ok = null;
         if (ref_info != null && ref_info.status != Response.ERROR)
         {
-            if (this.mGameState == TALVENOPart2Controller.VIEWSTATES.IN_TEAM)
+            if (this.mGameState == VIEWSTATES.IN_TEAM)
             {
                 this.petETeamView.re_initialized(ref_info);
             }
@@ -357,7 +357,7 @@ public partial class TALVENOPart2Controller : TALVENOPartBaseController
         {
             this.menuView.transform.localPosition = this.v3_OutLocalPos;
         }
-        this.mGameState = TALVENOPart2Controller.VIEWSTATES.IN_TEAM;
+        this.mGameState = VIEWSTATES.IN_TEAM;
         this.uiCtrl.SetTopInfoActive(false);
         this.uiCtrl.freshCurrentTitleWithHidde();
         this.uiCtrl.freshCurrentSubTitleRank();
@@ -390,8 +390,8 @@ public partial class TALVENOPart2Controller : TALVENOPartBaseController
             this.menuView.transform.localPosition = this.v3_OutLocalPos;
         }
         this.uiCtrl.showRankButton(true);
-        this.mGameState = TALVENOPart2Controller.VIEWSTATES.IN_PETBOX;
-        this._mTempState = TALVENOPart2Controller.VIEWSTATES.IN_SELL;
+        this.mGameState = VIEWSTATES.IN_PETBOX;
+        this._mTempState = VIEWSTATES.IN_SELL;
         this.uiCtrl.freshCurrentTitleWithHidde();
         this.uiCtrl.freshCurrentSubTitleRank();
         this.uiCtrl.Title_Cur2Sub();
@@ -409,8 +409,8 @@ public partial class TALVENOPart2Controller : TALVENOPartBaseController
             this.menuView.transform.localPosition = this.v3_OutLocalPos;
         }
         this.uiCtrl.showRankButton(true);
-        this.mGameState = TALVENOPart2Controller.VIEWSTATES.IN_PETBOX;
-        this._mTempState = TALVENOPart2Controller.VIEWSTATES.IN_MERGE_1;
+        this.mGameState = VIEWSTATES.IN_PETBOX;
+        this._mTempState = VIEWSTATES.IN_MERGE_1;
         this.uiCtrl.freshCurrentTitleWithHidde();
         this.uiCtrl.freshCurrentSubTitleRank();
         this.uiCtrl.Title_Cur2Sub();
@@ -423,7 +423,7 @@ public partial class TALVENOPart2Controller : TALVENOPartBaseController
     /// </summary>
     private void OnClickPart2WithIndex(int index)
     {
-        if (this.mGameState == TALVENOPart2Controller.VIEWSTATES.IN_MENU)
+        if (this.mGameState == VIEWSTATES.IN_MENU)
         {
             // Parks the box off-screen before any ease, so an entry always starts from the same
             // spot.
@@ -446,22 +446,22 @@ public partial class TALVENOPart2Controller : TALVENOPartBaseController
                             this.uiCtrl.Title_Position(1);
                             this.uiCtrl.showRankButton(true);
                             this.uiCtrl.SetBottomActive(false);
-                            this.mGameState = TALVENOPart2Controller.VIEWSTATES.IN_TEAM;
+                            this.mGameState = VIEWSTATES.IN_TEAM;
                             this.popUpExtendTeamWindow();
                             break;
                         case TALVENOMenuCellController.MENU_TYPE.MT_MERGE:
                             this.petBoxView.SetBoxType(TALVENOPetBoxController.BOX_TYPE.MERGE_TYPE);
                             this.EaseEffect(this.petBoxView.gameObject, this.menuView.gameObject);
                             this.uiCtrl.showRankButton(true);
-                            this.mGameState = TALVENOPart2Controller.VIEWSTATES.IN_PETBOX;
-                            this._mTempState = TALVENOPart2Controller.VIEWSTATES.IN_MERGE_1;
+                            this.mGameState = VIEWSTATES.IN_PETBOX;
+                            this._mTempState = VIEWSTATES.IN_MERGE_1;
                             break;
                         case TALVENOMenuCellController.MENU_TYPE.MT_EVOLUTION:
                             this.petBoxView.SetBoxType(TALVENOPetBoxController.BOX_TYPE.EVOLUTION_TYPE);
                             this.EaseEffect(this.petBoxView.gameObject, this.menuView.gameObject);
                             this.uiCtrl.showRankButton(true);
-                            this.mGameState = TALVENOPart2Controller.VIEWSTATES.IN_PETBOX;
-                            this._mTempState = TALVENOPart2Controller.VIEWSTATES.IN_EVO1;
+                            this.mGameState = VIEWSTATES.IN_PETBOX;
+                            this._mTempState = VIEWSTATES.IN_EVO1;
                             break;
                         case TALVENOMenuCellController.MENU_TYPE.MT_SKILL_MERGE:
                             this.petBoxView.SetBoxType(TALVENOPetBoxController.BOX_TYPE.SKILL1_TYPE);
@@ -469,28 +469,28 @@ public partial class TALVENOPart2Controller : TALVENOPartBaseController
                             this.uiCtrl.showRankButton(true);
                             // The skill flow opens the box already filtered to pets.
                             this.petBoxView.OnBtnPets();
-                            this.mGameState = TALVENOPart2Controller.VIEWSTATES.IN_PETBOX;
-                            this._mTempState = TALVENOPart2Controller.VIEWSTATES.IN_SKILL1;
+                            this.mGameState = VIEWSTATES.IN_PETBOX;
+                            this._mTempState = VIEWSTATES.IN_SKILL1;
                             break;
                         case TALVENOMenuCellController.MENU_TYPE.MT_PET_BOX:
                             this.petBoxView.SetBoxType(TALVENOPetBoxController.BOX_TYPE.LOOK_TYPE);
                             this.EaseEffect(this.petBoxView.gameObject, this.menuView.gameObject);
                             this.uiCtrl.showRankButton(true);
-                            this.mGameState = TALVENOPart2Controller.VIEWSTATES.IN_PETBOX;
-                            this._mTempState = TALVENOPart2Controller.VIEWSTATES.IN_MENU;
+                            this.mGameState = VIEWSTATES.IN_PETBOX;
+                            this._mTempState = VIEWSTATES.IN_MENU;
                             break;
                         case TALVENOMenuCellController.MENU_TYPE.MT_SELL_PET:
                             this.petBoxView.SetBoxType(TALVENOPetBoxController.BOX_TYPE.SELL_TYPE);
                             this.EaseEffect(this.petBoxView.gameObject, this.menuView.gameObject);
                             this.uiCtrl.showRankButton(true);
-                            this.mGameState = TALVENOPart2Controller.VIEWSTATES.IN_PETBOX;
-                            this._mTempState = TALVENOPart2Controller.VIEWSTATES.IN_SELL;
+                            this.mGameState = VIEWSTATES.IN_PETBOX;
+                            this._mTempState = VIEWSTATES.IN_SELL;
                             break;
                         case TALVENOMenuCellController.MENU_TYPE.MT_SUPER_EVO:
                             this.SuperEVO.InitData();
                             this.EaseEffect(this.SuperEVO.gameObject, this.menuView.gameObject);
                             this.uiCtrl.showRankButton(false);
-                            this.mGameState = TALVENOPart2Controller.VIEWSTATES.IN_SUPER_EVO;
+                            this.mGameState = VIEWSTATES.IN_SUPER_EVO;
                             break;
                     }
                     this.uiCtrl.freshCurrentSubTitleRank();
@@ -510,8 +510,8 @@ public partial class TALVENOPart2Controller : TALVENOPartBaseController
         this.petBoxView.SetBoxType(TALVENOPetBoxController.BOX_TYPE.SUPER_EVO);
         this.EaseEffect(this.petBoxView.gameObject, this.SuperEVO.gameObject);
         this.uiCtrl.showRankButton(true);
-        this.mGameState = TALVENOPart2Controller.VIEWSTATES.IN_PETBOX;
-        this._mTempState = TALVENOPart2Controller.VIEWSTATES.IN_SUPER_EVO;
+        this.mGameState = VIEWSTATES.IN_PETBOX;
+        this._mTempState = VIEWSTATES.IN_SUPER_EVO;
         this.uiCtrl.freshCurrentSubTitleRank();
         this.uiCtrl.freshCurrentTitleWithHidde();
         this.uiCtrl.Title_Cur2Sub();
@@ -536,16 +536,16 @@ public partial class TALVENOPart2Controller : TALVENOPartBaseController
         Vector3 outPosition = base.transform.position + this.v3_InLocalPos;
         outPosition.z = this.petInfoView.transform.position.z;
         this.str_PetName = apet.name;
-        if (this.mGameState == TALVENOPart2Controller.VIEWSTATES.IN_PETBOX)
+        if (this.mGameState == VIEWSTATES.IN_PETBOX)
         {
             this.EaseEffect(this.petInfoView.gameObject, this.petBoxView.gameObject);
         }
-        else if (this.mGameState == TALVENOPart2Controller.VIEWSTATES.IN_EVO2)
+        else if (this.mGameState == VIEWSTATES.IN_EVO2)
         {
             this.EaseEffect(this.petInfoView.gameObject, this.evlView.gameObject);
         }
         this.uiCtrl.SetTopInfoActive(false);
-        this.mGameState = TALVENOPart2Controller.VIEWSTATES.IN_LOOK;
+        this.mGameState = VIEWSTATES.IN_LOOK;
         this.uiCtrl.SetBackgroundActive(false, 0.3f);
         this.uiCtrl.SetBottomActive(false);
         this.uiCtrl.showRankButton(false);
@@ -580,10 +580,10 @@ public partial class TALVENOPart2Controller : TALVENOPartBaseController
             this.petDataInfoView.transform.localPosition = this.v3_OutLocalPos;
             // The detail view eases in only from evolve step 2. From any other state it is
             // positioned off-screen, and the state is left unchanged.
-            if(this.mGameState == TALVENOPart2Controller.VIEWSTATES.IN_EVO2)
+            if(this.mGameState == VIEWSTATES.IN_EVO2)
             {
-                this.mGameState = TALVENOPart2Controller.VIEWSTATES.IN_LOOK1;
-                this._mTempState = TALVENOPart2Controller.VIEWSTATES.IN_EVO2;
+                this.mGameState = VIEWSTATES.IN_LOOK1;
+                this._mTempState = VIEWSTATES.IN_EVO2;
                 this.EaseEffect(this.petDataInfoView.gameObject, this.evlView.gameObject);
             }
             this.uiCtrl.SetBackgroundActive(false, 0.3f);
@@ -617,25 +617,25 @@ public partial class TALVENOPart2Controller : TALVENOPartBaseController
         this._mTempState = this.mGameState;
         switch (this._mTempState)
         {
-            case TALVENOPart2Controller.VIEWSTATES.IN_TEAM:
+            case VIEWSTATES.IN_TEAM:
                 this.petBoxView.SetBoxType(TALVENOPetBoxController.BOX_TYPE.TEAM_TYPE);
                 this.EaseEffect(this.petBoxView.gameObject, this.petETeamView.gameObject);
                 this.petETeamView.didHiddenView();
                 this.uiCtrl.SetBottomActive(true);
-                this.mGameState = TALVENOPart2Controller.VIEWSTATES.IN_PETBOX;
+                this.mGameState = VIEWSTATES.IN_PETBOX;
                 this.uiCtrl.SetTopInfoActive(true);
                 this.uiCtrl.Title_Position(0);
                 break;
-            case TALVENOPart2Controller.VIEWSTATES.IN_MERGE_2:
+            case VIEWSTATES.IN_MERGE_2:
                 this.petBoxView.SetBoxType(TALVENOPetBoxController.BOX_TYPE.MERGE2_TYPE);
                 this.EaseEffect(this.petBoxView.gameObject, this.mergeView.gameObject);
-                this.mGameState = TALVENOPart2Controller.VIEWSTATES.IN_PETBOX;
+                this.mGameState = VIEWSTATES.IN_PETBOX;
                 break;
-            case TALVENOPart2Controller.VIEWSTATES.IN_SKILL2:
+            case VIEWSTATES.IN_SKILL2:
                 this.petBoxView.SetBoxType(TALVENOPetBoxController.BOX_TYPE.SKILL2_TYPE);
                 this.EaseEffect(this.petBoxView.gameObject, this.uiSkillView.gameObject);
-                this.mGameState = TALVENOPart2Controller.VIEWSTATES.IN_PETBOX;
-                this._mTempState = TALVENOPart2Controller.VIEWSTATES.IN_SKILL2;
+                this.mGameState = VIEWSTATES.IN_PETBOX;
+                this._mTempState = VIEWSTATES.IN_SKILL2;
                 break;
         }
         this.uiCtrl.Title_Cur2Sub();
@@ -653,10 +653,10 @@ public partial class TALVENOPart2Controller : TALVENOPartBaseController
     {
         if (type.Equals("skill3"))
         {
-            this._mTempState = TALVENOPart2Controller.VIEWSTATES.IN_SKILL3;
+            this._mTempState = VIEWSTATES.IN_SKILL3;
             this.petBoxView.SetBoxType(TALVENOPetBoxController.BOX_TYPE.SKILL3_TYPE);
             this.EaseEffect(this.petBoxView.gameObject, this.uiSkillView.gameObject);
-            this.mGameState = TALVENOPart2Controller.VIEWSTATES.IN_PETBOX;
+            this.mGameState = VIEWSTATES.IN_PETBOX;
         }
         this.uiCtrl.Title_Cur2Sub();
         this.uiCtrl.showRankButton(true);
@@ -672,8 +672,8 @@ public partial class TALVENOPart2Controller : TALVENOPartBaseController
     public void PetBoxViewWillDisappear()
     {
         this.mGameState = this._mTempState;
-        TALVENOPart2Controller.VIEWSTATES tEMP_GAMESTATE = this._mTempState;
-        if (tEMP_GAMESTATE == TALVENOPart2Controller.VIEWSTATES.IN_TEAM)
+        VIEWSTATES tEMP_GAMESTATE = this._mTempState;
+        if (tEMP_GAMESTATE == VIEWSTATES.IN_TEAM)
         {
             this.EaseEffect(this.petETeamView.gameObject, this.petBoxView.gameObject);
             this.petETeamView.UpdateTeamInfoFromPart2();
@@ -701,9 +701,9 @@ public partial class TALVENOPart2Controller : TALVENOPartBaseController
         this.mGameState = this._mTempState;
         switch (this._mTempState)
         {
-            case TALVENOPart2Controller.VIEWSTATES.IN_MERGE_1:
+            case VIEWSTATES.IN_MERGE_1:
                 this.EaseEffect(this.mergeView.gameObject, this.petBoxView.gameObject);
-                this.mGameState = TALVENOPart2Controller.VIEWSTATES.IN_MERGE_2;
+                this.mGameState = VIEWSTATES.IN_MERGE_2;
                 // Setting this to false keeps the merge view's chosen pets when the view is
                 // re-entered. Choosing the team from the menu sets it back to true.
                 this.bNeedClear = false;
@@ -711,16 +711,16 @@ public partial class TALVENOPart2Controller : TALVENOPartBaseController
                 this.uiCtrl.showRankButton(false);
                 this.uiCtrl.Title_Cur2Sub();
                 break;
-            case TALVENOPart2Controller.VIEWSTATES.IN_EVO1:
+            case VIEWSTATES.IN_EVO1:
                 this.EaseEffect(this.evlView.gameObject, this.petBoxView.gameObject);
                 this.uiCtrl.showRankButton(false);
-                this.mGameState = TALVENOPart2Controller.VIEWSTATES.IN_EVO2;
+                this.mGameState = VIEWSTATES.IN_EVO2;
                 this.evlView.updateInformationWithPet(aPet);
                 this.uiCtrl.Title_Cur2Sub();
                 break;
-            case TALVENOPart2Controller.VIEWSTATES.IN_SKILL1:
+            case VIEWSTATES.IN_SKILL1:
                 this.EaseEffect(this.uiSkillView.gameObject, this.petBoxView.gameObject);
-                this.mGameState = TALVENOPart2Controller.VIEWSTATES.IN_SKILL2;
+                this.mGameState = VIEWSTATES.IN_SKILL2;
                 this.uiSkillView.UpdataUIWithPet(aPet);
                 this.uiCtrl.showRankButton(false);
                 this.uiCtrl.Title_Cur2Sub();
@@ -736,11 +736,11 @@ public partial class TALVENOPart2Controller : TALVENOPartBaseController
     public void PetBoxViewWillDisappearPets(List<Pet> pets)
     {
         this.mGameState = this._mTempState;
-        TALVENOPart2Controller.VIEWSTATES tEMP_GAMESTATE = this._mTempState;
-        if (tEMP_GAMESTATE == TALVENOPart2Controller.VIEWSTATES.IN_MERGE_2)
+        VIEWSTATES tEMP_GAMESTATE = this._mTempState;
+        if (tEMP_GAMESTATE == VIEWSTATES.IN_MERGE_2)
         {
             this.EaseEffect(this.mergeView.gameObject, this.petBoxView.gameObject);
-            this.mGameState = TALVENOPart2Controller.VIEWSTATES.IN_MERGE_2;
+            this.mGameState = VIEWSTATES.IN_MERGE_2;
             this.mergeView.updateWithPetList(pets);
             this.uiCtrl.showRankButton(false);
             this.uiCtrl.Title_Cur2Sub();
@@ -757,16 +757,16 @@ public partial class TALVENOPart2Controller : TALVENOPartBaseController
     {
         switch (this._mTempState)
         {
-            case TALVENOPart2Controller.VIEWSTATES.IN_SKILL2:
+            case VIEWSTATES.IN_SKILL2:
                 this.EaseEffect(this.uiSkillView.gameObject, this.petBoxView.gameObject);
-                this.mGameState = TALVENOPart2Controller.VIEWSTATES.IN_SKILL2;
+                this.mGameState = VIEWSTATES.IN_SKILL2;
                 this.uiSkillView.StudyNewSkillResponseWithResult((bool)obj);
                 this.uiCtrl.showRankButton(false);
                 this.uiCtrl.Title_Cur2Sub();
                 break;
-            case TALVENOPart2Controller.VIEWSTATES.IN_SKILL3:
+            case VIEWSTATES.IN_SKILL3:
                 this.EaseEffect(this.uiSkillView.gameObject, this.petBoxView.gameObject);
-                this.mGameState = TALVENOPart2Controller.VIEWSTATES.IN_SKILL2;
+                this.mGameState = VIEWSTATES.IN_SKILL2;
                 this.uiSkillView.StudyNewSkillResponseWithResult((bool)obj);
                 this.uiCtrl.showRankButton(false);
                 this.uiCtrl.Title_Cur2Sub();
@@ -818,16 +818,16 @@ public partial class TALVENOPart2Controller : TALVENOPartBaseController
     {
         switch (this.mGameState)
         {
-            case TALVENOPart2Controller.VIEWSTATES.IN_PETBOX:
+            case VIEWSTATES.IN_PETBOX:
                 this.petBoxView.OnBtnRank();
                 break;
-            case TALVENOPart2Controller.VIEWSTATES.IN_TEAM:
+            case VIEWSTATES.IN_TEAM:
                 this.petETeamView.OnBtnRank();
                 this.uiCtrl.freshCurrentTitleWithHidde();
                 this.uiCtrl.showRankButton(true);
                 this.uiCtrl.Title_Cur2Sub();
                 break;
-            case TALVENOPart2Controller.VIEWSTATES.IN_SUPER_EVO:
+            case VIEWSTATES.IN_SUPER_EVO:
                 this.OnBack();
                 break;
         }
@@ -841,9 +841,9 @@ public partial class TALVENOPart2Controller : TALVENOPartBaseController
     {
         switch (this.mGameState)
         {
-            case TALVENOPart2Controller.VIEWSTATES.IN_PETBOX:
+            case VIEWSTATES.IN_PETBOX:
                 return this.petBoxView.getRankTitle();
-            case TALVENOPart2Controller.VIEWSTATES.IN_TEAM:
+            case VIEWSTATES.IN_TEAM:
                 return this.petETeamView.getRankTitle();
             default:
                 return string.Empty;
@@ -857,37 +857,37 @@ public partial class TALVENOPart2Controller : TALVENOPartBaseController
     public override string getTitle()
     {
         string ret = string.Empty;
-        if (this.mGameState == TALVENOPart2Controller.VIEWSTATES.IN_TEAM)
+        if (this.mGameState == VIEWSTATES.IN_TEAM)
         {
             ret = this.petETeamView.getTitle();
         }
-        else if (this.mGameState == TALVENOPart2Controller.VIEWSTATES.IN_PETBOX)
+        else if (this.mGameState == VIEWSTATES.IN_PETBOX)
         {
             ret = StringsController.GetString(this.STRING_ID_PetBox);
         }
-        else if (this.mGameState == TALVENOPart2Controller.VIEWSTATES.IN_MERGE_1 || this.mGameState == TALVENOPart2Controller.VIEWSTATES.IN_MERGE_2)
+        else if (this.mGameState == VIEWSTATES.IN_MERGE_1 || this.mGameState == VIEWSTATES.IN_MERGE_2)
         {
             ret = StringsController.GetString(this.STRING_ID_Merge);
         }
-        else if (this.mGameState == TALVENOPart2Controller.VIEWSTATES.IN_EVO2)
+        else if (this.mGameState == VIEWSTATES.IN_EVO2)
         {
             ret = StringsController.GetString(this.STRING_ID_Evolution);
         }
-        else if (this.mGameState == TALVENOPart2Controller.VIEWSTATES.IN_SKILL2)
+        else if (this.mGameState == VIEWSTATES.IN_SKILL2)
         {
             ret = StringsController.GetString(this.STRING_ID_Skill);
         }
         else
         {
-            if (this.mGameState == TALVENOPart2Controller.VIEWSTATES.IN_LOOK)
+            if (this.mGameState == VIEWSTATES.IN_LOOK)
             {
                 return this.str_PetName;
             }
-            if (this.mGameState == TALVENOPart2Controller.VIEWSTATES.IN_SUPER_EVO)
+            if (this.mGameState == VIEWSTATES.IN_SUPER_EVO)
             {
                 return this.SuperEVO.getTitleName();
             }
-            if (this.mGameState == TALVENOPart2Controller.VIEWSTATES.IN_LOOK1)
+            if (this.mGameState == VIEWSTATES.IN_LOOK1)
             {
                 return this.str_PetName;
             }
@@ -915,7 +915,7 @@ public partial class TALVENOPart2Controller : TALVENOPartBaseController
                 this.menuView = TALVENOMenuViewController.CreateMenuView();
                 this.menuView.transform.SetParent(base.gameObject.transform);
                 this.menuView.transform.localPosition = this.v3_InLocalPos;
-                this.mGameState = TALVENOPart2Controller.VIEWSTATES.IN_MENU;
+                this.mGameState = VIEWSTATES.IN_MENU;
                 for (int i = 0; i < listCells.goList.Count; i++)
                 {
                     TALVENOMenuCellController ctrlLocal = listCells.goList[i].GetComponent<TALVENOMenuCellController>();
@@ -941,7 +941,7 @@ public partial class TALVENOPart2Controller : TALVENOPartBaseController
                     listCells.goList[i].transform.position = this.menuView.menuList.GetPos(i);
                 }
                 this.menuView.menuList.UpdateHeight(true);
-                this.menuView.menuList.myOnTapDeletate += new ScrollList.OnTapDelegate(this.OnClickPart2WithIndex);
+                this.menuView.menuList.myOnTapDeletate += new TALVENOScrollView.OnTapDelegate(this.OnClickPart2WithIndex);
                 TALVENOMemoryManager.Shared().CheckPrefbs(this.menuView.gameObject);
                 // The cells holder is only a template. Its children now belong to the scroll list,
                 // so the holder is destroyed.
@@ -1044,7 +1044,7 @@ public partial class TALVENOPart2Controller : TALVENOPartBaseController
         {
             this._evlView.didHiddenView();
         }
-        if (this.mGameState == TALVENOPart2Controller.VIEWSTATES.IN_TEAM)
+        if (this.mGameState == VIEWSTATES.IN_TEAM)
         {
             this.petETeamView.willDisappearAndJudge();
             if (this.uiCtrl.mUIMoveStatus != SQYUIController.UIMOVE.pvp_P2)
@@ -1141,7 +1141,7 @@ public partial class TALVENOPart2Controller : TALVENOPartBaseController
             this.petDataInfoView
 		});
         this.uiCtrl.showRankButton(false);
-        this.mGameState = TALVENOPart2Controller.VIEWSTATES.IN_MENU;
+        this.mGameState = VIEWSTATES.IN_MENU;
     }
 
     /// <summary>
@@ -1185,7 +1185,7 @@ public partial class TALVENOPart2Controller : TALVENOPartBaseController
     /// </summary>
     public override int uiResetPart()
     {
-        if (this.mGameState == TALVENOPart2Controller.VIEWSTATES.IN_TEAM)
+        if (this.mGameState == VIEWSTATES.IN_TEAM)
         {
             this.EaseEffect(this.menuView.gameObject, this.petETeamView.gameObject);
             this.petETeamView.willDisappearAndJudge();
@@ -1195,7 +1195,7 @@ public partial class TALVENOPart2Controller : TALVENOPartBaseController
             this.uiCtrl.Title_Position(0);
             this.uiCtrl.Title_Cur2Super();
         }
-        else if (this.mGameState == TALVENOPart2Controller.VIEWSTATES.IN_PETBOX)
+        else if (this.mGameState == VIEWSTATES.IN_PETBOX)
         {
             AdjustEvent adjustEvent = new AdjustEvent("ADJUST_EVENT_TOKEN_EVOLVE");
             Adjust.trackEvent(adjustEvent);
@@ -1204,7 +1204,7 @@ public partial class TALVENOPart2Controller : TALVENOPartBaseController
             this.uiCtrl.showRankButton(false);
             this.uiCtrl.Title_Cur2Super();
         }
-        else if (this.mGameState == TALVENOPart2Controller.VIEWSTATES.IN_MERGE_2)
+        else if (this.mGameState == VIEWSTATES.IN_MERGE_2)
         {
             GooglePlusAccountManager.doSendPangeaEvent(GooglePlusAccountManager.PANGEA_EVENTS.DT_TAP_COMBINE, null, null);
             AdjustEvent adjustEvent = new AdjustEvent("ADJUST_EVENT_TOKEN_COMBINE");
@@ -1214,18 +1214,18 @@ public partial class TALVENOPart2Controller : TALVENOPartBaseController
             this.uiCtrl.showRankButton(false);
             this.uiCtrl.Title_Cur2Super();
         }
-        else if (this.mGameState == TALVENOPart2Controller.VIEWSTATES.IN_EVO2)
+        else if (this.mGameState == VIEWSTATES.IN_EVO2)
         {
             this.EaseEffect(this.menuView.gameObject, this.evlView.gameObject);
             this.evlView.didHiddenView();
             this.uiCtrl.showRankButton(false);
         }
-        else if (this.mGameState == TALVENOPart2Controller.VIEWSTATES.IN_SKILL2)
+        else if (this.mGameState == VIEWSTATES.IN_SKILL2)
         {
             this.EaseEffect(this.menuView.gameObject, this.uiSkillView.gameObject);
             this.uiCtrl.showRankButton(false);
         }
-        else if (this.mGameState == TALVENOPart2Controller.VIEWSTATES.IN_LOOK)
+        else if (this.mGameState == VIEWSTATES.IN_LOOK)
         {
             this.uiCtrl.SetTopInfoActive(true);
             this.uiCtrl.SetBackgroundActive(true, 0.3f);
@@ -1233,11 +1233,11 @@ public partial class TALVENOPart2Controller : TALVENOPartBaseController
             this.HiddenPetInfoView();
             this.uiCtrl.ObjectEaseDelay(this.menuView.gameObject, base.transform.position + this.v3_InLocalPos, 0.2f);
         }
-        else if (this.mGameState == TALVENOPart2Controller.VIEWSTATES.IN_SUPER_EVO)
+        else if (this.mGameState == VIEWSTATES.IN_SUPER_EVO)
         {
             this.EaseEffect(this.menuView.gameObject, this.SuperEVO.gameObject);
         }
-        else if (this.mGameState == TALVENOPart2Controller.VIEWSTATES.IN_LOOK1)
+        else if (this.mGameState == VIEWSTATES.IN_LOOK1)
         {
             this.uiCtrl.SetBackgroundActive(true, 0.3f);
             this.uiCtrl.SetBottomActive(true);
@@ -1246,7 +1246,7 @@ public partial class TALVENOPart2Controller : TALVENOPartBaseController
         this.FreshPetBoxNumberUI();
         this.uiCtrl.freshCurrentTitleWithHidde();
         this.uiCtrl.showRankButton(false);
-        this.mGameState = TALVENOPart2Controller.VIEWSTATES.IN_MENU;
+        this.mGameState = VIEWSTATES.IN_MENU;
         this.uiDidShowPart();
         return 1;
     }
@@ -1257,7 +1257,7 @@ public partial class TALVENOPart2Controller : TALVENOPartBaseController
     /// </summary>
     public override int OnBack()
     {
-        if (this.mGameState == TALVENOPart2Controller.VIEWSTATES.IN_TEAM)
+        if (this.mGameState == VIEWSTATES.IN_TEAM)
         {
             if (this.uiCtrl.mUIMoveStatus == SQYUIController.UIMOVE.P1_P2)
             {
@@ -1284,14 +1284,14 @@ public partial class TALVENOPart2Controller : TALVENOPartBaseController
                 this.uiCtrl.showRankButton(false);
                 this.uiCtrl.SetBottomActive(true);
                 this.uiCtrl.Title_Cur2Super();
-                this.mGameState = TALVENOPart2Controller.VIEWSTATES.IN_MENU;
+                this.mGameState = VIEWSTATES.IN_MENU;
             }
         }
-        else if (this.mGameState == TALVENOPart2Controller.VIEWSTATES.IN_PETBOX)
+        else if (this.mGameState == VIEWSTATES.IN_PETBOX)
         {
             // The box was opened from the team view. Go back to the team, and clear _mTempState to
             // IN_MENU so a second back press from the team returns to the menu.
-            if (this._mTempState == TALVENOPart2Controller.VIEWSTATES.IN_TEAM)
+            if (this._mTempState == VIEWSTATES.IN_TEAM)
             {
                 this.EaseEffect(this.petETeamView.gameObject, this.petBoxView.gameObject);
                 this.petETeamView.showCurPetTeam();
@@ -1308,65 +1308,65 @@ public partial class TALVENOPart2Controller : TALVENOPartBaseController
                 this.uiCtrl.SetTopInfoActive(false);
                 this.uiCtrl.Title_Position(1);
                 this.uiCtrl.Title_Cur2Sub();
-                this._mTempState = TALVENOPart2Controller.VIEWSTATES.IN_MENU;
-                this.mGameState = TALVENOPart2Controller.VIEWSTATES.IN_TEAM;
+                this._mTempState = VIEWSTATES.IN_MENU;
+                this.mGameState = VIEWSTATES.IN_TEAM;
                 this.uiCtrl.freshCurrentSubTitleRank();
             }
-            else if (this._mTempState == TALVENOPart2Controller.VIEWSTATES.IN_MENU || this._mTempState == TALVENOPart2Controller.VIEWSTATES.IN_MERGE_1 || this._mTempState == TALVENOPart2Controller.VIEWSTATES.IN_EVO1)
+            else if (this._mTempState == VIEWSTATES.IN_MENU || this._mTempState == VIEWSTATES.IN_MERGE_1 || this._mTempState == VIEWSTATES.IN_EVO1)
             {
                 this.EaseEffect(this.menuView.gameObject, this.petBoxView.gameObject);
                 this.FreshPetBoxNumberUI();
                 this.uiCtrl.showRankButton(false);
                 this.uiCtrl.Title_Cur2Super();
-                this.mGameState = TALVENOPart2Controller.VIEWSTATES.IN_MENU;
-                this._mTempState = TALVENOPart2Controller.VIEWSTATES.IN_MENU;
+                this.mGameState = VIEWSTATES.IN_MENU;
+                this._mTempState = VIEWSTATES.IN_MENU;
             }
-            else if (this._mTempState == TALVENOPart2Controller.VIEWSTATES.IN_MERGE_2)
+            else if (this._mTempState == VIEWSTATES.IN_MERGE_2)
             {
                 this.EaseEffect(this.mergeView.gameObject, this.petBoxView.gameObject);
                 this.mergeView.ShowOnePet();
                 this.mergeView.updateWithPetList(null);
                 this.uiCtrl.showRankButton(false);
                 this.uiCtrl.Title_Cur2Sub();
-                this.mGameState = TALVENOPart2Controller.VIEWSTATES.IN_MERGE_2;
+                this.mGameState = VIEWSTATES.IN_MERGE_2;
             }
-            else if (this._mTempState == TALVENOPart2Controller.VIEWSTATES.IN_SELL)
+            else if (this._mTempState == VIEWSTATES.IN_SELL)
             {
                 this.EaseEffect(this.menuView.gameObject, this.petBoxView.gameObject);
                 this.FreshPetBoxNumberUI();
                 this.uiCtrl.showRankButton(false);
                 this.uiCtrl.Title_Cur2Super();
-                this._mTempState = TALVENOPart2Controller.VIEWSTATES.IN_MENU;
-                this.mGameState = TALVENOPart2Controller.VIEWSTATES.IN_MENU;
+                this._mTempState = VIEWSTATES.IN_MENU;
+                this.mGameState = VIEWSTATES.IN_MENU;
             }
-            else if (this._mTempState == TALVENOPart2Controller.VIEWSTATES.IN_SKILL1)
+            else if (this._mTempState == VIEWSTATES.IN_SKILL1)
             {
                 this.EaseEffect(this.menuView.gameObject, this.petBoxView.gameObject);
                 this.FreshPetBoxNumberUI();
                 this.uiCtrl.showRankButton(false);
                 this.uiCtrl.Title_Cur2Super();
-                this._mTempState = TALVENOPart2Controller.VIEWSTATES.IN_MENU;
-                this.mGameState = TALVENOPart2Controller.VIEWSTATES.IN_MENU;
+                this._mTempState = VIEWSTATES.IN_MENU;
+                this.mGameState = VIEWSTATES.IN_MENU;
             }
-            else if (this._mTempState == TALVENOPart2Controller.VIEWSTATES.IN_SKILL2 || this._mTempState == TALVENOPart2Controller.VIEWSTATES.IN_SKILL3)
+            else if (this._mTempState == VIEWSTATES.IN_SKILL2 || this._mTempState == VIEWSTATES.IN_SKILL3)
             {
                 this.EaseEffect(this.uiSkillView.gameObject, this.petBoxView.gameObject);
                 this.FreshPetBoxNumberUI();
                 this.uiCtrl.showRankButton(false);
                 this.uiCtrl.Title_Cur2Sub();
-                this.mGameState = TALVENOPart2Controller.VIEWSTATES.IN_SKILL2;
-                this._mTempState = TALVENOPart2Controller.VIEWSTATES.IN_SKILL1;
+                this.mGameState = VIEWSTATES.IN_SKILL2;
+                this._mTempState = VIEWSTATES.IN_SKILL1;
             }
-            else if (this._mTempState == TALVENOPart2Controller.VIEWSTATES.IN_SUPER_EVO)
+            else if (this._mTempState == VIEWSTATES.IN_SUPER_EVO)
             {
                 this.EaseEffect(this.SuperEVO.gameObject, this.petBoxView.gameObject);
                 this.FreshPetBoxNumberUI();
                 this.uiCtrl.showRankButton(false);
                 this.uiCtrl.Title_Cur2Sub();
-                this.mGameState = TALVENOPart2Controller.VIEWSTATES.IN_SUPER_EVO;
+                this.mGameState = VIEWSTATES.IN_SUPER_EVO;
             }
         }
-        else if (this.mGameState == TALVENOPart2Controller.VIEWSTATES.IN_MERGE_2)
+        else if (this.mGameState == VIEWSTATES.IN_MERGE_2)
         {
             this.petBoxView.SetBoxType(TALVENOPetBoxController.BOX_TYPE.MERGE_TYPE);
             this.EaseEffect(this.petBoxView.gameObject, this.mergeView.gameObject);
@@ -1375,45 +1375,45 @@ public partial class TALVENOPart2Controller : TALVENOPartBaseController
             this.mergeView.didHiddenView();
             this.uiCtrl.Title_Cur2Sub();
             this.uiCtrl.showRankButton(true);
-            this.mGameState = TALVENOPart2Controller.VIEWSTATES.IN_PETBOX;
-            this._mTempState = TALVENOPart2Controller.VIEWSTATES.IN_MERGE_1;
+            this.mGameState = VIEWSTATES.IN_PETBOX;
+            this._mTempState = VIEWSTATES.IN_MERGE_1;
         }
-        else if (this.mGameState == TALVENOPart2Controller.VIEWSTATES.IN_EVO2)
+        else if (this.mGameState == VIEWSTATES.IN_EVO2)
         {
             this.EaseEffect(this.petBoxView.gameObject, this.evlView.gameObject);
             this.evlView.didHiddenView();
-            this.mGameState = TALVENOPart2Controller.VIEWSTATES.IN_PETBOX;
+            this.mGameState = VIEWSTATES.IN_PETBOX;
             this.uiCtrl.Title_Cur2Sub();
             this.uiCtrl.showRankButton(true);
         }
-        else if (this.mGameState == TALVENOPart2Controller.VIEWSTATES.IN_SKILL2)
+        else if (this.mGameState == VIEWSTATES.IN_SKILL2)
         {
             this.petBoxView.SetBoxType(TALVENOPetBoxController.BOX_TYPE.SKILL1_TYPE);
             this.EaseEffect(this.petBoxView.gameObject, this.uiSkillView.gameObject);
             this.FreshPetBoxNumberUI();
-            this.mGameState = TALVENOPart2Controller.VIEWSTATES.IN_PETBOX;
-            this._mTempState = TALVENOPart2Controller.VIEWSTATES.IN_SKILL1;
+            this.mGameState = VIEWSTATES.IN_PETBOX;
+            this._mTempState = VIEWSTATES.IN_SKILL1;
             this.uiCtrl.Title_Cur2Sub();
             this.uiCtrl.showRankButton(true);
         }
-        else if (this.mGameState == TALVENOPart2Controller.VIEWSTATES.IN_LOOK)
+        else if (this.mGameState == VIEWSTATES.IN_LOOK)
         {
             TALVENO.Log("===onBack===" + this._mTempState);
             this.HiddenPetInfoView();
-            if (this._mTempState == TALVENOPart2Controller.VIEWSTATES.IN_EVO2)
+            if (this._mTempState == VIEWSTATES.IN_EVO2)
             {
                 this.uiCtrl.ObjectEaseDelay(this.evlView.gameObject, base.transform.position + this.v3_InLocalPos, 0.2f);
                 this.evlView.ShowOneViewCurPet();
-                this.mGameState = TALVENOPart2Controller.VIEWSTATES.IN_EVO1;
+                this.mGameState = VIEWSTATES.IN_EVO1;
             }
             else
             {
                 this.uiCtrl.ObjectEaseDelay(this.petBoxView.gameObject, base.transform.position + this.v3_InLocalPos, 0.2f);
-                this.mGameState = TALVENOPart2Controller.VIEWSTATES.IN_PETBOX;
+                this.mGameState = VIEWSTATES.IN_PETBOX;
             }
             // After viewing a pet that came from the team flow, this blocks button clicks until
             // another path turns them back on.
-            if (this._mTempState == TALVENOPart2Controller.VIEWSTATES.IN_TEAM)
+            if (this._mTempState == VIEWSTATES.IN_TEAM)
             {
                 this.uiCtrl.bCanClickButtons = false;
             }
@@ -1423,7 +1423,7 @@ public partial class TALVENOPart2Controller : TALVENOPartBaseController
             this.uiCtrl.showRankButton(true);
             this.uiCtrl.Title_Cur2Sub();
         }
-        else if (this.mGameState == TALVENOPart2Controller.VIEWSTATES.IN_SUPER_EVO)
+        else if (this.mGameState == VIEWSTATES.IN_SUPER_EVO)
         {
             // SuperEVO.onBack() returns false when it handled the back press itself, for example
             // on an inner page. In that case this controller leaves its state alone.
@@ -1439,17 +1439,17 @@ public partial class TALVENOPart2Controller : TALVENOPartBaseController
                 this.FreshPetBoxNumberUI();
                 this.uiCtrl.bCanClickButtons = true;
                 this.uiCtrl.Title_Cur2Super();
-                this.mGameState = TALVENOPart2Controller.VIEWSTATES.IN_MENU;
+                this.mGameState = VIEWSTATES.IN_MENU;
             }
         }
-        else if (this.mGameState == TALVENOPart2Controller.VIEWSTATES.IN_LOOK1)
+        else if (this.mGameState == VIEWSTATES.IN_LOOK1)
         {
             ShowOne.soInstance.DeleteShowOne();
-            if(this._mTempState == TALVENOPart2Controller.VIEWSTATES.IN_EVO2)
+            if(this._mTempState == VIEWSTATES.IN_EVO2)
             {
                 this.EaseEffect(this.evlView.gameObject, this.petDataInfoView.gameObject);
-                this.mGameState = TALVENOPart2Controller.VIEWSTATES.IN_EVO2;
-                this._mTempState = TALVENOPart2Controller.VIEWSTATES.IN_EVO1;
+                this.mGameState = VIEWSTATES.IN_EVO2;
+                this._mTempState = VIEWSTATES.IN_EVO1;
             }
             this.evlView.ShowOneView();
             this.uiCtrl.SetBackgroundActive(true, 0.3f);

@@ -46,7 +46,7 @@ public class TALVENOPart3Controller : TALVENOPartBaseController {
     public bool bFirstTehui = false;
 
 	private bool bCreate = false;
-	private ScrollList menuList = new ScrollList();
+	private TALVENOScrollView menuList = new TALVENOScrollView();
 	GameObject objlist;
 
 	TALVENOBuyBookShopView _buyBookShopView;
@@ -469,7 +469,7 @@ public class TALVENOPart3Controller : TALVENOPartBaseController {
 				if (!bCreate) {
 					string path = "Pack/QG/";
 					objlist = (GameObject)Instantiate(PrefabLoader.getPrefab(path + "part2", LoadType.GAMEOBJECT));
-					menuList = objlist.transform.GetChild(0).GetComponent<ScrollList>();
+					menuList = objlist.transform.GetChild(0).GetComponent<TALVENOScrollView>();
 					menuList.transform.parent.parent = this.gameObject.transform;
 
 					// Slot 0 is left empty and the VIP shop goes in slot 1. Fourteen filler items

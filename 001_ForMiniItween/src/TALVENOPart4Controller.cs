@@ -2,7 +2,6 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
-using JsonFx.Json;
 
 public class TALVENOPart4Controller : TALVENOPartBaseController {
     const int BOX_NOT_ENOUGH = 1;
@@ -10,7 +9,7 @@ public class TALVENOPart4Controller : TALVENOPartBaseController {
     
     GameObject TempCollider;
     #region elements
-    public ScrollList menuList = null;
+    public TALVENOScrollView menuList = null;
     public SQYUIController uiCtrl = null;
 
     public static TALVENOPart4Controller Instance;
@@ -494,7 +493,7 @@ public class TALVENOPart4Controller : TALVENOPartBaseController {
         if (!bCraete)
         {
             GameObject obj = (GameObject)Instantiate(PartItem);
-            menuList = obj.transform.GetChild(0).GetComponent<ScrollList>();
+            menuList = obj.transform.GetChild(0).GetComponent<TALVENOScrollView>();
             menuList.transform.parent.parent = gameObject.transform;
             Debug.LogError(" onBtnRank555");
             scriptLottery = menuList.gameObject.AddComponent<Lottery>();
@@ -875,8 +874,8 @@ public class TALVENOPart4Controller : TALVENOPartBaseController {
 	                case P4_Menus.DailyEgg:
 	                     Debug.LogError("lottery onclick");
 				        GameObject  obj = (GameObject) Instantiate( PartItem);
-				        // To ScrollList Part Button
-				        menuList = obj.transform.GetChild(0).GetComponent<ScrollList>();
+				        // To TALVENOScrollView Part Button
+				        menuList = obj.transform.GetChild(0).GetComponent<TALVENOScrollView>();
 				        menuList.transform.parent.parent = gameObject.transform;
 				        Debug.LogError(" onBtnRank555");
 				        scriptLottery = menuList.gameObject.AddComponent<Lottery>();

@@ -3,16 +3,14 @@ using UnityEngine;
 using System.Collections;
 using System.Collections.Generic;
 using System.Security.Cryptography;
-using QUANOVIK;
 using JsonFx.Json;
 using System.IO;
-using pbZhenshengEgg;
 
 public class TALVENOPart6Controller : TALVENOPartBaseController
 {
     #region  ////////////常规选择 1 //////////////// 
     public SQYUIController uiCtrl;
-    private ScrollList[] menuList = new ScrollList[19];
+    private TALVENOScrollView[] menuList = new TALVENOScrollView[19];
     public GameObject Item;
     public GameObject TexItem;
     public GameObject RewardItem;
@@ -1563,7 +1561,7 @@ public class TALVENOPart6Controller : TALVENOPartBaseController
         {
             GameObject prefabtemp = (GameObject)Instantiate(PartItem);
             prefabtemp.transform.parent = gameObject.transform;
-            ScrollList sls = prefabtemp.transform.GetChild(0).GetComponent<ScrollList>();
+            TALVENOScrollView sls = prefabtemp.transform.GetChild(0).GetComponent<TALVENOScrollView>();
             menuList[0] = sls;
             int i;
             if (mAndroidPrefs != null)

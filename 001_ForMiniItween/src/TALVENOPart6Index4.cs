@@ -4,7 +4,6 @@ using System.IO;
 using System.Linq;
 using JsonFx.Json;
 using UnityEngine;
-using UnityEngine.UI;
 
 
 /// <summary>

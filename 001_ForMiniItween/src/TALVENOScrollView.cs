@@ -2,6 +2,7 @@ using UnityEngine;
 using System.Collections;
 using System.Collections.Generic;
 using ForMiniItween;
+using ForMDSQYTextDrag;
 
 /// <summary>
 /// Vertical grid scroller: cells are pulled from csDelegate by index, only visible rows plus one
@@ -45,6 +46,21 @@ public class TALVENOScrollView : RedUILisener
 	#region csDelegate
 
 	public TALVENOScrollDelegate csDelegate = null;
+	public delegate void OnTapDelegate(int index);
+	/// <summary>Index handlers of the lists filled with AddScrollItem instead of csDelegate.</summary>
+	public OnTapDelegate myOnTapDeletate;
+	public OnTapDelegate myOnHoldDelegate;
+
+	public void ResumeDelegate()
+	{
+		myOnTapDeletate = null;
+		myOnHoldDelegate = null;
+	}
+
+	public int GetScrollListCount()
+	{
+		return list_ScrollItem.Count;
+	}
 
 	#endregion
 
@@ -60,7 +76,7 @@ public class TALVENOScrollView : RedUILisener
 	public float f_HangSpace = 0.2f;
 	public float f_EndSpace = 0.5f;
 	public Color itemColor;
-	public ProcessBar processBar = null;
+	public BanProcessBar processBar = null;
 	public bool b_drawGizmos = true;
 	public Color gizmosColor = Color.red;
 	#endregion
@@ -136,7 +152,7 @@ public class TALVENOScrollView : RedUILisener
 	#region 采样
 
 	int i_TakeSampleCount = 5;
-	List<ScrollPosRecorder> list_ScrollPosRecorder = new List<ScrollPosRecorder>();
+	List<MDScrollPosRecorder> list_ScrollPosRecorder = new List<MDScrollPosRecorder>();
 
 	#endregion
 
@@ -666,7 +682,7 @@ public class TALVENOScrollView : RedUILisener
 		myState = State.Drag;
 		v3_StartMousePos = mousePosition;
 		list_ScrollPosRecorder.Clear();
-		list_ScrollPosRecorder.Add(new ScrollPosRecorder(f_Offset,Time.deltaTime));
+		list_ScrollPosRecorder.Add(new MDScrollPosRecorder(f_Offset,Time.deltaTime));
 	}
 	#endregion
 
@@ -686,7 +702,11 @@ public class TALVENOScrollView : RedUILisener
 				Music.St_Self.PlayButtonSound(Button.ButtonSoundType.Yes);
 			}
 			TALVENOScrollViewCell cell = null;
-			if(dic_ScrollCells.TryGetValue(i_ClickIndex ,out cell))
+			if(myOnTapDeletate != null)
+			{
+				myOnTapDeletate(i_ClickIndex);
+			}
+			else if(dic_ScrollCells.TryGetValue(i_ClickIndex ,out cell))
 			{
 				csDelegate.selectScrollViewCellAndIndex(cell,i_ClickIndex);
 			}
@@ -736,9 +756,9 @@ public class TALVENOScrollView : RedUILisener
 			{
 				list_ScrollPosRecorder.RemoveAt(0);
 			}	
-			list_ScrollPosRecorder.Add(new ScrollPosRecorder(f_NewOffset,Time.deltaTime));
+			list_ScrollPosRecorder.Add(new MDScrollPosRecorder(f_NewOffset,Time.deltaTime));
 			float f_DisTime = 0;
-			foreach(ScrollPosRecorder recorder in list_ScrollPosRecorder)
+			foreach(MDScrollPosRecorder recorder in list_ScrollPosRecorder)
 			{
 				f_DisTime += recorder.f_DeltaTime;
 			}
@@ -768,6 +788,12 @@ public class TALVENOScrollView : RedUILisener
 		TALVENOScrollViewCell cell = null;
 		// Long press fires once: i_ClickIndex is cleared so the later release cannot also count as
 		// a tap.
+		if(i_ClickIndex != -1 && !b_DraggedBig && (Time.time - f_PressStartTime )>= F_HoldDownTime && myOnHoldDelegate != null)
+		{
+			myOnHoldDelegate(i_ClickIndex);
+			RedUICamera.St_Self.RemoveCurListener();
+			i_ClickIndex =-1;
+		}
 		if(i_ClickIndex != -1 && !b_DraggedBig && (Time.time - f_PressStartTime )>= F_HoldDownTime && dic_ScrollCells.TryGetValue(i_ClickIndex,out cell))
 		{
 			csDelegate.holdScrollViewCellAndIndex(cell,i_ClickIndex);
@@ -789,7 +815,7 @@ public class TALVENOScrollView : RedUILisener
 			{
 				list_ScrollPosRecorder.RemoveAt(0);
 			}	
-			list_ScrollPosRecorder.Add(new ScrollPosRecorder(f_NewOffset,Time.deltaTime));
+			list_ScrollPosRecorder.Add(new MDScrollPosRecorder(f_NewOffset,Time.deltaTime));
 		}
 	}
 	#endregion

@@ -37,25 +37,25 @@ public class TaskTrigger
 			int requestType=request.Act;
 			switch(requestType)
 			{
-			case RequestType.BUY_COIN:
-			case RequestType.PETLVLUPREQUEST:
-			case RequestType.PETEVOLUTIONREQUEST:
+			case (int)RequestType.BUY_COIN:
+			case (int)RequestType.PETLVLUPREQUEST:
+			case (int)RequestType.PETEVOLUTIONREQUEST:
 				handleCommonTask(request);
 				break;
 
-			case RequestType.FDLOTTERY:
-			case RequestType.STONELOTTERY:
+			case (int)RequestType.FDLOTTERY:
+			case (int)RequestType.STONELOTTERY:
 				handleLottery(request);
 				break;
 
-			case RequestType.WINBATTLEREQUEST:
-			case RequestType.PETSMASH:
+			case (int)RequestType.WINBATTLEREQUEST:
+			case (int)RequestType.PETSMASH:
 				handleSubDungeons(request);
 				break;
-            case RequestType.APPLYFRIENDREQUEST:
+            case (int)RequestType.APPLYFRIENDREQUEST:
                 handleAddNewFriend(request);
                 break;
-            case RequestType.LOGINREQUEST:
+            case (int)RequestType.LOGINREQUEST:
                 handleCommonTask(request);
                 break;
 
@@ -110,7 +110,7 @@ public class TaskTrigger
 	private void handleSubDungeons(Request request)
 	{
         // Both wins and smashes are looked up under the WINBATTLEREQUEST act.
-        int actId = RequestType.WINBATTLEREQUEST;
+        int actId = (int)RequestType.WINBATTLEREQUEST;
 		string jsonParam=request.paramToJson();
 		WinBattleParam param=JsonReader.Deserialize<WinBattleParam>(jsonParam);
 		List<SimpleTask> tmpList=null;

@@ -1,4 +1,3 @@
-using UnityEngine;
 
 /// <summary>
 /// Task type codes held in TaskData.tasktype and compared with the value from Convert.
@@ -39,7 +38,7 @@ public class TaskType
 			lottertType=STONE12LOTTERY;
 		}else if("12FdEgg"==param)
 		{
-			lottertType=AGREEFRIEND;
+			lottertType=FD12LOTTERY;
 		}else if("free"==param)
 		{
 			lottertType=STONELOTTERY;

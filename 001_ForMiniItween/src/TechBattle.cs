@@ -1,8 +1,5 @@
 using System;
 using System.Collections.Generic;
-using UnityEngine;
-using MsgSerializer;
-using GameLogic;
 public class TechBattle
 {
 	private int WaveTh;
@@ -222,7 +219,7 @@ public class TechBattle
         _battlephase = TechBattleInitData.BATTLE_PHASE.BATTLE_PHASE_END;
 		// Unregistering needs the same delegate instance that stateInit registered, so this must
 		// run before clearMemory nulls it.
-		_eventCenter.unRegisterEvent( DelegateType.UI_DELEGATE, EventType.EventReceiver.BATTLE, userInputDelegate);
+		_eventCenter.unRegisterEvent( DelegateType.UI_DELEGATE, EventReceiver.BATTLE, userInputDelegate);
         clearMemory();
     }
 	
@@ -329,7 +326,7 @@ public class TechBattle
         // A new delegate is created on every init. The matching unregister in Destory uses
         // whichever one is stored last.
         userInputDelegate = new NotifyUserInputDelegate(ui_Action);
-        _eventCenter.registerEvent(DelegateType.UI_DELEGATE, EventType.EventReceiver.BATTLE, userInputDelegate);
+        _eventCenter.registerEvent(DelegateType.UI_DELEGATE, EventReceiver.BATTLE, userInputDelegate);
 	}
 /// <summary>
 /// 战斗准备

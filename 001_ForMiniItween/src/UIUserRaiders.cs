@@ -225,7 +225,7 @@ public class UserRaidersItem : MonoBehaviour
 /// </summary>
 public class UserRaidersManager : MonoBehaviour
 {
-    public ScrollList scroll;
+    public TALVENOScrollView scroll;
     private EUserRaidersMode mode;
     protected int DungeonsID { get; set; }
     private ChallengeTeam team;
@@ -237,7 +237,7 @@ public class UserRaidersManager : MonoBehaviour
     {
         _instance = this;
 
-        scroll.myOnTapDeletate += new ScrollList.OnTapDelegate(ClickedItem);
+        scroll.myOnTapDeletate += new TALVENOScrollView.OnTapDelegate(ClickedItem);
     }
     
     /// <summary>

@@ -1,4 +1,3 @@
-using UnityEngine;
 
 /// <summary>
 /// Stat snapshot of one pet; each instance receives a process-wide sequential battle index.

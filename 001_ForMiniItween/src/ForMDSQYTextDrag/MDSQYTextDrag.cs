@@ -33,7 +33,7 @@ public class MDSQYTextDrag : RedUILisener
 		Inertia = 3,
 	}
 
-	public ProcessBar processBar;
+	public BanProcessBar processBar;
 	public GameObject objProcessBar;
 	
 	private REDTextView textView;

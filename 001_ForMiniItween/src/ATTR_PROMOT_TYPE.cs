@@ -1,0 +1,7 @@
+// Stat raised by a negative skill (effect.parameter.ability), in Measurements order.
+public enum ATTR_PROMOT_TYPE
+{
+    ATTACK = 2,
+    RECO = 3,
+    SPEED = 5,
+}

@@ -1,0 +1,5 @@
+// Kind of a passive buff (effect.parameter.ability).
+public enum BufType
+{
+    angry = 1,
+}

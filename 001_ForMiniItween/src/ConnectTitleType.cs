@@ -1,0 +1,7 @@
+/// <summary>
+/// Title shown above the connecting message (NONE: the message alone).
+/// </summary>
+public enum ConnectTitleType
+{
+    NONE
+}

@@ -1,0 +1,7 @@
+// One row of the PetInfo table as the encyclopedia reads it.
+
+public class PetIllustrationsData
+{
+    public int number;
+    public string describe;
+}

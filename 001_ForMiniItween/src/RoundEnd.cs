@@ -1,0 +1,8 @@
+// End of a battle round.
+
+public class RoundEnd : BaseParameter
+{
+    public RoundEnd() : base(OP_ROUND_END)
+    {
+    }
+}

@@ -1,0 +1,9 @@
+// Extra damage done by a skill, with the pets it hit.
+
+public class SkillDamage : EnemyCastSkill
+{
+    public float arg1;
+    public SkillDamage(int op) : base(op)
+    {
+    }
+}

@@ -1,0 +1,103 @@
+using UnityEngine;
+
+/// <summary>
+/// Shorthands of the TALVENO screens: strings of the strings table with their "#" filled in, the
+/// screens' prefabs (by language or not), logging and analytics events.
+/// </summary>
+public static class TALVENO
+{
+    private const string PREFAB_FOLDER = "Pack/TALVENOResources/";
+    private const string LOCAL_PREFAB_FOLDER = "UnPack/TALVENOResources/";
+
+    public static void Log(object message)
+    {
+        Debug.Log(message);
+    }
+
+    public static void LogWarning(object message)
+    {
+        Debug.LogWarning(message);
+    }
+
+    /// <summary>
+    /// Records an analytics event (no analytics service here: the event goes to the log).
+    /// </summary>
+    public static void logEvent(string eventName)
+    {
+        Debug.Log("event " + eventName);
+    }
+
+    /// <summary>
+    /// String id with its "#" replaced by value.
+    /// </summary>
+    public static string Replace(int id, object value)
+    {
+        return StringsController.GetString(id).Replace("#", System.Convert.ToString(value));
+    }
+
+    /// <summary>
+    /// The first argument (a string id) with each "#" in turn replaced by the next arguments.
+    /// </summary>
+    public static string YEString(params object[] args)
+    {
+        string text = toText(args[0]);
+        for (int i = 1; i < args.Length; i++)
+        {
+            int at = text.IndexOf('#');
+            if (at < 0)
+            {
+                break;
+            }
+            text = text.Substring(0, at) + System.Convert.ToString(args[i]) + text.Substring(at + 1);
+        }
+        return text;
+    }
+
+    /// <summary>
+    /// Each argument as text: ids from the strings table, strings as they are (alert view
+    /// message and button titles).
+    /// </summary>
+    public static string[] YEStrings(params object[] args)
+    {
+        string[] texts = new string[args.Length];
+        for (int i = 0; i < args.Length; i++)
+        {
+            texts[i] = toText(args[i]);
+        }
+        return texts;
+    }
+
+    public static Object YEObject(string name)
+    {
+        return Resources.Load(languageFolder() + PREFAB_FOLDER + name);
+    }
+
+    public static Object YELocalObject(string name)
+    {
+        return Resources.Load(languageFolder() + LOCAL_PREFAB_FOLDER + name);
+    }
+
+    public static Object YENotLanguageObj(string name)
+    {
+        return Resources.Load(PREFAB_FOLDER + name);
+    }
+
+    public static Object YENotLanguageLocalObj(string name)
+    {
+        return Resources.Load(LOCAL_PREFAB_FOLDER + name);
+    }
+
+    private static string toText(object value)
+    {
+        if (value is int)
+        {
+            return StringsController.GetString((int)value);
+        }
+        return System.Convert.ToString(value);
+    }
+
+    private static string languageFolder()
+    {
+        return PlayerPrefs.GetString("Language") == "Japanese" ? "JP/" : "US/";
+    }
+}

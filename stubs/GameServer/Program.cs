@@ -1,0 +1,50 @@
+// Stand-in for the game's server: command line start (port, data tables folder).
+using System;
+using System.IO;
+using System.Threading;
+
+namespace GameServer
+{
+    public static class Program
+    {
+        public const int DEFAULT_PORT = 8800;
+
+        /// <summary>
+        /// GameServer [--port N] [--data DIR]. DIR is the game's AssetText folder; by default the one
+        /// of this repository, found from the working folder upwards.
+        /// </summary>
+        public static int Main(string[] args)
+        {
+            int port = DEFAULT_PORT;
+            string data = null;
+            for (int i = 0; i + 1 < args.Length; i += 2)
+            {
+                if (args[i] == "--port")
+                {
+                    port = int.Parse(args[i + 1]);
+                }
+                else if (args[i] == "--data")
+                {
+                    data = args[i + 1];
+                }
+                else
+                {
+                    Console.Error.WriteLine("usage: GameServer [--port N] [--data DIR]");
+                    return 2;
+                }
+            }
+            if (data == null)
+            {
+                data = Tables.FindDefaultFolder(Directory.GetCurrentDirectory());
+            }
+            Server server = new Server(port, Tables.Load(data));
+            server.Start();
+            Console.WriteLine("game server stand-in on " + server.Url + " (tables: " + data + ")");
+            ManualResetEvent stop = new ManualResetEvent(false);
+            Console.CancelKeyPress += (sender, e) => { e.Cancel = true; stop.Set(); };
+            stop.WaitOne();
+            server.Stop();
+            return 0;
+        }
+    }
+}

@@ -1,0 +1,124 @@
+// Stand-in for Unity's UnityEngine.Component (engine not available here).
+using System;
+
+namespace UnityEngine
+{
+    public class Component : Object
+    {
+        private GameObject owner;
+
+        internal void Attach(GameObject go)
+        {
+            owner = go;
+        }
+
+        public GameObject gameObject
+        {
+            get { return owner; }
+        }
+
+        public Transform transform
+        {
+            get { return owner.transform; }
+        }
+
+        public override string name
+        {
+            get { return owner.name; }
+            set { owner.name = value; }
+        }
+
+        // Unity 4's obsolete flag on components: that of the object.
+        public bool active
+        {
+            get { return owner.active; }
+            set { owner.active = value; }
+        }
+
+        public string tag
+        {
+            get { return owner.tag; }
+            set { owner.tag = value; }
+        }
+
+        public Renderer renderer
+        {
+            get { return owner.renderer; }
+        }
+
+        public Collider collider
+        {
+            get { return owner.collider; }
+        }
+
+        public Camera camera
+        {
+            get { return owner.camera; }
+        }
+
+        public Animation animation
+        {
+            get { return owner.animation; }
+        }
+
+        public AudioSource audio
+        {
+            get { return owner.audio; }
+        }
+
+        public ParticleSystem particleSystem
+        {
+            get { return owner.particleSystem; }
+        }
+
+        public T GetComponent<T>()
+        {
+            return owner.GetComponent<T>();
+        }
+
+        public Component GetComponent(Type type)
+        {
+            return owner.GetComponent(type);
+        }
+
+        public T[] GetComponentsInChildren<T>()
+        {
+            return owner.GetComponentsInChildren<T>();
+        }
+
+        public T[] GetComponentsInChildren<T>(bool includeInactive)
+        {
+            return owner.GetComponentsInChildren<T>(includeInactive);
+        }
+
+        public void SendMessage(string methodName)
+        {
+            owner.SendMessage(methodName);
+        }
+
+        public void SendMessage(string methodName, SendMessageOptions options)
+        {
+            owner.SendMessage(methodName, options);
+        }
+
+        public void SendMessage(string methodName, object value)
+        {
+            owner.SendMessage(methodName, value);
+        }
+
+        public void SendMessage(string methodName, object value, SendMessageOptions options)
+        {
+            owner.SendMessage(methodName, value, options);
+        }
+
+        // Destroying a component takes it off its object; destroying a Transform ends the object.
+        internal override void DestroyNow()
+        {
+            if (owner != null)
+            {
+                owner.components.Remove(this);
+            }
+            destroyed = true;
+        }
+    }
+}

@@ -1,0 +1,71 @@
+// Stand-in for the Unity player loop (engine not available here): what a host program drives.
+
+namespace UnityEngine
+{
+    public static class EngineHost
+    {
+        internal static bool inFrame;
+        internal static bool atEndOfFrame;
+
+        // Folder that Resources.Load reads (a file named after the path, any extension).
+        public static string ResourcesPath { get; set; }
+
+        // Folder of the PlayerPrefs file; also Application.dataPath.
+        public static string DataPath { get; set; }
+
+        // Told the scene name after a scene load has ended the old scene's objects; the host then
+        // creates the new scene's root objects.
+        public static event System.Action<string> SceneLoadRequested;
+
+        // Told when the game calls Application.Quit.
+        public static event System.Action QuitRequested;
+
+        // One frame: pending Start, Update, coroutines, Invoke, LateUpdate, end-of-frame coroutines,
+        // the destroys that are due, then a requested scene load.
+        public static void Frame(float deltaTime)
+        {
+            Time.Advance(deltaTime);
+            inFrame = true;
+            atEndOfFrame = false;
+            MonoBehaviour.RunStarts();
+            MonoBehaviour.RunUpdates("Update");
+            Coroutine.RunDue(false);
+            MonoBehaviour.RunInvokes();
+            MonoBehaviour.RunUpdates("LateUpdate");
+            atEndOfFrame = true;
+            Coroutine.RunDue(true);
+            Object.RunPendingDestroys(false);
+            inFrame = false;
+            Application.RunPendingLoad();
+        }
+
+        // Destroys every object and clears time, coroutines, invokes and the PlayerPrefs cache (for tests).
+        public static void Reset()
+        {
+            Object.RunPendingDestroys(true);
+            GameObject.DestroySceneObjects(true);
+            Coroutine.ClearAll();
+            MonoBehaviour.ClearAll();
+            Resources.ClearCache();
+            Application.Clear();
+            PlayerPrefs.ClearCache();
+            Time.Clear();
+        }
+
+        internal static void RaiseSceneLoad(string levelName)
+        {
+            if (SceneLoadRequested != null)
+            {
+                SceneLoadRequested(levelName);
+            }
+        }
+
+        internal static void RaiseQuit()
+        {
+            if (QuitRequested != null)
+            {
+                QuitRequested();
+            }
+        }
+    }
+}
