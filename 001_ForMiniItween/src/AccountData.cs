@@ -15,6 +15,7 @@ public class AccountData
     public int PlatformType;
     public string AccountUniqueId;
     public bool hasBind;
+    public int hasPushTokenSent;
 
     public AccountData()
     {

@@ -44,7 +44,7 @@ public class HandleNetwork : MonoBehaviour {
 		self = this;
 		_eventcenter = onApplicationLaunched.eventCenter;
 		httpResponseDelegate = new NotifyHttpResponseDelegate(http_OnReceive);
-		_eventcenter.registerEvent(DelegateType.HTTP_DELEGATE, EventReceiver.EXCEPTION, (EventListener)httpResponseDelegate); 
+		_eventcenter.registerEvent(DelegateType.HTTP_DELEGATE, EventReceiver.EXCEPTION, httpResponseDelegate); 
 	}
 
 	private void http_OnReceive(Response response)

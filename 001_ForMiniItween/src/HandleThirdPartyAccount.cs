@@ -129,7 +129,7 @@ public class HandleThirdPartyAccount : MonoBehaviour, ShowNetWorkErrorDelegate
 			EventCenter _EventCenter = onApplicationLaunched.eventCenter;
 			// Must use the same event key, BINDFINISH, that RegAppStore registered with, or the
 			// listener stays registered.
-			_EventCenter.unRegisterEvent(DelegateType.HTTP_DELEGATE,EventReceiver.BINDFINISH , (EventListener)httpResponseDelegate);
+			_EventCenter.unRegisterEvent(DelegateType.HTTP_DELEGATE,EventReceiver.BINDFINISH , httpResponseDelegate);
 		}
 	}
 	#endregion
@@ -140,7 +140,7 @@ public class HandleThirdPartyAccount : MonoBehaviour, ShowNetWorkErrorDelegate
 	{
 		 EventCenter _EventCenter = onApplicationLaunched.eventCenter;
 		httpResponseDelegate = new NotifyHttpResponseDelegate(http_OnReceive);
-		 _EventCenter.registerEvent(DelegateType.HTTP_DELEGATE, EventReceiver.BINDFINISH, (EventListener)httpResponseDelegate); 	
+		 _EventCenter.registerEvent(DelegateType.HTTP_DELEGATE, EventReceiver.BINDFINISH, httpResponseDelegate); 	
 	}
 
 

@@ -806,7 +806,7 @@ public partial class Pet : PetBasicData, ICloneable, System.IComparable
             bool tempCri = false;//暴击
             float attack = processAttack(selfTeam, this, BattleUtility.getSelfDeadCount(selfTeam), ref attackInfo, ref tempCri, false);
             attack = attack * sfet.parameter.percent * 0.01f;//有攻击判定
-            if (sfet.parameter.type != (int)Property_Type.None)
+            if (sfet.parameter.type != (int)Property_Type.NONE)
             {
                 attribute = sfet.parameter.type;
             }
@@ -852,7 +852,7 @@ public partial class Pet : PetBasicData, ICloneable, System.IComparable
             bool tempCri = false;//暴击
             //附加攻击为固定值
             float attack = processAttack(selfTeam, this, BattleUtility.getSelfDeadCount(selfTeam), ref attackInfo, ref tempCri, false) * sfet.parameter.percent * 0.01f + sfet.parameter.percent1;
-            if (sfet.parameter.type != (int)Property_Type.None)
+            if (sfet.parameter.type != (int)Property_Type.NONE)
             {
                 attribute = sfet.parameter.type;
             }

@@ -17,6 +17,8 @@ public class PetTeam : ICloneable
     //members by slot (null for an empty slot), then the aim pet once generateTeamData ran
     public List<Pet> team = new List<Pet>();
     public int currentTeamOverload;
+    /// <summary>The team's score (PVP rank beads); TechBattle turns it into an attack bonus.</summary>
+    public int trick_point;
 
     private Pet aimPet;
     private Dictionary<int, Dgift> teamGifts = new Dictionary<int, Dgift>();
@@ -277,7 +279,7 @@ public class PetTeam : ICloneable
         int i = 0;
         foreach (OneRound round in resp.rounds)
         {
-            if (i++ == wave)
+            if (++i == wave)
             {
                 onApplicationLaunched.petController.CopyTeam(0, round, enemy.team, false);
                 break;

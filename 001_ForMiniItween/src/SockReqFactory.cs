@@ -40,6 +40,46 @@ public class SockReqFactory
         return login;
     }
 
+    public SFS.Proto.AutoMatch AutoMatchGenerate(int mode, int count)
+    {
+        SFS.Proto.AutoMatch match = new SFS.Proto.AutoMatch();
+        match.mode = mode;
+        match.count = count;
+        return match;
+    }
+
+    public SFS.Proto.JoinRoom RoomIDGenerate(long roomID)
+    {
+        SFS.Proto.JoinRoom room = new SFS.Proto.JoinRoom();
+        room.roomID = roomID;
+        return room;
+    }
+
+    /// <summary>
+    /// The player's team for a match: the player, the helper's pet (aim), the leader and the
+    /// members that are there (empty slots are left out).
+    /// </summary>
+    public SFS.Proto.PvpTeam TeamGenerate(int uid, string name, int level, SFS.Proto.PetInfo aim, SFS.Proto.PetInfo leader, SFS.Proto.PetInfo[] members)
+    {
+        SFS.Proto.PvpTeam team = new SFS.Proto.PvpTeam();
+        team.id = uid;
+        team.name = name;
+        team.level = level;
+        team.aid = aim;
+        team.leader = leader;
+        if (members != null)
+        {
+            foreach (SFS.Proto.PetInfo member in members)
+            {
+                if (member != null)
+                {
+                    team.pets.Add(member);
+                }
+            }
+        }
+        return team;
+    }
+
     public static void writeInt(byte[] buffer, int offset, int value)
     {
         buffer[offset] = (byte)(value >> 24);

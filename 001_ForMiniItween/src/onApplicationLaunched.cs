@@ -101,8 +101,9 @@ public class onApplicationLaunched
         }
         catch (Exception e)
         {
+            //the login screen keeps waiting: nothing to go on with
             Debug.LogError("InitializeFinally failed: " + e);
-            throw;
+            return;
         }
         if (onFinish != null)
         {

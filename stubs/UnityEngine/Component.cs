@@ -35,12 +35,6 @@ namespace UnityEngine
             set { owner.active = value; }
         }
 
-        public string tag
-        {
-            get { return owner.tag; }
-            set { owner.tag = value; }
-        }
-
         public Renderer renderer
         {
             get { return owner.renderer; }
@@ -63,12 +57,12 @@ namespace UnityEngine
 
         public AudioSource audio
         {
-            get { return owner.audio; }
+            get { return owner.GetComponent<AudioSource>(); }
         }
 
         public ParticleSystem particleSystem
         {
-            get { return owner.particleSystem; }
+            get { return owner.GetComponent<ParticleSystem>(); }
         }
 
         public T GetComponent<T>()
@@ -86,29 +80,9 @@ namespace UnityEngine
             return owner.GetComponentsInChildren<T>();
         }
 
-        public T[] GetComponentsInChildren<T>(bool includeInactive)
-        {
-            return owner.GetComponentsInChildren<T>(includeInactive);
-        }
-
-        public void SendMessage(string methodName)
-        {
-            owner.SendMessage(methodName);
-        }
-
         public void SendMessage(string methodName, SendMessageOptions options)
         {
             owner.SendMessage(methodName, options);
-        }
-
-        public void SendMessage(string methodName, object value)
-        {
-            owner.SendMessage(methodName, value);
-        }
-
-        public void SendMessage(string methodName, object value, SendMessageOptions options)
-        {
-            owner.SendMessage(methodName, value, options);
         }
 
         // Destroying a component takes it off its object; destroying a Transform ends the object.

@@ -7,7 +7,7 @@ namespace UnityEngine
     {
         public Material material;
 
-        public Font()
+        internal Font()
         {
             name = "";
             material = new Material(Shader.Find("GUI/Text Shader"));

@@ -1,8 +1,6 @@
 // Stand-in for Unity's UnityEngine.GameObject (engine not available here).
 using System;
-using System.Collections;
 using System.Collections.Generic;
-using System.Reflection;
 using System.Runtime.CompilerServices;
 
 namespace UnityEngine
@@ -92,12 +90,17 @@ namespace UnityEngine
 
         public void SetActiveRecursively(bool state)
         {
+            SetSelfActiveInTree(state);
+            SyncTree();
+        }
+
+        private void SetSelfActiveInTree(bool state)
+        {
             selfActive = state;
             foreach (Transform child in transform.ChildList())
             {
-                child.gameObject.SetActiveRecursively(state);
+                child.gameObject.SetSelfActiveInTree(state);
             }
-            SyncTree();
         }
 
         // Brings every behaviour of this object and its children in line with their active state.
@@ -139,16 +142,6 @@ namespace UnityEngine
         public Animation animation
         {
             get { return GetComponent<Animation>(); }
-        }
-
-        public AudioSource audio
-        {
-            get { return GetComponent<AudioSource>(); }
-        }
-
-        public ParticleSystem particleSystem
-        {
-            get { return GetComponent<ParticleSystem>(); }
         }
 
         public T AddComponent<T>() where T : Component
@@ -256,11 +249,6 @@ namespace UnityEngine
             SendMessage(methodName, null, options);
         }
 
-        public void SendMessage(string methodName, object value)
-        {
-            SendMessage(methodName, value, SendMessageOptions.RequireReceiver);
-        }
-
         public void SendMessage(string methodName, object value, SendMessageOptions options)
         {
             bool received = false;
@@ -337,7 +325,7 @@ namespace UnityEngine
             Transform t = transform;
             foreach (Component c in components.ToArray())
             {
-                if (c != t)
+                if (!ReferenceEquals(c, t))
                 {
                     c.DestroyNow();
                 }
@@ -352,7 +340,7 @@ namespace UnityEngine
         // inside the copied tree are pointed at the copies. 'place' positions the root before anything runs.
         internal GameObject CloneTree(Action<GameObject> place)
         {
-            Dictionary<Object, Object> map = new Dictionary<Object, Object>();
+            Dictionary<Object, Object> map = new Dictionary<Object, Object>(ReferenceEqualityComparer.Instance);
             GameObject root = CopyObjects(map, null);
             root.name = name + "(Clone)";
             foreach (KeyValuePair<Object, Object> pair in map)

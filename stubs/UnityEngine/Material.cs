@@ -18,7 +18,7 @@ namespace UnityEngine
             name = "";
         }
 
-        public Material(Material source)
+        internal Material(Material source)
         {
             shader = source.shader;
             name = source.name;

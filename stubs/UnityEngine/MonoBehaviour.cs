@@ -14,6 +14,7 @@ namespace UnityEngine
         private static readonly List<PendingInvoke> invokes = new List<PendingInvoke>();
         private static readonly Dictionary<string, MethodInfo[]> methodCache = new Dictionary<string, MethodInfo[]>();
 
+        private bool listed;
         private bool awoken;
         private bool onEnableCalled;
         private bool started;
@@ -36,7 +37,7 @@ namespace UnityEngine
                     return false;
                 }
                 GameObject go = gameObject;
-                return go != null && !go.isAsset && !go.building && !go.destroyed && go.activeInHierarchy;
+                return !ReferenceEquals(go, null) && !go.destroyed && !go.isAsset && !go.building && go.activeInHierarchy;
             }
         }
 
@@ -49,8 +50,9 @@ namespace UnityEngine
                 Coroutine.StopAll(this);
                 return;
             }
-            if (!behaviours.Contains(this))
+            if (!listed)
             {
+                listed = true;
                 behaviours.Add(this);
             }
             if (!awoken)
@@ -228,12 +230,8 @@ namespace UnityEngine
             return Coroutine.Start(this, routine);
         }
 
+        // Runs the named method (any visibility); when it returns an IEnumerator, that runs as a coroutine.
         public Coroutine StartCoroutine(string methodName)
-        {
-            return StartCoroutine(methodName, null);
-        }
-
-        public Coroutine StartCoroutine(string methodName, object value)
         {
             object result;
             if (!IsLive)
@@ -241,7 +239,7 @@ namespace UnityEngine
                 Debug.LogError("Coroutine '" + methodName + "' couldn't be started because the game object '" + name + "' is inactive!");
                 return null;
             }
-            if (!TryCall(methodName, value, out result))
+            if (!TryCall(methodName, null, out result))
             {
                 Debug.LogError("Coroutine '" + methodName + "' couldn't be started!");
                 return null;

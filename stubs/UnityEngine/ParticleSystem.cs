@@ -36,7 +36,7 @@ namespace UnityEngine
             }
             if (withChildren)
             {
-                foreach (ParticleSystem child in GetComponentsInChildren<ParticleSystem>(true))
+                foreach (ParticleSystem child in gameObject.GetComponentsInChildren<ParticleSystem>(true))
                 {
                     if (!ReferenceEquals(child, this) && child.IsAlive(false))
                     {

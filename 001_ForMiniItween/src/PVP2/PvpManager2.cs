@@ -5,6 +5,8 @@ using SFS.Proto;
 
 namespace PVP2
 {
+	using PetInfo = SFS.Proto.PetInfo;
+
 	public class PvpManager2:MonoBehaviour
 	{
 		public static PvpManager2 St_Self;

@@ -1,0 +1,4 @@
+// Game class AdjustLocalTime (missing from the first commit; written from its callers).
+public class AdjustLocalTime
+{
+}

@@ -1,0 +1,9 @@
+/// <summary>
+/// AWARD_RESULT: the outcome of a wish; only the status is read here.
+/// </summary>
+public class AwardResultResponse : Response
+{
+    public AwardResultResponse()
+    {
+    }
+}

@@ -1,0 +1,9 @@
+/// <summary>
+/// BLESSING_STATE: the blessing event's state; only the status is read here.
+/// </summary>
+public class BlessingStateResponse : Response
+{
+    public BlessingStateResponse()
+    {
+    }
+}

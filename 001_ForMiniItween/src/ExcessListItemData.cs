@@ -1,0 +1,7 @@
+/// <summary>
+/// One extra activity the server lists as running.
+/// </summary>
+public class ExcessListItemData
+{
+    public EExcessType type;
+}

@@ -1,0 +1,9 @@
+/// <summary>
+/// NEW_LEVEL_REWARD: the level rewards; handed whole to NewLevelRewardManager.
+/// </summary>
+public class NewLevelRewardResponse : Response
+{
+    public NewLevelRewardResponse()
+    {
+    }
+}

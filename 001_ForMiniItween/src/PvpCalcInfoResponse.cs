@@ -1,0 +1,9 @@
+/// <summary>
+/// PVP_CALC_INFO: a ranked PVP result was booked; the screen shows the error or the results.
+/// </summary>
+public class PvpCalcInfoResponse : Response
+{
+    public PvpCalcInfoResponse()
+    {
+    }
+}

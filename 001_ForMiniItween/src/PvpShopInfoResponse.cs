@@ -1,0 +1,9 @@
+/// <summary>
+/// PVP_SHOP_INFO: the PVP shop; only the status is read here.
+/// </summary>
+public class PvpShopInfoResponse : Response
+{
+    public PvpShopInfoResponse()
+    {
+    }
+}

@@ -1,0 +1,11 @@
+/// <summary>
+/// QQDAILY_REWARD: the QQ daily reward state.
+/// </summary>
+public class QQDailyRewardResponse : Response
+{
+    public QQDailyRewardData data;
+
+    public QQDailyRewardResponse()
+    {
+    }
+}

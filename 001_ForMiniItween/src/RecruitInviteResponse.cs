@@ -1,0 +1,9 @@
+/// <summary>
+/// RECRUIT_INVITE: the player's invitation code; only the status is read here.
+/// </summary>
+public class RecruitInviteResponse : Response
+{
+    public RecruitInviteResponse()
+    {
+    }
+}

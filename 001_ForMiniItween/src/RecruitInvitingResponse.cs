@@ -1,0 +1,9 @@
+/// <summary>
+/// RECRUIT_INVITING: the players this one invited; only the status is read here.
+/// </summary>
+public class RecruitInvitingResponse : Response
+{
+    public RecruitInvitingResponse()
+    {
+    }
+}

@@ -1,0 +1,9 @@
+/// <summary>
+/// RECRUIT_STATE: the recruit event's state; only the status is read here.
+/// </summary>
+public class RecruitStateResponse : Response
+{
+    public RecruitStateResponse()
+    {
+    }
+}

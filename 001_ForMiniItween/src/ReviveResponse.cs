@@ -1,0 +1,11 @@
+/// <summary>
+/// REVIVE: the team revived for gems (one entry).
+/// </summary>
+public class ReviveResponse : Response
+{
+    public ReviveData[] data;
+
+    public ReviveResponse()
+    {
+    }
+}

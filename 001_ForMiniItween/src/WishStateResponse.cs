@@ -1,0 +1,9 @@
+/// <summary>
+/// WISH_STATE: the wish event's state; only the status is read here.
+/// </summary>
+public class WishStateResponse : Response
+{
+    public WishStateResponse()
+    {
+    }
+}

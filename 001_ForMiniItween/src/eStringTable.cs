@@ -1,0 +1,7 @@
+/// <summary>
+/// Strings-table ids named by their screen.
+/// </summary>
+public enum eStringTable
+{
+    eStr_Othere_40 = 40,
+}
