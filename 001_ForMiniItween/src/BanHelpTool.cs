@@ -66,7 +66,7 @@ public class BanHelpTool : MonoBehaviour
 	/// </summary>
 	public void SetLayer(int layer)
 	{
-		foreach (Transform t in GetComponentsInChildren<Transform>(true))
+		foreach (Transform t in gameObject.GetComponentsInChildren<Transform>(true))
 		{
 			t.gameObject.layer = layer;
 		}

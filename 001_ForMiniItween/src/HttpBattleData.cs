@@ -12,4 +12,8 @@ public class HttpBattleData
     public int viord;
     public int violent;
     public bool enemyHasSkill;
+    /// <summary>
+    /// The player's stamina after paying for the fight.
+    /// </summary>
+    public int power;
 }

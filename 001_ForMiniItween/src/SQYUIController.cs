@@ -35,17 +35,6 @@ public class SQYUIController : MonoBehaviour
         TB_AddPower = 0,
     }
 
-    /// <summary>
-    /// Title bar: hidden (home screen), the part's own title, or a sub view's title with the back
-    /// button.
-    /// </summary>
-    public enum TITLE_STATE
-    {
-        NONE = 0,
-        SUPER = 1,
-        SUB = 2,
-    }
-
     public delegate void OnBtnRankDelegate();
 
     public const int PART_COUNT = 6;
@@ -74,9 +63,11 @@ public class SQYUIController : MonoBehaviour
     public GameObject go_Background;
     public GameObject go_Bottom;
     public GameObject go_TopInfo;
-    public GameObject go_Title;
-    public GameObject go_BackButton;
-    public GameObject go_RankButton;
+    /// <summary>
+    /// The part's own title (no back button) and a sub view's title (with the back button).
+    /// </summary>
+    public TALVENOBaseTitle cs_SuperTitle;
+    public TALVENOBaseTitle cs_SubTitle;
     public GameObject go_Adventure;
     public GameObject go_NewAdventure;
     public GameObject go_XQButton;
@@ -104,9 +95,14 @@ public class SQYUIController : MonoBehaviour
 
     int curPartIndex = -1;
     int nextPartIndex = -1;
+    /// <summary>
+    /// The title bar on show; null on the home screen, which has none.
+    /// </summary>
+    TALVENOBaseTitle Title_Cur;
     string titleName = string.Empty;
     string rankName = string.Empty;
-    TITLE_STATE titleState = TITLE_STATE.NONE;
+    bool rankShown;
+    bool curTitleActive = true;
     int titlePosition = 0;
 
     public int CurrentPartIndex
@@ -134,9 +130,14 @@ public class SQYUIController : MonoBehaviour
         get { return rankName; }
     }
 
-    public TITLE_STATE TitleState
+    public bool RankShown
     {
-        get { return titleState; }
+        get { return rankShown; }
+    }
+
+    public TALVENOBaseTitle CurrentTitle
+    {
+        get { return Title_Cur; }
     }
 
     public int TitlePosition
@@ -152,9 +153,8 @@ public class SQYUIController : MonoBehaviour
         go_Background = Bar(go_Background, "Background");
         go_Bottom = Bar(go_Bottom, "Bottom");
         go_TopInfo = Bar(go_TopInfo, "TopInfo");
-        go_Title = Bar(go_Title, "Title");
-        go_BackButton = Bar(go_BackButton, "BackButton", go_Title);
-        go_RankButton = Bar(go_RankButton, "RankButton", go_Title);
+        cs_SuperTitle = TitleBar(cs_SuperTitle, "SuperTitle");
+        cs_SubTitle = TitleBar(cs_SubTitle, "SubTitle");
         go_Adventure = Bar(go_Adventure, "Adventure");
         go_NewAdventure = Bar(go_NewAdventure, "NewAdventure", go_Adventure);
         go_XQButton = Bar(go_XQButton, "XQButton", go_TopInfo);
@@ -179,6 +179,15 @@ public class SQYUIController : MonoBehaviour
     GameObject Bar(GameObject go, string name)
     {
         return Bar(go, name, gameObject);
+    }
+
+    TALVENOBaseTitle TitleBar(TALVENOBaseTitle title, string name)
+    {
+        if (title != null)
+        {
+            return title;
+        }
+        return Bar(null, name).AddComponent<TALVENOBaseTitle>();
     }
 
     GameObject Bar(GameObject go, string name, GameObject parent)
@@ -521,37 +530,58 @@ public class SQYUIController : MonoBehaviour
     #region title
     public void Title_Cur2None()
     {
-        titleState = TITLE_STATE.NONE;
-        go_Title.SetActive(false);
+        SetCurTitle(null);
     }
 
     public void Title_Cur2Super()
     {
-        titleState = TITLE_STATE.SUPER;
-        go_Title.SetActive(true);
-        go_BackButton.SetActive(false);
+        SetCurTitle(cs_SuperTitle);
     }
 
     public void Title_Cur2Sub()
     {
-        titleState = TITLE_STATE.SUB;
-        go_Title.SetActive(true);
-        go_BackButton.SetActive(true);
+        SetCurTitle(cs_SubTitle);
     }
 
+    /// <summary>
+    /// The other bar goes; the new one takes the title, the rank button and the place.
+    /// </summary>
+    void SetCurTitle(TALVENOBaseTitle title)
+    {
+        Title_Cur = title;
+        cs_SuperTitle.bActive = title == cs_SuperTitle && curTitleActive;
+        cs_SubTitle.bActive = title == cs_SubTitle && curTitleActive;
+        if (title != null)
+        {
+            title.TitleName = titleName;
+            title.RankName = rankName;
+            title.bRankActive = rankShown;
+            title.transform.localPosition = v3_TitlePositions[titlePosition];
+        }
+    }
+
+    /// <summary>
+    /// Hides the title bar on show (a full-screen view) or shows it again.
+    /// </summary>
     public void SetCurTitleActive(bool active)
     {
-        go_Title.SetActive(active && titleState != TITLE_STATE.NONE);
+        curTitleActive = active;
+        if (Title_Cur != null)
+        {
+            Title_Cur.bActive = active;
+        }
     }
 
     public void Title_Position(int index)
     {
         titlePosition = index;
-        go_Title.transform.localPosition = v3_TitlePositions[index];
+        cs_SuperTitle.transform.localPosition = v3_TitlePositions[index];
+        cs_SubTitle.transform.localPosition = v3_TitlePositions[index];
     }
 
     /// <summary>
-    /// The title of the part on show, with the flip of the title bar.
+    /// The title of the part on show (of the part coming in, during a switch), with the flip of
+    /// the bar.
     /// </summary>
     public void freshCurrentTitleWithHidde()
     {
@@ -574,28 +604,40 @@ public class SQYUIController : MonoBehaviour
     public void SetTitleName(string name, bool withHidde)
     {
         titleName = name == null ? string.Empty : name;
-        if (withHidde)
+        if (Title_Cur != null)
         {
-            Flip(go_Title);
+            Title_Cur.TitleName = titleName;
+            if (withHidde)
+            {
+                Flip(Title_Cur.gameObject);
+            }
         }
     }
 
     public void SetRankName(string name, bool withHidde)
     {
         rankName = name == null ? string.Empty : name;
-        if (withHidde)
+        if (Title_Cur != null)
         {
-            Flip(go_RankButton);
+            Title_Cur.RankName = rankName;
+            if (withHidde)
+            {
+                Flip(Title_Cur.gameObject);
+            }
         }
     }
 
     public void showRankButton(bool show)
     {
-        go_RankButton.SetActive(show);
+        rankShown = show;
+        if (Title_Cur != null)
+        {
+            Title_Cur.bRankActive = show;
+        }
     }
 
     /// <summary>
-    /// Folds the object flat and opens it again, so a new text shows as a turn of the bar.
+    /// Folds the bar flat and opens it again, so a new text shows as a turn of the bar.
     /// </summary>
     void Flip(GameObject go)
     {

@@ -128,4 +128,27 @@ public class DataTablesTests : IClassFixture<TablesFixture>
         Assert.Equal(60, cfg.skillCfg[0][0].triggerRate);
         Assert.Null(AiInsController.getInstance().getAiInsById(77));
     }
+    // Pet box "by attack": strongest first, equal attack in the order the pets were got (smaller id first).
+    [Fact]
+    public void PetBoxSortByAttackPutsStrongestFirstAndKeepsIdOrderOnTies()
+    {
+        PetDataController pets = onApplicationLaunched.petController;
+        Pet weak = pets.generatePetFromNum(11, 1);
+        Pet strongLater = pets.generatePetFromNum(13, 1);
+        Pet strongEarlier = pets.generatePetFromNum(12, 1);
+        weak.att = 80;
+        strongLater.att = 300;
+        strongEarlier.att = 300;
+        System.Collections.ArrayList saved = pets.ownedPetsArray;
+        try
+        {
+            pets.ownedPetsArray = new System.Collections.ArrayList { weak, strongLater, strongEarlier };
+            pets.sortPetBoxWithType(SortType.SORT_BY_ATTACK, false);
+            Assert.Equal(new[] { 12, 13, 11 }, new[] { ((Pet)pets.ownedPetsArray[0]).id, ((Pet)pets.ownedPetsArray[1]).id, ((Pet)pets.ownedPetsArray[2]).id });
+        }
+        finally
+        {
+            pets.ownedPetsArray = saved;
+        }
+    }
 }

@@ -1,0 +1,10 @@
+/// <summary>
+/// Pages of the recruit screen.
+/// </summary>
+public enum ERecruitMode
+{
+    Main,
+    Describe,
+    Reward,
+    Egg,
+}

@@ -1,0 +1,38 @@
+/// <summary>
+/// Strings-table ids of the recruit screens (the values are the ids).
+/// </summary>
+public enum ERecruitStringID
+{
+    BtnCancel = 17000,
+    BtnInviteAgree = 17001,
+    BtnInviteDetail = 17002,
+    BtnInviteReject = 17003,
+    BtnPromptSure = 17004,
+    BtnRewardInviteDetail = 17005,
+    BtnRewardInviteGift = 17006,
+    DescribeOther = 17007,
+    DescribeTitle = 17008,
+    MainOther = 17009,
+    MainTitle = 17010,
+    TextClickedInfo = 17011,
+    TextClickedTips = 17012,
+    TextClickedTitle = 17013,
+    TextInviteAttack = 17014,
+    TextInviteDefault = 17015,
+    TextInviteSuccess = 17016,
+    TextInviteTitle = 17017,
+    TextMaskReject = 17018,
+    TextMaskRejectInfo = 17019,
+    TextMaskUnOpen = 17020,
+    TextMaskUnOpenInfo = 17021,
+    TextMaskUnUse = 17022,
+    TextMaskUnUseInfo = 17023,
+    TextPromptInfo0 = 17024,
+    TextPromptInfo1 = 17025,
+    TextPromptPic0 = 17026,
+    TextPromptPic1 = 17027,
+    TextRewardGift = 17028,
+    TextRewardInvite = 17029,
+    TitleRewardGift = 17030,
+    TitleRewardInvite = 17031,
+}

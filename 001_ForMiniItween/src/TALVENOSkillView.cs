@@ -1,0 +1,67 @@
+using UnityEngine;
+
+/// <summary>
+/// A skill's icon: the skill id it shows (negative or 0: an empty slot), its name under it, its
+/// level, the kind of skill and the star of a learnt skill. Made from the "TALVENOSkillView" prefab.
+/// </summary>
+public class TALVENOSkillView : MonoBehaviour
+{
+    int _iconID = -1;
+    string _skillName = string.Empty;
+    bool _skillNameActive;
+    int _skillLevel;
+    int _skillType;
+    bool _starActive;
+
+    public int iconID
+    {
+        get { return _iconID; }
+        set { _iconID = value; }
+    }
+
+    public string skillName
+    {
+        get { return _skillName; }
+        set { _skillName = value == null ? string.Empty : value; }
+    }
+
+    public bool bSkillNameActive
+    {
+        get { return _skillNameActive; }
+        set { _skillNameActive = value; }
+    }
+
+    public int skillLevel
+    {
+        get { return _skillLevel; }
+        set { _skillLevel = value; }
+    }
+
+    public int skillType
+    {
+        get { return _skillType; }
+        set { _skillType = value; }
+    }
+
+    public bool bStarActive
+    {
+        get { return _starActive; }
+        set { _starActive = value; }
+    }
+
+    public static TALVENOSkillView CreateSkillView()
+    {
+        Object o = TALVENO.YEObject("TALVENOSkillView");
+        if (o == null)
+        {
+            return null;
+        }
+        GameObject g = Instantiate(o) as GameObject;
+        TALVENOSkillView view = g.GetComponent<TALVENOSkillView>();
+        if (view == null)
+        {
+            view = g.AddComponent<TALVENOSkillView>();
+        }
+        return view;
+    }
+}
