@@ -6,7 +6,7 @@ public class ChageBWHFixSkill : Skill_Cast
     public int pveindex;
     public int trigger_skilL_Id;
     public int duration;
-    public List<int> affect_PetObj = new List<int>();
+    public List<Pet> affect_PetObj = new List<Pet>();
     public ChageBWHFixSkill(int op) : base(op)
     {
     }

@@ -1,5 +1,5 @@
 // Game-wide constants.
 public static class Consts
 {
-    public const int TEAM_MEMBER_COUNT = 4;
+    public static int TEAM_MEMBER_COUNT = 4;
 }

@@ -168,6 +168,7 @@ public enum P4_STATUS {
     MainMenu = 1,
     DragonSoul = 2,
     DS_PetInfo = 3,
+    DragonSoul_Eidtor = 4,
 }
 
 public enum Platform_Device {

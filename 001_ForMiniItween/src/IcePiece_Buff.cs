@@ -6,7 +6,7 @@ public class IcePiece_Buff : Skill_Cast
     public int trigger_id;
     public int round;
     public int attack;
-    public int kind;
+    public Property_Type kind;
     public IcePiece_Buff(int op) : base(op)
     {
     }

@@ -4,7 +4,7 @@ using System.Collections;
 public class SimpleAction
 {
     public int attacker_index;
-    public int[] triggerSkill;
+    public int triggerSkill;
     public ArrayList sufferAttack = new ArrayList();
     public void appendSuffer(SimpleSuffer suffer)
     {

@@ -19,6 +19,10 @@ public class Suffer
     this.primitiveDamage = primitiveDamage;
     this.finalDamage = finalDamage;
     }
+    public Suffer(int pve_index, int curhp, int primitiveDamage, int finalDamage, Property_Type attackType) : this(pve_index, curhp, primitiveDamage, finalDamage)
+    {
+    this.attackType = (int)attackType;
+    }
     public Suffer(int pve_index, int curhp, int primitiveDamage, int finalDamage, List<TrigglerInfo> triggerInfos, int shieldEnegy, int godShieldEnegy) : this(pve_index, curhp, primitiveDamage, finalDamage)
     {
     this.triggerInfos = triggerInfos;

@@ -3,9 +3,12 @@ using UnityEngine;
 /// <summary>
 /// A skill's icon: the skill id it shows (negative or 0: an empty slot), its name under it, its
 /// level, the kind of skill and the star of a learnt skill. Made from the "TALVENOSkillView" prefab.
+/// In a panel it is a cell of the icon size, scaled with the view.
 /// </summary>
-public class TALVENOSkillView : MonoBehaviour
+public class TALVENOSkillView : MonoBehaviour, MDPanelViewCellInterFace
 {
+    const float CELL_SIZE = 2.34f;
+
     int _iconID = -1;
     string _skillName = string.Empty;
     bool _skillNameActive;
@@ -47,6 +50,21 @@ public class TALVENOSkillView : MonoBehaviour
     {
         get { return _starActive; }
         set { _starActive = value; }
+    }
+
+    public float getCellWidth()
+    {
+        return CELL_SIZE * transform.localScale.x;
+    }
+
+    public float getCellHeight()
+    {
+        return CELL_SIZE * transform.localScale.y;
+    }
+
+    public Transform getTransform()
+    {
+        return transform;
     }
 
     public static TALVENOSkillView CreateSkillView()

@@ -1,5 +1,5 @@
 /// <summary>
-/// A pet of the team the user guide lends for its battle: its id, pet number and level.
+/// A pet of the tutorial's team: its id, number and level.
 /// </summary>
 public class UserGuidePetData
 {

@@ -47,6 +47,40 @@ public class skill
 
     public const int SKIP_PROTECTION_SHIELD = 8;
 
+    // Effect.operation codes of passive skills (the 7xx band; STUN, WEAKEN_VULNERABLE and the ice
+    // piece share the codes the other pieces compare raw: 38, 35, 42). REDUCE_DEFEND is the debuff
+    // that BWH leaves on enemies.
+    public const int DAMAGE_AND_RECOVER = 701;
+    public const int BWH = 702;
+    public const int REDUCE_DEFEND = 702;
+    public const int ABSORB_ROAR = 703;
+    public const int EMPIRE_DEFEND = 704;
+    public const int GOD_FARM_SHIELD = 705;
+    public const int FIRE_FRAME_ATTACK = 706;
+    public const int NINJA_DYING_PROTECT = 707;
+    public const int ATTACK_COMBO = 708;
+    public const int STUN = 38;
+    public const int WEAKEN_VULNERABLE = 35;
+    public const int ICE_PIECEA = 42;
+    public const int ICE_PIECE_BUFF = 42;
+
+    // Skill_Cast.op codes of the playback records, as BattleProcess reads them.
+    public const int RECOVER_SKILL = 1;
+    public const int WEAKEN_VULNERABLE_PLAY = 6;
+    public const int ICE_PIECE_PLAY = 34;
+    public const int SKILL_DMG = 36;
+    public const int SKILL_GRT_ATTACK = 37;
+    public const int NINJA_DYING_PROTECT_DEFENDING = 38;
+    public const int GOD_FARM_SHIELD_PLAY = 39;
+    public const int EMPIRE_DEFEND_NOTICE = 40;
+    public const int EMPIRE_DEFEND_PLAY = 41;
+    public const int EMPIRE_DEFEND_TRIGGER = 42;
+    public const int ROAR = 43;
+    public const int ROAR_TRIGGER = 44;
+    public const int REDUCR_DEFEND_DEBUFF = 47;
+    public const int FIRE_FRAME_ATTACK_PLAY = 72;
+    public const int ATTACK_COMBO_PLAY = 73;
+
     public int id;
     public string name;
     public int skilltype;

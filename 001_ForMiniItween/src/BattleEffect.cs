@@ -1,0 +1,6 @@
+// Effect prefabs the battle playback spawns.
+using UnityEngine;
+
+public class BattleEffect
+{
+}

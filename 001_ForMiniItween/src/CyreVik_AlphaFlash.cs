@@ -1,0 +1,6 @@
+// Flashing frame of the skill-show pause.
+using UnityEngine;
+
+public class CyreVik_AlphaFlash : MonoBehaviour
+{
+}

@@ -1,0 +1,6 @@
+// Countdown clock of the skill-show pause.
+using UnityEngine;
+
+public class CyreVik_TimeWatch : MonoBehaviour
+{
+}

@@ -1,0 +1,6 @@
+// An effect object that a pet model keeps alive while it plays.
+using UnityEngine;
+
+public class FxLife
+{
+}

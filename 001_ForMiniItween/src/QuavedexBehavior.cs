@@ -1,0 +1,6 @@
+// Base behaviour of the reward screens.
+using UnityEngine;
+
+public class QuavedexBehavior : MonoBehaviour
+{
+}

@@ -1,0 +1,6 @@
+// Skill icon in the battle: which skill it shows.
+using UnityEngine;
+
+public class SkillIcons : MonoBehaviour
+{
+}
