@@ -3,4 +3,15 @@ using UnityEngine;
 
 public class Combo : MonoBehaviour
 {
+    public int type;
+    public int i_Count;
+    public UILabel text;
+
+    void Update()
+    {
+        if (text != null)
+        {
+            text.text = i_Count.ToString();
+        }
+    }
 }

@@ -1,4 +1,4 @@
-// The line segment of a battle curve that is still to be sent.
+// Marks the hurt data a curved-line projectile still has to deliver when it arrives.
 public class CurlineNeedSend
 {
 }

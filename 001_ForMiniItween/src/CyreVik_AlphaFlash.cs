@@ -3,4 +3,8 @@ using UnityEngine;
 
 public class CyreVik_AlphaFlash : MonoBehaviour
 {
+    public void DeleteObj()
+    {
+        Destroy(gameObject);
+    }
 }

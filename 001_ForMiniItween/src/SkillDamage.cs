@@ -2,7 +2,7 @@
 
 public class SkillDamage : EnemyCastSkill
 {
-    public float arg1;
+    public int arg1;
     public SkillDamage(int op) : base(op)
     {
     }

@@ -3,4 +3,5 @@ using UnityEngine;
 
 public class SkillIcons : MonoBehaviour
 {
+    public int id;
 }

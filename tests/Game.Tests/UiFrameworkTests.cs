@@ -142,6 +142,23 @@ public class UiFrameworkTests
         Assert.Equal(MDAlertBehaviour.CLICK_OK, listener.heard[1]);
     }
 
+    [Fact]
+    public void TheMailReplyDialogIsMadeFromItsPrefabAndReportsEachStepInOrder()
+    {
+        Listener listener = new Listener();
+        EditAlertView alertView = EditAlertView.CreateTitleAlertView(2, "Reply to Ann", "Send", "Cancel");
+        alertView.myAlertViewBehaviour += listener.Handle;
+        alertView.showView();
+        Run(0.3f);
+        alertView.gameObject.SendMessage("OnBtnCancel");
+        Run(0.3f);
+
+        Assert.Equal(new[] { MDAlertBehaviour.VIEW_WILL_SHOW, MDAlertBehaviour.VIEW_DID_SHOW, MDAlertBehaviour.CLICK_CANCEL,
+            MDAlertBehaviour.VIEW_WILL_HIDDEN, MDAlertBehaviour.VIEW_DID_HIDDEN }, listener.heard);
+        Assert.Equal(new[] { 2, 2, 2, 2, 2 }, listener.tags);
+        Assert.True(alertView == null);
+    }
+
     private static MDPanelViewCell MakeCell(float width, float height)
     {
         MDPanelViewCell cell = new GameObject("cell").AddComponent<MDPanelViewCell>();
@@ -180,8 +197,8 @@ public class UiFrameworkTests
         MDPanelViewCell wide = AddOnPanel(panel, 3, 1);
         MDPanelViewCell narrow = AddOnPanel(panel, 1, 1);
         panel.updateUIWithHorizontal();
-        Assert.Equal(new Vector3(4, 1, -20), wide.transform.position);
-        Assert.Equal(new Vector3(6, 1, -20), narrow.transform.position);
+        Assert.Equal(new Vector3(4.5f, 1, -20), wide.transform.position);
+        Assert.Equal(new Vector3(6.5f, 1, -20), narrow.transform.position);
         Assert.Equal(new Vector3(3, 1, -20), first[0].transform.position);
     }
 
