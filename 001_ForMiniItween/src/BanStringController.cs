@@ -3,6 +3,15 @@ using System.Collections.Generic;
 using System.IO;
 public class BanStringController {
 
+    /// <summary>Ids of the BanStrings texts the quit dialog asks for by name.</summary>
+    public enum PublicString
+    {
+        Title_QuitConfirm = 100,
+        Content_QuitConfirm = 101,
+        Button_Confirm = 102,
+        Button_Cancel = 103,
+    }
+
 	private static BanStringController _Instance; 
     Dictionary<int, BanString> dic_BanString = new Dictionary<int, BanString>();
     private BanStringController() 

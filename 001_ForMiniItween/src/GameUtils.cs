@@ -184,17 +184,18 @@ public static class GameUtils
     /// <summary>
     /// Egg of one reel of the twelve-reel machine (gem and book draws).
     /// </summary>
-    public static SlotMachine.EggType toEggType2(int petNum)
+    public static SlotMachine2.EggType toEggType2(int petNum)
     {
-        return toEggType(petNum);
+        // SlotMachine2.EggType has the same faces, in the same order, as SlotMachine.EggType.
+        return (SlotMachine2.EggType)(int)toEggType(petNum);
     }
 
     /// <summary>
     /// Egg of one reel of the twelve-reel machine (friend-point draw).
     /// </summary>
-    public static SlotMachine.EggType toEggType3(int petNum)
+    public static SlotMachine2.EggType toEggType3(int petNum)
     {
-        return toEggType(petNum);
+        return (SlotMachine2.EggType)(int)toEggType(petNum);
     }
 
     public static bool inArray(int value, int[] array)

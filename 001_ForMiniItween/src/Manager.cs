@@ -25,6 +25,7 @@ public class Manager : MonoBehaviour
         Lose,
         ConfirmSkill,
         Ready,
+        ChooseAttack,
     }
 
     public enum Mode

@@ -202,7 +202,7 @@ public class PBMStateView : MonoBehaviour
         {
             switch (selfPBM.myType)
             {
-                case PetBattleModel.Type._2DIcon:
+                case PetBattleModel.Type.Icon:
                     b = false;
                     break;
                 case PetBattleModel.Type._3DModel:
@@ -214,7 +214,7 @@ public class PBMStateView : MonoBehaviour
         {
             switch (preferType)
             {
-                case PetBattleModel.Type._2DIcon:
+                case PetBattleModel.Type.Icon:
                     b = false;
                     break;
                 case PetBattleModel.Type._3DModel:
@@ -635,7 +635,7 @@ public class PBMStateView : MonoBehaviour
                 }
                 list_Enemy.Remove(this);
             }
-            else if (selfPBM.myType == PetBattleModel.Type._2DIcon)
+            else if (selfPBM.myType == PetBattleModel.Type.Icon)
             {
             }
 
@@ -839,7 +839,7 @@ public class PBMStateView : MonoBehaviour
         // Even a delay of 0 lets the frame finish before the state is applied.
         yield return new WaitForSeconds(delayTime);
         GameObject temp = EmptyLoad.CreateObj(prefab_PoisonFX);
-        if (selfPBM.myType == PetBattleModel.Type._2DIcon)
+        if (selfPBM.myType == PetBattleModel.Type.Icon)
         {
             temp.transform.position = selfPBM.go_Icon.transform.position + v3_ShowOffset;
             i_PoisonLeftRound = curRound;
@@ -879,7 +879,7 @@ public class PBMStateView : MonoBehaviour
     /// </summary>
     IEnumerator IconRecievePoisonDelay(int curRound, int skillID, int damage, int hp, float delayTime)
     {
-        if (selfPBM.myType == PetBattleModel.Type._2DIcon)
+        if (selfPBM.myType == PetBattleModel.Type.Icon)
         {
             yield return new WaitForSeconds(delayTime);
             GameObject temp = EmptyLoad.CreateObj(prefab_PoisonFX);
@@ -899,7 +899,7 @@ public class PBMStateView : MonoBehaviour
     {
         yield return new WaitForSeconds(delayTime);
         GameObject temp = EmptyLoad.CreateObj(prefab_SealedFX);
-        if (selfPBM.myType == PetBattleModel.Type._2DIcon)
+        if (selfPBM.myType == PetBattleModel.Type.Icon)
         {
             temp.transform.position = selfPBM.go_Icon.transform.position + v3_ShowOffset;
             i_SealedLeftRound = curRound;
@@ -936,7 +936,7 @@ public class PBMStateView : MonoBehaviour
     {
         yield return new WaitForSeconds(delayTime);
         GameObject temp = EmptyLoad.CreateObj(prefab_FrozenFX);
-        if (selfPBM.myType == PetBattleModel.Type._2DIcon)
+        if (selfPBM.myType == PetBattleModel.Type.Icon)
         {
             temp.transform.position = selfPBM.go_Icon.transform.position + v3_ShowOffset;
             i_FrozenLeftRound = curRound;
@@ -965,7 +965,7 @@ public class PBMStateView : MonoBehaviour
     {
         yield return new WaitForSeconds(delayTime);
         GameObject temp = EmptyLoad.CreateObj(prefab_DiseaseFX);
-        if (selfPBM.myType == PetBattleModel.Type._2DIcon)
+        if (selfPBM.myType == PetBattleModel.Type.Icon)
         {
             temp.transform.position = selfPBM.go_Icon.transform.position + v3_ShowOffset;
             i_DiseaseLeftRound = curRound;
@@ -1075,7 +1075,7 @@ public class PBMStateView : MonoBehaviour
     {
         if (selfPBM != null)
         {
-            if (selfPBM.myType == PetBattleModel.Type._2DIcon)
+            if (selfPBM.myType == PetBattleModel.Type.Icon)
                 return;
         }
 
@@ -1090,7 +1090,7 @@ public class PBMStateView : MonoBehaviour
     {
         if (selfPBM != null)
         {
-            if (selfPBM.myType == PetBattleModel.Type._2DIcon)
+            if (selfPBM.myType == PetBattleModel.Type.Icon)
             {
                 StartCoroutine(RevieveSheepDelay_2D(curRound, skillID, delayTime));
             }
@@ -1183,7 +1183,7 @@ public class PBMStateView : MonoBehaviour
         switch (debuffIndex)
         {
             case 1:
-                if (selfPBM.myType == PetBattleModel.Type._2DIcon)
+                if (selfPBM.myType == PetBattleModel.Type.Icon)
                 {
                     i_WineHazeLeftRound = curRound;
                     RecieveBad(0);
@@ -1212,7 +1212,7 @@ public class PBMStateView : MonoBehaviour
                 }
                 break;
             case 2:
-                if (selfPBM.myType == PetBattleModel.Type._2DIcon)
+                if (selfPBM.myType == PetBattleModel.Type.Icon)
                 {
                     i_FrozenDeepLeftRound = curRound;
                     RecieveBad(0);
@@ -1241,7 +1241,7 @@ public class PBMStateView : MonoBehaviour
                 }
                 break;
             case 3:
-                if (selfPBM.myType == PetBattleModel.Type._2DIcon)
+                if (selfPBM.myType == PetBattleModel.Type.Icon)
                 {
                     i_BramblesLeftRound = curRound;
                     RecieveBad(0);
@@ -1270,7 +1270,7 @@ public class PBMStateView : MonoBehaviour
                 }
                 break;
             case 4:
-                if (selfPBM.myType == PetBattleModel.Type._2DIcon)
+                if (selfPBM.myType == PetBattleModel.Type.Icon)
                 {
                     i_BlindLeftRound = curRound;
                     RecieveBad(0);
@@ -1299,7 +1299,7 @@ public class PBMStateView : MonoBehaviour
                 }
                 break;
             case 5:
-                if (selfPBM.myType == PetBattleModel.Type._2DIcon)
+                if (selfPBM.myType == PetBattleModel.Type.Icon)
                 {
                     i_CrippleLeftRound = curRound;
                     RecieveBad(0);
@@ -1363,7 +1363,7 @@ public class PBMStateView : MonoBehaviour
                 break;
             // Unlike other entries, these rounds count toward the bad-state badge on 2D views.
             case 12:
-                if (selfPBM.myType == PetBattleModel.Type._2DIcon)
+                if (selfPBM.myType == PetBattleModel.Type.Icon)
                 {
                     i_SuperFireLeftRound = curRound;
                     RecieveBad(0);
@@ -1393,7 +1393,7 @@ public class PBMStateView : MonoBehaviour
                 break;
             // This entry has an icon but no effect object.
             case 13:
-                if (selfPBM.myType == PetBattleModel.Type._2DIcon)
+                if (selfPBM.myType == PetBattleModel.Type.Icon)
                 {
                     i_BRDDLeftRound = curRound;
                     RecieveBad(0);
@@ -1419,7 +1419,7 @@ public class PBMStateView : MonoBehaviour
             // it. A count of 0 or below records the count and clears. A count of 1..5 shows the
             // prompt.
             case 14:
-                if (selfPBM.myType == PetBattleModel.Type._2DIcon)
+                if (selfPBM.myType == PetBattleModel.Type.Icon)
                 {
                 }
                 else
@@ -1477,7 +1477,7 @@ public class PBMStateView : MonoBehaviour
             // On 2D views the count is written into the model and counts toward the good-state
             // badge. On 3D views no round counter is kept here.
             case 15:
-                if (selfPBM.myType == PetBattleModel.Type._2DIcon)
+                if (selfPBM.myType == PetBattleModel.Type.Icon)
                 {
                     selfPBM.i_EmpireDefendCount = curRound;
                     RecieveGood(0f);
@@ -1596,7 +1596,7 @@ public class PBMStateView : MonoBehaviour
     {
         get
         {
-            if (selfPBM.myType == PetBattleModel.Type._2DIcon)
+            if (selfPBM.myType == PetBattleModel.Type.Icon)
             {
                 return go_OurHealthBarPos.transform.position + new Vector3(0.2f, 0.9f, -1);
             }
@@ -1715,7 +1715,7 @@ public class PBMStateView : MonoBehaviour
     {
         get
         {
-            if (selfPBM.myType == PetBattleModel.Type._2DIcon)
+            if (selfPBM.myType == PetBattleModel.Type.Icon)
             {
                 return go_OurHealthBarPos.transform.position + new Vector3(-0.2f, 0.9f, -1);
             }
@@ -1733,7 +1733,7 @@ public class PBMStateView : MonoBehaviour
     {
         if (selfPBM != null)
         {
-            if (selfPBM.myType == PetBattleModel.Type._2DIcon)
+            if (selfPBM.myType == PetBattleModel.Type.Icon)
             {
                 StartCoroutine(RevieveGoodIE(delayTime));
             }
@@ -1925,7 +1925,7 @@ public class PBMStateView : MonoBehaviour
                     SetEnemyHealthBar();
                 }
             }
-            else if (selfPBM.myType == PetBattleModel.Type._2DIcon)
+            else if (selfPBM.myType == PetBattleModel.Type.Icon)
             {
                 Vector3 v3 = selfPBM.go_Icon.transform.position;
                 v3.z = -1f;
@@ -2010,7 +2010,7 @@ public class PBMStateView : MonoBehaviour
 	{ 
 		Vector3 v3;
 		
-		if(selfPBM.myType == PetBattleModel.Type._2DIcon ) 
+		if(selfPBM.myType == PetBattleModel.Type.Icon ) 
 		{ 
 			if (Manager.St_Self.prefab_2DIconBeRecoveredFX != null )
 						EmptyLoad.CreateObj( Manager.St_Self.prefab_2DIconBeRecoveredFX, new Vector3(selfPBM.go_Icon.transform.position.x,selfPBM.go_Icon.transform.position.y,-5.0f), Quaternion.identity);

@@ -270,7 +270,8 @@ public class PetTeam : ICloneable
     }
 
     /// <summary>
-    /// The enemies of one wave of a floor as a team, in the monsters' order.
+    /// The enemies of one wave of a floor as a team, in the monsters' order; null when the floor
+    /// has no such wave (TechBattle then counts the battle as won).
     /// </summary>
     public static PetTeam generateEnemyTeam(BattleResponse resp, int wave)
     {
@@ -282,10 +283,10 @@ public class PetTeam : ICloneable
             if (++i == wave)
             {
                 onApplicationLaunched.petController.CopyTeam(0, round, enemy.team, false);
-                break;
+                return enemy;
             }
         }
-        return enemy;
+        return null;
     }
 
     public object Clone()

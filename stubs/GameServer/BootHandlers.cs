@@ -78,7 +78,7 @@ namespace GameServer
                 case EXCESS_LIST: return Ok(new int[0]);
                 case GET_ASSISTANT: return Ok(Helpers(player));
                 case GET_WORLD_MESSAGE: return Ok(State.WorldMessages.ToArray());
-                default: return Error(UNKNOWN_REQUEST);
+                default: return BattleDispatch(call, player);
             }
         }
 
@@ -102,7 +102,7 @@ namespace GameServer
                 case GET_WORLD_MESSAGE:
                     return true;
                 default:
-                    return false;
+                    return IsBattleRequest(type);
             }
         }
 

@@ -146,7 +146,7 @@ namespace GameServer
             {
                 reply.act = ReplyAct(call);
             }
-            return JsonSerializer.Serialize(reply, JsonOptions);
+            return JsonSerializer.Serialize(reply, reply.GetType(), JsonOptions);
         }
 
         /// <summary>

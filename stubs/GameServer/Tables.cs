@@ -10,8 +10,8 @@ namespace GameServer
     /// <summary>
     /// The tables the server shares with the client, read from the client's AssetText folder (one
     /// JSON object per line): petData (pets: number, rarity, minHP, minAtt, minCure, speed),
-    /// userlevel (player levels), task (daily tasks), text_MainTask (main-task steps) and dungeous
-    /// (dungeons: cityid, type).
+    /// userlevel (player levels), task (daily tasks), text_MainTask (main-task steps), dungeous
+    /// (dungeons: cityid, type), subdungeous (floors: floorid, waves, costPower) and shop (shopId, stone).
     /// A missing file gives an empty table.
     /// </summary>
     public class Tables
@@ -23,6 +23,8 @@ namespace GameServer
         public List<JsonObject> Tasks = new List<JsonObject>();
         public List<JsonObject> MainTaskSteps = new List<JsonObject>();
         public List<JsonObject> Dungeons = new List<JsonObject>();
+        public List<JsonObject> Floors = new List<JsonObject>();
+        public List<JsonObject> Shop = new List<JsonObject>();
 
         public static Tables Load(string folder)
         {
@@ -32,6 +34,8 @@ namespace GameServer
             tables.Tasks = ReadLines(folder, "task");
             tables.MainTaskSteps = ReadLines(folder, "text_MainTask");
             tables.Dungeons = ReadLines(folder, "dungeous");
+            tables.Floors = ReadLines(folder, "subdungeous");
+            tables.Shop = ReadLines(folder, "shop");
             return tables;
         }
 

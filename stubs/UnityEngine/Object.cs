@@ -73,6 +73,12 @@ namespace UnityEngine
             pendingDestroys.Add(new KeyValuePair<Object, float>(obj, Time.time + t));
         }
 
+        // Unity 4's older name for Destroy.
+        public static void DestroyObject(Object obj)
+        {
+            Destroy(obj, 0f);
+        }
+
         public static void DestroyImmediate(Object obj)
         {
             if (ReferenceEquals(obj, null) || obj.destroyed)
