@@ -3,6 +3,8 @@
 /// </summary>
 public class AwardListResponse : Response
 {
+    public WishItemData[] data;
+
     public AwardListResponse()
     {
     }

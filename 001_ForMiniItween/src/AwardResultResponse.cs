@@ -3,6 +3,8 @@
 /// </summary>
 public class AwardResultResponse : Response
 {
+    public int[] data;
+
     public AwardResultResponse()
     {
     }

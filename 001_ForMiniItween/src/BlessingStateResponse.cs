@@ -3,6 +3,8 @@
 /// </summary>
 public class BlessingStateResponse : Response
 {
+    public BlessingState data;
+
     public BlessingStateResponse()
     {
     }

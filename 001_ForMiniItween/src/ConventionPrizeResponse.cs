@@ -3,6 +3,8 @@
 /// </summary>
 public class ConventionPrizeResponse : Response
 {
+    public ConventionPrize data;
+
     public ConventionPrizeResponse()
     {
     }

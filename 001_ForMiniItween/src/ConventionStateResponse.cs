@@ -3,6 +3,8 @@
 /// </summary>
 public class ConventionStateResponse : Response
 {
+    public ConventionState data;
+
     public ConventionStateResponse()
     {
     }

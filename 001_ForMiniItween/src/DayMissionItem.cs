@@ -94,7 +94,7 @@ public class DayMissionItem : MonoBehaviour
                     {
                         // The prefab is looked up once and cached; each call instantiates a new
                         // copy as a child of the state label.
-                        cantGet = FhjLoadPrefab.GetPrefab("RecruitRewardLessLevelTemp");
+                        cantGet = GalbelixLoadPrefab.GetPrefab("RecruitRewardLessLevelTemp");
                     }
                     if (cantGet != null)
                     {
@@ -113,7 +113,7 @@ public class DayMissionItem : MonoBehaviour
                     _id = EDayMissionStringID.CanGet;
                     if (canGet == null)
                     {
-                        canGet = FhjLoadPrefab.GetPrefab("RecruitRewardGreaterLevelDontUseTemp");
+                        canGet = GalbelixLoadPrefab.GetPrefab("RecruitRewardGreaterLevelDontUseTemp");
                     }
                     if (canGet != null)
                     {
@@ -185,7 +185,7 @@ public class DayMissionItem : MonoBehaviour
     {
         if (background != null)
         {
-            FhjUtility.SetShaderCanChangeColor(background);
+            GalbelixUtility.SetShaderCanChangeColor(background);
             MiniItween.ColorTo(background, new V4(1, 1, 1, show ? 1f : 0.7f), 0);
         }
     }

@@ -51,7 +51,7 @@ public class DayMissionManager : MonoBehaviour
             {
                 if (itemTemp == null)
                 {
-                    itemTemp = FhjLoadPrefab.GetPrefab("DayMissionItem");
+                    itemTemp = GalbelixLoadPrefab.GetPrefab("DayMissionItem");
                 }
                 if (itemTemp != null)
                 {
@@ -160,7 +160,7 @@ public class DayMissionManager : MonoBehaviour
     /// <returns></returns>
     public static DayMissionManager CreateDayMission()
     {
-        GameObject obj = Instantiate(FhjLoadPrefab.GetPrefab("DayMissionManager")) as GameObject;
+        GameObject obj = Instantiate(GalbelixLoadPrefab.GetPrefab("DayMissionManager")) as GameObject;
 
         if (obj != null)
         {

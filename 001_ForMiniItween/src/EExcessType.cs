@@ -4,4 +4,6 @@
 public enum EExcessType
 {
     Wish = 1,
+    Blessing = 2,
+    Convention = 3,
 }

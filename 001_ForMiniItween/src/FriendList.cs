@@ -12,7 +12,7 @@ public class FriendList
     public int ur_sex;
     public int ur_level;
     public int ur_vip;
-    public long ur_logintime;
+    public int ur_logintime;
     public SimplePetList[] pets;
     public bool isPreference;
 

@@ -3,6 +3,8 @@
 /// </summary>
 public class NewLevelRewardResponse : Response
 {
+    public NewLevelRewardData[] data;
+
     public NewLevelRewardResponse()
     {
     }

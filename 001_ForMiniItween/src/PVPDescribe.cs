@@ -49,7 +49,7 @@ public class PVPDescribe : MonoBehaviour
 			DestoryAll();
 			if(null == itemTemp)
 			{
-				itemTemp = FhjLoadPrefab.GetPrefab("PVPLevelItem");
+				itemTemp = GalbelixLoadPrefab.GetPrefab("PVPLevelItem");
 			}
 			int index = 0;
 			foreach (PVPLevelInfo info in PVPDataManager.levelInfo.Values)

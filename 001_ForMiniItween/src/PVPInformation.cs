@@ -9,7 +9,7 @@ public class PVPInformation : UIRankBase
         hasPrompt = false;
         if (null == itemTemp)
         {
-            itemTemp = FhjLoadPrefab.GetPrefab("PVPInfoItem");
+            itemTemp = GalbelixLoadPrefab.GetPrefab("PVPInfoItem");
         }
         // The saved information is checked before its count is read, so len reflects that check.
         PVPSaveInformation.Instance.CkeckPVPInformation();

@@ -355,7 +355,7 @@ public class PVPPrimary : MonoBehaviour
 	
 	public static PVPPrimary CreatePrimary()
 	{
-		GameObject obj = MonoBehaviour.Instantiate(FhjLoadPrefab.GetPrefab("PVPPrimary")) as GameObject;
+		GameObject obj = MonoBehaviour.Instantiate(GalbelixLoadPrefab.GetPrefab("PVPPrimary")) as GameObject;
 		if (null != obj)
 		{
 			return obj.GetComponent<PVPPrimary>();

@@ -13,7 +13,7 @@ public class PVPRank : UIRankBase
         hasPrompt = false;
         if (null == itemTemp)
         {
-            itemTemp = FhjLoadPrefab.GetPrefab("PVPRankItem");
+            itemTemp = GalbelixLoadPrefab.GetPrefab("PVPRankItem");
         }
         // Element 0 of the list is the player's own entry, so the scroll view shows Count - 1
         // rows.

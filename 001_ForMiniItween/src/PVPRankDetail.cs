@@ -19,7 +19,7 @@ public class PVPRankDetail : MonoBehaviour, TALVENOScrollDelegate
 
         if (null == itemTemp)
         {
-            itemTemp = FhjLoadPrefab.GetPrefab("PVPRankDetailItem");
+            itemTemp = GalbelixLoadPrefab.GetPrefab("PVPRankDetailItem");
         }
 	}
 	

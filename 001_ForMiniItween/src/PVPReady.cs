@@ -482,7 +482,7 @@ public class PVPReady : MonoBehaviour {
     public static PVPReady CreateReady()
     {
         // Returns null when the prefab cannot be instantiated.
-        GameObject p = Instantiate(FhjLoadPrefab.GetPrefab("PVPReady")) as GameObject;
+        GameObject p = Instantiate(GalbelixLoadPrefab.GetPrefab("PVPReady")) as GameObject;
         if (p != null)
         {
             return p.GetComponent<PVPReady>();

@@ -27,7 +27,7 @@ public class PVPShop : MonoBehaviour, TALVENOScrollDelegate {
         list.csDelegate = this;
         if (itemTemp == null)
         {
-            itemTemp = FhjLoadPrefab.GetPrefab("PVPShopItem");
+            itemTemp = GalbelixLoadPrefab.GetPrefab("PVPShopItem");
         }
     }
 

@@ -130,7 +130,7 @@ public class PVPShopItem : TALVENOScrollViewCell
                     {
                         // GetPrefab returns the template, so a copy is instantiated before it is
                         // attached to root.
-                        GameObject gameObject = (GameObject) FhjLoadPrefab.GetPrefab("RewardItem_PetPackage");
+                        GameObject gameObject = (GameObject) GalbelixLoadPrefab.GetPrefab("RewardItem_PetPackage");
                         if (gameObject != null)
                         {
                             gameObject = (GameObject)UnityEngine.Object.Instantiate(gameObject);
@@ -145,7 +145,7 @@ public class PVPShopItem : TALVENOScrollViewCell
 
                 case EPVPShopType.FivePets:
                     {
-                        GameObject gameObject2 = (GameObject)FhjLoadPrefab.GetPrefab("RewardItem_PetPackage");
+                        GameObject gameObject2 = (GameObject)GalbelixLoadPrefab.GetPrefab("RewardItem_PetPackage");
                         if (gameObject2 != null)
                         {
                             gameObject2 = (GameObject)UnityEngine.Object.Instantiate(gameObject2);

@@ -144,7 +144,7 @@ public partial class Pet
 
         float primitiveDamage = 0f;
         float finalDamage = 0f;
-        if (skill.skipPhase(skill.SKIP_DEFENSE, sufAtt))
+        if (skips(skill.SKIP_DEFENSE, sufAtt))
         {
             primitiveDamage = BattleUtility.calculateDamage(attack, 0);
             float hit = hasBeenSheep(vulnerable(attack, attacker.attribute));
@@ -161,7 +161,7 @@ public partial class Pet
 
         bool capSkill = false;
         List<TrigglerInfo> triggerInfos = null;
-        if (!skill.skipPhase(skill.SKIP_REDUCE_DAMAGE, sufAtt))
+        if (!skips(skill.SKIP_REDUCE_DAMAGE, sufAtt))
         {
             int beTaunted;
             if (beExistBufOrDeBufWithEffectOp((int)op.TauntSkill, out beTaunted, true))
@@ -191,13 +191,13 @@ public partial class Pet
         // The soul rune moves part of the hit onto the other living teammates.
         float sharedDamage = 0f;
         int selfAlive = BattleUtility.getSelfAliveCount(selfTeam);
-        bool soul = selfAlive > 1 && selfTeam.getTeamGift(1) != null && !skill.skipPhase(skill.SKIP_SOUL, sufAtt);
+        bool soul = selfAlive > 1 && selfTeam.getTeamGift(1) != null && !skips(skill.SKIP_SOUL, sufAtt);
         if (soul)
         {
             getSoulDamage(ref finalDamage, ref sharedDamage, finalDamage, selfAlive, selfTeam);
         }
 
-        if (!skill.skipPhase(skill.SKIP_PROTECTION_SHIELD, sufAtt))
+        if (!skips(skill.SKIP_PROTECTION_SHIELD, sufAtt))
         {
             finalDamage = reduceDamageByShield(finalDamage);
         }
@@ -262,7 +262,7 @@ public partial class Pet
         {
             return true;
         }
-        bool shieldCovers = protectShield > damage && !skill.skipPhase(skill.SKIP_PROTECTION_SHIELD, sufAtt);
+        bool shieldCovers = protectShield > damage && !skips(skill.SKIP_PROTECTION_SHIELD, sufAtt);
         int godFarm = getCurGodFarmPro();
         bool godFarmCovers = !shieldCovers && godFarm >= damage;
         if (!shieldCovers && !godFarmCovers)
@@ -407,5 +407,13 @@ public partial class Pet
                 action.DebuffRound.Add(debuff);
             }
         }
+    }
+
+    /// <summary>
+    /// Whether the skill of a skill hit skips a phase of taking damage (a normal attack skips none).
+    /// </summary>
+    private static bool skips(int phase, SufferAtt sufAtt)
+    {
+        return sufAtt != null && sufAtt.whatSkill != null && skill.skipPhase(phase, sufAtt);
     }
 }

@@ -3,5 +3,6 @@
 public class PetIllustrationsData
 {
     public int number;
+    public string name;
     public string describe;
 }

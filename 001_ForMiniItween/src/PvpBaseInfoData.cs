@@ -1,7 +1,8 @@
 /// <summary>
-/// The player's PVP entry: g is the PVP team as [team id, team type].
+/// The player's PVP entry: g is the PVP team as [team id, team type]; the PVPNetData parts carry
+/// the player's standing (baseInfo).
 /// </summary>
-public class PvpBaseInfoData
+public class PvpBaseInfoData : PVPNetData
 {
     public int[] g;
 }

@@ -8,4 +8,9 @@ public class PvpBaseInfoResponse : Response
     public PvpBaseInfoResponse()
     {
     }
+
+    public override void handleResponse()
+    {
+        PVPDataManager.Instance.Receive(this, data);
+    }
 }

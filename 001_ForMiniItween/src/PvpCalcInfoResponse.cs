@@ -3,7 +3,14 @@
 /// </summary>
 public class PvpCalcInfoResponse : Response
 {
+    public PVPNetData data;
+
     public PvpCalcInfoResponse()
     {
+    }
+
+    public override void handleResponse()
+    {
+        PVPDataManager.Instance.Receive(this, data);
     }
 }

@@ -1,9 +1,16 @@
 /// <summary>
-/// PVP_CONTEST_BATTLE: a friend match may start; only the status is read here.
+/// PVP_CONTEST_BATTLE: a friend match may start.
 /// </summary>
 public class PvpContestBattleResponse : Response
 {
+    public PVPNetData data;
+
     public PvpContestBattleResponse()
     {
+    }
+
+    public override void handleResponse()
+    {
+        PVPDataManager.Instance.Receive(this, data);
     }
 }

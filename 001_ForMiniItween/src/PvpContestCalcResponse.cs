@@ -1,9 +1,16 @@
 /// <summary>
-/// PVP_CONTEST_CALC: a friend match result was booked; only the status is read here.
+/// PVP_CONTEST_CALC: a friend match result was booked.
 /// </summary>
 public class PvpContestCalcResponse : Response
 {
+    public PVPNetData data;
+
     public PvpContestCalcResponse()
     {
+    }
+
+    public override void handleResponse()
+    {
+        PVPDataManager.Instance.Receive(this, data);
     }
 }

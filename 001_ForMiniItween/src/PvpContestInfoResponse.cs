@@ -1,9 +1,16 @@
 /// <summary>
-/// PVP_CONTEST_INFO: the friend matches; only the status is read here.
+/// PVP_CONTEST_INFO: the friend matches.
 /// </summary>
 public class PvpContestInfoResponse : Response
 {
+    public PVPNetData data;
+
     public PvpContestInfoResponse()
     {
+    }
+
+    public override void handleResponse()
+    {
+        PVPDataManager.Instance.Receive(this, data);
     }
 }

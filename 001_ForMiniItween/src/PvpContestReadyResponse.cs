@@ -1,9 +1,16 @@
 /// <summary>
-/// PVP_CONTEST_READY: a friend match is ready; only the status is read here.
+/// PVP_CONTEST_READY: a friend match is ready.
 /// </summary>
 public class PvpContestReadyResponse : Response
 {
+    public PVPNetData data;
+
     public PvpContestReadyResponse()
     {
+    }
+
+    public override void handleResponse()
+    {
+        PVPDataManager.Instance.Receive(this, data);
     }
 }

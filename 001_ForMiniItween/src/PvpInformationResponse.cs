@@ -1,9 +1,16 @@
 /// <summary>
-/// PVP_HISTORY_INFO: the player's PVP history; only the status is read here.
+/// PVP_HISTORY_INFO: the player's PVP history.
 /// </summary>
 public class PvpInformationResponse : Response
 {
+    public PVPNetData data;
+
     public PvpInformationResponse()
     {
+    }
+
+    public override void handleResponse()
+    {
+        PVPDataManager.Instance.Receive(this, data);
     }
 }

@@ -1,9 +1,16 @@
 /// <summary>
-/// PVP_REVENGE_CALC: a revenge match result was booked; only the status is read here.
+/// PVP_REVENGE_CALC: a revenge match result was booked.
 /// </summary>
 public class PvpRevengeCalcResponse : Response
 {
+    public PVPNetData data;
+
     public PvpRevengeCalcResponse()
     {
+    }
+
+    public override void handleResponse()
+    {
+        PVPDataManager.Instance.Receive(this, data);
     }
 }

@@ -1,9 +1,16 @@
 /// <summary>
-/// PVP_REVENGE_INFO: the rival of a revenge match; only the status is read here.
+/// PVP_REVENGE_INFO: the rival of a revenge match.
 /// </summary>
 public class PvpRevengeInfoResponse : Response
 {
+    public PVPNetData data;
+
     public PvpRevengeInfoResponse()
     {
+    }
+
+    public override void handleResponse()
+    {
+        PVPDataManager.Instance.Receive(this, data);
     }
 }

@@ -1,9 +1,16 @@
 /// <summary>
-/// PVP_SEARCH_INFO: PVP rivals found; only the status is read here.
+/// PVP_SEARCH_INFO: PVP rivals found.
 /// </summary>
 public class PvpSearchInfoResponse : Response
 {
+    public PVPNetData data;
+
     public PvpSearchInfoResponse()
     {
+    }
+
+    public override void handleResponse()
+    {
+        PVPDataManager.Instance.Receive(this, data);
     }
 }

@@ -1,9 +1,16 @@
 /// <summary>
-/// PVP_SHOP_INFO: the PVP shop; only the status is read here.
+/// PVP_SHOP_INFO: the PVP shop.
 /// </summary>
 public class PvpShopInfoResponse : Response
 {
+    public PVPNetData data;
+
     public PvpShopInfoResponse()
     {
+    }
+
+    public override void handleResponse()
+    {
+        PVPDataManager.Instance.Receive(this, data);
     }
 }

@@ -1,8 +1,12 @@
+using System.Collections.Generic;
+
 /// <summary>
-/// RECRUIT_INVITE: the player's invitation code; only the status is read here.
+/// RECRUIT_INVITE: the invitations the player received from seniors (data).
 /// </summary>
 public class RecruitInviteResponse : Response
 {
+    public List<RecruitInviteData> data;
+
     public RecruitInviteResponse()
     {
     }

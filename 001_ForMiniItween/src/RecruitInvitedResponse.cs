@@ -1,8 +1,12 @@
+using System.Collections.Generic;
+
 /// <summary>
-/// RECRUIT_INVITED: the players who invited this one; only the status is read here.
+/// RECRUIT_INVITED: the grid of the juniors the player recruited (data).
 /// </summary>
 public class RecruitInvitedResponse : Response
 {
+    public List<RecruitPlayerGridData> data;
+
     public RecruitInvitedResponse()
     {
     }

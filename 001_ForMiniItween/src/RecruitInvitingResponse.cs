@@ -1,8 +1,10 @@
 /// <summary>
-/// RECRUIT_INVITING: the players this one invited; only the status is read here.
+/// RECRUIT_INVITING: the senior who recruited the player (data).
 /// </summary>
 public class RecruitInvitingResponse : Response
 {
+    public RecruitPlayerGridData data;
+
     public RecruitInvitingResponse()
     {
     }

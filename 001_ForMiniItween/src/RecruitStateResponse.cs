@@ -1,8 +1,10 @@
 /// <summary>
-/// RECRUIT_STATE: the recruit event's state; only the status is read here.
+/// RECRUIT_STATE: the recruit event's state (data).
 /// </summary>
 public class RecruitStateResponse : Response
 {
+    public RecruitStateInfo data;
+
     public RecruitStateResponse()
     {
     }

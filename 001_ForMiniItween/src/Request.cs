@@ -38,6 +38,14 @@ public class Request
     }
 
     /// <summary>
+    /// The parameter object the request was made with.
+    /// </summary>
+    public object Param
+    {
+        get { return param; }
+    }
+
+    /// <summary>
     /// The parameter object as JSON (an object with its public fields); "null" when there is none.
     /// </summary>
     public string paramToJson()

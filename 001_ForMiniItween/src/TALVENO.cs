@@ -28,11 +28,19 @@ public static class TALVENO
     }
 
     /// <summary>
-    /// String id with its "#" replaced by value.
+    /// String id with its "#" replaced by value; with several values, each "#" in turn by the next
+    /// one (TALVENOMissionInfoView passes four, Lottery one in an array).
     /// </summary>
-    public static string Replace(int id, object value)
+    public static string Replace(int id, params object[] values)
     {
-        return StringsController.GetString(id).Replace("#", System.Convert.ToString(value));
+        if (values == null || values.Length == 1)
+        {
+            return StringsController.GetString(id).Replace("#", System.Convert.ToString(values == null ? null : values[0]));
+        }
+        object[] args = new object[values.Length + 1];
+        args[0] = id;
+        System.Array.Copy(values, 0, args, 1, values.Length);
+        return YEString(args);
     }
 
     /// <summary>

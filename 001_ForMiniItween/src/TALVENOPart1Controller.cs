@@ -2079,7 +2079,7 @@ public class TALVENOPart1Controller : TALVENOPartBaseController {
         UnityEngine.Debug.LogError("show bulletin");
         if (mBulletinJump == null)
         {
-            mBulletinJump = FhjLoadPrefab.GetPrefabClass<BulletinJump>("Pack/fhjPrefabs/");
+            mBulletinJump = GalbelixLoadPrefab.GetPrefabClass<BulletinJump>("Pack/fhjPrefabs/");
             mBulletinJump.transform.parent = this.transform;
             mBulletinJump.transform.localPosition = v3_OutLocalPos;
         }

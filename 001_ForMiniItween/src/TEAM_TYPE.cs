@@ -1,8 +1,10 @@
 /// <summary>
-/// Which teams PetDataController.CopyTeam copies between: the dungeon teams or the PVP team.
+/// Team numbers PetDataController.CopyTeam takes: TYPE_NORMAL is the first dungeon team (team type
+/// 1, myTeams[0]) and TYPE_PVP the PVP team (team type 5, pvpTeam[0]); as the copy's friend mark
+/// TYPE_PVP is neither BattleHelper.FRIEND nor STRANGER.
 /// </summary>
-public enum TEAM_TYPE
+public static class TEAM_TYPE
 {
-    TYPE_NORMAL,
-    TYPE_PVP,
+    public const int TYPE_NORMAL = 1;
+    public const int TYPE_PVP = 5;
 }

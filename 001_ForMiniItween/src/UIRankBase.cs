@@ -39,7 +39,7 @@ public abstract class UIRankBase : MonoBehaviour, TALVENOScrollDelegate
         // Loaded once on the first Awake; later instances reuse the cached prefab.
         if (promptItemTemp == null)
         {
-            promptItemTemp = FhjLoadPrefab.GetPrefab("RankPromptItemTemp");
+            promptItemTemp = GalbelixLoadPrefab.GetPrefab("RankPromptItemTemp");
         }
 
         InitWidgets();

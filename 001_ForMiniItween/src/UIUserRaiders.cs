@@ -270,7 +270,7 @@ public class UserRaidersManager : MonoBehaviour
                 {
                     if (FriendTeamView._fdteam != null)
                     {
-					    FhjUtility.EaseEffect(gameObject, FriendTeamView._fdteam.gameObject);
+					    GalbelixUtility.EaseEffect(gameObject, FriendTeamView._fdteam.gameObject);
                         FriendTeamView._fdteam.destory();
                         SQYUIController.uiCtrlInstance.Title_Position(0);
                         SQYUIController.uiCtrlInstance.SetTopInfoActive(true);
@@ -298,7 +298,7 @@ public class UserRaidersManager : MonoBehaviour
 
         mode = EUserRaidersMode.Items;
 
-        GameObject obj = FhjLoadPrefab.GetPrefab("UserRaidersItem");
+        GameObject obj = GalbelixLoadPrefab.GetPrefab("UserRaidersItem");
         int pos = 0;
         foreach (PlayerData data in team.FinishedTeam)
         {
@@ -431,7 +431,7 @@ public class UserRaidersManager : MonoBehaviour
 
     public static UserRaidersManager CreateUserRaiders()
     {
-        GameObject _raiders = Instantiate(FhjLoadPrefab.GetPrefab("UserRaidersManager")) as GameObject;
+        GameObject _raiders = Instantiate(GalbelixLoadPrefab.GetPrefab("UserRaidersManager")) as GameObject;
         if (_raiders != null) return _raiders.GetComponent<UserRaidersManager>();
         return null;
     }

@@ -64,7 +64,7 @@ public class WishGirdItem : MonoBehaviour
             case ERewardItemType.Coin:
                 if (coinTemplate == null)
                 {
-                    coinTemplate = FhjLoadPrefab.GetPrefab("RewardItem_Coin");
+                    coinTemplate = GalbelixLoadPrefab.GetPrefab("RewardItem_Coin");
                 }
                 obj = Instantiate(coinTemplate) as GameObject;
                 if (obj != null)
@@ -79,7 +79,7 @@ public class WishGirdItem : MonoBehaviour
             case ERewardItemType.Gem:
                 if (gemTemplate == null)
                 {
-                    gemTemplate = FhjLoadPrefab.GetPrefab("RewardItem_Gem");
+                    gemTemplate = GalbelixLoadPrefab.GetPrefab("RewardItem_Gem");
                 }
                 obj = Instantiate(gemTemplate) as GameObject;
                 if (obj != null)

@@ -1,0 +1,81 @@
+using UnityEngine;
+
+/// <summary>
+/// The login panel with the player's aims (PlayerController.aimInfo, from GET_AIM_INFO): friend
+/// points and brave points gained, the friend-point bonus and the most power gathered. OK goes to
+/// myAlertViewBehaviour with alertTag; the listener hides it and destroys it once hidden. Made
+/// from the "AimInfoUI" prefab.
+/// </summary>
+public class AimInfoUI : MDBaseAlertView
+{
+    const float ANIM_TIME = 0.3f;
+
+    int _friendTs;
+    int _braverTs;
+    int _addFP;
+    int _maxNP;
+
+    public int friendTs
+    {
+        get { return _friendTs; }
+    }
+
+    public int braverTs
+    {
+        get { return _braverTs; }
+    }
+
+    public int addFP
+    {
+        get { return _addFP; }
+    }
+
+    public int maxNP
+    {
+        get { return _maxNP; }
+    }
+
+    /// <summary>
+    /// Reads the aims the player has now; all zero before GET_AIM_INFO came back.
+    /// </summary>
+    void FreshUI()
+    {
+        AimInfo info = onApplicationLaunched.playerController.aimInfo;
+        _friendTs = info != null ? info.friendTs : 0;
+        _braverTs = info != null ? info.braverTs : 0;
+        _addFP = info != null ? info.addFP : 0;
+        _maxNP = info != null ? info.maxNP : 0;
+    }
+
+    public override void showView()
+    {
+        FreshUI();
+        base.showView();
+        transform.localScale = Vector3.zero;
+        MiniItween mi = MiniItween.ScaleTo(gameObject, Vector3.one, ANIM_TIME, MiniItween.EasingType.Normal);
+        mi.myDelegateFunc += showViewEnd;
+    }
+
+    public override void hiddenView()
+    {
+        base.hiddenView();
+        MiniItween mi = MiniItween.ScaleTo(gameObject, Vector3.zero, ANIM_TIME, MiniItween.EasingType.Normal);
+        mi.myDelegateFunc += hiddenViewEnd;
+    }
+
+    public static AimInfoUI CreateAimInfoUI()
+    {
+        Object o = TALVENO.YEObject("AimInfoUI");
+        if (o == null)
+        {
+            return null;
+        }
+        GameObject g = Instantiate(o) as GameObject;
+        AimInfoUI view = g.GetComponent<AimInfoUI>();
+        if (view == null)
+        {
+            view = g.AddComponent<AimInfoUI>();
+        }
+        return view;
+    }
+}

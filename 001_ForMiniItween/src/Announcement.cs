@@ -1,0 +1,51 @@
+using UnityEngine;
+
+/// <summary>
+/// The login notice (NoticeController.notice_login, from GET_SYSTEM_NOTICE), shown before the aim
+/// panel. OK goes to myAlertViewBehaviour with alertTag; the listener hides it and destroys it
+/// once hidden. Made from the "Announcement" prefab.
+/// </summary>
+public class Announcement : MDBaseAlertView
+{
+    const float ANIM_TIME = 0.3f;
+
+    string _notice = string.Empty;
+
+    public string notice
+    {
+        get { return _notice; }
+    }
+
+    public override void showView()
+    {
+        string login = onApplicationLaunched.noticeController.notice_login;
+        _notice = login == null ? string.Empty : login;
+        base.showView();
+        transform.localScale = Vector3.zero;
+        MiniItween mi = MiniItween.ScaleTo(gameObject, Vector3.one, ANIM_TIME, MiniItween.EasingType.Normal);
+        mi.myDelegateFunc += showViewEnd;
+    }
+
+    public override void hiddenView()
+    {
+        base.hiddenView();
+        MiniItween mi = MiniItween.ScaleTo(gameObject, Vector3.zero, ANIM_TIME, MiniItween.EasingType.Normal);
+        mi.myDelegateFunc += hiddenViewEnd;
+    }
+
+    public static Announcement CreateAnnouncementView()
+    {
+        Object o = TALVENO.YEObject("Announcement");
+        if (o == null)
+        {
+            return null;
+        }
+        GameObject g = Instantiate(o) as GameObject;
+        Announcement view = g.GetComponent<Announcement>();
+        if (view == null)
+        {
+            view = g.AddComponent<Announcement>();
+        }
+        return view;
+    }
+}

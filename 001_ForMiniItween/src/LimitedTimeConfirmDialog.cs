@@ -1,0 +1,77 @@
+using UnityEngine;
+
+/// <summary>
+/// Asks once more before the limited-time bundle on offer (ShopController.mLimitedTimeBundle) is
+/// bought: its message and both prices. OK and cancel go to myAlertViewBehaviour with alertTag.
+/// Made from the "LimitedTimeConfirmDialog" prefab.
+/// </summary>
+public class LimitedTimeConfirmDialog : MDBaseAlertView
+{
+    const float ANIM_TIME = 0.3f;
+
+    string _description = string.Empty;
+    string _priceBefore = string.Empty;
+    string _priceAfter = string.Empty;
+
+    public string description
+    {
+        get { return _description; }
+    }
+
+    public string priceBefore
+    {
+        get { return _priceBefore; }
+    }
+
+    public string priceAfter
+    {
+        get { return _priceAfter; }
+    }
+
+    void FreshUI()
+    {
+        Bundle bundle = onApplicationLaunched.shopController.mLimitedTimeBundle;
+        if (bundle == null)
+        {
+            _description = string.Empty;
+            _priceBefore = string.Empty;
+            _priceAfter = string.Empty;
+            return;
+        }
+        _description = bundle.message == null ? string.Empty : bundle.message;
+        _priceBefore = "$" + bundle.old_price;
+        _priceAfter = "$" + bundle.new_price;
+    }
+
+    public override void showView()
+    {
+        FreshUI();
+        base.showView();
+        transform.localScale = Vector3.zero;
+        MiniItween mi = MiniItween.ScaleTo(gameObject, Vector3.one, ANIM_TIME, MiniItween.EasingType.Normal);
+        mi.myDelegateFunc += showViewEnd;
+    }
+
+    public override void hiddenView()
+    {
+        base.hiddenView();
+        MiniItween mi = MiniItween.ScaleTo(gameObject, Vector3.zero, ANIM_TIME, MiniItween.EasingType.Normal);
+        mi.myDelegateFunc += hiddenViewEnd;
+    }
+
+    public static LimitedTimeConfirmDialog CreateLimitedTimeConfirmDialog()
+    {
+        Object o = TALVENO.YEObject("LimitedTimeConfirmDialog");
+        if (o == null)
+        {
+            return null;
+        }
+        GameObject g = Instantiate(o) as GameObject;
+        LimitedTimeConfirmDialog view = g.GetComponent<LimitedTimeConfirmDialog>();
+        if (view == null)
+        {
+            view = g.AddComponent<LimitedTimeConfirmDialog>();
+        }
+        return view;
+    }
+}

@@ -1,0 +1,58 @@
+using UnityEngine;
+using System.Collections.Generic;
+
+/// <summary>
+/// The battle mission of the day (a main task not finished yet): its name, its progress out of
+/// 100 and its steps with the progress of each. Made from the "SecretMission" prefab.
+/// </summary>
+public class SecretMission : MonoBehaviour
+{
+    MainTaskUI _task;
+
+    public MainTaskUI task
+    {
+        get { return _task; }
+    }
+
+    public string taskName
+    {
+        get { return _task != null && _task.MainTaskName != null ? _task.MainTaskName : string.Empty; }
+    }
+
+    public int progress
+    {
+        get { return _task != null ? _task.totalProgress : 0; }
+    }
+
+    public List<MainSubTaskData> steps
+    {
+        get { return _task != null ? _task.ListConfig : new List<MainSubTaskData>(); }
+    }
+
+    public static SecretMission Create(MainTaskUI task)
+    {
+        Object o = TALVENO.YEObject("SecretMission");
+        if (o == null)
+        {
+            return null;
+        }
+        GameObject g = Instantiate(o) as GameObject;
+        SecretMission view = g.GetComponent<SecretMission>();
+        if (view == null)
+        {
+            view = g.AddComponent<SecretMission>();
+        }
+        view.RefreshData(task);
+        return view;
+    }
+
+    public void RefreshData(MainTaskUI task)
+    {
+        _task = task;
+    }
+
+    public void DeleteMe()
+    {
+        Destroy(gameObject);
+    }
+}

@@ -1,0 +1,54 @@
+using UnityEngine;
+
+/// <summary>
+/// After a won battle with a helper who is not a friend yet: the helper's name, icon and level,
+/// with OK to send a friend request and cancel to go on. Both go to myAlertViewBehaviour with
+/// alertTag. Made from the "TALVENOAddFriendView" prefab.
+/// </summary>
+public class TALVENOAddFriendView : MDBaseAlertView
+{
+    const float ANIM_TIME = 0.3f;
+
+    Player _player;
+
+    public Player player
+    {
+        get { return _player; }
+    }
+
+    public void UpdataUIWithPlayer(Player player)
+    {
+        _player = player;
+    }
+
+    public override void showView()
+    {
+        base.showView();
+        transform.localScale = Vector3.zero;
+        MiniItween mi = MiniItween.ScaleTo(gameObject, Vector3.one, ANIM_TIME, MiniItween.EasingType.Normal);
+        mi.myDelegateFunc += showViewEnd;
+    }
+
+    public override void hiddenView()
+    {
+        base.hiddenView();
+        MiniItween mi = MiniItween.ScaleTo(gameObject, Vector3.zero, ANIM_TIME, MiniItween.EasingType.Normal);
+        mi.myDelegateFunc += hiddenViewEnd;
+    }
+
+    public static TALVENOAddFriendView CreateFriendView()
+    {
+        Object o = TALVENO.YEObject("TALVENOAddFriendView");
+        if (o == null)
+        {
+            return null;
+        }
+        GameObject g = Instantiate(o) as GameObject;
+        TALVENOAddFriendView view = g.GetComponent<TALVENOAddFriendView>();
+        if (view == null)
+        {
+            view = g.AddComponent<TALVENOAddFriendView>();
+        }
+        return view;
+    }
+}

@@ -1,0 +1,58 @@
+using UnityEngine;
+
+/// <summary>
+/// The "pet box is full" dialog: how many pets and books are over the box size (FreshUI), with
+/// OK (to the merge screen, to use some pets up), Other (to extend the box) and Cancel, each told
+/// to myAlertViewBehaviour as MDBaseAlertView does; the listener hides the dialog and destroys it
+/// once hidden. It grows in and shrinks out. Made from the "TALVENOBoxNotEnoughView" prefab.
+/// </summary>
+public class TALVENOBoxNotEnoughView : MDBaseAlertView
+{
+    const float ANIM_TIME = 0.2f;
+
+    int _overCount;
+
+    /// <summary>
+    /// How many items are over the box size.
+    /// </summary>
+    public int overCount
+    {
+        get { return _overCount; }
+    }
+
+    public void FreshUI(int overCount)
+    {
+        _overCount = overCount;
+    }
+
+    public override void showView()
+    {
+        base.showView();
+        transform.localScale = Vector3.zero;
+        MiniItween mi = MiniItween.ScaleTo(gameObject, Vector3.one, ANIM_TIME, MiniItween.EasingType.Normal);
+        mi.myDelegateFunc += showViewEnd;
+    }
+
+    public override void hiddenView()
+    {
+        base.hiddenView();
+        MiniItween mi = MiniItween.ScaleTo(gameObject, Vector3.zero, ANIM_TIME, MiniItween.EasingType.Normal);
+        mi.myDelegateFunc += hiddenViewEnd;
+    }
+
+    public static TALVENOBoxNotEnoughView CreateBoxNotView()
+    {
+        Object o = TALVENO.YEObject("TALVENOBoxNotEnoughView");
+        if (o == null)
+        {
+            return null;
+        }
+        GameObject g = Instantiate(o) as GameObject;
+        TALVENOBoxNotEnoughView view = g.GetComponent<TALVENOBoxNotEnoughView>();
+        if (view == null)
+        {
+            view = g.AddComponent<TALVENOBoxNotEnoughView>();
+        }
+        return view;
+    }
+}
