@@ -155,7 +155,7 @@ public class BanBattle
     /// conditions in the same order, fire, water, leaf, light, dark, heart, or the count and the
     /// appended combos will disagree.
     /// </summary>
-    public static void AttackButton(float heartPower, float firePower, float waterPower, float leafPower, float lightPower, float darkPower, int heartNum, int fireNum, int waterNum, int leafNum, int lightNum, int darkNum, int allComboCount)
+    public static void AttackButton(float heartPower, float firePower, float waterPower, float leafPower, float lightPower, float darkPower, int heartNum = 0, int fireNum = 0, int waterNum = 0, int leafNum = 0, int lightNum = 0, int darkNum = 0, int allComboCount = 0)
     {
         // Example: fire 3 and heart 1.5 with every other power at 0 gives num = 2, and two combos
         // are appended.

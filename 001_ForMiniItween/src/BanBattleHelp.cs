@@ -40,6 +40,15 @@ public class BanBattleHelp : MonoBehaviour
         this.CheckHelp();
     }
 
+    /// <summary>
+    /// The player tapped the arrow an ArrowOnIcon step left on an icon: that item is over, so the
+    /// hint that follows it on this floor and wave, if any, starts.
+    /// </summary>
+    public void JerryNeed()
+    {
+        this.CheckHelp();
+    }
+
     public void CheckHelp()
     {
         if (TALVENOPart1Controller.part1Instance.TUTORIAL_TEST_POINT)

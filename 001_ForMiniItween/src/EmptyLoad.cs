@@ -49,6 +49,13 @@ public static class EmptyLoad
         return go;
     }
 
+    public static GameObject CreateObj(Object original, Vector3 position)
+    {
+        GameObject go = CreateObj(original);
+        go.transform.position = position;
+        return go;
+    }
+
     public static GameObject CreateObj(Object original, Vector3 position, Quaternion rotation)
     {
         GameObject go = Object.Instantiate(original, position, rotation) as GameObject;
@@ -59,6 +66,11 @@ public static class EmptyLoad
     /// <summary>
     /// A copy of the prefab whose textures stay loaded (scenery that comes back wave after wave).
     /// </summary>
+    public static GameObject CreateObj2(Object original)
+    {
+        return Object.Instantiate(original) as GameObject;
+    }
+
     public static GameObject CreateObj2(Object original, Vector3 position, Quaternion rotation)
     {
         return Object.Instantiate(original, position, rotation) as GameObject;

@@ -250,11 +250,11 @@ public class InstanceOnce : MonoBehaviour
     /// </summary>
     public void ZenrerixLoadMoreResources()
     {
-        ZenrerixResourceLoader._loader.setDownloadUrl(GooglePlusAccountManager.getInstance().selectedServer_cdn,GooglePlusAccountManager.getInstance().selectedServer_up);
-        ZenrerixLoadResourceUI.Instance.JumpStart = new ZenrerixLoadResourceUI.DownloadStart(downloadStart);
-        ZenrerixLoadResourceUI.Instance.JumpBack = new ZenrerixLoadResourceUI.DownloadFinish(downloadEvmemexSuccess);
-        ZenrerixLoadResourceUI.Instance.JumpFailure = new ZenrerixLoadResourceUI.DownloadFailure(downloadFailure);
-        ZenrerixLoadResourceUI.Instance.checkCacheResource();
+        ResourceLoader._loader.setDownloadUrl(GooglePlusAccountManager.getInstance().selectedServer_cdn,GooglePlusAccountManager.getInstance().selectedServer_up);
+        LoadResourceUI.Instance.JumpStart = new LoadResourceUI.DownloadStart(downloadStart);
+        LoadResourceUI.Instance.JumpBack = new LoadResourceUI.DownloadFinish(downloadEvmemexSuccess);
+        LoadResourceUI.Instance.JumpFailure = new LoadResourceUI.DownloadFailure(downloadFailure);
+        LoadResourceUI.Instance.checkCacheResource();
     }
     
     void downloadStart()

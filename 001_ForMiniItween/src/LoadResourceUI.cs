@@ -17,6 +17,11 @@ public class LoadResourceUI
     public DownloadFinish JumpBack;
     public DownloadFailure JumpFailure;
 
+    // Nothing is downloaded here, so no download is ever running.
+    public static bool mIsDownloading = false;
+    public bool mIsHidden = true;
+    public float progress;
+
     public static LoadResourceUI Instance
     {
         get
@@ -27,6 +32,14 @@ public class LoadResourceUI
             }
             return _instance;
         }
+    }
+
+    /// <summary>
+    /// Moves the shown progress on while a download runs, short of done.
+    /// </summary>
+    public void fakeDownloadProgress()
+    {
+        progress = Mathf.Min(progress + 0.1f, 0.99f);
     }
 
     public void checkCacheResource()

@@ -882,7 +882,7 @@ public class Manager : MonoBehaviour
     /// converts, and the 10000 pearl can be a source or a target. With a non-negative count only
     /// the first 'count' gems convert, taken in order of most same-type neighbours first.
     /// </summary>
-    public void ZhuanZhu(int from, int to, int count, bool powerUp = false)
+    public void ZhuanZhu(int from, int to, int count = -1, bool powerUp = false)
     {
         if (BanBattle.g_B_UseBall == false)
         {

@@ -994,7 +994,7 @@ public class PBMStateView : MonoBehaviour
     /// Each Recieve overload ignores calls until Init has supplied a model. The overloads without a
     /// delay apply on the next frame.
     /// </summary>
-    public void RecievePoison(int curRound, int skillID, int damage, int hp)
+    public void RecievePoison(int curRound, int skillID, int damage = 0, int hp = 0)
     {
         if (selfPBM == null)
             return;
@@ -1071,7 +1071,7 @@ public class PBMStateView : MonoBehaviour
     /// <summary>
     /// 2D views ignore stun completely, so no icon, effect or cooldown change appears.
     /// </summary>
-    public void RecieveStun(int curRound, int skillID, float delayTime)
+    public void RecieveStun(int curRound, int skillID, float delayTime = 0)
     {
         if (selfPBM != null)
         {
@@ -1086,7 +1086,7 @@ public class PBMStateView : MonoBehaviour
     /// Does nothing when no model is set. 2D views only record the rounds and refresh the PVP
     /// cooldown.
     /// </summary>
-    public void RevieveSheep(int curRound, int skillID, float delayTime)
+    public void RevieveSheep(int curRound, int skillID, float delayTime = 0)
     {
         if (selfPBM != null)
         {
@@ -1607,7 +1607,7 @@ public class PBMStateView : MonoBehaviour
         }
     }
 
-    public void RecieveBad(float delayTime)
+    public void RecieveBad(float delayTime = 0)
     {
         if (selfPBM != null)
         {
@@ -1729,7 +1729,7 @@ public class PBMStateView : MonoBehaviour
     /// <summary>
     /// 2D views count more model-side buffs than 3D views do.
     /// </summary>
-    public void RecieveGood(float delayTime)
+    public void RecieveGood(float delayTime = 0)
     {
         if (selfPBM != null)
         {
@@ -1842,7 +1842,7 @@ public class PBMStateView : MonoBehaviour
     /// Applies the value one frame later. The coroutine runs on Manager, so it is not stopped when
     /// this view is disabled.
     /// </summary>
-    public void SetSkillProcessBarDelay(float value, bool isAnimating)
+    public void SetSkillProcessBarDelay(float value, bool isAnimating = true)
     {
         Manager.St_Self.StartCoroutine(SetSkillProcessBarIE(value, isAnimating));
     }

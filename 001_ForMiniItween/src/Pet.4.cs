@@ -331,7 +331,7 @@ public partial class Pet : PetBasicData, ICloneable, IComparable
             if (skill != null && skill.effect != null)
             {
                 int curSkillEffectId;
-                using (List<int>.Enumerator enumerator = skill.effect.GetEnumerator())
+                using (List<int>.Enumerator enumerator = new List<int>(skill.effect).GetEnumerator())
                 {
                     while (enumerator.MoveNext())
                     {

@@ -4,6 +4,11 @@ using System.Collections.Generic;
 // The battle core of a pet in TechBattle: its normal attack, the hits it takes, and the steps run for it when a round is over.
 public partial class Pet
 {
+    /// <summary>Rarity colours (PetData.rarity) that earn a battery when the pet is drawn.</summary>
+    public const int PET_COL_BLUE = 3;
+    public const int PET_COL_PURPLE = 4;
+    public const int PET_COL_GOLD = 5;
+
     /// <summary>
     /// Normal attack of this pet for the gems cleared in its colour. The attack is this pet's
     /// processed attack (for a PVE enemy, its attack in the boss's violent state) times the combo

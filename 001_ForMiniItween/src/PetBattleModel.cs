@@ -165,6 +165,38 @@ public class PetBattleModel
         }
     }
 
+	/// <summary>
+	/// The socket PVP prototype (PVP2.PvpManager2) builds its icons from the server's PetInfo and
+	/// follows their hp and deaths through the server's events.
+	/// </summary>
+	public int i_Index;
+	public int i_CurHp;
+
+	public PetBattleModel(SFS.Proto.PetInfo aPetInfo, GameObject go_Icon)
+	{
+		petNumber = aPetInfo.id;
+		myType = Type.Icon;
+		attack = aPetInfo.atk;
+		index = i_Index = aPetInfo.pvpindex;
+		i_CurHp = aPetInfo.hp;
+		this.go_Icon = go_Icon;
+		v3_Origin = go_Icon.transform.position;
+	}
+
+	public void SetHp(int hp)
+	{
+		i_CurHp = hp;
+	}
+
+	/// <summary>
+	/// Drawn faded, as a pet that starts the battle dead.
+	/// </summary>
+	public void Die()
+	{
+		i_CurHp = 0;
+		MiniItween.SetVertexColor(go_Icon, new V4(1, 1, 1, F_AttackAnimTime), false);
+	}
+
 	public PetBattleModel(Pet aPet,GameObject go_Icon)
 	{
 		innerPet = aPet;

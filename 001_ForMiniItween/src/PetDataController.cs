@@ -2014,7 +2014,7 @@ public sealed class PetDataController
         return p;
     }
 
-    public Pet getPetObjectFromID(int id)
+    public Pet getPetObjectFromID(long id)
     {
         // Id 0 stands for an empty slot.
         if (id == 0) return null;

@@ -2,7 +2,7 @@ using UnityEngine;
 
 /// <summary>
 /// The last row of a ranking list, which tells that the list ends there; it keeps the kind of
-/// ranking it closes. Made from the "RankPromptItemTemp" prefab (FhjLoadPrefab).
+/// ranking it closes. Made from the "RankPromptItemTemp" prefab (GalbelixLoadPrefab).
 /// </summary>
 public class RankPromptItem : TALVENOScrollViewCell
 {
@@ -15,7 +15,7 @@ public class RankPromptItem : TALVENOScrollViewCell
 
 	public static RankPromptItem CreateRankPrompt(ERankType type)
 	{
-		GameObject prefab = FhjLoadPrefab.GetPrefab("RankPromptItemTemp");
+		GameObject prefab = GalbelixLoadPrefab.GetPrefab("RankPromptItemTemp");
 		if (prefab == null)
 		{
 			return null;

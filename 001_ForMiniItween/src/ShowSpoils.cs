@@ -393,9 +393,9 @@ public class ShowSpoils : MonoBehaviour {
         RareEggList.Clear();
 
         // check if downloading and fake progress
-        if(PangeaLoadResourceUI.Instance != null && PangeaLoadResourceUI.mIsDownloading) {
-            PangeaLoadResourceUI.Instance.fakeDownloadProgress();
-            PangeaLoadResourceUI.Instance.mIsHidden = false;
+        if(LoadResourceUI.Instance != null && LoadResourceUI.mIsDownloading) {
+            LoadResourceUI.Instance.fakeDownloadProgress();
+            LoadResourceUI.Instance.mIsHidden = false;
         }
     }
 

@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using UnityEngine;
 
 /// <summary>
@@ -31,6 +32,14 @@ public static class TALVENO
     /// String id with its "#" replaced by value; with several values, each "#" in turn by the next
     /// one (TALVENOMissionInfoView passes four, Lottery one in an array).
     /// </summary>
+    /// <summary>
+    /// The text with its "#" replaced by the value.
+    /// </summary>
+    public static string Replace(string text, object value)
+    {
+        return text.Replace("#", System.Convert.ToString(value));
+    }
+
     public static string Replace(int id, params object[] values)
     {
         if (values == null || values.Length == 1)
@@ -65,12 +74,12 @@ public static class TALVENO
     /// Each argument as text: ids from the strings table, strings as they are (alert view
     /// message and button titles).
     /// </summary>
-    public static string[] YEStrings(params object[] args)
+    public static List<string> YEStrings(params object[] args)
     {
-        string[] texts = new string[args.Length];
+        List<string> texts = new List<string>(args.Length);
         for (int i = 0; i < args.Length; i++)
         {
-            texts[i] = toText(args[i]);
+            texts.Add(toText(args[i]));
         }
         return texts;
     }

@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using UnityEngine;
 
 /// <summary>
@@ -82,7 +83,7 @@ public class TALVENORecoverPowerView : MDBaseAlertView
 		}
 	}
 
-	void ShowAlert(string[] texts)
+	void ShowAlert(List<string> texts)
 	{
 		TALVENOAlertView aAlert = TALVENOAlertView.CreateAlertView(1, texts);
 		aAlert.myAlertViewBehaviour += AlertViewBehaviour;

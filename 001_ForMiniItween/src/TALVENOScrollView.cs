@@ -62,6 +62,12 @@ public class TALVENOScrollView : RedUILisener
 		return list_ScrollItem.Count;
 	}
 
+	// Cells come from csDelegate, or are the items added with AddScrollItem.
+	int GetCellCount()
+	{
+		return csDelegate != null ? csDelegate.NumberOfScrollCells() : list_ScrollItem.Count;
+	}
+
 	#endregion
 
 	#region 属性
@@ -175,7 +181,7 @@ public class TALVENOScrollView : RedUILisener
 	{
 		get
 		{
-			int i = csDelegate.NumberOfScrollCells() / I_Lie + ((csDelegate.NumberOfScrollCells() % I_Lie) <= 0 ? 0 : 1);
+			int i = GetCellCount() / I_Lie + ((GetCellCount() % I_Lie) <= 0 ? 0 : 1);
 			return i;
 		}
 	}
@@ -556,7 +562,7 @@ public class TALVENOScrollView : RedUILisener
 	#endregion
 
 	#region 计算总高度
-	void UpdateHeight()
+	public void UpdateHeight()
 	{
 		UpdateHeight(false);
 	}
@@ -648,7 +654,7 @@ public class TALVENOScrollView : RedUILisener
 		// current f_Offset; returns -1 on a miss.
 		Vector3 v3 = Camera.mainCamera.ScreenToWorldPoint(mousePostion);
 		int i = 0, targetIdx = -1;
-		for(;i < csDelegate.NumberOfScrollCells();i++)
+		for(;i < GetCellCount();i++)
 		{
 			int hang = i/I_Lie;
 			int lie = i%I_Lie;

@@ -164,7 +164,7 @@ namespace GameServer
                 case EXTEND_TEAM_COUNT:
                     return true;
                 default:
-                    return false;
+                    return IsSocialRequest(type);
             }
         }
 
@@ -183,7 +183,7 @@ namespace GameServer
                 case USE_POWER: return UsePower(call, player);
                 case BUY_POWER: return BuyPower(call, player);
                 case EXTEND_TEAM_COUNT: return ExtendTeams(player);
-                default: return Error(UNKNOWN_REQUEST);
+                default: return SocialDispatch(call, player);
             }
         }
 

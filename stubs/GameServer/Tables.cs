@@ -18,6 +18,8 @@ namespace GameServer
     {
         public const string DEFAULT_RELATIVE_FOLDER = "001_ForMiniItween/Resources/UnPack/AssetText";
 
+        // the folder the tables were read from
+        public string Folder;
         public List<JsonObject> Pets = new List<JsonObject>();
         public List<JsonObject> Levels = new List<JsonObject>();
         public List<JsonObject> Tasks = new List<JsonObject>();
@@ -29,6 +31,7 @@ namespace GameServer
         public static Tables Load(string folder)
         {
             Tables tables = new Tables();
+            tables.Folder = folder;
             tables.Pets = ReadLines(folder, "petData");
             tables.Levels = ReadLines(folder, "userlevel");
             tables.Tasks = ReadLines(folder, "task");
