@@ -172,6 +172,24 @@ public class DungeonsController
     }
 
     /// <summary>
+    /// The place of a floor in the subdungeous table, whose lines run in floor id order (0 for the
+    /// first floor); -1 for a floor the table lacks.
+    /// </summary>
+    public int getFloorPlace(int floorid)
+    {
+        int place = 0;
+        foreach (int id in subDungeonsList.Keys)
+        {
+            if (id == floorid)
+            {
+                return place;
+            }
+            place++;
+        }
+        return -1;
+    }
+
+    /// <summary>
     /// Gem price of entering a floor. The floors of these tables are all paid with power only,
     /// so the defaults the caller passes stay.
     /// </summary>

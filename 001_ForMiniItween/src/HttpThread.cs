@@ -65,6 +65,21 @@ public class HttpThread
         queue.Add(request);
     }
 
+    /// <summary>
+    /// The game ends: requests still waiting are dropped, the one under way is cut short, and the
+    /// worker ends, so that no reply arrives once the game has gone.
+    /// </summary>
+    public void stop()
+    {
+        queue.CompleteAdding();
+        Request dropped;
+        while (queue.TryTake(out dropped))
+        {
+        }
+        client.CancelPendingRequests();
+        worker.Join();
+    }
+
     private void run()
     {
         foreach (Request request in queue.GetConsumingEnumerable())

@@ -129,7 +129,7 @@ public class PVPSaveInformation {
         {
             if (item.GUID == backup.battleID)
             {
-                if (item.state == EPVPInfoItemState.None)
+                if (item.state == EPVPInfoItemState.DefendLose)
                 {
                     item.state = win ? EPVPInfoItemState.RevengeWin : EPVPInfoItemState.RevengeLose;
                     // Both outcomes set score and honor from the win values.

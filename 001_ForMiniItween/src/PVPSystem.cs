@@ -559,7 +559,7 @@ public class PVPSystem : MonoBehaviour
 		if(PVPSaveInformation.Instance.information != null && PVPSaveInformation.Instance.information.Count > index)
 		{
 			PVPInformationItemData data = PVPSaveInformation.Instance.information[index];
-			if(data.state == EPVPInfoItemState.Normal || data.state == EPVPInfoItemState.RevengeLose)
+			if(data.state == EPVPInfoItemState.DefendLose || data.state == EPVPInfoItemState.RevengeLose)
 			{
 				revengeIndex = index;
                 if (data.gifts == null || data.gifts.Count == 0)

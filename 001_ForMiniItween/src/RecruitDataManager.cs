@@ -226,9 +226,13 @@ public class RecruitDataManager
                     {
                         recruitGetGift.reward.Add(RewardDataTransform.WithGambling(reward.rw_pet));
                     }
-                    else if (reward.type == 1)
+                    else if (reward.type == (int)ERewardItemType.Coin)
                     {
                         recruitGetGift.reward.Add(RewardDataTransform.WithCoin(reward.value));
+                    }
+                    else if (reward.type == (int)ERewardItemType.Gem)
+                    {
+                        recruitGetGift.reward.Add(RewardDataTransform.WithStone(reward.value));
                     }
                     else
                     {

@@ -3,7 +3,7 @@ using System.IO;
 using UnityEngine;
 
 /// <summary>
-/// The gem shop (shop table, the skill books apart), the mystery shop's items (ShenMiShangDian
+/// The gem shop (shop table; the skill books also listed apart), the mystery shop's items (ShenMiShangDian
 /// table) and the limited-time bundle on offer now.
 /// </summary>
 public class ShopController
@@ -26,13 +26,12 @@ public class ShopController
             try
             {
                 ShopInfo info = JsonFx.Json.JsonReader.Deserialize<ShopInfo>(line);
+                // every row is priced through shopDic (PlayerController.Shop_Response); the book
+                // shop lists the books
+                shopDic.Add(info.shopId, info);
                 if (info.type == TYPE_BOOK)
                 {
                     bookShopDic.Add(info.shopId, info);
-                }
-                else
-                {
-                    shopDic.Add(info.shopId, info);
                 }
             }
             catch (System.Exception ex)

@@ -380,10 +380,11 @@ public class TALVENONetController : MonoBehaviour {
     }
 
     /// <summary>
-    /// pets must hold at least five entries; only the first five are sent, in order.
+    /// pets holds four or five entries (the fifth slot opens with GiftBattle.openFivePet); a missing
+    /// fifth is sent as 0.
     /// </summary>
     public void RequestChangeTeam(int teamid, int teamtype, int[] pets, int gs) {
-        OrganizeTeamParam param = new OrganizeTeamParam(pCtrl.ur_id, teamid, pets[0], pets[1], pets[2], pets[3], pets[4], gs);
+        OrganizeTeamParam param = new OrganizeTeamParam(pCtrl.ur_id, teamid, pets[0], pets[1], pets[2], pets[3], pets.Length > 4 ? pets[4] : 0, gs);
         param.team_type = teamtype;
         Request request = RequestFactory.instanceHttpRequest(RequestType.ORGANIZE_INTO_TEAM, param);
         _httpEngine.sendHttpRequest(request);

@@ -1,3 +1,5 @@
+using System;
+using System.Collections.Generic;
 using System.IO;
 using UnityEngine;
 
@@ -7,10 +9,27 @@ using UnityEngine;
 /// REGISTER_WITH_THIRDPARTY_ACCOUNT for a signed-in Google player; EventCenter logs in on
 /// success), and the tutorial step is kept in the account folder. Reaching the second tutorial
 /// (step 300 and up) tells the server the first is done (FINISHED_USERGUIDE), as does skipping it.
+/// The first tutorial's helpers, fights, feeding, evolution and revive ask no server: the replies
+/// are built here from the player's pets and the tables, applied to the controllers as EventCenter
+/// applies a server's reply, and handed to the screen that waits for it.
 /// </summary>
 public class UserGuide
 {
     private const string FILE_NAME = "userguide";
+
+    /// <summary>
+    /// isFriend of the guide's helpers: neither friend nor stranger, so they give no friend points.
+    /// </summary>
+    public const int GUIDE_HELPER = 3;
+
+    // level of the pets the guide's helpers lend: a starter pet's level
+    private const int STARTER_LEVEL = 1;
+    // the most monsters of a wave
+    private const int MAX_MONSTERS_PER_WAVE = 3;
+    // gift points each new player level gives
+    private const int GIFT_POINTS_PER_LEVEL = 1;
+    // a plain feeding: the food's exp as it is (1.5 and 2 are the great successes)
+    private const float PLAIN_FEEDING = 1f;
 
     private static UserGuide _guide;
 
@@ -111,6 +130,268 @@ public class UserGuide
         {
             sendFinished();
         }
+    }
+
+    /// <summary>
+    /// The helpers of the guide's fights: the starter pets the register screen offers (the string
+    /// entries RegisterController.SELECT_HEAD3..5, as that screen reads them) other than the one
+    /// the player chose, each lent at the starter level by a helper of the guide (isFriend
+    /// GUIDE_HELPER, ids below zero, so none is a player). False when there is none.
+    /// </summary>
+    public bool getAssistantList(out List<Player> list)
+    {
+        list = new List<Player>();
+        int[] offered = { RegisterController.SELECT_HEAD3, RegisterController.SELECT_HEAD4, RegisterController.SELECT_HEAD5 };
+        foreach (int entry in offered)
+        {
+            int number;
+            PetData pet = null;
+            if (int.TryParse(StringsController.GetString(entry), out number) && number != data.basicPetNum)
+            {
+                pet = onApplicationLaunched.petController.getPetDataFromNum(number);
+            }
+            if (pet == null)
+            {
+                continue;
+            }
+            AssisPet lent = new AssisPet();
+            lent.petNum = number;
+            lent.level = STARTER_LEVEL;
+            lent.adds = new int[4];
+            lent.cap = pet.lSkill;
+            lent.com = new PassiveSkillInfo(pet.pSkill, STARTER_LEVEL, 0);
+            Player helper = new Player();
+            helper.id = -(list.Count + 1);
+            helper.name = pet.name;
+            helper.isFriend = GUIDE_HELPER;
+            helper.assisPet = lent;
+            list.Add(helper);
+        }
+        return list.Count > 0;
+    }
+
+    /// <summary>
+    /// GET_BATTLE_INFO for the guide's fight n (1..3) on the floor the player chose
+    /// (TALVENODataManager.mSubDungones): its waves of monsters and the power left after paying the
+    /// floor's cost. The guide's monsters pick their targets at random (ai 0) and never turn
+    /// violent (viord 0).
+    /// </summary>
+    public BattleResponse HeroTrial(int n)
+    {
+        PlayerController player = onApplicationLaunched.playerController;
+        SubDungeons floor = TALVENODataManager.getInstance().mSubDungones;
+        Debug.Log("guide fight " + n + " on floor " + floor.floorid);
+        BattleResponse resp = new BattleResponse();
+        resp.act = RequestFactory.actOf(RequestType.GET_BATTLE_INFO, null);
+        resp.data = new HttpBattleData();
+        resp.data.fl = trialWaves(floor);
+        resp.data.power = Math.Max(0, player.ur_power - floor.costPower);
+        resp.handleResponse();
+        player.GetBattle_OnResponse(resp);
+        return resp;
+    }
+
+    /// <summary>
+    /// The monsters of a floor, as the game server deals them: wave w (1..waves) has min(w + 1, 3)
+    /// monsters, taken from the petData table in turn from the floor's place in the floor table;
+    /// their level is that place plus the wave, their stats the pet's at that level. The last
+    /// monster of the last wave is the boss and drops its egg. Each gives coins (price x level) and
+    /// exp (feedExp x level).
+    /// </summary>
+    private static Monster[][] trialWaves(SubDungeons floor)
+    {
+        List<PetData> table = new List<PetData>(onApplicationLaunched.petController.petDataArray.Values);
+        int place = onApplicationLaunched.dungeonsController.getFloorPlace(floor.floorid);
+        Monster[][] fl = new Monster[floor.waves][];
+        int next = place;
+        for (int w = 1; w <= floor.waves; w++)
+        {
+            int count = Math.Min(w + 1, MAX_MONSTERS_PER_WAVE);
+            fl[w - 1] = new Monster[count];
+            for (int i = 0; i < count; i++)
+            {
+                PetData pet = table[next % table.Count];
+                next++;
+                Monster m = new Monster();
+                m.num = pet.number;
+                m.lev = place + w;
+                m.hp = pet.getPrivoteHp(m.lev);
+                m.attack = pet.getPrivotAttack(m.lev);
+                m.speed = pet.getSpeed(m.lev);
+                m.coin = pet.price * m.lev;
+                m.baseExp = pet.feedExp * m.lev;
+                if (w == floor.waves && i == count - 1)
+                {
+                    m.isboss = NonFixationGameParam.ISBOSS;
+                    m.egg = 1;
+                }
+                fl[w - 1][i] = m;
+            }
+        }
+        return fl;
+    }
+
+    /// <summary>
+    /// WIN_BATTLE for the guide's fight n, won: the coins and exp of every monster of the battle
+    /// fought (TALVENODataManager.curBattleResp), the eggs hatched as new pets at the monster's
+    /// level (at most the pet's max level) while the pet box has room, the player's level from
+    /// the userlevel table with one gift point for each level gained.
+    /// </summary>
+    public WinBattleReponse championsReward(int n, Request request)
+    {
+        PlayerController player = onApplicationLaunched.playerController;
+        PetDataController pets = onApplicationLaunched.petController;
+        BattleResponse battle = TALVENODataManager.getInstance().curBattleResp;
+        Debug.Log("guide fight " + n + " won");
+        WinBattleReponse resp = new WinBattleReponse();
+        WinBattle win = new WinBattle();
+        int petid = nextFreeId();
+        foreach (OneRound round in battle.rounds)
+        {
+            foreach (Monster m in round.monsters)
+            {
+                win.gainCoin += m.coin + m.baseCoin;
+                win.gainExp += m.baseExp;
+                if (m.egg > 0 && pets.ownedPetsArray.Count + resp.Pets.Count < pets._maxCapacityOfPetBox)
+                {
+                    resp.Pets.Add(hatch(petid++, m.num, m.lev));
+                }
+            }
+        }
+        LevelInformationController levels = player.levelController;
+        win.ur_exp = player.ur_exp + win.gainExp;
+        win.ur_level = player.ur_level;
+        while (levels.getCurrentExp(win.ur_level + 1) > 0 && win.ur_exp >= levels.getLevelExp(win.ur_level + 1))
+        {
+            win.ur_level++;
+        }
+        win.genius = (win.ur_level - player.ur_level) * GIFT_POINTS_PER_LEVEL;
+        win.te = player.autoBattleCount;
+        resp.data = new WinBattle[] { win };
+        resp.avgBead = player.trick_point;
+        resp.act = request.Act;
+        pets.WinBattle_OnResponse(request, resp);
+        return resp;
+    }
+
+    private static PetInfo hatch(int petid, int number, int level)
+    {
+        PetData data = onApplicationLaunched.petController.getPetDataFromNum(number);
+        PetInfo info = new PetInfo();
+        info.petid = petid;
+        info.num = number;
+        info.level = Math.Min(level, data.maxLevel);
+        info.type = data.type;
+        info.hp = data.getPrivoteHp(info.level);
+        info.attack = data.getPrivotAttack(info.level);
+        info.recover = data.getPriovteRecovery(info.level);
+        info.speed = data.getSpeed(info.level);
+        info.expValue = data.getPrivotExp(info.level);
+        info.adds = new int[4];
+        return info;
+    }
+
+    /// <summary>
+    /// PET_UPGRADE (type 1) of the guide's feeding: the pet of that number eats the pets of the
+    /// request; it gains their exp (PetData.eatMaterialExp, a plain feeding), up to the exp of its
+    /// max level, and reaches the highest level that exp opens; its bonus points stay; the coins
+    /// are PetData.eatMaterialCost.
+    /// </summary>
+    public PetUpgradeResponse getUpgradeResp(int number, Request request)
+    {
+        PetDataController pets = onApplicationLaunched.petController;
+        PetUpgradeParam param = (PetUpgradeParam)request.Param;
+        PetData data = pets.getPetDataFromNum(number);
+        Pet pet = pets.getPetObjectFromID(param.up_petid);
+        Pet[] foods = new Pet[param.mat_petList.Length];
+        for (int i = 0; i < foods.Length; i++)
+        {
+            foods[i] = pets.getPetObjectFromID(param.mat_petList[i]);
+        }
+        PetUpgrade up = new PetUpgrade();
+        up.flag = PLAIN_FEEDING;
+        int gained = MathHelper.MidpointRounding(PetData.eatMaterialExp(pet, foods) * up.flag);
+        up.expValue = Math.Min(pet.totalExp + gained, data.getPrivotExp(data.maxLevel));
+        up.level = pet.level;
+        while (up.level < data.maxLevel && up.expValue >= data.getPrivotExp(up.level + 1))
+        {
+            up.level++;
+        }
+        up.add = bonusOf(pet);
+        up.needcoin = PetData.eatMaterialCost(pet, foods);
+        PetUpgradeResponse resp = new PetUpgradeResponse();
+        resp.data = new PetUpgrade[] { up };
+        resp.act = request.Act;
+        pets.Upgrade_OnResponse(request, resp);
+        return resp;
+    }
+
+    /// <summary>
+    /// PET_EVOLUTION of the guide: the pet of that number becomes a new pet (a new id) of its
+    /// evolution target (PetData.evoToNumber, which PetDataController builds), keeping its bonus
+    /// points; the materials of the request are eaten; the coins are PetData.Evo_Fee for the pet's
+    /// max level and the materials.
+    /// </summary>
+    public PetEvolutionResponse getEvoResp(int number, Request request)
+    {
+        PetDataController pets = onApplicationLaunched.petController;
+        PetEvolutionParam param = (PetEvolutionParam)request.Param;
+        Evolution evo = new Evolution();
+        evo.ur_petid = nextFreeId();
+        evo.add = bonusOf(pets.getPetObjectFromID(param.var_petid));
+        evo.needcoin = PetData.Evo_Fee(pets.getPetDataFromNum(number).maxLevel, param.mat_petList.Length);
+        PetEvolutionResponse resp = new PetEvolutionResponse();
+        resp.data = new Evolution[] { evo };
+        resp.act = request.Act;
+        pets.Evolution_OnResponse(request, resp);
+        return resp;
+    }
+
+    /// <summary>
+    /// REVIVE in the guide: the player is under level 5, where a revive is free, so the gems stay
+    /// as they are.
+    /// </summary>
+    public ReviveResponse getReviveResp()
+    {
+        PlayerController player = onApplicationLaunched.playerController;
+        ReviveData revive = new ReviveData();
+        revive.ur_stone = player.ur_stone;
+        ReviveResponse resp = new ReviveResponse();
+        resp.data = new ReviveData[] { revive };
+        resp.act = RequestFactory.actOf(RequestType.REVIVE, null);
+        player.Revive_Response(resp);
+        return resp;
+    }
+
+    /// <summary>
+    /// A pet's bonus points in the order of the replies' add arrays (PropertyAdditionalType).
+    /// </summary>
+    private static int[] bonusOf(Pet pet)
+    {
+        int[] add = new int[4];
+        add[PropertyAdditionalType.ADDITIONAL_HP] = pet.additionalHP;
+        add[PropertyAdditionalType.ADDITIONAL_ATTACK] = pet.additionalAtt;
+        add[PropertyAdditionalType.ADDITIONAL_RECOVER] = pet.additionalCure;
+        add[PropertyAdditionalType.ADDITIONAL_SPEED] = pet.additionalSpeed;
+        return add;
+    }
+
+    /// <summary>
+    /// An id none of the player's pets and skill books has: one above the highest.
+    /// </summary>
+    private static int nextFreeId()
+    {
+        PetDataController pets = onApplicationLaunched.petController;
+        int top = 0;
+        foreach (Pet p in pets.ownedPetsArray)
+        {
+            top = Math.Max(top, p.id);
+        }
+        foreach (SkillBook sb in pets.ownedSkillBookArray)
+        {
+            top = Math.Max(top, sb.id);
+        }
+        return top + 1;
     }
 
     private void sendFinished()

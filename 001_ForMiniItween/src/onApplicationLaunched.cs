@@ -153,13 +153,18 @@ public class onApplicationLaunched
     }
 
     /// <summary>
-    /// The game goes to the background or is about to quit: write the player's records.
+    /// The game goes to the background or is about to quit: write the player's records and the
+    /// pet box's favourites and new marks (PetStatusController).
     /// </summary>
     public static void OnPause(bool pause)
     {
         if (playerController != null)
         {
             playerController.saveToFile();
+            if (petController != null && petController.statusCtrl != null)
+            {
+                petController.statusCtrl.Dispose(false);
+            }
         }
         PlayerPrefs.Save();
     }
@@ -178,7 +183,7 @@ public class onApplicationLaunched
     }
 
     /// <summary>
-    /// The program ends: save and stop the timer thread.
+    /// The program ends: save, and stop the timer thread and the network worker.
     /// </summary>
     public static void Dispose()
     {
@@ -186,6 +191,10 @@ public class onApplicationLaunched
         if (timerController != null)
         {
             timerController.Distory();
+        }
+        if (networkEngine != null)
+        {
+            networkEngine.httpEngine.stop();
         }
     }
 }

@@ -456,7 +456,7 @@ namespace GameServer
         /// </summary>
         private Reply UsePower(Call call, Player player)
         {
-            int number = Tables.Int(call.Param, "num", Tables.Int(call.Param, "number"));
+            int number = Tables.Int(call.Param, "value", Tables.Int(call.Param, "num", Tables.Int(call.Param, "number")));
             int index = number - BOTTLE_SMALL;
             if (index < 0 || index >= player.Batteries.Length || player.Batteries[index] <= 0)
             {

@@ -177,6 +177,10 @@ namespace GameServer
             {
                 return Error(BAD_PARAMETER);
             }
+            if (IsSensitive(name))
+            {
+                return Error(SENSITIVE_NAME);
+            }
             if (State.ByMac(mac) != null || State.ByAccount(account, platform) != null)
             {
                 return Error(ALREADY_REGISTERED);
@@ -320,6 +324,7 @@ namespace GameServer
             data.con_fl = player.FinishedFloor;
             data.lim_fl = new int[0];
             data.fname = new string[0];
+            data.free = FreeLottery(player, call.Now);
             Reply reply = Ok(new LoginDataDto[] { data });
             if (call.Type == LOGIN)
             {

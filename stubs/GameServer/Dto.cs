@@ -145,6 +145,7 @@ namespace GameServer
         public int feast;
         public string[] fname;
         public int sevenDayTask;
+        public FreeLotteryDto free;
     }
 
     public class AimInfoDto

@@ -10,13 +10,16 @@ namespace GameServer
         public const int DEFAULT_PORT = 8800;
 
         /// <summary>
-        /// GameServer [--port N] [--data DIR]. DIR is the game's AssetText folder; by default the one
-        /// of this repository, found from the working folder upwards.
+        /// GameServer [--port N] [--data DIR] [--players N]. DIR is the game's AssetText folder; by
+        /// default the one of this repository, found from the working folder upwards. N other players
+        /// register first (through the registration request), so a newcomer finds helpers and PVP
+        /// opponents.
         /// </summary>
         public static int Main(string[] args)
         {
             int port = DEFAULT_PORT;
             string data = null;
+            int players = 0;
             for (int i = 0; i + 1 < args.Length; i += 2)
             {
                 if (args[i] == "--port")
@@ -27,9 +30,13 @@ namespace GameServer
                 {
                     data = args[i + 1];
                 }
+                else if (args[i] == "--players")
+                {
+                    players = int.Parse(args[i + 1]);
+                }
                 else
                 {
-                    Console.Error.WriteLine("usage: GameServer [--port N] [--data DIR]");
+                    Console.Error.WriteLine("usage: GameServer [--port N] [--data DIR] [--players N]");
                     return 2;
                 }
             }
@@ -38,6 +45,11 @@ namespace GameServer
                 data = Tables.FindDefaultFolder(Directory.GetCurrentDirectory());
             }
             Server server = new Server(port, Tables.Load(data));
+            for (int i = 1; i <= players; i++)
+            {
+                server.Handle("{\"type\":" + Server.REGISTER_NEW_ACCOUNT + ",\"uid\":-1,\"param\":{\"mac\":\"player-" + i
+                    + "\",\"ur_name\":\"Player " + i + "\",\"ur_sex\":" + (i % 2) + ",\"ur_icon\":" + i + ",\"pet_num\":0}}");
+            }
             server.Start();
             Console.WriteLine("game server stand-in on " + server.Url + " (tables: " + data + ")");
             ManualResetEvent stop = new ManualResetEvent(false);

@@ -141,6 +141,10 @@ namespace GameServer
             lock (stateLock)
             {
                 reply = Dispatch(call);
+                if (reply.status == Reply.OK)
+                {
+                    FollowTasks(call);
+                }
             }
             if (reply.act == 0)
             {

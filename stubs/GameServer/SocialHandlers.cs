@@ -12,7 +12,6 @@ namespace GameServer
         public const int RETRIEVE_APPLY_LIST = 15;
         public const int HANDLE_APPLY = 16;
         public const int REMOVE_FRIEND = 18;
-        public const int APPLYFRIENDREQUEST = 174;
         public const int PVP_BASE_INFO = 126;
         public const int PVP_BASE_INFO_UPDATE = 127;
         public const int PVP_SEARCH_INFO = 128;
@@ -61,7 +60,7 @@ namespace GameServer
         {
             switch (call.Type)
             {
-                case APPLY_A_FRIEND: return Apply(player, Tables.Int(call.Param, "friendId", -1));
+                case APPLY_A_FRIEND: return Apply(player, ApplyTarget(call));
                 case RETRIEVE_APPLY_LIST: return Ok(ApplyList(player));
                 case HANDLE_APPLY: return HandleApply(player, Tables.Int(call.Param, "id", -1), Tables.Int(call.Param, "yes_no") == 1);
                 case REMOVE_FRIEND: return RemoveFriend(player, Tables.Int(call.Param, "friendId", -1));
@@ -82,7 +81,7 @@ namespace GameServer
                 case PVP_ADD_FRIEND: return Apply(player, Value(call, 0, -1));
                 case PVP_REVENGE_INFO: return PvpRevengeInfo(call, player);
                 case PVP_REVENGE_CALC: return PvpRevengeCalc(call, player);
-                default: return Error(UNKNOWN_REQUEST);
+                default: return Routed(call, player);
             }
         }
 
@@ -109,7 +108,7 @@ namespace GameServer
                 case PVP_REVENGE_CALC:
                     return true;
                 default:
-                    return false;
+                    return Routes.ContainsKey(type);
             }
         }
 
@@ -189,7 +188,6 @@ namespace GameServer
             {
                 player.Friends.Add(other.Id);
                 other.Friends.Add(player.Id);
-                CountTask(player, APPLYFRIENDREQUEST);
             }
             return Ok(null);
         }
@@ -842,6 +840,8 @@ namespace GameServer
         public PvpSearchDto search;
         public PvpScanDto scan;
         public PvpRankDto rank;
+        public ContestInfoDto contest;
+        public ContestReadyDto contestReady;
         public PvpReportDto[] history;
         public object[] gifts;
         public int infoID;

@@ -42,6 +42,17 @@ namespace UnityEngine
             }
         }
 
+        // Makes this object and its children part of a prefab asset: out of the scene, never run.
+        internal void JoinAsset()
+        {
+            isAsset = true;
+            sceneObjects.Remove(this);
+            foreach (Transform child in transform.ChildList())
+            {
+                child.gameObject.JoinAsset();
+            }
+        }
+
         internal static List<GameObject> SceneObjects()
         {
             return new List<GameObject>(sceneObjects);

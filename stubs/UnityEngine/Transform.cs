@@ -155,6 +155,11 @@ namespace UnityEngine
                 Vector3 ps = p == null ? Vector3.one : p.lossyScale;
                 m_LocalScale = new Vector3(Divide(worldScale.x, ps.x), Divide(worldScale.y, ps.y), Divide(worldScale.z, ps.z));
             }
+            if (p != null && p.gameObject.isAsset)
+            {
+                // put under a prefab: the object is part of that asset from now on
+                gameObject.JoinAsset();
+            }
             gameObject.SyncTree();
         }
 

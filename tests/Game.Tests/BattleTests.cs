@@ -10,8 +10,33 @@ using Xunit;
 /// BattleProcess's timed actions, which fighters it counts as dead, and how a hit's element is
 /// coloured. These go through BattleProcess.HandleResult as PetManager calls it.
 /// </summary>
-public class BattlePlaybackTests
+public class BattlePlaybackTests : IDisposable
 {
+    /// <summary>
+    /// The battle scene as HandleResult reads it while PetManager plays a round: the "Game"
+    /// scene's Manager, with the pet manager Unity's serializer gives it (our pets 0 and 1, the
+    /// enemies 6 and 7) and the attack manager its Start makes. Its object stays inactive, so the
+    /// rest of Awake and Start (board, camera, UI) does not run; St_Self is what Awake sets.
+    /// </summary>
+    public BattlePlaybackTests()
+    {
+        GameBoot.Clear();
+        GameObject go = new GameObject("Manager");
+        go.SetActive(false);
+        Manager manager = go.AddComponent<Manager>();
+        manager.myPetManager = new PetManager();
+        manager.myPetManager.list_OurPetsIndex.AddRange(new[] { 0, 1 });
+        manager.myPetManager.list_EnemyPetsIndex.AddRange(new[] { 6, 7 });
+        manager.myAttackManager = new AttackManager();
+        manager.myAttackManager.Init();
+        Manager.St_Self = manager;
+    }
+
+    public void Dispose()
+    {
+        GameBoot.Stop();
+    }
+
     static Action NormalAttack(int attacker, int target, int primitive, int final, int leftHp)
     {
         Action a = new Action();
@@ -97,35 +122,8 @@ public class BattlePlaybackTests
 /// Boots the client as the Launch host does (InstanceOnce loads the tables and the skill, pet and
 /// event controllers), with a player controller, so TechBattle and the Pet battle core can run.
 /// </summary>
-public class BattleFixture
+public class BattleFixture : PlayerFixture
 {
-    public BattleFixture()
-    {
-        if (onApplicationLaunched.petController == null)
-        {
-            string dir = AppContext.BaseDirectory;
-            while (dir != null && !File.Exists(Path.Combine(dir, "Assembly-CSharp.csproj")))
-            {
-                dir = Path.GetDirectoryName(dir);
-            }
-            EngineHost.ResourcesPath = Path.Combine(dir, "001_ForMiniItween/Resources");
-            EngineHost.DataPath = Path.Combine(Path.GetTempPath(), "battle-tests-" + Guid.NewGuid().ToString("N"));
-            Directory.CreateDirectory(EngineHost.DataPath);
-            GameObject instanceOnce = new GameObject("InstanceOnce");
-            instanceOnce.AddComponent<InstanceOnce>();
-            for (int i = 0; i < 100 && onApplicationLaunched.petController == null; i++)
-            {
-                EngineHost.Frame(0.02f);
-            }
-        }
-        if (onApplicationLaunched.playerController == null)
-        {
-            onApplicationLaunched.playerController = PlayerController.getInstance();
-        }
-        Assert.NotNull(onApplicationLaunched.petController);
-        Assert.NotNull(onApplicationLaunched.eventCenter);
-    }
-
     /// <summary>A pet of the pet table at a level, with full HP.</summary>
     public static Pet MakePet(int id, int number, int level)
     {

@@ -9,27 +9,8 @@ using Xunit;
 /// Resources/UnPack/AssetText and call onApplicationLaunched.InitializeQuick / InitializeFull),
 /// then reads the shipped tables back through the game's own controllers.
 /// </summary>
-public class TablesFixture
+public class TablesFixture : GameFixture
 {
-    public TablesFixture()
-    {
-        string dir = AppContext.BaseDirectory;
-        while (dir != null && !File.Exists(Path.Combine(dir, "Assembly-CSharp.csproj")))
-        {
-            dir = Path.GetDirectoryName(dir);
-        }
-        EngineHost.ResourcesPath = Path.Combine(dir, "001_ForMiniItween/Resources");
-        EngineHost.DataPath = Path.Combine(Path.GetTempPath(), "tables-tests-" + Guid.NewGuid().ToString("N"));
-        Directory.CreateDirectory(EngineHost.DataPath);
-
-        GameObject instanceOnce = new GameObject("InstanceOnce");
-        instanceOnce.AddComponent<InstanceOnce>();
-        for (int i = 0; i < 100 && onApplicationLaunched.petController == null; i++)
-        {
-            EngineHost.Frame(0.02f);
-        }
-        Assert.NotNull(onApplicationLaunched.petController);
-    }
 }
 
 public class DataTablesTests : IClassFixture<TablesFixture>

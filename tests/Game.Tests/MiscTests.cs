@@ -7,7 +7,7 @@ using Xunit;
 /// and the curved light dot of the gem battle.
 /// </summary>
 [Collection("engine")]
-public class MiscTests : IClassFixture<TablesFixture>
+public class MiscTests : IClassFixture<PlayerFixture>
 {
     static void Frames(int count)
     {

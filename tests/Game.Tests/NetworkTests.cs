@@ -5,7 +5,6 @@ using System.IO;
 using System.Net;
 using System.Net.Sockets;
 using System.Threading;
-using UnityEngine;
 using Xunit;
 
 /// <summary>
@@ -27,19 +26,13 @@ public class NetworkFixture : IDisposable
 
     public NetworkFixture()
     {
-        string root = FindRepositoryRoot();
-        TablesFolder = Path.Combine(root, GameServer.Tables.DEFAULT_RELATIVE_FOLDER);
+        TablesFolder = Path.Combine(GameBoot.Root, GameServer.Tables.DEFAULT_RELATIVE_FOLDER);
         Server = new GameServer.Server(FreePort(), GameServer.Tables.Load(TablesFolder));
         Server.Start();
         Environment.SetEnvironmentVariable(HttpThread.SERVER_URL_VARIABLE, Server.Url);
 
-        EngineHost.ResourcesPath = Path.Combine(root, "001_ForMiniItween/Resources");
-        EngineHost.DataPath = Path.Combine(Path.GetTempPath(), "network-tests-" + Guid.NewGuid().ToString("N"));
-        Directory.CreateDirectory(EngineHost.DataPath);
-
-        GameObject instanceOnce = new GameObject("InstanceOnce");
-        instanceOnce.AddComponent<InstanceOnce>();
-        RunFramesUntil(() => onApplicationLaunched.petController != null && onApplicationLaunched.networkEngine != null);
+        GameBoot.Start();
+        Assert.NotNull(onApplicationLaunched.networkEngine);
         onApplicationLaunched.InitializeFinally();
         onApplicationLaunched.eventCenter.registerEvent(DelegateType.HTTP_DELEGATE, EventReceiver.SPLASH, Splash.Handler);
 
@@ -73,32 +66,11 @@ public class NetworkFixture : IDisposable
         return port;
     }
 
-    private static void RunFramesUntil(Func<bool> done)
-    {
-        Stopwatch clock = Stopwatch.StartNew();
-        while (!done())
-        {
-            Assert.True(clock.ElapsedMilliseconds < TIMEOUT_MS, "the client did not start");
-            EngineHost.Frame(0.02f);
-        }
-    }
-
-    private static string FindRepositoryRoot()
-    {
-        DirectoryInfo dir = new DirectoryInfo(AppContext.BaseDirectory);
-        while (dir != null && !File.Exists(Path.Combine(dir.FullName, "Game.slnx")))
-        {
-            dir = dir.Parent;
-        }
-        Assert.NotNull(dir);
-        return dir.FullName;
-    }
-
     public void Dispose()
     {
-        onApplicationLaunched.eventCenter.unRegisterEvent(DelegateType.HTTP_DELEGATE, EventReceiver.SPLASH, Splash.Handler);
+        GameBoot.Stop();
         Server.Stop();
-        EngineHost.Reset();
+        Environment.SetEnvironmentVariable(HttpThread.SERVER_URL_VARIABLE, null);
     }
 }
 
@@ -124,7 +96,7 @@ public class SplashListener
         while (true)
         {
             int left = NetworkFixture.TIMEOUT_MS - (int)clock.ElapsedMilliseconds;
-            Response response;
+            Response response = null;
             Assert.True(left > 0 && received.TryTake(out response, left), "no " + typeof(T).Name + " reached the splash screen");
             T typed = response as T;
             if (typed != null && match(typed))

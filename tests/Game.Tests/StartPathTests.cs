@@ -8,29 +8,8 @@ using Xunit;
 /// Boots the table loading as the Launch host does (InstanceOnce: InitializeQuick, then the
 /// table bytes and InitializeFull).
 /// </summary>
-public class StartPathFixture
+public class StartPathFixture : GameFixture
 {
-    public StartPathFixture()
-    {
-        string dir = AppContext.BaseDirectory;
-        while (dir != null && !File.Exists(Path.Combine(dir, "Assembly-CSharp.csproj")))
-        {
-            dir = Path.GetDirectoryName(dir);
-        }
-        EngineHost.ResourcesPath = Path.Combine(dir, "001_ForMiniItween/Resources");
-        EngineHost.DataPath = Path.Combine(Path.GetTempPath(), "startpath-tests-" + Guid.NewGuid().ToString("N"));
-        Directory.CreateDirectory(EngineHost.DataPath);
-        if (InstanceOnce.St_Self == null)
-        {
-            GameObject instanceOnce = new GameObject("InstanceOnce");
-            instanceOnce.AddComponent<InstanceOnce>();
-        }
-        for (int i = 0; i < 100 && onApplicationLaunched.petController == null; i++)
-        {
-            EngineHost.Frame(0.02f);
-        }
-        Assert.NotNull(onApplicationLaunched.petController);
-    }
 }
 
 /// <summary>

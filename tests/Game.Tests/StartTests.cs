@@ -9,9 +9,9 @@ using Xunit;
 
 /// <summary>
 /// The start as a player sees it: the Launch program (the Unity player's part) runs the game's
-/// first scene against the stand-in server, taps login, and the game goes on by itself to the
-/// logged-in state and the main menu scene. Run in its own process, as the game keeps its state
-/// in statics.
+/// first scene against the stand-in server and makes the player's taps (login, guest, the register
+/// screen); the game goes on through its own code to the logged-in state and the main menu scene.
+/// Run in its own process, as the game keeps its state in statics.
 /// </summary>
 public class StartTests : IDisposable
 {
@@ -31,19 +31,48 @@ public class StartTests : IDisposable
     }
 
     [Fact]
-    public void KnownDeviceReachesTheMainMenuAndKeepsItsAccount()
+    public void NewPlayerRegistersOnTheRegisterScreenAndReachesTheMainMenu()
+    {
+        // first launch on a new device: login, guest, the register screen (name, ENTER_NAME, the
+        // pet the game picks, ENTER_PET), LOGIN and its replies, then the main menu
+        List<string> first = RunLaunchUntil("--name", "Tester");
+        Assert.Contains("scene Menu", first);
+        Assert.Contains(first, l => l.StartsWith("tables loaded: ", StringComparison.Ordinal));
+        Assert.Contains(first, l => l.StartsWith("server list: ", StringComparison.Ordinal) && l.Contains(server.Url));
+        Assert.Contains("player: types \"Tester\", taps ENTER_NAME", first);
+        Match pet = Regex.Match(string.Join("\n", first), "player: takes pet (\\d+) ");
+        Assert.True(pet.Success, string.Join("\n", first));
+        Match login = Regex.Match(string.Join("\n", first), "registered: new player (\\d+) Tester");
+        Assert.True(login.Success, string.Join("\n", first));
+        int id = int.Parse(login.Groups[1].Value);
+        Assert.Contains("logged in as " + id + " Tester", first);
+
+        // the server has the player as the register screen made it; the game holds its replies
+        GameServer.Player player = server.State.ById(id);
+        Assert.Equal("Tester", player.Name);
+        Assert.Equal(int.Parse(pet.Groups[1].Value), player.Pets[0].Number);
+        Assert.Contains(first, l => l.StartsWith("after login: ", StringComparison.Ordinal)
+            && l.Contains(" " + player.Pets.Count + " pets, " + player.Teams.Count + " teams"));
+        AssertMainMenuWithoutErrors(first);
+
+        // second launch: the device's account logs in at once, with no register screen
+        List<string> second = RunLaunchUntil();
+        Assert.Contains("logged in as " + id + " Tester", second);
+        Assert.DoesNotContain(second, l => l.StartsWith("player: types", StringComparison.Ordinal));
+        AssertMainMenuWithoutErrors(second);
+    }
+
+    [Fact]
+    public void KnownDeviceLogsInWithoutTheRegisterScreen()
     {
         int registered = RegisterThisDevice("Starter");
 
-        // first launch: the server knows the device (CHECK_MACADDRESS), the game logs in
-        List<string> first = RunLaunchUntil("scene Menu2_");
-        Assert.Contains("scene Menu", first);
-        Assert.Contains("logged in as " + registered + " Starter", first);
-
-        // second launch: the account folder holds the player id, so LOGIN goes out at once
-        List<string> second = RunLaunchUntil("scene Menu2_");
-        Assert.Contains("logged in as " + registered + " Starter", second);
+        // the server knows the device (CHECK_MACADDRESS), the game logs in
+        List<string> lines = RunLaunchUntil();
+        Assert.Contains("logged in as " + registered + " Starter", lines);
+        Assert.DoesNotContain(lines, l => l.StartsWith("player: types", StringComparison.Ordinal));
         Assert.True(File.Exists(Path.Combine(dataFolder, "account")), "the device's account is kept");
+        AssertMainMenuWithoutErrors(lines);
     }
 
     [Fact]
@@ -51,10 +80,23 @@ public class StartTests : IDisposable
     {
         server.Stop();
         serverStopped = true;
-        List<string> lines = RunLaunchFor(8);
+        List<string> lines = RunLaunch(new string[] { "--seconds", "8" }, false);
         Assert.Contains("scene Menu", lines);
+        Assert.DoesNotContain(lines, l => l.StartsWith("server list", StringComparison.Ordinal));
         Assert.DoesNotContain(lines, l => l.StartsWith("logged in", StringComparison.Ordinal));
         Assert.DoesNotContain("scene Menu2_", lines);
+    }
+
+    /// <summary>
+    /// Menu2_ is loaded, its Part 1 is on show and nothing threw there.
+    /// </summary>
+    private static void AssertMainMenuWithoutErrors(List<string> lines)
+    {
+        int menu2 = lines.IndexOf("scene Menu2_");
+        Assert.True(menu2 >= 0, string.Join("\n", lines));
+        Assert.Contains(lines, l => l.StartsWith("main menu: Part 1 on show", StringComparison.Ordinal));
+        List<string> after = lines.GetRange(menu2, lines.Count - menu2);
+        Assert.DoesNotContain(after, l => l.StartsWith("Error: System.", StringComparison.Ordinal));
     }
 
     [Fact]
@@ -109,20 +151,22 @@ public class StartTests : IDisposable
         }
     }
 
-    private List<string> RunLaunchUntil(string line)
+    /// <summary>
+    /// Runs the Launch program until the game is logged in with the main menu on show.
+    /// </summary>
+    private List<string> RunLaunchUntil(params string[] options)
     {
-        return RunLaunch(new string[] { "--seconds", "60" }, line);
-    }
-
-    private List<string> RunLaunchFor(int seconds)
-    {
-        return RunLaunch(new string[] { "--seconds", seconds.ToString() }, null);
+        List<string> args = new List<string>(options);
+        args.Add("--seconds");
+        args.Add("60");
+        return RunLaunch(args.ToArray(), true);
     }
 
     /// <summary>
-    /// Runs the Launch program; stops it once it printed the line waited for.
+    /// Runs the Launch program (the game's errors are in its output); with untilMenu it is stopped
+    /// once it printed both the login and the main menu.
     /// </summary>
-    private List<string> RunLaunch(string[] args, string waitFor)
+    private List<string> RunLaunch(string[] args, bool untilMenu)
     {
         ProcessStartInfo start = new ProcessStartInfo("dotnet");
         start.ArgumentList.Add(Path.Combine(AppContext.BaseDirectory, "Launch.dll"));
@@ -139,6 +183,8 @@ public class StartTests : IDisposable
         start.UseShellExecute = false;
 
         List<string> lines = new List<string>();
+        bool loggedIn = false;
+        bool menu = false;
         using (Process launch = Process.Start(start))
         {
             launch.ErrorDataReceived += (s, e) => { };
@@ -148,18 +194,20 @@ public class StartTests : IDisposable
             while ((line = launch.StandardOutput.ReadLine()) != null)
             {
                 lines.Add(line);
-                if (waitFor != null && line == waitFor)
+                loggedIn |= line.StartsWith("after login: ", StringComparison.Ordinal);
+                menu |= line.StartsWith("main menu: ", StringComparison.Ordinal);
+                if (untilMenu && loggedIn && menu)
                 {
                     launch.Kill(true);
                     break;
                 }
-                Assert.True(clock.ElapsedMilliseconds < TIMEOUT_MS, "no \"" + waitFor + "\" in:\n" + string.Join("\n", lines));
+                Assert.True(clock.ElapsedMilliseconds < TIMEOUT_MS, "not at the main menu in time:\n" + string.Join("\n", lines));
             }
             launch.WaitForExit();
         }
-        if (waitFor != null)
+        if (untilMenu)
         {
-            Assert.True(lines.Contains(waitFor), "no \"" + waitFor + "\" in:\n" + string.Join("\n", lines));
+            Assert.True(loggedIn && menu, "not at the main menu:\n" + string.Join("\n", lines));
         }
         return lines;
     }

@@ -36,7 +36,7 @@ public class UiFrameworkTests
 
     public UiFrameworkTests()
     {
-        EngineHost.Reset();
+        GameBoot.Clear();
         SQYUIController.CanTouch = true;
     }
 

@@ -52,7 +52,7 @@ public class UiHubTests
     /// </summary>
     public UiHubTests()
     {
-        EngineHost.Reset();
+        GameBoot.Clear();
         RecordingPart.log.Clear();
         GameObject ui = new GameObject("UIController");
         ui.SetActive(false);

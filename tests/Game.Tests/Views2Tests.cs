@@ -7,7 +7,7 @@ using Xunit;
 /// them.
 /// </summary>
 [Collection("engine")]
-public class Views2Tests : IClassFixture<TablesFixture>
+public class Views2Tests : IClassFixture<PlayerFixture>
 {
     static void Frames(int count)
     {

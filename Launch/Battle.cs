@@ -1,0 +1,71 @@
+using System;
+using System.Reflection;
+using UnityEngine;
+
+namespace Launch
+{
+    /// <summary>
+    /// With --battle FLOOR, the player's taps into that floor's fight once the main menu is up and the
+    /// helpers have arrived: the floor (as the mission view opens it), the first helper and the first
+    /// team, then OK on the fight confirmation (TALVENOPart1Controller.FightConfirmOK, which sends
+    /// GET_BATTLE_INFO and loads "Game" on the reply). In the fight there is no touch: the game's own
+    /// auto battle makes the moves; back in "Menu2_" the menu reports the result (WIN_BATTLE).
+    /// </summary>
+    public static class Battle
+    {
+        /// <summary>
+        /// The floor to fight on (-1: none, or already entered).
+        /// </summary>
+        public static int Floor = -1;
+
+        public static void Frame()
+        {
+            TALVENOPart1Controller part1 = TALVENOPart1Controller.part1Instance;
+            if (Floor < 0 || part1 == null || EmptyLoad.str_LoadedLevelName != "Menu2_"
+                || !onApplicationLaunched.playerController.assistantCtrl.getAssistantList(out var helpers))
+            {
+                return;
+            }
+            int floor = Floor;
+            Floor = -1;
+            DungeonsUI dungeonsUI = null;
+            Dungeons dungeons = null;
+            SubDungeons subDungeons = null;
+            if (onApplicationLaunched.dungeonsController.isAvaliable(floor, ref dungeonsUI, ref dungeons, ref subDungeons) != 1)
+            {
+                Console.WriteLine("player: floor " + floor + " is not open");
+                return;
+            }
+            Console.WriteLine("player: fights on floor " + floor + " (" + subDungeons.floorname + ") with helper " + helpers[0].name);
+            Tap(() => part1.MissonViewToSelectHelperView(dungeonsUI, dungeons, subDungeons));
+            // what the tap on the helper and OK on the confirmation set
+            TALVENODataManager dm = TALVENODataManager.getInstance();
+            dm.mHelperPet = onApplicationLaunched.petController.getPetObject(helpers[0].assisPet);
+            dm.curFriendHelper = helpers[0];
+            dm.mSubDungonesID = floor;
+            dm.mSubDungones = subDungeons;
+            dm.mPetTeamIndex = 1;
+            FieldInfo confirmation = typeof(TALVENOPart1Controller).GetField("cs_fightConfirm", BindingFlags.NonPublic | BindingFlags.Instance);
+            if (confirmation.GetValue(part1) == null)
+            {
+                confirmation.SetValue(part1, new GameObject("TALVENOFightConfirmation").AddComponent<TALVENOFightConfirmation>());
+            }
+            Tap(part1.FightConfirmOK);
+        }
+
+        /// <summary>
+        /// A tap's handler; as in the Unity player, an exception in it is logged and the frames go on.
+        /// </summary>
+        private static void Tap(System.Action handler)
+        {
+            try
+            {
+                handler();
+            }
+            catch (Exception e)
+            {
+                UnityEngine.Debug.LogError(e);
+            }
+        }
+    }
+}

@@ -1,0 +1,43 @@
+using UnityEngine;
+
+namespace Launch
+{
+    public static partial class Scenes
+    {
+        /// <summary>
+        /// "Menu2_", the main menu: the UI camera and the menu's managers, the network controller,
+        /// the player bar, and the hub SQYUIController with the six Part controllers as its children.
+        /// </summary>
+        private static void Menu2()
+        {
+            // the UI camera is the scene's main camera: orthographic, looking at the menu's plane
+            RedUICamera uiCamera = Root<RedUICamera>("RedUICamera");
+            uiCamera.gameObject.tag = "MainCamera";
+            uiCamera.transform.position = new Vector3(0f, 0f, -50f);
+            Camera camera = uiCamera.gameObject.AddComponent<Camera>();
+            camera.orthographic = true;
+            camera.orthographicSize = 4.8f;
+            Root<TALVENOFontController>("TALVENOFontController");
+            Root<Music>("Music");
+            Root<TALVENOPrefabsManager>("TALVENOPrefabsManager");
+            Root<TALVENONetController>("TALVENONetController");
+            Root<HandleNetwork>("HandleNetwork");
+            Root<TALVENOHelpManager>("HelpManager");
+
+            SQYUIPlayer bar = Root<SQYUIPlayer>("PlayerBar");
+            bar.cs_Avatar = Child<TALVENOAvatarController>(bar, "Avatar");
+            Inspector.Fill(bar.cs_Avatar);
+            bar.cs_TopInfo = Child<TALVENOTopInfoController>(bar, "TopInfo");
+
+            SQYUIController ui = Root<SQYUIController>("UIController");
+            Child<TALVENOPart1Controller>(ui, "Part_1");
+            Child<TALVENOPart2Controller>(ui, "Part_2");
+            Child<TALVENOPart3Controller>(ui, "Part_3");
+            TALVENOPart4Controller part4 = Child<TALVENOPart4Controller>(ui, "Part_4");
+            part4.uiCtrl = ui;
+            part4.AnimationObj = new GameObject[5];
+            Child<TALVENOPart5Controller>(ui, "Part_5").uiCtrl = ui;
+            Child<TALVENOPart6Controller>(ui, "Part_6").uiCtrl = ui;
+        }
+    }
+}

@@ -1,0 +1,76 @@
+using UnityEngine;
+
+namespace Launch
+{
+    /// <summary>
+    /// The prefabs the game loads by path and then asks for a component it does not add itself: the
+    /// stand-in Resources hands out a blank object per path, so here each such path gets the component
+    /// its prefab carries and the objects its inspector sets. Registered before the game runs; the
+    /// game's own Load of the path returns this object.
+    /// </summary>
+    public static class Prefabs
+    {
+        /// <summary>
+        /// At each scene load (the paths of the language folders are known once InstanceOnce has run).
+        /// </summary>
+        public static void Register()
+        {
+            // the login screen (Menu.initUIText)
+            Carries<LoginUI>(ABConstant.ALLEN_PATH_PRE + "/Login_UI");
+
+            // the register screen (Menu.showServerFullorRegister): name, sex, head and first pet; the
+            // pictures the markers are placed on are drawn objects
+            RegisterController register = Carries<RegisterController>(ABConstant.ALLEN_PATH_PRE + "/RegisterPanel");
+            Drawn(register.Go_Male, register.Go_Female, register.Go_Fire, register.Go_Ice, register.Go_Wood,
+                register.Select, register.BigSelect, register.Cover);
+            Drawn(register.Go_Heads);
+
+            // the main menu: Part 1's home screen and Part 3's buy-gems view
+            Carries<TALVENOMainView>(TALVENO.YEObject("TALVENOMainView"));
+            Carries<QQShopBuyStoneView>(PrefabLoader.getPrefab("Pack/XQ/XQShopBuyView", LoadType.GAMEOBJECT));
+
+            // the gem battle ("Game"): a pet's icon on the board (PetManager.ReadPets), the useless
+            // pearl gem (a sprite like the others), the stages with their scrolling pieces
+            // (StageManager.allStage)
+            Carries<SXImage>(PrefabLoader.getPrefab("Pack/Ban/PetIconOrigin", LoadType.GAMEOBJECT));
+            Carries<Gem>("UnPack/Ban/UselessPearl").gameObject.AddComponent<UISprite>();
+            for (int i = 0; i < StageManager.I_AllStageCount; i++)
+            {
+                StagePrefabInfo stage = Carries<StagePrefabInfo>(PrefabLoader.getPrefab("Pack/SceneObj/SceneObj" + i, LoadType.OTHER_RES));
+                Carries<StageRepeatObject>(stage.prefab_Normal);
+                Carries<StageRepeatObject>(stage.prefab_Boss);
+            }
+        }
+
+        private static T Carries<T>(string path) where T : Component
+        {
+            return Carries<T>(Resources.Load(path));
+        }
+
+        /// <summary>
+        /// The component on the prefab (once: the stand-in keeps a loaded prefab until it is unloaded).
+        /// </summary>
+        private static T Carries<T>(Object asset) where T : Component
+        {
+            GameObject prefab = (GameObject)asset;
+            T c = prefab.GetComponent<T>();
+            if (c == null)
+            {
+                c = prefab.AddComponent<T>();
+                Inspector.Fill(c);
+            }
+            return c;
+        }
+
+        private static void Drawn(params GameObject[] objects)
+        {
+            foreach (GameObject go in objects)
+            {
+                if (go.GetComponent<MeshRenderer>() == null)
+                {
+                    go.AddComponent<MeshRenderer>();
+                }
+            }
+        }
+    }
+}

@@ -1,0 +1,104 @@
+using System;
+using System.Diagnostics;
+using System.IO;
+using UnityEngine;
+
+namespace Launch
+{
+    /// <summary>
+    /// Does what the Unity player does for this game and no more: points the engine at the game's
+    /// resources and a data folder and the game at its server, creates the root objects of each scene
+    /// as the scene files would (Scenes), runs frames, and plays the player's taps where the game waits
+    /// for one (Player). What the game does is printed as it happens (Watch).
+    /// Usage: Launch [--frames N] [--seconds S] [--server URL] [--data DIR] [--fps F] [--name NAME] [--battle FLOOR]
+    /// (--data: the device's storage, kept between runs, by default a new one each run; --name: the
+    /// name typed on the register screen)
+    /// </summary>
+    public static class Program
+    {
+        public static int Main(string[] args)
+        {
+            int frames = -1;
+            double seconds = -1;
+            float fps = 30f;
+            string server = null;
+            // the device's storage; by default a new one for each run (a new device), as the server
+            // stand-in keeps its players in memory only
+            string data = null;
+            for (int i = 0; i + 1 < args.Length; i += 2)
+            {
+                switch (args[i])
+                {
+                    case "--frames": frames = int.Parse(args[i + 1]); break;
+                    case "--seconds": seconds = double.Parse(args[i + 1], System.Globalization.CultureInfo.InvariantCulture); break;
+                    case "--server": server = args[i + 1]; break;
+                    case "--data": data = args[i + 1]; break;
+                    case "--fps": fps = float.Parse(args[i + 1], System.Globalization.CultureInfo.InvariantCulture); break;
+                    case "--name": Player.Name = args[i + 1]; break;
+                    case "--battle": Battle.Floor = int.Parse(args[i + 1]); break;
+                    default: Console.Error.WriteLine("unknown option " + args[i]); return 2;
+                }
+            }
+            if (frames < 0 && seconds < 0)
+            {
+                seconds = 30;
+            }
+            if (server != null)
+            {
+                // the address of the server list (HttpThread's first url)
+                Environment.SetEnvironmentVariable(HttpThread.SERVER_URL_VARIABLE, server);
+            }
+            // the game's errors (Debug.LogError) in line with the rest of what it prints
+            Console.SetError(Console.Out);
+            bool newDevice = data == null;
+            if (newDevice)
+            {
+                data = Path.Combine(Path.GetTempPath(), "game-launch-" + Guid.NewGuid().ToString("N"));
+            }
+            Directory.CreateDirectory(data);
+            EngineHost.ResourcesPath = Path.Combine(RepositoryRoot(), "001_ForMiniItween", "Resources");
+            EngineHost.DataPath = data;
+
+            bool quit = false;
+            EngineHost.SceneLoadRequested += Scenes.Create;
+            EngineHost.QuitRequested += () => quit = true;
+
+            Console.WriteLine("start: resources " + EngineHost.ResourcesPath + ", data " + data + ", server " + HttpThread.firstUrl());
+            Scenes.Create("Menu");
+
+            Stopwatch clock = Stopwatch.StartNew();
+            float dt = 1f / fps;
+            int frame = 0;
+            while (!quit && (frames < 0 || frame < frames) && (seconds < 0 || clock.Elapsed.TotalSeconds < seconds))
+            {
+                EngineHost.Frame(dt);
+                frame++;
+                Watch.Frame();
+                Player.Frame();
+                Battle.Frame();
+                System.Threading.Thread.Sleep((int)(dt * 1000));
+            }
+            // the player is closed (only InstanceOnce listens)
+            if (InstanceOnce.St_Self != null)
+            {
+                InstanceOnce.St_Self.gameObject.SendMessage("OnApplicationQuit", SendMessageOptions.DontRequireReceiver);
+            }
+            Console.WriteLine("stop after " + frame + " frames, " + clock.Elapsed.TotalSeconds.ToString("0.0") + " s");
+            if (newDevice)
+            {
+                Directory.Delete(data, true);
+            }
+            return 0;
+        }
+
+        private static string RepositoryRoot()
+        {
+            DirectoryInfo dir = new DirectoryInfo(AppContext.BaseDirectory);
+            while (dir != null && !Directory.Exists(Path.Combine(dir.FullName, "001_ForMiniItween")))
+            {
+                dir = dir.Parent;
+            }
+            return dir != null ? dir.FullName : Directory.GetCurrentDirectory();
+        }
+    }
+}

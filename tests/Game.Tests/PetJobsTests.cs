@@ -1,0 +1,588 @@
+using System;
+using System.Collections.Generic;
+using System.Diagnostics;
+using System.Linq;
+using UnityEngine;
+using Xunit;
+
+/// <summary>
+/// The pet jobs through the game's own senders (TALVENONetController, PetDataController,
+/// GiftController, SuperEVODataManager) and EventCenter's handlers against the stand-in server:
+/// the pet box with its favourites and sorting, teams and team rank, feeding, passive feeding,
+/// evolution, super evolution, skills, selling, the box size, the encyclopedia and talents; then
+/// the server's refusals, which reach the screen the code routes them to and change nothing.
+/// The pets a job works on are given to the player on the server and loaded by GET_PET_LIST, as
+/// a lottery or a battle would leave them.
+/// </summary>
+public class PetJobsTests : IClassFixture<NetworkFixture>
+{
+    private readonly NetworkFixture fixture;
+    private readonly TALVENONetController net;
+
+    public PetJobsTests(NetworkFixture fixture)
+    {
+        this.fixture = fixture;
+        if (TALVENONetController.netCtrlInstance == null || TALVENONetController.netCtrlInstance.gameObject == null
+            || !TALVENONetController.netCtrlInstance.gameObject.activeSelf)
+        {
+            // the Menu2_ scene's net controller: Awake and Start (one frame), then kept out of the
+            // frames, as its Update refreshes the player bar of a screen that is not here
+            GameObject go = new GameObject("TALVENONetController");
+            go.AddComponent<TALVENONetController>();
+            EngineHost.Frame(0.02f);
+            go.SetActive(false);
+        }
+        net = TALVENONetController.netCtrlInstance;
+    }
+
+    private static PlayerController Pc
+    {
+        get { return onApplicationLaunched.playerController; }
+    }
+
+    private static PetDataController Pets
+    {
+        get { return onApplicationLaunched.petController; }
+    }
+
+    private GameServer.Player Player
+    {
+        get { return fixture.Server.State.ById(Pc.ur_id); }
+    }
+
+    /// <summary>
+    /// Items given to the player on the server (pets at a level, or skill books), then the pet list
+    /// loaded by the client; their ids.
+    /// </summary>
+    private int[] Give(int level, params int[] numbers)
+    {
+        List<int> ids = new List<int>();
+        foreach (int number in numbers)
+        {
+            GameServer.OwnedPet pet = fixture.Server.NewPet(number, level);
+            Player.Pets.Add(pet);
+            ids.Add(pet.Id);
+        }
+        Reload();
+        return ids.ToArray();
+    }
+
+    /// <summary>
+    /// GET_PET_LIST and GET_PET_TEAM_INFO as the login sends them, waited for until the client's
+    /// box is the server's and its teams hold the new pets.
+    /// </summary>
+    private void Reload()
+    {
+        Pet marker = Pets.getPetObjectFromID(Player.Pets[0].Id);
+        NetworkFixture.Send(RequestType.GET_PET_LIST, new CommonParam(Pc.ur_id));
+        NetworkFixture.Send(RequestType.GET_PET_TEAM_INFO, new CommonParam(Pc.ur_id));
+        int leader = Player.Teams.First(t => t.Type == 1).Members[0];
+        Stopwatch clock = Stopwatch.StartNew();
+        while (true)
+        {
+            Assert.True(clock.ElapsedMilliseconds < NetworkFixture.TIMEOUT_MS, "the pet list did not load");
+            try
+            {
+                if (Pets.getPetObjectFromID(Player.Pets[0].Id) != marker
+                    && Pets.ownedPetsArray.Count + Pets.ownedSkillBookArray.Count == Player.Pets.Count
+                    && Player.Pets.All(p => Pets.getPetObjectFromID(p.Id) != null || Pets.getSkillBookFromId(p.Id) != null)
+                    && Pets.myTeams[0].getLeader() == Pets.getPetObjectFromID(leader))
+                {
+                    return;
+                }
+            }
+            catch (InvalidOperationException)
+            {
+                // the list changed while it was read: it is still loading
+            }
+            System.Threading.Thread.Sleep(5);
+        }
+    }
+
+    /// <summary>
+    /// Runs send and waits for the reply of type T where EventCenter hands it on for the screens
+    /// (EventReceiver.DUNGEONS, where TALVENONetController listens).
+    /// </summary>
+    private static T Reply<T>(System.Action send) where T : Response
+    {
+        SplashListener listener = new SplashListener();
+        onApplicationLaunched.eventCenter.registerEvent(DelegateType.HTTP_DELEGATE, EventReceiver.DUNGEONS, listener.Handler);
+        try
+        {
+            send();
+            return listener.Wait<T>(r => true);
+        }
+        finally
+        {
+            onApplicationLaunched.eventCenter.unRegisterEvent(DelegateType.HTTP_DELEGATE, EventReceiver.DUNGEONS, listener.Handler);
+        }
+    }
+
+    private static T Ok<T>(System.Action send) where T : Response
+    {
+        T reply = Reply<T>(send);
+        Assert.True(reply.status == Response.OK, typeof(T).Name + " refused: " + reply.errorCode);
+        return reply;
+    }
+
+    private static T Refused<T>(int errorCode, System.Action send) where T : Response
+    {
+        T reply = Reply<T>(send);
+        Assert.Equal(Response.ERROR, reply.status);
+        Assert.Equal(errorCode, reply.errorCode);
+        return reply;
+    }
+
+    private void Afford(int coin, int stone)
+    {
+        Player.Coin = Math.Max(Player.Coin, coin);
+        Player.Stone = Math.Max(Player.Stone, stone);
+    }
+
+    // job 22
+    [Fact]
+    public void PetBoxSortsAndKeepsFavouritesAcrossAReload()
+    {
+        int[] ids = Give(1, 4, 5, 4);
+        Pets.sortPetBoxWithType(SortType.SORT_BY_ID, false);
+        List<int> order = Pets.ownedPetsArray.Cast<Pet>().Select(p => p.id).ToList();
+        Assert.Equal(order.OrderBy(i => i), order);
+
+        Pets.setPreference(Pets.getPetObjectFromID(ids[2]));
+        Pets.setPreference(Pets.getPetObjectFromID(ids[1]));
+        Pets.resetPreference(Pets.getPetObjectFromID(ids[1]));
+        // the pause save writes them; a new start of the pet controller reads them back
+        onApplicationLaunched.OnPause(true);
+        Pets.ownedPetsArray.Cast<Pet>().ToList().ForEach(p => p.isPreference = false);
+        PetStatusController.getInstance().load();
+        Reload();
+
+        Assert.True(Pets.getPetObjectFromID(ids[2]).isPreference);
+        Assert.False(Pets.getPetObjectFromID(ids[0]).isPreference);
+        Assert.False(Pets.getPetObjectFromID(ids[1]).isPreference);
+        Pets.sortPetBoxWithType(SortType.SORT_BY_PREFERENCE, false);
+        Assert.Equal(ids[2], ((Pet)Pets.ownedPetsArray[0]).id);
+        Pets.sortPetBoxWithType(SortType.SORT_BY_ATTACK, true);
+        Assert.True(((Pet)Pets.ownedPetsArray[0]).isInTeam || Pets.myTeams[0].checkInTeam(((Pet)Pets.ownedPetsArray[0]).id));
+    }
+
+    // job 23
+    [Fact]
+    public void TeamIsOrganisedAndRankedAmongThePlayersTeams()
+    {
+        int[] ids = Give(1, 4, 5);
+        // a rival's team of the same type on the server
+        GameServer.Player rival = fixture.Server.State.Players.Values.FirstOrDefault(p => p.Id != Pc.ur_id && p.Teams.Count > 0);
+        if (rival == null)
+        {
+            fixture.Server.Handle("{\"type\":" + (int)RequestType.REGISTER_NEW_ACCOUNT + ",\"param\":{\"mac\":\"" + Guid.NewGuid().ToString("N") + "\",\"ur_name\":\"Rival\"}}");
+            rival = fixture.Server.State.Players.Values.First(p => p.Id != Pc.ur_id && p.Teams.Count > 0);
+        }
+        // the team screen puts the pets in the slots, then sends each changed team with its gs
+        PetTeam team = Pets.myTeams[0];
+        Assert.True(team.setMember(1, Pets.getPetObjectFromID(ids[0])));
+        Assert.True(team.setMember(3, Pets.getPetObjectFromID(ids[1])));
+        int[] members = team.team.Select(p => p == null ? 0 : p.id).ToArray();
+        int gs = team.getTeamGs();
+        rival.Teams.First(t => t.Type == team.team_type).Score = gs + 100;
+
+        CommonResponse organised = Ok<CommonResponse>(() => net.RequestChangeTeam(team.team_id, team.team_type, members, gs));
+
+        Assert.Equal(new[] { 2 }, organised.data);
+        // a four-slot team (below GiftBattle.openFivePet's level) is sent with an empty fifth slot
+        Assert.Equal(members.Concat(new int[5 - members.Length]), Player.Teams.First(t => t.Id == team.team_id).Members);
+        Assert.Equal(2, team.rank);
+        Assert.Equal(2, Pc.team_ranking[0]);
+        Assert.True(Pets.getPetObjectFromID(ids[1]).isInTeam);
+
+        Ok<RealTimeRankResponse>(() => net.RequestFreshTeamRank(team.team_type, gs + 200));
+        Assert.Equal(1, team.rank);
+        Assert.Equal(1, Pc.team_ranking[0]);
+
+        PetTeam second = Pets.myTeams[1];
+        Assert.True(second.setMember(0, Pets.getPetObjectFromID(ids[1])));
+        int[] secondMembers = second.team.Select(p => p == null ? 0 : p.id).ToArray();
+        Ok<CommonResponse>(() => net.RequestChangeTeam(second.team_id, second.team_type, secondMembers, second.getTeamGs()));
+        Assert.Equal(1, second.rank);
+        Assert.Equal(ids[1], Player.Teams.First(t => t.Id == second.team_id).Members[0]);
+    }
+
+    // job 24
+    [Fact]
+    public void MergeFeedsPetsToAPetAndLevelsItUp()
+    {
+        int[] ids = Give(1, 1, 5, 5);
+        Afford(1000, 0);
+        Pet pet = Pets.getPetObjectFromID(ids[0]);
+        Pet[] foods = { Pets.getPetObjectFromID(ids[1]), Pets.getPetObjectFromID(ids[2]) };
+        int exp = PetData.eatMaterialExp(pet, foods);
+        int cost = PetData.eatMaterialCost(pet, foods);
+        int coin = Pc.ur_coin;
+        int serverCoin = Player.Coin;
+
+        PetUpgradeResponse reply = Ok<PetUpgradeResponse>(() => Pets.prepareUpgrade(pet.id, new[] { ids[1], ids[2] }, 1));
+
+        PetData data = Pets.getPetDataFromNum(1);
+        Assert.Equal(exp, reply.data[0].expValue);
+        Assert.Equal(cost, reply.data[0].needcoin);
+        Assert.Equal(exp, pet.totalExp);
+        Assert.True(pet.level > 1);
+        Assert.True(data.getPrivotExp(pet.level) <= exp && exp < data.getPrivotExp(pet.level + 1));
+        Assert.Equal(coin - cost, Pc.ur_coin);
+        Assert.Equal(serverCoin - cost, Player.Coin);
+        Assert.Null(Pets.getPetObjectFromID(ids[1]));
+        Assert.Null(Pets.getPetObjectFromID(ids[2]));
+        GameServer.OwnedPet onServer = Player.Pet(pet.id);
+        Assert.Equal(pet.level, onServer.Level);
+        Assert.Equal(pet.att, onServer.Attack);
+        Assert.Equal(pet.HP, onServer.Hp);
+        Assert.Null(Player.Pet(ids[1]));
+    }
+
+    // job 25
+    [Fact]
+    public void PassiveSkillFedWithPetsOfTheSamePassiveLevelsUp()
+    {
+        int[] ids = Give(1, 2, 1, 1, 1, 1, 1);
+        Afford(1000, 0);
+        Pet pet = Pets.getPetObjectFromID(ids[0]);
+        int[] foods = ids.Skip(1).ToArray();
+        int level = pet.pSkill.level;
+        int cost = PetData.getUpgradePriceWithPet(level, foods.Length);
+        upgrade_passive_skill step = onApplicationLaunched.skillController.getUpradeSkillInfo(pet.pSkill.id, level);
+        int coin = Pc.ur_coin;
+
+        PetUpgradeResponse reply = Ok<PetUpgradeResponse>(() => Pets.prepareUpgrade(pet.id, foods, 2));
+
+        Assert.Equal(cost, reply.data[0].needcoin);
+        Assert.Equal(201, pet.pSkill.id);
+        Assert.Equal(level + 1, pet.pSkill.level);
+        Assert.Equal(foods.Length * step.feedexp - step.nextexp, pet.pSkill.exp);
+        Assert.Equal(coin - cost, Pc.ur_coin);
+        Assert.All(foods, id => Assert.Null(Pets.getPetObjectFromID(id)));
+        Assert.Equal(level + 1, Player.Pet(pet.id).PassiveLevel);
+    }
+
+    // job 26
+    [Fact]
+    public void EvolutionTurnsAMaxLevelPetIntoItsNextFormForItsMaterials()
+    {
+        int[] ids = Give(10, 1);
+        Give(1, 5, 5);
+        Afford(5000, 0);
+        Pet pet = Pets.getPetObjectFromID(ids[0]);
+        List<PetData> needed;
+        List<Pet> found;
+        Assert.Equal((int)EVOSTATUS.EVOSTATUS_OK, PetData.evolutionStatus(pet, out needed, out found));
+        int fee = PetData.Evo_Fee(pet.maxLevel, needed.Count);
+        int coin = Pc.ur_coin;
+
+        int[] mats = found.Select(p => p.id).ToArray();
+        PetEvolutionResponse reply = Ok<PetEvolutionResponse>(() => net.RequestEvolution(pet.id, mats));
+
+        int newId = reply.data[0].ur_petid;
+        Pet evolved = Pets.getPetObjectFromID(newId);
+        Assert.Equal(2, evolved.number);
+        Assert.Equal(1, evolved.level);
+        Assert.Null(Pets.getPetObjectFromID(pet.id));
+        Assert.All(mats, id => Assert.Null(Pets.getPetObjectFromID(id)));
+        Assert.Equal(fee, reply.data[0].needcoin);
+        Assert.Equal(coin - fee, Pc.ur_coin);
+        Assert.Equal(2, Player.Pet(newId).Number);
+        Assert.Null(Player.Pet(pet.id));
+    }
+
+    // job 27
+    [Fact]
+    public void SuperEvolutionMakesTheTablesPetFromItsFoods()
+    {
+        Give(1, 2, 5);
+        Afford(5000, 10);
+        SuperEVODataManager.Instance.InitData();
+        SuperEVOItemData item = SuperEVODataManager.Instance.listData[3];
+        Assert.True(item.canEVO);
+        List<int> foods = item.config.foodList.Select(n => item.mDic[n].First().id).ToList();
+        int coin = Player.Coin;
+        int stone = Player.Stone;
+        int count = Pets.ownedPetsArray.Count;
+
+        SuperEVOResponse reply = Ok<SuperEVOResponse>(() => net.RequestSuperEVO(item.config.target_ID, foods));
+
+        Pet made = Pets.getPetObjectFromID(reply.data.ur_petid);
+        Assert.Equal(3, made.number);
+        Assert.Equal(count + 1, Pets.ownedPetsArray.Count);
+        Assert.Equal(coin - item.config.coin, Player.Coin);
+        Assert.Equal(stone - item.config.stone, Player.Stone);
+        Assert.All(foods, id => Assert.Null(Player.Pet(id)));
+    }
+
+    // job 28
+    [Fact]
+    public void SkillBooksTeachTheirSkillsToPets()
+    {
+        int[] pets = Give(1, 4, 4);
+        int[] books = Give(1, 3001, 3003);
+        Assert.NotNull(Pets.getSkillBookFromId(books[0]));
+
+        Ok<SkillLearnResponse>(() => net.RequestStudySkill(pets[0], books[0]));
+        Ok<SkillLearnResponse>(() => net.RequestStudySkill(pets[1], books[1]));
+
+        Assert.Equal(3001, Pets.getPetObjectFromID(pets[0]).skills.Single().d);
+        Assert.Equal(3003, Pets.getPetObjectFromID(pets[1]).skills.Single().d);
+        Assert.Null(Pets.getSkillBookFromId(books[0]));
+        Assert.Null(Pets.getSkillBookFromId(books[1]));
+        Assert.Null(Player.Pet(books[0]));
+        Assert.Equal(3003, Player.Pet(pets[1]).Skills[0].d);
+    }
+
+    // job 29
+    [Fact]
+    public void SkillSlotIsAddedSkillUpgradedWithABookAndReset()
+    {
+        int[] pets = Give(1, 4);
+        int[] books = Give(1, 3001, 3001, 3003);
+        Afford(1000, 50);
+        Ok<SkillLearnResponse>(() => net.RequestStudySkill(pets[0], books[0]));
+        Pet pet = Pets.getPetObjectFromID(pets[0]);
+        int slots = pet.slot;
+        Pc.ur_stone = Player.Stone;
+
+        AddNegSlotResponse slot = Ok<AddNegSlotResponse>(() => net.RequestExtendPassiveSlot(pet.id));
+        Assert.Equal(slots + 1, pet.slot);
+        Assert.Equal(Player.Stone, Pc.ur_stone);
+        Assert.Equal(slot.data, Player.Stone);
+        Ok<SkillLearnResponse>(() => net.RequestStudySkill(pet.id, books[2]));
+
+        int coin = Pc.ur_coin;
+        Ok<SkillUpgradeResponse>(() => net.RequestUpgradeSkill(pet.id, new[] { books[1] }));
+        Assert.Equal(3002, pet.skills[0].d);
+        Assert.Equal(coin - GameUtils.getSkillBookLevel1(), Pc.ur_coin);
+        Assert.Null(Pets.getSkillBookFromId(books[1]));
+
+        int stone = Pc.ur_stone;
+        RemoveNegSkillResponse removed = Ok<RemoveNegSkillResponse>(() => net.RequestResetPetSkill(pet.id, 1));
+        Assert.Equal(3003, pet.skills.Single().d);
+        Assert.Equal(stone - removed.data.stone, Pc.ur_stone);
+        Assert.Equal(Player.Stone, Pc.ur_stone);
+        Assert.Equal(3003, Player.Pet(pet.id).Skills.Single().d);
+    }
+
+    // job 30
+    [Fact]
+    public void PetsAndBooksSellForTheClientsPrices()
+    {
+        int[] pets = Give(3, 4, 5);
+        int[] books = Give(1, 3003);
+        Pet[] sold = pets.Select(id => Pets.getPetObjectFromID(id)).ToArray();
+        int price = PetData.getSellPriceWithPets(sold) + PetData.getSellPriceWithSkillBook(new[] { Pets.getSkillBookFromId(books[0]) });
+        int coin = Pc.ur_coin;
+        int serverCoin = Player.Coin;
+
+        SellPetResponse reply = Ok<SellPetResponse>(() => net.RequestSellPet(pets.Concat(books).ToArray()));
+
+        Assert.Equal(price, reply.data[0].ur_coin);
+        Assert.Equal(coin + price, Pc.ur_coin);
+        Assert.Equal(serverCoin + price, Player.Coin);
+        Assert.All(pets, id => Assert.Null(Pets.getPetObjectFromID(id)));
+        Assert.Null(Pets.getSkillBookFromId(books[0]));
+        Assert.All(pets.Concat(books), id => Assert.Null(Player.Pet(id)));
+    }
+
+    // job 31
+    [Fact]
+    public void PetBoxGrowsForGems()
+    {
+        Afford(0, 2 * GameUtils.getExtendPetBox());
+        Pc.ur_stone = Player.Stone;
+        int box = Player.PetBox;
+
+        Ok<ExtendBoxResponse>(() => net.RequestExtendPetBoxNumber());
+        Ok<ExtendBoxResponse>(() => net.RequestExtendPetBoxNumber());
+
+        Assert.True(Pc.ur_petBox > box);
+        Assert.Equal(Player.PetBox, Pc.ur_petBox);
+        Assert.Equal(Player.Stone, Pc.ur_stone);
+    }
+
+    // job 32
+    [Fact]
+    public void EncyclopediaListsEveryPetAndThePetsOwnedAreSeen()
+    {
+        foreach (PetIllustrationsData entry in Pets.dic_PetIllustrations.Values)
+        {
+            Assert.Equal(Pets.getPetDataFromNum(entry.number).name, entry.name);
+        }
+        Assert.True(Pets.dic_PetIllustrations.Count >= 2);
+        foreach (GameServer.OwnedPet owned in Player.Pets.Where(p => p.Number < 3000 && p.Level == 1))
+        {
+            Pet pet = Pets.getPetObjectFromID(owned.Id);
+            Assert.Equal(1, Pets.statusCtrl.getPetStatus(owned.Number).status);
+            PetData data = Pets.getPetDataFromNum(owned.Number);
+            Assert.Equal(data.getPrivotAttack(pet.level), pet.att);
+            Assert.Equal(owned.Attack, pet.att);
+        }
+    }
+
+    // job 33
+    [Fact]
+    public void TalentsAreLearnedPointByPointAndResetForGems()
+    {
+        // the points a level-up would have given, on both sides as the login carries them
+        Player.GiftPoints = 4;
+        Player.Gifts = "";
+        Pc.totalGiftPoint = 4;
+        Afford(0, 10);
+        Pc.ur_stone = Player.Stone;
+        GiftController gifts = Pc.giftController;
+
+        for (int i = 0; i < 3; i++)
+        {
+            Ok<CommonResponse>(() => net.RequestStudyGift(1));
+        }
+        int errorCode = 0;
+        Assert.True(gifts.canLearnGift(2, ref errorCode));
+        Ok<CommonResponse>(() => net.RequestStudyGift(2));
+
+        Assert.Equal(3, gifts.getGift(1).level);
+        Assert.Equal(1, gifts.getGift(2).level);
+        Assert.Equal(0, Pc.totalGiftPoint);
+        Assert.Equal("1:3,2:1", Player.Gifts);
+
+        int stone = Pc.ur_stone;
+        RemoveGift reset = Ok<RemoveGift>(() => net.RequestRemoveGift());
+        Assert.Equal(new[] { 4, 5 }, reset.Result);
+        Assert.Equal(4, Pc.totalGiftPoint);
+        Assert.Equal(stone - 5, Pc.ur_stone);
+        Assert.False(gifts.checkIfLearn(1));
+        Assert.Equal(4, Player.GiftPoints);
+    }
+
+    // rules and refusals
+    [Fact]
+    public void PetsInATeamAreNeitherSoldNorEaten()
+    {
+        int inTeam = Player.Teams[0].Members[0];
+        int[] ids = Give(1, 4);
+        int coin = Pc.ur_coin;
+
+        Refused<SellPetResponse>(GameServer.Server.PET_IN_TEAM, () => net.RequestSellPet(new[] { ids[0], inTeam }));
+        Refused<PetUpgradeResponse>(GameServer.Server.PET_IN_TEAM, () => Pets.prepareUpgrade(ids[0], new[] { inTeam }, 1));
+
+        Assert.NotNull(Pets.getPetObjectFromID(inTeam));
+        Assert.NotNull(Pets.getPetObjectFromID(ids[0]));
+        Assert.NotNull(Player.Pet(inTeam));
+        Assert.Equal(coin, Pc.ur_coin);
+    }
+
+    [Fact]
+    public void FeedingWithoutTheCoinIsRefusedAndKeepsTheFood()
+    {
+        int[] ids = Give(2, 4, 5);
+        int saved = Player.Coin;
+        Player.Coin = PetData.EAT_COST_PER_LEVEL * 2 - 1;
+        try
+        {
+            Refused<PetUpgradeResponse>(GameServer.Server.NOT_ENOUGH_COIN, () => Pets.prepareUpgrade(ids[0], new[] { ids[1] }, 1));
+        }
+        finally
+        {
+            Player.Coin = saved;
+        }
+        Assert.Equal(2, Pets.getPetObjectFromID(ids[0]).level);
+        Assert.NotNull(Pets.getPetObjectFromID(ids[1]));
+        Assert.NotNull(Player.Pet(ids[1]));
+    }
+
+    [Fact]
+    public void AFullPetBoxOrTooFewGemsIsNotExtended()
+    {
+        int box = Pc.ur_petBox;
+        int saved = Player.PetBox;
+        Player.PetBox = GameServer.Server.MAX_PET_BOX;
+        try
+        {
+            Refused<ExtendBoxResponse>(GameServer.Server.PET_BOX_FULL, () => net.RequestExtendPetBoxNumber());
+        }
+        finally
+        {
+            Player.PetBox = saved;
+        }
+        int stone = Player.Stone;
+        Player.Stone = GameUtils.getExtendPetBox() - 1;
+        try
+        {
+            Refused<ExtendBoxResponse>(GameServer.Server.NOT_ENOUGH_STONE, () => net.RequestExtendPetBoxNumber());
+        }
+        finally
+        {
+            Player.Stone = stone;
+        }
+        Assert.Equal(box, Pc.ur_petBox);
+        Assert.Equal(saved, Player.PetBox);
+    }
+
+    [Fact]
+    public void EvolutionNeedsMaxLevelAndTheTablesMaterials()
+    {
+        int[] low = Give(1, 1);
+        int[] mats = Give(1, 5, 4);
+        List<PetData> needed;
+        List<Pet> found;
+        Assert.Equal((int)EVOSTATUS.EVOSTATUS_BASIC, PetData.evolutionStatus(Pets.getPetObjectFromID(low[0]), out needed, out found));
+
+        Refused<PetEvolutionResponse>(GameServer.Server.CANNOT_EVOLVE, () => net.RequestEvolution(low[0], mats));
+        int[] top = Give(10, 1);
+        Refused<PetEvolutionResponse>(GameServer.Server.WRONG_MATERIAL, () => net.RequestEvolution(top[0], mats));
+        Assert.NotNull(Pets.getPetObjectFromID(top[0]));
+        Assert.All(mats, id => Assert.NotNull(Player.Pet(id)));
+    }
+
+    [Fact]
+    public void SkillsNeedAFreeSlotAndABookOfTheirOwnChain()
+    {
+        int[] pets = Give(1, 4);
+        int[] books = Give(1, 3001, 3003, 3003);
+        Afford(1000, 0);
+        Ok<SkillLearnResponse>(() => net.RequestStudySkill(pets[0], books[0]));
+
+        Refused<SkillLearnResponse>(GameServer.Server.NO_FREE_SLOT, () => net.RequestStudySkill(pets[0], books[1]));
+        Refused<SkillUpgradeResponse>(GameServer.Server.WRONG_MATERIAL, () => net.RequestUpgradeSkill(pets[0], new[] { books[2] }));
+
+        Assert.Equal(3001, Pets.getPetObjectFromID(pets[0]).skills.Single().d);
+        Assert.NotNull(Pets.getSkillBookFromId(books[1]));
+        Assert.NotNull(Pets.getSkillBookFromId(books[2]));
+    }
+
+    [Fact]
+    public void TalentsFollowTheirTreeAndTheirMaxLevel()
+    {
+        Player.GiftPoints = 5;
+        Player.Gifts = "";
+        Pc.totalGiftPoint = 5;
+
+        Refused<CommonResponse>(GameServer.Server.GIFTSCANNTLEARN, () => net.RequestStudyGift(2));
+        for (int i = 0; i < 3; i++)
+        {
+            Ok<CommonResponse>(() => net.RequestStudyGift(1));
+        }
+        Refused<CommonResponse>(GameServer.Server.GIFTSREACHMAXLEVEL, () => net.RequestStudyGift(1));
+        Refused<CommonResponse>(GameServer.Server.GIFTSNOTEXIST, () => net.RequestStudyGift(99));
+
+        Assert.Equal(3, Pc.giftController.getGift(1).level);
+        Assert.Equal(2, Pc.totalGiftPoint);
+        Assert.Equal(2, Player.GiftPoints);
+    }
+
+    [Fact]
+    public void ATeamOfPetsNotOwnedIsRefused()
+    {
+        GameServer.Team first = Player.Teams.First(t => t.Type == 1);
+        int[] before = (int[])first.Members.Clone();
+        int rank = Pets.myTeams[0].rank;
+
+        Refused<CommonResponse>(GameServer.Server.NOT_OWNED, () => net.RequestChangeTeam(first.Id, 1, new[] { before[0], 999999, 0, 0, 0 }, 10));
+
+        Assert.Equal(before, first.Members);
+        Assert.Equal(rank, Pets.myTeams[0].rank);
+    }
+}

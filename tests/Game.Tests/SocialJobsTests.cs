@@ -1,0 +1,496 @@
+using System;
+using System.Collections.Generic;
+using System.Diagnostics;
+using System.Reflection;
+using System.Text.Json.Nodes;
+using UnityEngine;
+using Xunit;
+
+/// <summary>
+/// Mail, feedback, recruiting, Kakao and Facebook friends, the rankings, friend contests and the
+/// revenge of a PVP report, through the game's own senders (MailController, TALVENONetController,
+/// RecruitDataManager, RankDataManager, KakaoReceiver, KakaoFriendsManager, PVPDataManager,
+/// PVPSystem) and EventCenter, against the stand-in server holding other players to act on.
+/// </summary>
+public class SocialJobsTests : IClassFixture<NetworkFixture>
+{
+    private readonly NetworkFixture fixture;
+    private static TALVENONetController net;
+    private static EventCenter netCenter;
+
+    public SocialJobsTests(NetworkFixture fixture)
+    {
+        this.fixture = fixture;
+        PVPDataManager.Init();
+    }
+
+    private static int Me
+    {
+        get { return onApplicationLaunched.playerController.ur_id; }
+    }
+
+    private GameServer.Player Server(int id)
+    {
+        return fixture.Server.State.ById(id);
+    }
+
+    /// <summary>
+    /// Another player, registered on the server as a new device (or a third-party account) would be.
+    /// </summary>
+    private int RegisterOther(string name, string account = null)
+    {
+        string extra = account == null ? "" : ",\"account\":\"" + account + "\",\"type\":1";
+        JsonNode reply = Raw(RequestType.REGISTER_NEW_ACCOUNT, "\"mac\":\"" + Guid.NewGuid().ToString("N") + "\",\"ur_name\":\"" + name + "\"" + extra);
+        return (int)reply["data"]["ur_id"];
+    }
+
+    private JsonNode Raw(RequestType type, string param)
+    {
+        return JsonNode.Parse(fixture.Server.Handle("{\"type\":" + (int)type + ",\"param\":{" + param + "}}"));
+    }
+
+    /// <summary>
+    /// A request of another player, straight to the server; its reply.
+    /// </summary>
+    private JsonNode OtherSends(RequestType type, int uid, string param)
+    {
+        return Raw(type, "\"ur_id\":" + uid + (param.Length > 0 ? "," + param : ""));
+    }
+
+    /// <summary>
+    /// Waits for the next reply of type T handed to receiver after send ran (the listener is in
+    /// place first).
+    /// </summary>
+    private static T Exchange<T>(EventReceiver receiver, System.Action send) where T : Response
+    {
+        SplashListener listener = new SplashListener();
+        onApplicationLaunched.eventCenter.registerEvent(DelegateType.HTTP_DELEGATE, receiver, listener.Handler);
+        try
+        {
+            send();
+            return listener.Wait<T>(r => true);
+        }
+        finally
+        {
+            onApplicationLaunched.eventCenter.unRegisterEvent(DelegateType.HTTP_DELEGATE, receiver, listener.Handler);
+        }
+    }
+
+    /// <summary>
+    /// The menu scene's network controller (and the player bar it refreshes), started.
+    /// </summary>
+    private static TALVENONetController Net()
+    {
+        if (net == null || netCenter != onApplicationLaunched.eventCenter)
+        {
+            GameObject go = new GameObject("TALVENONetController");
+            go.AddComponent<SQYUIPlayer>();
+            net = go.AddComponent<TALVENONetController>();
+            netCenter = onApplicationLaunched.eventCenter;
+            EngineHost.Frame(0.02f);
+        }
+        return net;
+    }
+
+    /// <summary>
+    /// Runs frames, and the data managers' UpdateData as their screens do, until done.
+    /// </summary>
+    private static void Until(Func<bool> done)
+    {
+        Stopwatch clock = Stopwatch.StartNew();
+        while (!done())
+        {
+            Assert.True(clock.ElapsedMilliseconds < NetworkFixture.TIMEOUT_MS, "the reply did not come");
+            EngineHost.Frame(0.02f);
+            PVPDataManager.Instance.UpdateData();
+            RecruitDataManager.Instance.UpdateData();
+            System.Threading.Thread.Sleep(5);
+        }
+    }
+
+    private static void Pvp(System.Action<PVPDataManager.PVPCallBack> request)
+    {
+        bool called = false;
+        request(() => called = true);
+        Until(() => called);
+    }
+
+    private static void Recruit(System.Action<RecruitDataManager.RecruitCallBack> request)
+    {
+        bool called = false;
+        request(() => called = true);
+        Until(() => called);
+    }
+
+    /// <summary>
+    /// other applies to be the player's friend, and the player accepts.
+    /// </summary>
+    private void BefriendWith(int other)
+    {
+        Assert.Equal(Response.OK, (int)OtherSends(RequestType.PVP_ADD_FRIEND, other, "\"values\":[" + Me + "]")["status"]);
+        Exchange<RetrieveApplyListResponse>(EventReceiver.APPLYFDLIST, () => NetworkFixture.Send(RequestType.HANDLE_APPLY, new HandleApplyParam(Me, other, 1)));
+        Assert.Contains(other, Server(Me).Friends);
+    }
+
+    #region mail (job 48) and feedback (job 49)
+
+    [Fact]
+    public void MailIsListedReadCountedAnsweredAndDeleted()
+    {
+        int anna = RegisterOther("Anna");
+        int bert = RegisterOther("Bert");
+        OtherSends(RequestType.SEND_MESSAGE, anna, "\"toId\":" + Me + ",\"msg\":\"hello from Anna\"");
+        OtherSends(RequestType.SEND_MESSAGE, bert, "\"toId\":" + Me + ",\"msg\":\"hello from Bert\"");
+        MailController mail = onApplicationLaunched.mailController;
+
+        Exchange<RetrieveMsgListResponse>(EventReceiver.READMAIL, () => mail.loadFromNetwork());
+        List<RetrieveMsgList> inbox = mail.getAllMail(0);
+        RetrieveMsgList fromAnna = inbox.Find(m => m.send_id == anna);
+        RetrieveMsgList fromBert = inbox.Find(m => m.send_id == bert);
+        Assert.Equal("hello from Anna", fromAnna.message);
+        Assert.Equal("Bert", fromBert.send_from);
+        Assert.Equal(2, mail.getUnreadMailCount(0));
+        Assert.Empty(mail.getAllMail(1));
+
+        Exchange<GetMailCountResponse>(EventReceiver.DUNGEONS, () => mail.getUnreadMailCount());
+        Assert.Equal(2, mail.unReadFd);
+        Assert.Equal(0, mail.unReadSys);
+
+        ReadMessageResponse read = Exchange<ReadMessageResponse>(EventReceiver.READMAIL, () => mail.tryToRead(fromAnna.id));
+        Assert.Equal(fromAnna.id, read.data.msg_id);
+        Assert.Equal(1, mail.getMail(fromAnna.id).read_status);
+        Assert.Equal(1, mail.getUnreadMailCount(0));
+
+        // the reply MailView sends to the sender of the mail opened
+        CommonResponse sent = Exchange<CommonResponse>(EventReceiver.READMAIL, () => mail.sendMail(fromAnna.send_id, "hi Anna"));
+        Assert.Equal(Response.OK, sent.status);
+        Assert.Contains(fixture.Server.MailOf(anna), m => m.send_id == Me && m.message == "hi Anna");
+
+        ReadMessageResponse deleted = Exchange<ReadMessageResponse>(EventReceiver.READMAIL, () => mail.tryToDelete(fromBert.id));
+        Assert.Equal(fromBert.id, deleted.data.msg_id);
+        Exchange<RetrieveMsgListResponse>(EventReceiver.READMAIL, () => mail.loadFromNetwork());
+        Assert.Null(mail.getMail(fromBert.id));
+        Assert.NotNull(mail.getMail(fromAnna.id));
+    }
+
+    [Fact]
+    public void MailThatIsNotThereOrToNobodyIsRefused()
+    {
+        MailController mail = onApplicationLaunched.mailController;
+        Assert.Equal(Response.ERROR, Exchange<ReadMessageResponse>(EventReceiver.READMAIL, () => mail.tryToRead(987654)).status);
+        Assert.Equal(Response.ERROR, Exchange<ReadMessageResponse>(EventReceiver.READMAIL, () => mail.tryToDelete(987654)).status);
+        Assert.Equal(Response.ERROR, Exchange<CommonResponse>(EventReceiver.READMAIL, () => mail.sendMail(424242, "anyone?")).status);
+        Assert.Equal(Response.ERROR, Exchange<CommonResponse>(EventReceiver.READMAIL, () => mail.sendMail(RegisterOther("Quiet"), " ")).status);
+    }
+
+    [Fact]
+    public void FeedbackCodesGoToTheFixedId()
+    {
+        TALVENONetController netCtrl = Net();
+        foreach (string code in new string[] { "COMRADE-1", "COMRADE-2" })
+        {
+            CommonResponse reply = Exchange<CommonResponse>(EventReceiver.DUNGEONS, () => netCtrl.RequestSendPresentWith(9, code));
+            Assert.Equal(Response.OK, reply.status);
+            Assert.Contains(fixture.Server.MailOf(GameServer.Server.FEEDBACK_ID), m => m.send_id == Me && m.message == code);
+        }
+        Assert.Equal(Response.ERROR, Exchange<CommonResponse>(EventReceiver.DUNGEONS, () => netCtrl.RequestSendPresentWith(9, string.Empty)).status);
+    }
+
+    #endregion
+
+    #region recruiting (job 50)
+
+    [Fact]
+    public void InvitationAcceptedGivesASeniorAndLevelRewards()
+    {
+        int first = RegisterOther("Senior One");
+        int second = RegisterOther("Senior Two");
+        OtherSends(RequestType.RECRUIT_INVITE_REQUEST, first, "\"values\":[" + Me + "]");
+        OtherSends(RequestType.RECRUIT_INVITE_REQUEST, second, "\"values\":[" + Me + "]");
+        RecruitDataManager recruit = RecruitDataManager.Instance;
+
+        Recruit(cb => RecruitDataManager.RequestRecruitState(cb));
+        Assert.Equal(ERecruitInvite.Invite, recruit.recruitState.state);
+        Recruit(cb => RecruitDataManager.RequestRecruitInvite(cb));
+        Assert.Equal(new List<int> { first, second }, recruit.recruitInvite.list.ConvertAll(i => i.playerID));
+        int offered = recruit.recruitInvite.list[0].petID;
+        Assert.Equal(Server(first).Pet(Server(first).Teams[0].Members[0]).Number, offered);
+
+        // refused (RecruitInviteInfo.RejectInvite), then accepted (AgreeInvite): the pet offered comes
+        Exchange<RecruitInviteDealResponse>(EventReceiver.RECRUIT, () => RecruitDataManager.RequestRecruitInviteDeal(null, new List<int> { second, 0 }));
+        recruit.UpdateData();
+        int pets = onApplicationLaunched.petController.ownedPetsArray.Count;
+        Recruit(cb => RecruitDataManager.RequestRecruitInviteDeal(cb, new List<int> { first, 1 }));
+        Assert.True(recruit.recruitInviteDeal.state);
+        Assert.Equal(offered, recruit.recruitInviteDeal.petList[0].pet_num);
+        Assert.Equal(pets + 1, onApplicationLaunched.petController.ownedPetsArray.Count);
+
+        Recruit(cb => RecruitDataManager.RequestRecruitState(cb));
+        Assert.Equal(ERecruitInvite.Inviting, recruit.recruitState.state);
+        Recruit(cb => RecruitDataManager.RequestRecruitInviting(cb));
+        Assert.Equal(first, recruit.recruitInviting.playerID);
+        Assert.Equal(0, recruit.recruitInviting.giftState);
+
+        // the junior reaches level 20: the first invite reward opens, the next is the one to reach
+        Server(Me).Level = 20;
+        Recruit(cb => RecruitDataManager.RequestRecruitGiftList(cb, new List<int> { first, 1 }));
+        Assert.Equal((int)ERecruitLevelState.GreaterLevelDontUse, recruit.recruitGiftList.levelDict[20]);
+        Assert.Equal((int)ERecruitLevelState.NearLevel, recruit.recruitGiftList.levelDict[30]);
+        int stone = Server(Me).Stone;
+        Recruit(cb => RecruitDataManager.RequestRecruitGetInviteGift(cb, new List<int> { first, 20 }));
+        Assert.Equal(stone + 50, Server(Me).Stone);
+        Assert.Equal(3, recruit.recruitGetGift.reward[0].type);
+        Recruit(cb => RecruitDataManager.RequestRecruitGiftList(cb, new List<int> { first, 1 }));
+        Assert.Equal((int)ERecruitLevelState.GreaterLevelUsed, recruit.recruitGiftList.levelDict[20]);
+
+        // the senior's side: the junior in the first place, with a gift waiting
+        JsonNode place = OtherSends(RequestType.RECRUIT_INVITED, first, "")["data"][0];
+        Assert.Equal(Me, (int)place["playerID"]);
+        Assert.Equal(1, (int)place["giftState"]);
+        Assert.True((bool)OtherSends(RequestType.RECRUIT_STATE, first, "")["data"]["invitedHasGift"]);
+        Assert.Equal(Response.OK, (int)OtherSends(RequestType.RECRUIT_GET_GIFT, first, "\"values\":[" + Me + ",20]")["status"]);
+    }
+
+    [Fact]
+    public void RecruitRequestsOutsideTheRulesAreRefused()
+    {
+        int senior = RegisterOther("Senior");
+        int strong = RegisterOther("Strong");
+        Server(strong).Level = GameServer.Server.RECRUIT_MAX_LEVEL;
+        Assert.Equal(Response.ERROR, (int)OtherSends(RequestType.RECRUIT_INVITE_REQUEST, senior, "\"values\":[" + strong + "]")["status"]);
+        Assert.Equal(Response.ERROR, (int)OtherSends(RequestType.RECRUIT_INVITE_REQUEST, senior, "\"values\":[" + senior + "]")["status"]);
+
+        RecruitInviteDealResponse deal = Exchange<RecruitInviteDealResponse>(EventReceiver.RECRUIT, () => RecruitDataManager.RequestRecruitInviteDeal(null, new List<int> { senior, 1 }));
+        Assert.Equal(Response.ERROR, deal.status);
+        RecruitGetGiftResponse gift = Exchange<RecruitGetGiftResponse>(EventReceiver.RECRUIT, () => RecruitDataManager.RequestRecruitGetGift(null, new List<int> { senior, 20 }));
+        Assert.Equal(Response.ERROR, gift.status);
+        RecruitDataManager.Instance.UpdateData();
+    }
+
+    #endregion
+
+    #region Kakao (job 51) and Facebook (job 52)
+
+    [Fact]
+    public void KakaoFriendsAreRankedGiftedAndInvited()
+    {
+        string tag = Guid.NewGuid().ToString("N").Substring(0, 6);
+        int amy = RegisterOther("Amy", "kk-a-" + tag);
+        int bo = RegisterOther("Bo", "kk-b-" + tag);
+        Server(bo).Level = 7;
+        TALVENONetController netCtrl = Net();
+
+        // the Kakao bridge reports the signed-in player's friends (the sign-in itself is the test's)
+        KakaoReceiver receiver = new GameObject("KakaoReceiver").AddComponent<KakaoReceiver>();
+        receiver.loginOk = true;
+        try
+        {
+            string friends = "[{\"nickname\":\"Amy\",\"user_id\":\"kk-a-" + tag + "\"},{\"nickname\":\"Bo\",\"user_id\":\"kk-b-" + tag + "\"},{\"nickname\":\"Cy\",\"user_id\":\"kk-c-" + tag + "\"}]";
+            Exchange<KakaoLeaderboardResponse>(EventReceiver.DUNGEONS, () => receiver.receiveKakaoFriendInfo("friends=" + Uri.EscapeDataString(friends) + "&error=OK"));
+            KakaoLeaderboardData board = KakaoFriendsManager.getInstance().mCacheLeardboard.data;
+            Assert.Equal(new List<int> { bo, amy }, board.sortedLeaderBoard.ConvertAll(u => u.ur_id));
+            Assert.Equal("Cy", Assert.Single(board.notInstalled).nickname);
+
+            // today's gift to Amy (KKRankFriendView), once
+            Exchange<CommonResponse>(EventReceiver.DUNGEONS, () => Assert.True(KakaoFriendsManager.getInstance().sendGift(amy, "kk-a-" + tag)));
+            Assert.Equal(1, board.sortedLeaderBoard.Find(u => u.ur_id == amy).sf);
+            Assert.False(KakaoFriendsManager.getInstance().sendGift(amy, "kk-a-" + tag));
+
+            // Amy's and Bo's gifts, all taken (KKAcceptPresentView)
+            OtherSends(RequestType.GIVE_GIFT_KAKAO, amy, "\"who\":" + Me);
+            OtherSends(RequestType.GIVE_GIFT_KAKAO, bo, "\"who\":" + Me);
+            int points = onApplicationLaunched.playerController.ur_fvalue;
+            CommonResponse taken = Exchange<CommonResponse>(EventReceiver.DUNGEONS, () => netCtrl.RequestGetKakaoGift(0, true));
+            Assert.Equal(2 * GameServer.Server.KAKAO_GIFT_POINTS, taken.data[0]);
+            Assert.Equal(points + taken.data[0], onApplicationLaunched.playerController.ur_fvalue);
+
+            // gifts refused (KKFriendListView's switch): Bo's next one does not go
+            Exchange<CommonResponse>(EventReceiver.DUNGEONS, () => netCtrl.RequestKakaoSwitch());
+            Assert.True(KakaoAccountManager.getInstance().accountInfo.gift_blocked);
+            Assert.Equal(Response.ERROR, (int)OtherSends(RequestType.GIVE_GIFT_KAKAO, bo, "\"who\":" + Me)["status"]);
+
+            // an invitation to Cy, then the gift for one friend invited
+            Assert.Equal(Response.OK, Exchange<KakaoInviteResponse>(EventReceiver.DUNGEONS, () => netCtrl.RequestSendKakaoInvite("kk-c-" + tag, "kk-me")).status);
+            InviteKakaoGiftParam one = new InviteKakaoGiftParam();
+            one.ur_id = Me;
+            one.lv = 1;
+            InviteKakaoGiftResponse gift = Exchange<InviteKakaoGiftResponse>(EventReceiver.DUNGEONS, () => NetworkFixture.Send(RequestType.INVITE_GIFT_KAKO, one));
+            Assert.Equal(Response.OK, gift.status);
+            Assert.Equal(Server(Me).Stone, onApplicationLaunched.playerController.ur_stone);
+            Assert.Equal(Response.ERROR, Exchange<InviteKakaoGiftResponse>(EventReceiver.DUNGEONS, () => NetworkFixture.Send(RequestType.INVITE_GIFT_KAKO, one)).status);
+            one.lv = 2;
+            Assert.Equal(Response.ERROR, Exchange<InviteKakaoGiftResponse>(EventReceiver.DUNGEONS, () => NetworkFixture.Send(RequestType.INVITE_GIFT_KAKO, one)).status);
+        }
+        finally
+        {
+            // signed out again: no friends reported
+            KakaoFriendsManager.getInstance().parseFromKakaoFriend("[]");
+            UnityEngine.Object.Destroy(receiver.gameObject);
+        }
+    }
+
+    [Fact]
+    public void FacebookFriendsAreAskedByTheirIdAndTheShareIsRewardedOnce()
+    {
+        string tag = Guid.NewGuid().ToString("N").Substring(0, 6);
+        TALVENONetController netCtrl = Net();
+        foreach (string name in new string[] { "Fay", "Flo" })
+        {
+            int other = RegisterOther(name, "fb-" + name + tag);
+            // TALVENOFacebookListView.OnBtnInviteWithMDFriend for a friend who plays
+            CommonResponse asked = Exchange<CommonResponse>(EventReceiver.DUNGEONS, () => netCtrl.RequestAddFriend("fb-" + name + tag, 2));
+            Assert.Equal(Response.OK, asked.status);
+            List<int> applicants = new List<int>();
+            foreach (JsonNode apply in OtherSends(RequestType.RETRIEVE_APPLY_LIST, other, "")["data"].AsArray())
+            {
+                applicants.Add((int)apply["id"]);
+            }
+            Assert.Contains(Me, applicants);
+        }
+        Assert.Equal(Response.ERROR, Exchange<CommonResponse>(EventReceiver.DUNGEONS, () => netCtrl.RequestAddFriend("fb-nobody" + tag, 2)).status);
+
+        int stone = onApplicationLaunched.playerController.ur_stone;
+        CommonResponse shared = Exchange<CommonResponse>(EventReceiver.DUNGEONS, () => netCtrl.RequestShareFacebookReward());
+        Assert.Equal(GameServer.Server.FACEBOOK_SHARE_STONE, shared.data[0]);
+        Assert.Equal(stone + shared.data[0], onApplicationLaunched.playerController.ur_stone);
+        CommonResponse again = Exchange<CommonResponse>(EventReceiver.DUNGEONS, () => netCtrl.RequestShareFacebookReward());
+        Assert.Equal(GameServer.Server.ALREADY_SHARED, again.errorCode);
+    }
+
+    #endregion
+
+    #region rankings (job 53)
+
+    [Fact]
+    public void PlayerRankingIsByTeamStrengthWithTheOwnRowFirst()
+    {
+        RegisterOther("Ranked A");
+        RegisterOther("Ranked B");
+        Net();
+        bool shown = false;
+        RankDataManager.RequestRankList(() => shown = true);
+        Until(() => shown);
+
+        List<RankItemBaseData> rows = RankDataManager.rankList;
+        Assert.Equal(Me, rows[0].player.playerID);
+        Assert.True(rows.Count >= 4);
+        Assert.True(rows[0].ranking >= 1);
+        if (rows[0].ranking < rows.Count)
+        {
+            Assert.Equal(Me, rows[rows[0].ranking].player.playerID);
+        }
+        for (int i = 2; i < rows.Count; i++)
+        {
+            Assert.Equal(i, rows[i].ranking);
+            Assert.True(GameServer.Server.TeamStrength(Server(rows[i - 1].player.playerID)) >= GameServer.Server.TeamStrength(Server(rows[i].player.playerID)));
+            Assert.NotEmpty(rows[i].petTeam.pets);
+        }
+        Assert.Equal(Response.OK, Exchange<RankUploadResponse>(EventReceiver.DUNGEONS, () => Net().UploadRankInfo()).status);
+        Assert.Equal(Response.OK, Exchange<RankInfoResponse>(EventReceiver.DUNGEONS, () => Net().RequestRankInfo(1)).status);
+        Assert.Equal(Response.ERROR, Exchange<RankInfoResponse>(EventReceiver.DUNGEONS, () => Net().RequestRankInfo(7)).status);
+    }
+
+    [Fact]
+    public void PvpLeaderboardHoldsTheBestAndTheAttackers()
+    {
+        int attacker = RegisterOther("Raider");
+        OtherSends(RequestType.PVP_BASE_INFO, attacker, "\"values\":[1,500,0]");
+        JsonNode found = OtherSends(RequestType.PVP_SEARCH_INFO, attacker, "\"values\":[1]")["data"]["search"];
+        Assert.Equal(Me, (int)found["otherID"]);
+        OtherSends(RequestType.PVP_CALC_INFO, attacker, "\"values\":[" + Me + "," + (int)found["GUID"] + ",1]");
+
+        // what PVPMainView.init sends
+        GetLeaderboardResponse board = Exchange<GetLeaderboardResponse>(EventReceiver.LEADERBOARD,
+            () => NetworkFixture.Send(RequestType.GET_LEADERBOARD, new ShopMenuParam(Me)));
+        LeaderboardItem top = Array.Find(board.data.top10, i => i.u[0] == attacker.ToString());
+        Assert.Equal("Raider", top.u[2]);
+        Assert.Equal(Leaderboard_Type.TOP10, top.type);
+        Assert.NotEmpty(top.p);
+        Assert.Equal(Me.ToString(), board.data.my[0]);
+        Assert.DoesNotContain(board.data.other, i => i.u[0] == attacker.ToString());
+    }
+
+    #endregion
+
+    #region friend contest (job 55) and revenge
+
+    [Fact]
+    public void FriendContestCostsCoinAndWinsFriendPoints()
+    {
+        int first = RegisterOther("Rival Friend");
+        int second = RegisterOther("Other Friend");
+        BefriendWith(first);
+        BefriendWith(second);
+        PVPDataManager pvp = PVPDataManager.Instance;
+
+        Pvp(cb => PVPDataManager.RequestPVPContestInfo(cb));
+        PVPContestInfo info = pvp.contestInfo;
+        Assert.Contains(info.friend, f => f.player.playerID == first);
+        Assert.Contains(info.friend, f => f.player.playerID == second);
+        Assert.Equal(0, info.usedCount);
+
+        // PVPSystem.ClickContest, then GotoBattle for a friend
+        PVPContestInfo.pos = info.friend.FindIndex(f => f.player.playerID == first);
+        Pvp(cb => PVPDataManager.RequestPVPContestReady(cb, first));
+        Assert.True(info.HasInfo().Key);
+        PVPReadyData ready = pvp.TransToReady(info.data[first]);
+        Assert.Equal(EPVPBattleType.Friend, ready.type);
+        Assert.NotEmpty(ready.petList);
+        PVPBackupData.Backup(ready.type);
+        int coin = Server(Me).Coin;
+        Pvp(cb => PVPDataManager.RequestPVPContestBattle(cb, first));
+        Assert.Equal(coin - info.friend[PVPContestInfo.pos].power, Server(Me).Coin);
+        Assert.Equal(Server(Me).Coin, onApplicationLaunched.playerController.ur_coin);
+
+        // the result as TALVENOPart1Controller.requestPvpCalc sends it for a friend fight
+        int points = Server(Me).FriendPoints;
+        PVPBackupData backup = PVPSaveInformation.Instance.backup;
+        PvpContestCalcResponse calc = Exchange<PvpContestCalcResponse>(EventReceiver.DUNGEONS,
+            () => Net().RequestPVPFriendCalc(new int[] { backup.info.ur_id, backup.battleID, 1 }));
+        Assert.Equal(Response.OK, calc.status);
+        Assert.Equal(points + ready.winInfo.fValue, Server(Me).FriendPoints);
+
+        // the same result twice, a battle never prepared, a stranger: refused
+        Assert.Equal(Response.ERROR, Exchange<PvpContestCalcResponse>(EventReceiver.DUNGEONS,
+            () => Net().RequestPVPFriendCalc(new int[] { backup.info.ur_id, backup.battleID, 1 })).status);
+        Assert.Equal(Response.ERROR, Exchange<PvpContestBattleResponse>(EventReceiver.PVP, () => PVPDataManager.RequestPVPContestBattle(null, second)).status);
+        Assert.Equal(Response.ERROR, Exchange<PvpContestReadyResponse>(EventReceiver.PVP, () => PVPDataManager.RequestPVPContestReady(null, RegisterOther("Stranger"))).status);
+    }
+
+    /// <summary>
+    /// A lost defence shows the revenge button (PVPInfoItem, DefendLose); its tap goes through
+    /// PVPSystem.ClickRevenge, and a won revenge turns the report into RevengeWin.
+    /// </summary>
+    [Fact]
+    public void LostDefenceCanBeAvengedAndShowsTheRevenge()
+    {
+        int attacker = RegisterOther("Avenged");
+        JsonNode found = OtherSends(RequestType.PVP_SEARCH_INFO, attacker, "\"values\":[1]")["data"]["search"];
+        Assert.Equal(Me, (int)found["otherID"]);
+        int attack = (int)found["GUID"];
+        OtherSends(RequestType.PVP_CALC_INFO, attacker, "\"values\":[" + Me + "," + attack + ",1]");
+        Pvp(cb => PVPDataManager.RequestPVPInformation(cb));
+        int index = PVPSaveInformation.Instance.information.FindIndex(i => i.GUID == attack);
+        PVPInformationItemData report = PVPSaveInformation.Instance.information[index];
+        Assert.Equal(EPVPInfoItemState.DefendLose, report.state);
+
+        // the revenge button of the report (PVPInformation.OnClickRevenge → PVPSystem.ClickRevenge)
+        PVPSystem system = new GameObject("PVPSystem").AddComponent<PVPSystem>();
+        typeof(PVPSystem).GetMethod("ClickRevenge", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(system, new object[] { index });
+        Until(() => report.gifts != null);
+        Assert.Equal(index, system.revengeIndex);
+
+        PVPReadyData ready = PVPDataManager.Instance.TransToReady(report);
+        PVPBackupData.Backup(ready.type);
+        PVPDataManager.Instance.calcInfo = new PVPCalcData();
+        PVPDataManager.Instance.calcInfo.win = true;
+        PvpRevengeCalcResponse calc = Exchange<PvpRevengeCalcResponse>(EventReceiver.DUNGEONS,
+            () => Net().RequestPVPRevengeCalc(new int[] { attacker, attack, 1 }));
+        Assert.Equal(Response.OK, calc.status);
+        Assert.Equal(EPVPInfoItemState.RevengeWin, report.state);
+        Assert.Equal(report.winScore, report.score);
+        UnityEngine.Object.Destroy(system.gameObject);
+    }
+
+    #endregion
+}

@@ -1,0 +1,194 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using UnityEngine;
+using Xunit;
+
+/// <summary>
+/// Boots the tables as the Launch host does (InstanceOnce), and the player's controllers as the
+/// login does.
+/// </summary>
+public class TutorialFixture : PlayerFixture
+{
+}
+
+/// <summary>
+/// The first tutorial's steps that answer themselves (UserGuide): the guide's helpers, its fights
+/// and their rewards, the feeding, the evolution and the revive, each reply applied to the
+/// controllers as EventCenter applies a server's.
+/// </summary>
+[Collection("engine")]
+public class TutorialTests : IClassFixture<TutorialFixture>
+{
+    private static PetDataController Pets
+    {
+        get { return onApplicationLaunched.petController; }
+    }
+
+    private static PlayerController Player
+    {
+        get { return onApplicationLaunched.playerController; }
+    }
+
+    private static Pet Own(int number, int level)
+    {
+        int id = 0;
+        foreach (Pet owned in Pets.ownedPetsArray)
+        {
+            id = Math.Max(id, owned.id);
+        }
+        Pet p = Pets.generatePetFromNum(id + 1, number);
+        p.level = level;
+        p.totalExp = Pets.getPetDataFromNum(number).getPrivotExp(level);
+        Pets.AddPet(p, false);
+        return p;
+    }
+
+    [Fact]
+    public void HelpersLendTheStarterPetsNotChosen()
+    {
+        // the register screen offers the starters of string entries 10..12
+        int[] offered = new int[3];
+        for (int i = 0; i < 3; i++)
+        {
+            Assert.True(int.TryParse(StringsController.GetString(RegisterController.SELECT_HEAD3 + i), out offered[i]),
+                "strings table lacks starter pet entry " + (RegisterController.SELECT_HEAD3 + i));
+        }
+        UserGuide guide = UserGuide.getInstance(true);
+        guide.data.basicPetNum = offered[1];
+
+        List<Player> helpers;
+        Assert.True(guide.getAssistantList(out helpers));
+        Assert.Equal(new int[] { offered[0], offered[2] }, helpers.ConvertAll(h => h.assisPet.petNum).ToArray());
+        Assert.All(helpers, h => Assert.Equal(UserGuide.GUIDE_HELPER, h.isFriend));
+        Assert.Equal(Pets.getPetDataFromNum(offered[0]).name, helpers[0].name);
+        // the helper's pet as the fight takes it
+        Pet lent = Pets.getPetObject(helpers[0].assisPet);
+        Assert.Equal(Pets.getPetDataFromNum(offered[0]).minHP, lent.HP);
+    }
+
+    [Fact]
+    public void TrialFightsTheFloorsMonstersAndWinsTheirRewards()
+    {
+        SubDungeons floor = null;
+        DungeonsUI ui = null;
+        Dungeons city = null;
+        onApplicationLaunched.dungeonsController.isAvaliable(101, ref ui, ref city, ref floor);
+        TALVENODataManager.getInstance().mSubDungones = floor;
+        Player.ur_power = 10;
+        Player.ur_level = 1;
+        Player.ur_exp = 0;
+        Pets._maxCapacityOfPetBox = Pets.ownedPetsArray.Count + 10;
+
+        BattleResponse battle = UserGuide.getInstance().HeroTrial(1);
+        Assert.Equal(Response.OK, battle.status);
+        Assert.Equal(10 - floor.costPower, Player.ur_power);
+        // floor 101 is the first of the table: wave 1 has two monsters of level 1, wave 2 three of
+        // level 2, taken from the pet table in turn; the last is the boss and drops its egg
+        List<PetData> table = new List<PetData>(Pets.petDataArray.Values);
+        Assert.Equal(floor.waves, battle.rounds.Count);
+        Monster[] wave2 = battle.data.fl[1];
+        Assert.Equal(new int[] { 2, 3 }, Array.ConvertAll(battle.data.fl, w => w.Length));
+        Assert.Equal(table[2].number, wave2[0].num);
+        Assert.Equal(2, wave2[0].lev);
+        Assert.Equal(table[2].getPrivoteHp(2), wave2[0].hp);
+        Assert.Equal(1, wave2[2].isboss);
+        Assert.Equal(table[4].type, wave2[2].kind);
+
+        // the caller keeps the battle, the fight is won
+        TALVENODataManager.getInstance().curBattleResp = battle;
+        int coin = Player.ur_coin;
+        int pets = Pets.ownedPetsArray.Count;
+        Request request = RequestFactory.instanceHttpRequest(RequestType.WIN_BATTLE,
+            new WinBattleParam(Player.ur_id, floor.floorid, -1, UserGuide.GUIDE_HELPER, 0, null, null));
+        WinBattleReponse win = UserGuide.getInstance().championsReward(1, request);
+        int gainCoin = table[0].price + table[1].price + 2 * (table[2].price + table[3].price + table[4].price);
+        int gainExp = table[0].feedExp + table[1].feedExp + 2 * (table[2].feedExp + table[3].feedExp + table[4].feedExp);
+        Assert.Equal(gainCoin, win.data[0].gainCoin);
+        Assert.Equal(gainExp, win.data[0].gainExp);
+        Assert.Equal(coin + gainCoin, Player.ur_coin);
+        Assert.Equal(gainExp, Player.ur_exp);
+        int level = 1;
+        while (LevelInformationController.getInstance().getCurrentExp(level + 1) > 0
+            && gainExp >= LevelInformationController.getInstance().getLevelExp(level + 1))
+        {
+            level++;
+        }
+        Assert.Equal(level, Player.ur_level);
+        Assert.Equal(level - 1, win.data[0].genius);
+        // the boss's egg hatched into the pet box
+        Assert.Single(win.Pets);
+        Assert.Equal(pets + 1, Pets.ownedPetsArray.Count);
+        Assert.Equal(table[4].number, Pets.getPetObjectFromID(win.Pets[0].petid).number);
+    }
+
+    [Fact]
+    public void FeedingRaisesThePetByItsExpRulesUpToItsMaxLevel()
+    {
+        Pet pup = Own(1, 1);
+        Pet slime1 = Own(5, 2);
+        Pet slime2 = Own(5, 5);
+        Pet slime3 = Own(5, 5);
+        PetData data = Pets.getPetDataFromNum(1);
+        Player.ur_coin = 5000;
+
+        // one slime of level 2: its exp opens the levels whose start it reaches
+        Request request = Pets.getPrepareUpgrade(pup.id, new int[] { slime1.id }, 1);
+        PetUpgradeResponse resp = UserGuide.getInstance().getUpgradeResp(pup.number, request);
+        int exp = Pets.getPetDataFromNum(5).feedExp * 2;
+        int level = 1;
+        while (data.getPrivotExp(level + 1) <= exp)
+        {
+            level++;
+        }
+        Assert.Equal(exp, resp.data[0].expValue);
+        Assert.Equal(level, pup.level);
+        Assert.Equal(exp, pup.totalExp);
+        Assert.Null(Pets.getPetObjectFromID(slime1.id));
+        Assert.Equal(5000 - PetData.EAT_COST_PER_LEVEL * 1, Player.ur_coin);
+        // a plain feeding: the merge view's first label
+        Assert.Equal(0, Mathf.FloorToInt(resp.data[0].flag * 2.0f - 0.2f) - 1);
+
+        // more exp than the max level takes: the pet stops at its max level
+        request = Pets.getPrepareUpgrade(pup.id, new int[] { slime2.id, slime3.id }, 1);
+        resp = UserGuide.getInstance().getUpgradeResp(pup.number, request);
+        Assert.Equal(data.maxLevel, pup.level);
+        Assert.Equal(data.getPrivotExp(data.maxLevel), pup.totalExp);
+    }
+
+    [Fact]
+    public void EvolutionTurnsThePetIntoItsTargetAndEatsTheMaterials()
+    {
+        PetData data = Pets.getPetDataFromNum(1);
+        Pet pup = Own(1, data.maxLevel);
+        pup.additionalAtt = 2;
+        Pet slime1 = Own(5, 1);
+        Pet slime2 = Own(5, 1);
+        Player.ur_coin = 5000;
+        List<PetData> materials;
+        List<Pet> found;
+        Assert.Equal((int)EVOSTATUS.EVOSTATUS_OK, PetData.evolutionStatus(pup, out materials, out found));
+
+        Request request = RequestFactory.instanceHttpRequest(RequestType.PET_EVOLUTION,
+            new PetEvolutionParam(Player.ur_id, pup.id, new int[] { slime1.id, slime2.id }));
+        PetEvolutionResponse resp = UserGuide.getInstance().getEvoResp(pup.number, request);
+
+        Pet evolved = Pets.getPetObjectFromID(resp.data[0].ur_petid);
+        Assert.Equal(data.evoToNumber, evolved.number);
+        Assert.Equal(2, evolved.additionalAtt);
+        Assert.Null(Pets.getPetObjectFromID(pup.id));
+        Assert.Null(Pets.getPetObjectFromID(slime1.id));
+        Assert.Null(Pets.getPetObjectFromID(slime2.id));
+        Assert.Equal(5000 - PetData.Evo_Fee(data.maxLevel, 2), Player.ur_coin);
+    }
+
+    [Fact]
+    public void ReviveInTheGuideIsFree()
+    {
+        Player.ur_stone = 7;
+        ReviveResponse resp = UserGuide.getInstance().getReviveResp();
+        Assert.NotEqual(Response.ERROR, resp.status);
+        Assert.Equal(7, resp.data[0].ur_stone);
+        Assert.Equal(7, Player.ur_stone);
+    }
+}
