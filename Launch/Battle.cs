@@ -18,8 +18,18 @@ namespace Launch
         /// </summary>
         public static int Floor = -1;
 
+        /// <summary>
+        /// A fight was entered through the taps above (the player takes the auto button in it).
+        /// </summary>
+        private static bool fighting;
+
         public static void Frame()
         {
+            if (fighting && EmptyLoad.str_LoadedLevelName == "Game")
+            {
+                Auto();
+                return;
+            }
             TALVENOPart1Controller part1 = TALVENOPart1Controller.part1Instance;
             if (Floor < 0 || part1 == null || EmptyLoad.str_LoadedLevelName != "Menu2_"
                 || !onApplicationLaunched.playerController.assistantCtrl.getAssistantList(out var helpers))
@@ -51,6 +61,29 @@ namespace Launch
                 confirmation.SetValue(part1, new GameObject("TALVENOFightConfirmation").AddComponent<TALVENOFightConfirmation>());
             }
             Tap(part1.FightConfirmOK);
+            fighting = true;
+        }
+
+        /// <summary>
+        /// The auto button, once the board waits for the player's move and the game offers auto
+        /// battle (GamingUI.IsAutoBattleEnable): BanAutoBattleManager then makes every move.
+        /// </summary>
+        private static void Auto()
+        {
+            Manager manager = Manager.St_Self;
+            if (manager == null || GamingUI.St_Self == null || BanAutoBattleManager.InUse() || manager.GetState() != Manager.State.Input)
+            {
+                return;
+            }
+            if (!GamingUI.St_Self.IsAutoBattleEnable())
+            {
+                Console.WriteLine("player: no auto battle offered (level " + onApplicationLaunched.playerController.ur_level
+                    + ", " + onApplicationLaunched.playerController.autoBattleCount + " auto battles)");
+                fighting = false;
+                return;
+            }
+            Console.WriteLine("player: taps AUTO");
+            Tap(() => BanAutoBattleManager.Instance.Show());
         }
 
         /// <summary>

@@ -31,8 +31,41 @@ namespace Launch
             stage.camera3D = camera3D;
             Inspector.FillObjects(manager);
             Inspector.Fill(manager);
+            Inspector.FillObjects(gamingUI);
             Inspector.Fill(gamingUI);
             Inspector.Fill(stage);
+            // the prefabs the scene file points at and the components they carry: the gems are
+            // sprites, the floating texts labels
+            for (int i = 0; i < manager.prefab_Cubes.Length; i++)
+            {
+                Inspector.Asset<UISprite>("prefab_Cubes" + i);
+                Inspector.Asset<Gem>("prefab_Cubes" + i);
+            }
+            Inspector.Asset<UILabel>("prefab_Text");
+            PBMStateView stateView = Carries<PBMStateView>(manager.prefab_PBMStateView);
+            Carries<EnemyHealthBar>(stateView.prefab_EnemyHealthBar);
+            Carries<HealthBar>(stateView.prefab_OurHealthBar);
+            Carries<UILabel>(stateView.prefab_HpText);
+            Inspector.Child(stateView.prefab_skillProcess, "fill");
+            // the auto button is a sprite (BanSpriteForNGUI keeps its size)
+            gamingUI.autoButtonSprite.gameObject.AddComponent<UISprite>();
+            Carries<BanBattleWaveAlert>(manager.prefab_BattleWaveAlert).mySpriteText.gameObject.AddComponent<MeshRenderer>();
+            // the camera's step as the stage scrolls: up and back down
+            stage.myCurve.curve = new AnimationCurve(new Keyframe(0f, 0f), new Keyframe(0.5f, 1f), new Keyframe(1f, 0f));
+        }
+
+        /// <summary>
+        /// The component on a prefab the scene points at, with the objects its inspector sets.
+        /// </summary>
+        private static T Carries<T>(GameObject prefab) where T : Component
+        {
+            T c = prefab.GetComponent<T>();
+            if (c == null)
+            {
+                c = prefab.AddComponent<T>();
+                Inspector.Fill(c);
+            }
+            return c;
         }
     }
 }

@@ -33,7 +33,25 @@ namespace Launch
             // pearl gem (a sprite like the others), the stages with their scrolling pieces
             // (StageManager.allStage)
             Carries<SXImage>(PrefabLoader.getPrefab("Pack/Ban/PetIconOrigin", LoadType.GAMEOBJECT));
-            Carries<Gem>("UnPack/Ban/UselessPearl").gameObject.AddComponent<UISprite>();
+            Carries<UISprite>(Carries<Gem>("UnPack/Ban/UselessPearl").gameObject);
+            // the battle's hints (Manager.myBanBattleHelp, per language; no hint items here)
+            Carries<BanBattleHelp>(PrefabLoader.getPrefab("Pack/Ban/BanBattleHelp_JP", LoadType.GAMEOBJECT));
+            Carries<BanBattleHelp>("Prefabs/BanBattleHelp_US");
+            // the auto battle (BanAutoBattleManager.Instance): how many gems of a colour one move
+            // gathers, each count with its weight (hearts, then each colour)
+            BanAutoBattleManager auto = Carries<BanAutoBattleManager>(PrefabLoader.getPrefab("Pack/AutoBattleManager", LoadType.GAMEOBJECT));
+            auto.healthPowers = new BanAutoBattleManager.Power[]
+            {
+                new BanAutoBattleManager.Power { Value = 0, Wieght = 1f },
+                new BanAutoBattleManager.Power { Value = 3, Wieght = 1f },
+            };
+            auto.powers = new BanAutoBattleManager.Power[]
+            {
+                new BanAutoBattleManager.Power { Value = 0, Wieght = 1f },
+                new BanAutoBattleManager.Power { Value = 3, Wieght = 2f },
+                new BanAutoBattleManager.Power { Value = 4, Wieght = 1f },
+                new BanAutoBattleManager.Power { Value = 5, Wieght = 1f },
+            };
             for (int i = 0; i < StageManager.I_AllStageCount; i++)
             {
                 StagePrefabInfo stage = Carries<StagePrefabInfo>(PrefabLoader.getPrefab("Pack/SceneObj/SceneObj" + i, LoadType.OTHER_RES));

@@ -27,8 +27,7 @@ namespace Launch
             {
                 tables = true;
                 Console.WriteLine("tables loaded: " + onApplicationLaunched.petController.petDataArray.Count + " pets, "
-                    + onApplicationLaunched.mainTaskController.allMainTaskCollection.Count + " main tasks, "
-                    + StringsController.GetString(2172) + " (strings)");
+                    + onApplicationLaunched.mainTaskController.allMainTaskCollection.Count + " main tasks");
             }
             if (!servers && onApplicationLaunched.partitionServer != null && onApplicationLaunched.partitionServer.serverList.Count > 0)
             {

@@ -207,6 +207,9 @@ public class InstanceOnce : MonoBehaviour
         // bytes out of text_Effect, text_Skill and the other tables, so it needs them already
         // assigned.
         this.loadFromResourceQuick();
+        // St_Self is set once the tables are loaded and before loadFromResourceFull starts, as that
+        // coroutine's first steps read the tables through it.
+        St_Self = this; 
         // Start repeats this quick load, the loadFromResourceFull coroutine, St_Self and both
         // Initialize calls. Both lifecycle methods run on the same object, so each of these steps
         // happens twice per launch.
@@ -214,9 +217,6 @@ public class InstanceOnce : MonoBehaviour
 		GameObject _text_SystemTracker = Resources.Load("US/Pack/TALVENOResources/pbGA_SystemTracker") as GameObject;
         // A value of -1 keeps the screen from dimming or sleeping while the app runs.
         Screen.sleepTimeout = -1;
-        // St_Self is set only after the tables are loaded, so code that reads it through this
-        // static reference finds them assigned.
-        St_Self = this; 
 		DeviceInfo.setRuntimeWorkingSpace ();
 		onApplicationLaunched.InitializeQuick ();
     }

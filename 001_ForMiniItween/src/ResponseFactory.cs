@@ -21,6 +21,7 @@ public class ResponseFactory
             case RequestType.CHECK_REGISTER: return parse<CheckRegisterResponse>(message);
             case RequestType.CHECK_MACADDRESS: return parse<CheckMacResponse>(message);
             case RequestType.REGISTER_NEW_ACCOUNT:
+            case RequestType.BIND_REGISTER:
             case RequestType.REGISTER_WITH_THIRDPARTY_ACCOUNT: return parse<RegisterAccountResponse>(message);
             case RequestType.LOGIN:
             case RequestType.GOOGLE_LOGIN: return parse<LoginResponse>(message);

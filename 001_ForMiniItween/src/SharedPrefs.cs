@@ -23,7 +23,9 @@ public class SharedPrefs
     private static readonly JsonSerializerSettings settings = new JsonSerializerSettings
     {
         ReferenceLoopHandling = ReferenceLoopHandling.Ignore,
-        NullValueHandling = NullValueHandling.Ignore
+        NullValueHandling = NullValueHandling.Ignore,
+        // lists a constructor fills (PetTeam's empty slots) are read back as saved, not appended to
+        ObjectCreationHandling = ObjectCreationHandling.Replace
     };
 
     private SharedPrefs()

@@ -257,6 +257,10 @@ namespace GameServer
                 case WINBATTLEREQUEST:
                 case PETSMASH:
                     {
+                        if (call.Act == WINBATTLEREQUEST)
+                        {
+                            RecordClear(call, player);
+                        }
                         int floor = WithoutFirstDigit(Tables.Int(call.Param, "floorid"));
                         // a smash counts for the daily tasks as a win
                         CountTasks(player, WINBATTLEREQUEST, row => Tables.Int(row, "goal") == floor);

@@ -146,6 +146,8 @@ namespace GameServer
         public const int VIOLENT_PERCENT = 150;
         public const int BATTLE_AI = 5;
         public const int GIFT_POINTS_PER_LEVEL = 1;
+        // auto battles a new player has; a won battle fought on auto (autoBattle 1) uses one up
+        public const int FREE_AUTO_BATTLES = 3;
 
         private readonly Dictionary<int, OpenBattle> openBattles = new Dictionary<int, OpenBattle>();
 
@@ -402,6 +404,11 @@ namespace GameServer
             }
             win.genius = (player.Level - oldLevel) * GIFT_POINTS_PER_LEVEL;
             player.GiftPoints += win.genius;
+            if (Tables.Int(call.Param, "autoBattle") == 1 && player.AutoBattles > 0)
+            {
+                player.AutoBattles--;
+            }
+            win.te = player.AutoBattles;
             win.ur_level = player.Level;
             win.ur_exp = player.Exp;
 

@@ -70,12 +70,12 @@ namespace GameServer
                     return Ok(PetList(player));
                 case GET_PET_TEAM_INFO: return Ok(TeamList(player));
                 case GET_AIM_INFO: return Ok(new AimInfoDto[] { AimInfo(player) });
-                case GET_REWARD_LIST: return Ok(RewardList(player));
+                case GET_REWARD_LIST: return Ok(RewardInbox(call, player));
                 case RETRIEVE_FRIEND_LIST: return Ok(FriendList(player));
                 case SPECIAL_DUNGONES: return Ok(SpecialDungeons());
                 case GETTASKPERDAY: return Ok(DailyTasks(call, player));
                 case GETMAINTASK: return Ok(MainTasks(call, player));
-                case EXCESS_LIST: return Ok(new int[0]);
+                case EXCESS_LIST: return ExcessList(call, player);
                 case GET_ASSISTANT: return Ok(Helpers(player));
                 case GET_WORLD_MESSAGE: return Ok(State.WorldMessages.ToArray());
                 default: return BattleDispatch(call, player);
@@ -322,6 +322,7 @@ namespace GameServer
             data.expValue = LevelValue(player.Level, 0, "exp");
             data.now = call.Now;
             data.con_fl = player.FinishedFloor;
+            data.te = player.AutoBattles;
             data.lim_fl = new int[0];
             data.fname = new string[0];
             data.free = FreeLottery(player, call.Now);
@@ -427,28 +428,6 @@ namespace GameServer
         /// Reward kinds 3 (continuous days) and 4 (total days): one gift per day reached, marked
         /// when collected.
         /// </summary>
-        private RewardDto[] RewardList(Player player)
-        {
-            return new RewardDto[] { DayRewards(player, 3, player.ContinuousDay), DayRewards(player, 4, player.TotalDay) };
-        }
-
-        private static RewardDto DayRewards(Player player, int type, int days)
-        {
-            HashSet<int> collected;
-            player.CollectedRewards.TryGetValue(type, out collected);
-            RewardDto reward = new RewardDto();
-            reward.type = type;
-            reward.gifts = new RewardGiftDto[days];
-            for (int day = 1; day <= days; day++)
-            {
-                RewardGiftDto gift = new RewardGiftDto();
-                gift.id = day;
-                gift.isGetten = collected != null && collected.Contains(day) ? 1 : 0;
-                reward.gifts[day - 1] = gift;
-            }
-            return reward;
-        }
-
         private FriendDto AsFriend(Player other)
         {
             FriendDto friend = new FriendDto();

@@ -57,6 +57,8 @@ namespace GameServer
         // 1 once the tutorial is finished (FINISHED_USERGUIDE)
         public int Help;
         public int FinishedFloor;
+        // auto battles left (the client offers the auto button below level 30 while some are left)
+        public int AutoBattles = Server.FREE_AUTO_BATTLES;
         public long Created;
         public long LoginTime;
         public long LoginDay = -1;

@@ -1,0 +1,333 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Text;
+using UnityEngine;
+using Xunit;
+
+/// <summary>
+/// The account-side jobs a logged-in client runs on its own or with few requests: binding a
+/// platform account (HandleThirdPartyAccount, BIND_CHECKREGISTER then BIND_REGISTER), the push
+/// token (PUSH_TOKEN_TO_SERVER), the one-second timer (DragonTimer) and the resource check
+/// (LoadResourceUI) against the stand-in server.
+/// </summary>
+public class LocalJobsTests : IClassFixture<NetworkFixture>
+{
+    private readonly NetworkFixture fixture;
+
+    public LocalJobsTests(NetworkFixture fixture)
+    {
+        this.fixture = fixture;
+    }
+
+    private static PlayerController Pc
+    {
+        get { return onApplicationLaunched.playerController; }
+    }
+
+    private GameServer.Player ServerPlayer()
+    {
+        GameServer.Player player = fixture.Server.State.ById(Pc.ur_id);
+        Assert.NotNull(player);
+        return player;
+    }
+
+    /// <summary>Runs engine frames until done holds.</summary>
+    public static void FramesUntil(Func<bool> done)
+    {
+        System.Diagnostics.Stopwatch clock = System.Diagnostics.Stopwatch.StartNew();
+        while (!done())
+        {
+            Assert.True(clock.ElapsedMilliseconds < NetworkFixture.TIMEOUT_MS, "the game never got there");
+            EngineHost.Frame(0.05f);
+            System.Threading.Thread.Sleep(10);
+        }
+    }
+
+    [Fact]
+    public void APlatformAccountIsBoundToTheGuestAndKeptOnTheDevice()
+    {
+        GameServer.Player player = ServerPlayer();
+        HandleThirdPartyAccount handler = new GameObject("HandleThirdPartyAccount").AddComponent<HandleThirdPartyAccount>();
+        try
+        {
+            EngineHost.Frame(0.05f);
+            // what the sign-in screen hands on once a platform account is signed in
+            AccountData account = new AccountData(0, AccountData.PLATFORM_LOGIN, AccountData.PLATFORM_GOOGLE_PLUS, "gplus-bind-1");
+            handler.EndBindThirdPartCtrl(account, true);
+            FramesUntil(() => AccountManager.getInstance().AccountId == "gplus-bind-1");
+            Assert.Equal("gplus-bind-1", player.Account);
+            Assert.Equal(AccountData.PLATFORM_GOOGLE_PLUS, player.Platform);
+            AccountData saved = AccountManager.getInstance().loadAccountInfo();
+            Assert.True(saved.hasBind);
+            Assert.Equal("gplus-bind-1", saved.AccountUniqueId);
+
+            // the same account asked again: already this player's, nothing more is sent
+            Request check = RequestFactory.instanceHttpRequest(RequestType.BIND_CHECKREGISTER,
+                new CheckRegisterParam(DeviceInfo.MAC, "gplus-bind-1", AccountData.PLATFORM_GOOGLE_PLUS));
+            BindCheckRegisterResponse again = (BindCheckRegisterResponse)ResponseFactory.HandleResponse(check.Type, fixture.Server.Handle(check.toJson()));
+            Assert.Equal(0, again.data.need);
+            Assert.Equal(Pc.ur_id, again.data.uid);
+        }
+        finally
+        {
+            UnityEngine.Object.DestroyImmediate(handler.gameObject);
+        }
+    }
+
+    [Fact]
+    public void AnAccountHeldByAnotherPlayerIsRefused()
+    {
+        GameServer.Player player = ServerPlayer();
+        fixture.Server.Handle("{\"type\":" + GameServer.Server.REGISTER_NEW_ACCOUNT + ",\"uid\":-1,\"param\":{\"mac\":\"other-device\",\"ur_name\":\"Other\",\"ur_sex\":1,\"ur_icon\":1,\"pet_num\":0,\"account\":\"gplus-taken\",\"type\":1}}");
+        string before = player.Account;
+        Request bind = RequestFactory.instanceHttpRequest(RequestType.BIND_REGISTER,
+            new RegisterParam(Pc.ur_sex, Pc.ur_icon, Pc.ur_id, 1, 1, Pc.ur_name, DeviceInfo.MAC, "gplus-taken", 1));
+        Response refused = ResponseFactory.HandleResponse(bind.Type, fixture.Server.Handle(bind.toJson()));
+        Assert.IsType<RegisterAccountResponse>(refused);
+        Assert.Equal(Response.ERROR, refused.status);
+        Assert.Equal(GameServer.Server.ALREADY_REGISTERED, refused.errorCode);
+        Assert.Equal(before, player.Account);
+    }
+
+    [Fact]
+    public void ThePushTokenReplyMarksTheAccountAsSent()
+    {
+        // the account's folder, as Menu.readLocalConfig chooses it
+        AccountManager.getInstance().finalCreateAccount(PartitionServerController.getInstance().curServer.name);
+        PushTokenParam param = new PushTokenParam();
+        param.ad = new AccountData(1, AccountData.GUEST_LOGIN, 0, null);
+        NetworkFixture.Send(RequestType.PUSH_TOKEN_TO_SERVER, param);
+        string path = AccountManager.getInstance().getAccountFilePath("prefs_" + (int)AccountExtraDataType.GDACCOUNT_extra_HasPushTokenSent);
+        FramesUntil(() => File.Exists(path));
+        string text = Encoding.UTF8.GetString(Convert.FromBase64String(File.ReadAllText(path)));
+        Assert.Contains("\"hasPushTokenSent\":1", text);
+    }
+
+    [Fact]
+    public void TheTimerRefillsStaminaEndsTheFreeLotteryAndMonthCardAndAsksForMainTasks()
+    {
+        PlayerController pc = Pc;
+        int full = pc.levelController.getCurrentPower(pc.ur_level);
+        pc.ur_power = full - 1;
+        // the last stamina change was 599 seconds before login: one second to the next point
+        pc.changePowerTime = pc.ur_logintime - (DragonTimer.TENMINUTE_EVENT - 1);
+        onApplicationLaunched.OnResume();
+        DragonTimer timer = onApplicationLaunched.timerController;
+
+        pc.lotteryForFree = new FreeLottery();
+        pc.lotteryForFree.s = 1;
+        timer.setFreeLotteryLeftTiming(1);
+        MonthCard card = new MonthCard();
+        card.addedOverlaod = 5;
+        pc.monthCard = card;
+        int load = pc.ur_load;
+        timer.setMonthCardLeftTiming(1);
+        onApplicationLaunched.mainTaskController.todayMainTaskList.Clear();
+        timer.setMainTaskLeftTiming(new List<MainTaskTimeTick> { new MainTaskTimeTick(999, 2) });
+        Assert.Equal(DateHelper.generateLeftTiming(TimeSpan.FromSeconds(2), false), timer.getMainTaskLeftTiming(999));
+
+        FramesUntil(() => pc.ur_power == full && pc.lotteryForFree.s == 0 && pc.ur_load == Math.Max(0, load - 5)
+            && onApplicationLaunched.mainTaskController.todayMainTaskList.Count > 0);
+        Assert.True(pc.prefs.changePowerTime > 0);
+        Assert.Equal(DateHelper.generateLeftTiming(TimeSpan.Zero, false), timer.getFreeLotteryLeftTiming());
+        Assert.Equal(0, timer.getFullPowerTiming());
+    }
+
+    [Fact]
+    public void TheResourceCheckFindsEverythingCachedAndGoesOn()
+    {
+        PartitionServer server = PartitionServerController.getInstance().curServer;
+        bool back = false;
+        bool failed = false;
+        // as Menu.laterloadRes and jumpToGameScene set the loader up
+        ResourceLoader._loader.setDownloadUrl(server.cdn, server.up);
+        LoadResourceUI.Instance.JumpBack = () => back = true;
+        LoadResourceUI.Instance.JumpFailure = () => failed = true;
+        LoadResourceUI.Instance.checkCacheResource();
+        Assert.True(back);
+        Assert.False(failed);
+        Assert.Equal(fixture.Server.Url + "cdn/", ResourceLoader._loader.cdnUrl);
+        Assert.Equal(fixture.Server.Url + "up/", ResourceLoader._loader.updateUrl);
+    }
+}
+
+/// <summary>
+/// Leaving for good: DELETE_USER removes the player on the server, EventCenter tells the bind
+/// screen (BINDFINISH), and HandleThirdPartyAccount saves, exits and quits, which the host hears.
+/// A class of its own, as the fixture's player is gone afterwards.
+/// </summary>
+public class LocalJobsDeleteTests : IClassFixture<NetworkFixture>
+{
+    private readonly NetworkFixture fixture;
+
+    public LocalJobsDeleteTests(NetworkFixture fixture)
+    {
+        this.fixture = fixture;
+    }
+
+    [Fact]
+    public void DeletingTheUserRemovesThePlayerAndQuitsTheGame()
+    {
+        int id = onApplicationLaunched.playerController.ur_id;
+        Assert.NotNull(fixture.Server.State.ById(id));
+        HandleThirdPartyAccount handler = new GameObject("HandleThirdPartyAccount").AddComponent<HandleThirdPartyAccount>();
+        bool quit = false;
+        System.Action heard = () => quit = true;
+        EngineHost.QuitRequested += heard;
+        // the game answers a deleted account by quitting (HandleThirdPartyAccount.handleDeleteUser)
+        SplashListener listener = new SplashListener();
+        onApplicationLaunched.eventCenter.registerEvent(DelegateType.HTTP_DELEGATE, EventReceiver.BINDFINISH, listener.Handler);
+        try
+        {
+            EngineHost.Frame(0.05f);
+            NetworkFixture.Send(RequestType.DELETE_USER, new DeleteKakaoUserParam(id, "kakao-1"));
+            CommonResponse deleted = listener.Wait<CommonResponse>(r => true);
+            Assert.Equal(Response.OK, deleted.status);
+            Assert.Null(fixture.Server.State.ById(id));
+            handler.handleDeleteUser(deleted);
+            LocalJobsTests.FramesUntil(() => quit);
+
+            // the player is gone: the next request for them is refused
+            Request again = RequestFactory.instanceHttpRequest(RequestType.GET_PET_LIST, new CommonParam(id));
+            Response refused = ResponseFactory.HandleResponse(again.Type, fixture.Server.Handle(again.toJson()));
+            Assert.Equal(Response.ERROR, refused.status);
+            Assert.Equal(GameServer.Server.UNKNOWN_PLAYER, refused.errorCode);
+        }
+        finally
+        {
+            EngineHost.QuitRequested -= heard;
+            onApplicationLaunched.eventCenter.unRegisterEvent(DelegateType.HTTP_DELEGATE, EventReceiver.BINDFINISH, listener.Handler);
+            UnityEngine.Object.DestroyImmediate(handler.gameObject);
+        }
+    }
+}
+
+/// <summary>
+/// An interrupted battle saved as onApplicationLaunched.SaveData saves it and resumed as the
+/// next start does (GameUtils.isBattleNeedRecovery, BattleDataController, TechBattle.reload);
+/// the options kept in PlayerPrefs; the crash flag sent at login.
+/// </summary>
+[Collection("engine")]
+public class LocalJobsBattleTests : IClassFixture<BattleFixture>
+{
+    private static List<BaseParameter> Drain(MessageLoop loop)
+    {
+        List<BaseParameter> list = new List<BaseParameter>();
+        for (BaseParameter bp = loop.Dequeue(); bp != null; bp = loop.Dequeue())
+        {
+            list.Add(bp);
+        }
+        return list;
+    }
+
+    [Fact]
+    public void AnInterruptedBattleIsSavedAndResumedWhereItStopped()
+    {
+        AccountManager.getInstance().finalCreateAccount("local");
+        PetTeam team = onApplicationLaunched.petController.myTeams[0];
+        team.setMember(0, BattleFixture.MakePet(951, 3, 30), false);
+        for (int i = 1; i < PetTeam.MAX_TEAM_COUNT; i++)
+        {
+            team.setMember(i, null, false);
+        }
+        team.generateTeamData();
+        BattleResponse resp = BattleFixture.Floor(
+            new Monster[] { BattleFixture.Monster(5, 300, 10, 0, 5) },
+            new Monster[] { BattleFixture.Monster(5, 300, 10, 0, 5) });
+        SubDungeons floor = new SubDungeons();
+        floor.floorid = 101;
+        floor.waves = 2;
+        UserGuide.getInstance(false).data.curStep = 300;
+        MessageLoop loop = new MessageLoop();
+        TechBattle battle = new TechBattle();
+        battle.Init(new PveTechBattleInitData(resp, floor, 1, BattleHelper.FRIEND, null, loop));
+        PvpManager manager = new GameObject("PvpManager").AddComponent<PvpManager>();
+        List<BaseParameter> first = Drain(loop);
+        manager.AttackButton(0f, 2f, 0f, 0f, 0f, 0f, 0, 3, 0, 0, 0, 0, 1);
+        first.AddRange(Drain(loop));
+        Assert.Null(first.Find(m => m is MatchEnd));
+        Assert.True(onApplicationLaunched.playerController.prefs.isBattleInterrupt);
+
+        // the game is left in the middle of the battle
+        BattleData snapshot = battle.getBattleDataCopy();
+        BattleDataController.saveBattleData(snapshot);
+        onApplicationLaunched.OnPause(true);
+
+        // the next start asks whether to resume, and resumes
+        Assert.True(GameUtils.isBattleNeedRecovery());
+        BattleData saved = BattleDataController.loadBattleData();
+        Assert.Equal(snapshot.curWave, saved.curWave);
+        Assert.Equal(snapshot.curRound, saved.curRound);
+        MessageLoop loop2 = new MessageLoop();
+        TechBattle resumed = new TechBattle();
+        resumed.reload(saved, ref loop2);
+        List<BaseParameter> all = Drain(loop2);
+        try
+        {
+            for (int move = 0; move < 20 && all.Find(m => m is MatchEnd) == null; move++)
+            {
+                manager.AttackButton(0f, 2f, 0f, 0f, 0f, 0f, 0, 3, 0, 0, 0, 0, 1);
+                all.AddRange(Drain(loop2));
+            }
+            MatchEnd end = (MatchEnd)all.Find(m => m is MatchEnd);
+            Assert.NotNull(end);
+            Assert.True(end.isWin);
+        }
+        finally
+        {
+            UnityEngine.Object.DestroyImmediate(manager.gameObject);
+            resumed.Destory();
+            battle.Destory();
+        }
+        // a finished battle is not offered again
+        Assert.False(GameUtils.isBattleNeedRecovery());
+    }
+
+    [Fact]
+    public void OptionsAreKeptInPlayerPrefsAndClamped()
+    {
+        BanGameData.f_BGSound = 1.4f;
+        BanGameData.f_FXSound = -0.5f;
+        BanGameData.b_BattleAddSpeedEnable = true;
+        BanGameData.b_SkipCGEnalbe = true;
+        BanGameData.b_UseTouchOrGravity = false;
+        BanGameData.b_AttributeConflict = false;
+        PlayerPrefs.Save();
+        Assert.Equal(1f, PlayerPrefs.GetFloat("BGSound", -1f));
+        Assert.Equal(0f, PlayerPrefs.GetFloat("FXSound", -1f));
+        Assert.Equal(1, PlayerPrefs.GetInt("BattleAddSpeedEnable", -1));
+        Assert.Equal(1, PlayerPrefs.GetInt("SkipCGEnable", -1));
+        Assert.Equal(0, PlayerPrefs.GetInt("UseTouchOrGravity", -1));
+        Assert.Equal(0, PlayerPrefs.GetInt("AttributeConflict", -1));
+        Assert.Equal(1f, BanGameData.f_BGSound);
+        Assert.True(BanGameData.b_SkipCGEnalbe);
+        Assert.False(BanGameData.b_UseTouchOrGravity);
+        BanGameData.b_BattleAddSpeedEnable = false;
+        BanGameData.b_SkipCGEnalbe = false;
+        Assert.Equal(0, PlayerPrefs.GetInt("SkipCGEnable", -1));
+    }
+
+    [Fact]
+    public void ASessionThatNeverLoggedInIsReportedAsACrash()
+    {
+        CrashReporter reporter = CrashReporter.getCrashInstance();
+        reporter.saveToFile(true);
+        Assert.Equal(0, reporter.getCrashStatus());
+        // getCrashStatus starts a new session: unless it logs in, the next start reports it
+        Assert.Equal(1, reporter.getCrashStatus());
+    }
+
+    [Fact]
+    public void LogoutLeavesThePlatformAccountAndPlaysOnAsGuest()
+    {
+        AccountManager am = AccountManager.getInstance();
+        am.laterBindThirdPartyFinished(new AccountData(0, AccountData.PLATFORM_LOGIN, 1, "gplus-out"));
+        Assert.Equal("gplus-out", am.AccountId);
+        am.LogoutThirdParty();
+        AccountData saved = am.loadAccountInfo();
+        Assert.Equal(AccountData.GUEST_LOGIN, saved.LoginType);
+        Assert.False(saved.hasBind);
+        Assert.Null(am.AccountId);
+    }
+}
