@@ -28,6 +28,7 @@ namespace Launch
             if (fighting && EmptyLoad.str_LoadedLevelName == "Game")
             {
                 Auto();
+                Results();
                 return;
             }
             TALVENOPart1Controller part1 = TALVENOPart1Controller.part1Instance;
@@ -66,13 +67,25 @@ namespace Launch
 
         /// <summary>
         /// The auto button, once the board waits for the player's move and the game offers auto
-        /// battle (GamingUI.IsAutoBattleEnable): BanAutoBattleManager then makes every move.
+        /// battle (GamingUI.IsAutoBattleEnable): BanAutoBattleManager then makes the moves. It
+        /// makes one in the Connecting state, so at each turn the board waits for a move the
+        /// button hands it on (the game's sources hold no other step from Input to Connecting
+        /// while the auto battle is in use).
         /// </summary>
         private static void Auto()
         {
             Manager manager = Manager.St_Self;
-            if (manager == null || GamingUI.St_Self == null || BanAutoBattleManager.InUse() || manager.GetState() != Manager.State.Input)
+            if (manager == null || GamingUI.St_Self == null || manager.GetState() != Manager.State.Input)
             {
+                return;
+            }
+            if (BanAutoBattleManager.InUse())
+            {
+                // not once the match is decided (the last move's result still plays)
+                if (!manager.b_HasWin && manager.myPetManager.list_OurPetsIndex.Count > 0 && manager.myPetManager.list_EnemyPetsIndex.Count > 0)
+                {
+                    Tap(() => manager.SetState(Manager.State.Connecting));
+                }
                 return;
             }
             if (!GamingUI.St_Self.IsAutoBattleEnable())
@@ -84,6 +97,48 @@ namespace Launch
             }
             Console.WriteLine("player: taps AUTO");
             Tap(() => BanAutoBattleManager.Instance.Show());
+        }
+
+        /// <summary>
+        /// The view a result screen slid in last, tapped once.
+        /// </summary>
+        private static Component tapped;
+
+        /// <summary>
+        /// The result screens: "Yes" on the tips of a win (back to the menu) or a loss, and on a
+        /// loss "No" on the revive offer, then "Yes" on the alert that asks to give up.
+        /// </summary>
+        private static void Results()
+        {
+            Tap("Yes", Shown<BanTipsView>(BanWinController._Instance));
+            Tap("Yes", Shown<BanTipsView>(BanFailedController._Instance));
+            Tap("No", Shown<BanFailedView>(BanFailedController._Instance));
+            Tap("Yes", Shown<BanAlertView>(BanFailedController._Instance));
+        }
+
+        private static T Shown<T>(BanViewConroller screen) where T : Component
+        {
+            if (screen == null || screen.InMove)
+            {
+                return null;
+            }
+            T[] views = screen.GetComponentsInChildren<T>();
+            return views.Length > 0 ? views[views.Length - 1] : null;
+        }
+
+        /// <summary>
+        /// A tap on the view's button of that name (the button sends ButtonMessage with itself).
+        /// </summary>
+        private static void Tap(string button, Component view)
+        {
+            if (view == null || view == tapped)
+            {
+                return;
+            }
+            tapped = view;
+            Console.WriteLine("player: taps " + button + " on " + view.GetType().Name);
+            GameObject go = new GameObject(button);
+            Tap(() => view.gameObject.SendMessage("ButtonMessage", go, SendMessageOptions.RequireReceiver));
         }
 
         /// <summary>

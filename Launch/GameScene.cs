@@ -23,6 +23,10 @@ namespace Launch
             StageManager stage = Root<StageManager>("StageManager");
             // Unity's serializer creates the [Serializable] field and the inspector's arrays
             manager.myPetManager = new PetManager();
+            manager.myPetManager.myBattleEffect.Prefab_SkillEffect = Inspector.Asset("Prefab_SkillEffect");
+            manager.myPetManager.myBattleEffect.prefab_GuangBo = Inspector.Asset("prefab_GuangBo");
+            manager.myPetManager.myBattleEffect.prefab_ShanDian = Inspector.Asset("prefab_ShanDian");
+            manager.myPetManager.myBattleEffect.prefab_ShanGuang = Inspector.Asset("prefab_ShanGuang");
             manager.CubeWeight = new float[Inspector.LIST_LENGTH];
             manager.CubeWeightThree = new float[Inspector.LIST_LENGTH];
             manager.prefab_PvpManager = Inspector.Asset<PvpManager>("PvpManager").gameObject;
@@ -47,6 +51,18 @@ namespace Launch
             Carries<HealthBar>(stateView.prefab_OurHealthBar);
             Carries<UILabel>(stateView.prefab_HpText);
             Inspector.Child(stateView.prefab_skillProcess, "fill");
+            Carries<SkillIcons>(stateView.prefab_SkillOrigin);
+            Carries<UILabel>(stateView.prefab_SkillRoundCountText);
+            Carries<UILabel>(Carries<Number>(stateView.prefab_DamageText).gameObject);
+            // the skill icons, the numbers and the dots that fly from the gems to the pets
+            Carries<SkillIcons>(manager.prefab_SkillIcon);
+            Carries<UILabel>(Carries<Number>(manager.prefab_Number_Power).gameObject);
+            Carries<UILabel>(manager.prefab_Number_Combo);
+            foreach (GameObject dot in manager.prefab_Dian)
+            {
+                Carries<BanCurveLine>(dot);
+            }
+            Carries<BanSkillAttack>(manager.prefab_SkillAttack);
             // the auto button is a sprite (BanSpriteForNGUI keeps its size)
             gamingUI.autoButtonSprite.gameObject.AddComponent<UISprite>();
             Carries<BanBattleWaveAlert>(manager.prefab_BattleWaveAlert).mySpriteText.gameObject.AddComponent<MeshRenderer>();

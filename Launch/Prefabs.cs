@@ -17,6 +17,18 @@ namespace Launch
         {
             // the login screen (Menu.initUIText)
             Carries<LoginUI>(ABConstant.ALLEN_PATH_PRE + "/Login_UI");
+            // the standard dialog (ShowNetworkError: the login screen's error and version alerts): its
+            // buttons have titles and send their taps to the dialog
+            TALVENOAlertView alert = Carries<TALVENOAlertView>(TALVENO.YELocalObject("TALVENOBaseAlertView"));
+            foreach (MDSQYButton button in alert.GetComponentsInChildren<MDSQYButton>())
+            {
+                if (button.title == null)
+                {
+                    button.go_Receive = alert.gameObject;
+                    button.str_Send = button.name == "btn_ok" ? "OnBtnOk" : "OnBtnCancel";
+                    Inspector.Fill(button);
+                }
+            }
 
             // the register screen (Menu.showServerFullorRegister): name, sex, head and first pet; the
             // pictures the markers are placed on are drawn objects
@@ -37,6 +49,19 @@ namespace Launch
             // the battle's hints (Manager.myBanBattleHelp, per language; no hint items here)
             Carries<BanBattleHelp>(PrefabLoader.getPrefab("Pack/Ban/BanBattleHelp_JP", LoadType.GAMEOBJECT));
             Carries<BanBattleHelp>("Prefabs/BanBattleHelp_US");
+            // the result screens (Manager.Win / Lose): a view controller with its own UI camera and
+            // the views it slides in, whose texts are text meshes
+            Carries<Camera>(Carries<RedUICamera>(Carries<BanWinController>(PrefabLoader.getPrefab("Pack/BanWinController", LoadType.GAMEOBJECT)).gameObject).gameObject);
+            TipsView(Carries<BanWinController>(PrefabLoader.getPrefab("Pack/BanWinController", LoadType.GAMEOBJECT)).prefab_TipsView);
+            BanFailedController failed = Carries<BanFailedController>(PrefabLoader.getPrefab("Pack/BanFailedController", LoadType.GAMEOBJECT));
+            Carries<Camera>(Carries<RedUICamera>(failed.gameObject).gameObject);
+            TipsView(failed.prefab_TipsView);
+            BanFailedView failedView = Carries<BanFailedView>(failed.prefab_FailedView);
+            Text(failedView.prefab_TextCommon);
+            Text(failedView.prefab_TextSmall);
+            Carries<EzSpriteText>(failedView.prefab_TextBig);
+            Text(Carries<BanAlertView>(failed.prefab_AlertView).prefab_TitleText);
+            Drawn(failedView.prefab_TextBig);
             // the auto battle (BanAutoBattleManager.Instance): how many gems of a colour one move
             // gathers, each count with its weight (hearts, then each colour)
             BanAutoBattleManager auto = Carries<BanAutoBattleManager>(PrefabLoader.getPrefab("Pack/AutoBattleManager", LoadType.GAMEOBJECT));
@@ -78,6 +103,26 @@ namespace Launch
                 Inspector.Fill(c);
             }
             return c;
+        }
+
+        private static void TipsView(GameObject prefab)
+        {
+            BanTipsView tips = Carries<BanTipsView>(prefab);
+            Text(tips.prefab_TitleText);
+            Text(tips.prefab_ContentText);
+        }
+
+        /// <summary>
+        /// A text mesh, drawn with its font's material.
+        /// </summary>
+        private static void Text(GameObject prefab)
+        {
+            Carries<TextMesh>(prefab);
+            Drawn(prefab);
+            if (prefab.renderer.sharedMaterial == null)
+            {
+                prefab.renderer.sharedMaterial = new Material(Shader.Find("GUI/Text Shader"));
+            }
         }
 
         private static void Drawn(params GameObject[] objects)

@@ -56,7 +56,8 @@ public class AccountManager
     }
 
     /// <summary>
-    /// Path of a file of the current account, or null before finalCreateAccount.
+    /// Path of a file of the current account, or null before finalCreateAccount. The folder is
+    /// made again if Menu.clearLocalConfigAndReload removed it (the game saves on pause after that).
     /// </summary>
     public string getAccountFilePath(string fileName)
     {
@@ -64,7 +65,9 @@ public class AccountManager
         {
             return null;
         }
-        return Path.Combine(DeviceInfo.getDocumentPath(accountFolder), fileName);
+        string folder = DeviceInfo.getDocumentPath(accountFolder);
+        Directory.CreateDirectory(folder);
+        return Path.Combine(folder, fileName);
     }
 
     public AccountData loadAccountInfo()

@@ -11,7 +11,9 @@ public class NoticeController
     //requests the login sequence waits for
     private const int LOGIN_SCREEN_TAG = -1;
     private const int NOTICE_TYPE = 1;
-    private const int NOTICE_VERSION = 602;
+    //the client's version, as the login sequence sends it with the notice request
+    //(EventCenterHelper); every request carries it (Request.toJson)
+    public const int NOTICE_VERSION = 602;
 
     private static NoticeController _instance;
 

@@ -455,7 +455,7 @@ public class PlayerController {
     /// <param name="rewardResp"></param>
     public void fullfillByNetwork( RewardListResponse rewardResp )
     {
-        if( rewardResp !=null && rewardResp.status !=Response.ERROR && rewardResp.data !=null ) {
+        if( rewardResp !=null && rewardResp.status !=Response.ERROR && rewardResp.data !=null ) { RewardList.Clear();
             foreach( uReward reward in rewardResp.data ) {
                 // Types 1 and 2 are dropped here, so RewardList only gains types 3, 4 and 5 from
                 // this reply.

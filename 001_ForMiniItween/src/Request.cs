@@ -54,10 +54,12 @@ public class Request
     }
 
     /// <summary>
-    /// The request body HttpThread posts: {"type":…,"act":…,"uid":…,"param":{…}}.
+    /// The request body HttpThread posts: {"type":…,"act":…,"uid":…,"version":…,"param":{…}}, with
+    /// the client's version, which the server checks (an older client gets CLIENT_VERSION_OLD).
     /// </summary>
     public string toJson()
     {
-        return "{\"type\":" + (int)type + ",\"act\":" + act + ",\"uid\":" + uid + ",\"param\":" + paramToJson() + "}";
+        return "{\"type\":" + (int)type + ",\"act\":" + act + ",\"uid\":" + uid + ",\"version\":" + NoticeController.NOTICE_VERSION
+            + ",\"param\":" + paramToJson() + "}";
     }
 }

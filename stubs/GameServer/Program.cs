@@ -10,16 +10,17 @@ namespace GameServer
         public const int DEFAULT_PORT = 8800;
 
         /// <summary>
-        /// GameServer [--port N] [--data DIR] [--players N]. DIR is the game's AssetText folder; by
-        /// default the one of this repository, found from the working folder upwards. N other players
+        /// GameServer [--port N] [--data DIR] [--players N] [--min-version N]. DIR is the game's AssetText
+        /// folder; by default the one of this repository, found from the working folder upwards. N other players
         /// register first (through the registration request), so a newcomer finds helpers and PVP
-        /// opponents.
+        /// opponents. A client older than --min-version is told to update (Server.MinVersion).
         /// </summary>
         public static int Main(string[] args)
         {
             int port = DEFAULT_PORT;
             string data = null;
             int players = 0;
+            int minVersion = 0;
             for (int i = 0; i + 1 < args.Length; i += 2)
             {
                 if (args[i] == "--port")
@@ -34,9 +35,13 @@ namespace GameServer
                 {
                     players = int.Parse(args[i + 1]);
                 }
+                else if (args[i] == "--min-version")
+                {
+                    minVersion = int.Parse(args[i + 1]);
+                }
                 else
                 {
-                    Console.Error.WriteLine("usage: GameServer [--port N] [--data DIR] [--players N]");
+                    Console.Error.WriteLine("usage: GameServer [--port N] [--data DIR] [--players N] [--min-version N]");
                     return 2;
                 }
             }
@@ -45,6 +50,7 @@ namespace GameServer
                 data = Tables.FindDefaultFolder(Directory.GetCurrentDirectory());
             }
             Server server = new Server(port, Tables.Load(data));
+            server.MinVersion = minVersion;
             for (int i = 1; i <= players; i++)
             {
                 server.Handle("{\"type\":" + Server.REGISTER_NEW_ACCOUNT + ",\"uid\":-1,\"param\":{\"mac\":\"player-" + i

@@ -11,8 +11,8 @@ namespace GameServer
 {
     /// <summary>
     /// Listens on http://127.0.0.1:port/. Each request is one POST whose body is
-    /// {"type": RequestType value, "act": act code, "uid": player id or -1, "param": {…}}; the reply
-    /// is one JSON object (Reply). Requests are handled one at a time, in arrival order.
+    /// {"type": RequestType value, "act": act code, "uid": player id or -1, "version": client version,
+    /// "param": {…}}; the reply is one JSON object (Reply). Requests are handled one at a time, in arrival order.
     /// </summary>
     public partial class Server
     {
@@ -135,12 +135,13 @@ namespace GameServer
             call.Type = Tables.Int(envelope, "type", -1);
             call.Act = Tables.Int(envelope, "act", call.Type);
             call.Uid = Tables.Int(envelope, "uid", -1);
+            call.Version = Tables.Int(envelope, "version", 0);
             call.Param = envelope["param"] as JsonObject ?? new JsonObject();
             call.Now = DateTimeOffset.UtcNow.ToUnixTimeSeconds();
             Reply reply;
             lock (stateLock)
             {
-                reply = Dispatch(call);
+                reply = VersionGate(call);
                 if (reply.status == Reply.OK)
                 {
                     FollowTasks(call);
@@ -200,6 +201,7 @@ namespace GameServer
         public int Type;
         public int Act;
         public int Uid;
+        public int Version;
         public JsonObject Param;
         public long Now;
     }

@@ -8,7 +8,7 @@ using Xunit;
 /// cells out from what was added last; a text field keeps what is typed within its length.
 /// </summary>
 [Collection("engine")]
-public class UiFrameworkTests
+public class UiFrameworkTests : System.IDisposable
 {
     /// <summary>
     /// The listener every caller of a dialog writes: OK or cancel hides the dialog, and the dialog is
@@ -38,6 +38,11 @@ public class UiFrameworkTests
     {
         GameBoot.Clear();
         SQYUIController.CanTouch = true;
+    }
+
+    public void Dispose()
+    {
+        GameBoot.Stop();
     }
 
     private static void Run(float seconds)
@@ -97,6 +102,25 @@ public class UiFrameworkTests
         Assert.Equal(new[] { MDAlertBehaviour.VIEW_DID_SHOW, MDAlertBehaviour.CLICK_OK, MDAlertBehaviour.VIEW_DID_HIDDEN }, listener.heard);
         Assert.Equal(new[] { 3, 3, 3 }, listener.tags);
         Assert.True(GameObject.Find("TALVENOBaseAlertView") == null);
+    }
+
+    [Fact]
+    public void ADialogGrowsAlongItsTweenAndIsShownOnlyWhenTheTweenEnds()
+    {
+        Listener listener = new Listener();
+        GetDSView view = new GameObject("GetDSView").AddComponent<GetDSView>();
+        view.myAlertViewBehaviour += listener.Handle;
+        view.showView();
+
+        // 0.2 s wait, then a 0.2 s linear grow (MiniItween.ScaleTo), whose end calls showViewEnd.
+        Run(0.3f);
+        float halfway = view.transform.localScale.x;
+        Assert.InRange(halfway, 0.25f, 0.75f);
+        Assert.DoesNotContain(MDAlertBehaviour.VIEW_DID_SHOW, listener.heard);
+
+        Run(0.2f);
+        Assert.Equal(Vector3.one, view.transform.localScale);
+        Assert.Equal(new[] { MDAlertBehaviour.VIEW_DID_SHOW }, listener.heard);
     }
 
     [Fact]

@@ -41,7 +41,7 @@ public class RecordingPart : TALVENOPartBaseController
 }
 
 [Collection("engine")]
-public class UiHubTests
+public class UiHubTests : System.IDisposable
 {
     private readonly SQYUIController hub;
     private readonly RecordingPart[] parts = new RecordingPart[SQYUIController.PART_COUNT];
@@ -66,6 +66,11 @@ public class UiHubTests
         }
         ui.SetActive(true);
         EngineHost.Frame(0.02f);
+    }
+
+    public void Dispose()
+    {
+        GameBoot.Stop();
     }
 
     private void Run(float seconds)

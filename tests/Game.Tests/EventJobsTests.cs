@@ -1,0 +1,456 @@
+using System;
+using System.Collections.Generic;
+using System.Diagnostics;
+using System.Text.Json.Nodes;
+using UnityEngine;
+using Xunit;
+
+/// <summary>
+/// The reward inbox and the gifts between friends (RewardView), the activities (ExcessDataManager),
+/// the bulletin, notices and world messages, the raiders (ChallengeTeamController) and the adventure
+/// tables (TALVENOPart6Controller) through the game's own senders and EventCenter against the
+/// stand-in server; and the rules the server keeps for them.
+/// </summary>
+public class EventJobsTests : IClassFixture<NetworkFixture>
+{
+    private readonly NetworkFixture fixture;
+
+    public EventJobsTests(NetworkFixture fixture)
+    {
+        this.fixture = fixture;
+    }
+
+    private static PlayerController Pc
+    {
+        get { return onApplicationLaunched.playerController; }
+    }
+
+    private static int PetCount
+    {
+        get { return onApplicationLaunched.petController.ownedPetsArray.Count; }
+    }
+
+    private GameServer.Player ServerPlayer()
+    {
+        GameServer.Player player = fixture.Server.State.ById(Pc.ur_id);
+        Assert.NotNull(player);
+        return player;
+    }
+
+    /// <summary>
+    /// Waits for the next reply of type T handed to receiver after send ran.
+    /// </summary>
+    private static T Exchange<T>(EventReceiver receiver, System.Action send) where T : Response
+    {
+        SplashListener listener = new SplashListener();
+        onApplicationLaunched.eventCenter.registerEvent(DelegateType.HTTP_DELEGATE, receiver, listener.Handler);
+        try
+        {
+            send();
+            return listener.Wait<T>(r => true);
+        }
+        finally
+        {
+            onApplicationLaunched.eventCenter.unRegisterEvent(DelegateType.HTTP_DELEGATE, receiver, listener.Handler);
+        }
+    }
+
+    /// <summary>
+    /// A request as the game builds it, answered by the server and read as the game reads it (for
+    /// refusals EventCenter passes on to no screen).
+    /// </summary>
+    private Response Direct(RequestType type, object param)
+    {
+        Request request = RequestFactory.instanceHttpRequest(type, param);
+        return ResponseFactory.HandleResponse(request.Type, fixture.Server.Handle(request.toJson()));
+    }
+
+    private int RegisterOther(string name)
+    {
+        JsonNode reply = JsonNode.Parse(fixture.Server.Handle("{\"type\":" + (int)RequestType.REGISTER_NEW_ACCOUNT
+            + ",\"param\":{\"mac\":\"" + Guid.NewGuid().ToString("N") + "\",\"ur_name\":\"" + name + "\"}}"));
+        return (int)reply["data"]["ur_id"];
+    }
+
+    private int OtherSends(RequestType type, int uid, string param)
+    {
+        JsonNode reply = JsonNode.Parse(fixture.Server.Handle("{\"type\":" + (int)type + ",\"param\":{\"ur_id\":" + uid + param + "}}"));
+        return (int)reply["status"] == Response.OK ? Response.OK : (int)reply["errorCode"];
+    }
+
+    private static void RunFramesUntil(Func<bool> done)
+    {
+        Stopwatch clock = Stopwatch.StartNew();
+        while (!done())
+        {
+            Assert.True(clock.ElapsedMilliseconds < NetworkFixture.TIMEOUT_MS, "no reply");
+            EngineHost.Frame(0.02f);
+            System.Threading.Thread.Sleep(2);
+        }
+    }
+
+    private static uName Gift(uReward kind, int id)
+    {
+        Assert.NotNull(kind);
+        return Array.Find(kind.gifts, g => g.id == id);
+    }
+
+    [Fact]
+    public void ClaimedInboxGiftsReachCoinsStonesAndPets()
+    {
+        GameServer.Player player = ServerPlayer();
+        player.Level = 20;
+        int first = GameServer.Tables.Int(fixture.Server.Tables.Pets[0], "number");
+        int second = GameServer.Tables.Int(fixture.Server.Tables.Pets[1], "number");
+        int systemId = fixture.Server.GiveSystemReward(player, 300, 7, new int[] { first, second });
+        RewardListResponse list = Exchange<RewardListResponse>(EventReceiver.DUNGEONS, () => NetworkFixture.Send(RequestType.GET_REWARD_LIST, new CommonParam(Pc.ur_id)));
+        Assert.Equal(Response.OK, list.status);
+
+        RewardView view = new GameObject("RewardView").AddComponent<RewardView>();
+        try
+        {
+            view.FreshRewards();
+            uReward levels = Assert.Single(view.LevelRewards);
+            Assert.Equal(new int[] { 10, 20 }, Array.ConvertAll(levels.gifts, g => g.id));
+            int pets = PetCount;
+            foreach (uName gift in levels.gifts)
+            {
+                GetRewardResp got = Exchange<GetRewardResp>(EventReceiver.REWARDVIEW, () => view.ClaimGift(levels, gift));
+                Assert.Equal(Response.OK, got.status);
+                Assert.Equal(1, gift.isGetten);
+            }
+            Assert.Equal(pets + 2, PetCount);
+
+            int coins = Pc.ur_coin;
+            int friendPoints = Pc.ur_fvalue;
+            uName day = Gift(Pc.getPlayerReward(), 1);
+            Exchange<GetContinueRewardResp>(EventReceiver.REWARDVIEW, () => view.ClaimGift(Pc.getPlayerReward(), day));
+            Assert.Equal(coins + GameServer.Server.DAILY_GIFT_COIN, Pc.ur_coin);
+            Assert.Equal(friendPoints + GameServer.Server.DAILY_GIFT_FRIEND, Pc.ur_fvalue);
+            Assert.Equal(1, day.isGetten);
+
+            int stones = Pc.ur_stone;
+            uName system = Gift(Pc.getSystemReward(), systemId);
+            Exchange<GetSystemRewardResponse>(EventReceiver.REWARDVIEW, () => view.ClaimGift(Pc.getSystemReward(), system));
+            Assert.Equal(coins + GameServer.Server.DAILY_GIFT_COIN + 300, Pc.ur_coin);
+            Assert.Equal(stones + 7, Pc.ur_stone);
+            Assert.Equal(1, system.isGetten);
+            Assert.Equal(pets + 4, PetCount);
+            Assert.Contains(onApplicationLaunched.petController.ownedPetsArray.ToArray(), p => ((Pet)p).number == second);
+
+            Assert.Equal(player.Coin, Pc.ur_coin);
+            Assert.Equal(player.Stone, Pc.ur_stone);
+            Assert.Equal(player.Pets.Count, PetCount);
+        }
+        finally
+        {
+            UnityEngine.Object.Destroy(view.gameObject);
+        }
+    }
+
+    [Fact]
+    public void AGiftIsClaimedOnceAndOnlyWhenReached()
+    {
+        GameServer.Player player = ServerPlayer();
+        player.Level = Math.Max(player.Level, 30);
+        RewardView view = new GameObject("RewardView").AddComponent<RewardView>();
+        try
+        {
+            GetRewardResp first = Exchange<GetRewardResp>(EventReceiver.REWARDVIEW, () => NetworkFixture.Send(RequestType.GET_LEVEL_REWARD, new RequestWithOneInt(30)));
+            Assert.Equal(Response.OK, first.status);
+            Assert.Equal(GameServer.Server.ALREADY_TAKEN, Direct(RequestType.GET_LEVEL_REWARD, new RequestWithOneInt(30)).errorCode);
+            Assert.Equal(GameServer.Server.NOT_REACHED, Direct(RequestType.GET_LEVEL_REWARD, new RequestWithOneInt(990)).errorCode);
+            Assert.Equal(GameServer.Server.BAD_PARAMETER, Direct(RequestType.GET_LEVEL_REWARD, new RequestWithOneInt(15)).errorCode);
+            // a login day not yet reached: the refusal has no flag, so it is read as a plain Response
+            Response early = Exchange<Response>(EventReceiver.REWARDVIEW, () => NetworkFixture.Send(RequestType.GET_DAILY_REWARD, new RequestWithOneInt(player.TotalDay + 1)));
+            Assert.Equal(GameServer.Server.NOT_REACHED, early.errorCode);
+            GetSystemRewardResponse unknown = Exchange<GetSystemRewardResponse>(EventReceiver.REWARDVIEW, () => NetworkFixture.Send(RequestType.GET_SYSTEM_REWARD, new RequestWithOneInt(-5)));
+            Assert.Equal(GameServer.Server.BAD_PARAMETER, unknown.errorCode);
+
+            int coins = Pc.ur_coin;
+            int id = fixture.Server.GiveSystemReward(player, 50, 0, null);
+            Assert.Equal(Response.OK, Exchange<GetSystemRewardResponse>(EventReceiver.REWARDVIEW, () => NetworkFixture.Send(RequestType.GET_SYSTEM_REWARD, new RequestWithOneInt(id))).status);
+            Assert.Equal(GameServer.Server.ALREADY_TAKEN, Direct(RequestType.GET_SYSTEM_REWARD, new RequestWithOneInt(id)).errorCode);
+            Assert.Equal(coins + 50, Pc.ur_coin);
+            Assert.Equal(player.Coin, Pc.ur_coin);
+            Assert.Equal(player.Pets.Count, PetCount);
+        }
+        finally
+        {
+            UnityEngine.Object.Destroy(view.gameObject);
+        }
+    }
+
+    [Fact]
+    public void FriendsGiftsWaitUntilAcceptedAndAreGivenOnceADay()
+    {
+        GameServer.Player player = ServerPlayer();
+        int anna = RegisterOther("Anna");
+        int bert = RegisterOther("Bert");
+        int stranger = RegisterOther("Stranger");
+        foreach (int friend in new int[] { anna, bert })
+        {
+            player.Friends.Add(friend);
+            fixture.Server.State.ById(friend).Friends.Add(player.Id);
+        }
+        RewardView view = new GameObject("RewardView").AddComponent<RewardView>();
+        try
+        {
+            Assert.Equal(GameServer.Server.NO_GIFT_WAITING, Direct(RequestType.LOOKUP_GIFT, new RequestOnlyWithPlayerID()).errorCode);
+            Assert.Equal(Response.OK, OtherSends(RequestType.PRESENT_AS_A_GIFT, anna, ",\"value\":" + player.Id));
+            Assert.Equal(Response.OK, OtherSends(RequestType.PRESENT_AS_A_GIFT, bert, ",\"value\":" + player.Id));
+            Assert.Equal(GameServer.Server.GIFT_SENT_TODAY, OtherSends(RequestType.PRESENT_AS_A_GIFT, anna, ",\"value\":" + player.Id));
+            Assert.Equal(GameServer.Server.NOT_A_FRIEND, OtherSends(RequestType.PRESENT_AS_A_GIFT, stranger, ",\"value\":" + player.Id));
+            Assert.Equal(Response.OK, Direct(RequestType.LOOKUP_GIFT, new RequestOnlyWithPlayerID()).status);
+
+            int bottles = Pc.ur_battery1;
+            PresentGiftResponse accepted = Exchange<PresentGiftResponse>(EventReceiver.REWARDVIEW, () => view.AcceptGifts());
+            Assert.Equal(Response.OK, accepted.status);
+            Assert.Equal(bottles + 2, Pc.ur_battery1);
+            Assert.Equal(player.Batteries[0], Pc.ur_battery1);
+            PresentGiftResponse none = Exchange<PresentGiftResponse>(EventReceiver.REWARDVIEW, () => view.AcceptGifts());
+            Assert.Equal(GameServer.Server.NO_GIFT_WAITING, none.errorCode);
+            Assert.Equal(bottles + 2, Pc.ur_battery1);
+
+            PresentGiftResponse given = Exchange<PresentGiftResponse>(EventReceiver.REWARDVIEW, () => view.PresentGift(anna));
+            Assert.Equal(Response.OK, given.status);
+            Assert.Equal(GameServer.Server.GIFT_SENT_TODAY, Exchange<PresentGiftResponse>(EventReceiver.REWARDVIEW, () => view.PresentGift(anna)).errorCode);
+            Assert.Equal(GameServer.Server.NOT_A_FRIEND, Exchange<PresentGiftResponse>(EventReceiver.REWARDVIEW, () => view.PresentGift(stranger)).errorCode);
+            Assert.Equal(Response.OK, OtherSends(RequestType.LOOKUP_GIFT, anna, ""));
+        }
+        finally
+        {
+            UnityEngine.Object.Destroy(view.gameObject);
+        }
+    }
+
+    [Fact]
+    public void ActivitiesAreListedAndTheirPrizesReachThePlayer()
+    {
+        GameServer.Player player = ServerPlayer();
+        ExcessDataManager excess = ExcessDataManager.Instance;
+        excess.excessList = null;
+        ExcessDataManager.requestExcessList();
+        RunFramesUntil(() => excess.excessList != null);
+        Assert.Equal(new EExcessType[] { EExcessType.Wish, EExcessType.Blessing, EExcessType.Convention }, excess.excessList.ConvertAll(e => e.type).ToArray());
+
+        // the wish wheel: each wish costs its gems and gives the prize at the place drawn
+        bool open = false;
+        ExcessDataManager.requestWishState(() => open = true);
+        RunFramesUntil(() => open);
+        Assert.True(excess.wishCurrState);
+        Assert.Equal(GameServer.Server.WISHES_PER_DAY, excess.wishCurrRemainCount);
+        bool listed = false;
+        ExcessDataManager.requestWishListInfo(() => listed = true);
+        RunFramesUntil(() => listed);
+        Assert.Equal(GameServer.Server.WISH_GEMS.Length, excess.wishListData.Length);
+        for (int wish = 0; wish < GameServer.Server.WISHES_PER_DAY; wish++)
+        {
+            int stones = player.Stone;
+            int place = -1;
+            ExcessDataManager.requestWishResult(index => place = index);
+            RunFramesUntil(() => place >= 0);
+            Assert.Equal(ERewardItemType.Gem, excess.wishListData[place].type);
+            Assert.Equal(stones - excess.wishCurrCost + excess.wishListData[place].value, player.Stone);
+            // what WishManager does with it: the cost paid (StartMove), the gems won (ListAnimFinished)
+            Pc.ur_stone += excess.wishListData[place].value - excess.wishCurrCost;
+        }
+        Assert.Equal(player.Stone, Pc.ur_stone);
+        Assert.Equal(0, excess.wishCurrRemainCount);
+        Assert.Equal(GameServer.Server.NO_WISHES_LEFT, Direct(RequestType.AWARD_RESULT, new RequestOnlyWithPlayerID()).errorCode);
+
+        // the blessing: once a day, a pet
+        bool blessState = false;
+        ExcessDataManager.requestBlessingState(() => blessState = true);
+        RunFramesUntil(() => blessState);
+        Assert.False(excess.blessingState.used);
+        int pets = PetCount;
+        bool blessed = false;
+        ExcessDataManager.requestBlessingPrize(() => blessed = true);
+        RunFramesUntil(() => blessed);
+        Assert.True(excess.blessingPrize.state);
+        Assert.True(excess.blessingState.used);
+        Assert.Equal(pets + 1, PetCount);
+        Assert.Equal(player.Pets.Count, PetCount);
+        Assert.Equal(GameServer.Server.ALREADY_TAKEN, Direct(RequestType.BLESSING_PRIZE, new RequestOnlyWithPlayerID()).errorCode);
+
+        // the convention: the morning window open all day, the afternoon one never
+        fixture.Server.AmStart = 0;
+        fixture.Server.AmEnd = 24;
+        fixture.Server.PmStart = 0;
+        fixture.Server.PmEnd = 0;
+        bool convention = false;
+        ExcessDataManager.requestConventionState(() => convention = true);
+        RunFramesUntil(() => convention);
+        Assert.Equal(24, excess.conventionState.amEnd);
+        Assert.False(excess.conventionState.amUsed);
+        player.Power = 0;
+        Pc.ur_power = 0;
+        bool prize = false;
+        ExcessDataManager.requestConventionPrize(() => prize = true, 1);
+        RunFramesUntil(() => prize);
+        Assert.Equal(GameServer.Server.CONVENTION_POWER, excess.conventionPrize.value);
+        // what ConventionManager.ShowPrize does with it
+        Pc.AddPower(excess.conventionPrize.value);
+        Assert.Equal(GameServer.Server.CONVENTION_POWER, player.Power);
+        Assert.Equal(player.Power, Pc.ur_power);
+        Assert.Equal(GameServer.Server.ALREADY_TAKEN, Direct(RequestType.CONVENTION_PRIZE, new RequestWithOneInt(1)).errorCode);
+        Assert.Equal(GameServer.Server.OUT_OF_WINDOW, Direct(RequestType.CONVENTION_PRIZE, new RequestWithOneInt(2)).errorCode);
+    }
+
+    [Fact]
+    public void AnEventNotRunningIsNotListedAndRefused()
+    {
+        GameServer.Server server = fixture.Server;
+        server.RunningEvents.Remove(GameServer.Server.EVENT_WISH);
+        try
+        {
+            ActivtyContentsResponse contents = (ActivtyContentsResponse)Direct(RequestType.ACTIVITY_CONTENTS, new RequestOnlyWithPlayerID());
+            Assert.Equal(new int[] { 2, 3 }, contents.data);
+            WishStateResponse wish = (WishStateResponse)Direct(RequestType.WISH_STATE, new RequestOnlyWithPlayerID());
+            Assert.False(wish.data.state);
+            Assert.Equal(GameServer.Server.EVENT_NOT_RUNNING, Direct(RequestType.AWARD_RESULT, new RequestOnlyWithPlayerID()).errorCode);
+            Assert.Equal(GameServer.Server.EVENT_NOT_RUNNING, Direct(RequestType.COMPOTE_STATE, new RequestOnlyWithPlayerID()).errorCode);
+            Assert.Equal(GameServer.Server.EVENT_NOT_RUNNING, Direct(RequestType.COMPOTE_PRIZE, new RequestOnlyWithPlayerID()).errorCode);
+
+            // the compote, once it runs: a pet once a day, added by EventCenter
+            server.RunningEvents.Add(GameServer.Server.EVENT_COMPOTE);
+            Assert.Equal(Response.OK, Direct(RequestType.COMPOTE_STATE, new RequestOnlyWithPlayerID()).status);
+            int pets = PetCount;
+            CompotePrizeResponse compote = Exchange<CompotePrizeResponse>(EventReceiver.EXCESS, () => NetworkFixture.Send(RequestType.COMPOTE_PRIZE, new RequestOnlyWithPlayerID()));
+            Assert.Equal(Response.OK, compote.status);
+            Assert.Equal(pets + 1, PetCount);
+            Assert.Equal(GameServer.Server.ALREADY_TAKEN, Direct(RequestType.COMPOTE_PRIZE, new RequestOnlyWithPlayerID()).errorCode);
+        }
+        finally
+        {
+            server.RunningEvents.Add(GameServer.Server.EVENT_WISH);
+            server.RunningEvents.Remove(GameServer.Server.EVENT_COMPOTE);
+        }
+    }
+
+    [Fact]
+    public void BulletinNoticesAndWorldMessagesReachTheirControllers()
+    {
+        GameServer.Server server = fixture.Server;
+        server.Bulletins.Add(new GameServer.BulletinDto { tc = "http://127.0.0.1/b1.png", lty = (int)EBulletinJumpType.Shop, tl = "" });
+        server.Bulletins.Add(new GameServer.BulletinDto { tc = "http://127.0.0.1/b2.png", lty = (int)EBulletinJumpType.Link, tl = "http://127.0.0.1/news" });
+        BulletinInfoResponse bulletin = Exchange<BulletinInfoResponse>(EventReceiver.DUNGEONS, () => NetworkFixture.Send(RequestType.BULLETIN_INFO, new RequestOnlyWithPlayerID()));
+        Assert.Equal(Response.OK, bulletin.status);
+        List<BulletinInfoItem> items = BulletinData.Instance.data;
+        Assert.Equal(EBulletinJumpType.Shop, items[items.Count - 2].type);
+        Assert.Equal("http://127.0.0.1/news", items[items.Count - 1].address);
+
+        server.State.Notices.Add(new GameServer.SystemNoticeDto { id = 2, type = SystemNotice.LOGIN_TEXT, title = "Today", content = "Double coins today" });
+        server.State.WorldMessages.Add(new GameServer.WorldMessageDto { ur_id = 1, ur_name = "Anna", msg = "hello", time = 1 });
+        server.State.WorldMessages.Add(new GameServer.WorldMessageDto { ur_id = 2, ur_name = "Bert", msg = "hi", time = 2 });
+        try
+        {
+            NoticeController.getInstance().notice_login = null;
+            NoticeController.getInstance().getSystemNotice();
+            RunFramesUntil(() => NoticeController.getInstance().notice_login != null);
+            Assert.Equal("Double coins today", NoticeController.getInstance().notice_login);
+            onApplicationLaunched.worldMsgController.tryToUpdateWorldMsg();
+            RunFramesUntil(() => { lock (onApplicationLaunched.worldMsgController.worldMessages) { return onApplicationLaunched.worldMsgController.worldMessages.Count == 2; } });
+            Assert.Equal("hi", onApplicationLaunched.worldMsgController.worldMessages[1].msg);
+        }
+        finally
+        {
+            server.State.Notices.RemoveAll(n => n.id == 2);
+            server.State.WorldMessages.Clear();
+            server.Bulletins.Clear();
+        }
+    }
+
+    /// <summary>
+    /// Enters a floor with the first team and wins it in so many rounds.
+    /// </summary>
+    private static void WinFloor(int floor, int rounds)
+    {
+        PetTeam team = onApplicationLaunched.petController.myTeams[0];
+        List<int> ids = new List<int>();
+        List<int> numbers = new List<int>();
+        for (int i = 0; i < Consts.TEAM_MEMBER_COUNT + 1; i++)
+        {
+            Pet member = team.getMember(i);
+            if (member != null)
+            {
+                ids.Add(member.id);
+                numbers.Add(member.number);
+            }
+        }
+        Assert.Equal(Response.OK, Exchange<BattleResponse>(EventReceiver.DUNGEONS, () => NetworkFixture.Send(RequestType.GET_BATTLE_INFO, new BattleRequestParam(Pc.ur_id, floor, ids.ToArray(), numbers.ToArray()))).status);
+        StatictisParam stats = new StatictisParam();
+        stats.isWin = 1;
+        stats.floorid = floor;
+        stats.rounds = rounds;
+        stats.pets = ids.ToArray();
+        Assert.Equal(Response.OK, Exchange<WinBattleReponse>(EventReceiver.DUNGEONS, () => NetworkFixture.Send(RequestType.WIN_BATTLE, new WinBattleParam(Pc.ur_id, floor, -1, 0, 0, null, stats))).status);
+    }
+
+    [Fact]
+    public void RaidersShowTheTeamsThatClearedTheFloor()
+    {
+        GameServer.Player player = ServerPlayer();
+        player.Power = 100;
+        WinFloor(101, 9);
+        WinFloor(101, 4);
+        ChallengeTeamController raiders = ChallengeTeamController.getInstance();
+        ChallengeTeam teams = null;
+        GetFinishedSubDunTeamResponse reply = Exchange<GetFinishedSubDunTeamResponse>(EventReceiver.DUNGEONS, () => Assert.False(raiders.getChallengeTeam(101, ref teams)));
+        Assert.Equal(Response.OK, reply.status);
+        Assert.True(raiders.getChallengeTeam(101, ref teams));
+        List<PlayerData> rows = teams.FinishedTeam;
+        Assert.Equal(5, rows.Count);
+        Assert.Equal(9, rows[PlayerData.TYPE_FIRST].player_battle_round);
+        Assert.Equal(4, rows[PlayerData.TYPE_ROUND].player_battle_round);
+        Assert.Equal(4, rows[3].player_battle_round);
+        Assert.Equal(9, rows[4].player_battle_round);
+        Assert.All(rows, r => Assert.Equal(player.Id, r.player_id));
+        int members = Array.FindAll(player.Teams[0].Members, id => id != 0).Length;
+        Assert.Equal(members, rows[0].Team.Count);
+        Assert.Equal(player.Pet(player.Teams[0].Members[0]).Number, rows[0].Team[0].pet.number);
+        Assert.Equal(1, rows[0].Team[0].isCap);
+
+        // a floor nobody cleared: three empty places and no latest
+        ChallengeTeam none = null;
+        Exchange<GetFinishedSubDunTeamResponse>(EventReceiver.DUNGEONS, () => raiders.getChallengeTeam(201, ref none));
+        Assert.True(raiders.getChallengeTeam(201, ref none));
+        Assert.Equal(3, none.FinishedTeam.Count);
+        Assert.All(none.FinishedTeam, r => Assert.Equal(0, r.player_id));
+    }
+
+    [Fact]
+    public void AdventurePagesLoadTheBossAndEventTables()
+    {
+        GameObject part1 = null;
+        if (TALVENOPart1Controller.part1Instance == null)
+        {
+            part1 = new GameObject("Part_1");
+            part1.AddComponent<TALVENOPart1Controller>();
+        }
+        GameObject part6 = new GameObject("Part_6");
+        try
+        {
+            TALVENOPart6Controller controller = part6.AddComponent<TALVENOPart6Controller>();
+            List<JsonObject> bosses = GameServer.Tables.ReadLines(fixture.TablesFolder, "AdventureBoss");
+            List<JsonObject> common = GameServer.Tables.ReadLines(fixture.TablesFolder, "AdventureCommon");
+            Assert.Equal(bosses.Count, controller.AdventureBossList.Count);
+            Assert.Equal(common.Count, controller.AdventureCommonList.Count);
+            for (int i = 0; i < bosses.Count; i++)
+            {
+                Assert.Equal(GameServer.Tables.Str(bosses[i], "floorName"), controller.AdventureBossList[i].floorName);
+                Assert.Equal(GameServer.Tables.Str(bosses[i], "itemName1"), controller.AdventureBossList[i].itemName1);
+            }
+            Assert.Equal(GameServer.Tables.Int(common[common.Count - 1], "floorID"), controller.AdventureCommonList[common.Count - 1].floorID);
+        }
+        finally
+        {
+            UnityEngine.Object.Destroy(part6);
+            if (part1 != null)
+            {
+                UnityEngine.Object.Destroy(part1);
+            }
+        }
+    }
+}
