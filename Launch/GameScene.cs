@@ -68,6 +68,9 @@ namespace Launch
             Carries<BanBattleWaveAlert>(manager.prefab_BattleWaveAlert).mySpriteText.gameObject.AddComponent<MeshRenderer>();
             // the camera's step as the stage scrolls: up and back down
             stage.myCurve.curve = new AnimationCurve(new Keyframe(0f, 0f), new Keyframe(0.5f, 1f), new Keyframe(1f, 0f));
+            // a number's hop up and back down (Number.Effect)
+            manager.numberMoveCurve.curve = new AnimationCurve(new Keyframe(0f, 0f), new Keyframe(1f, 1f));
+            manager.numberMoveDownCurve.curve = new AnimationCurve(new Keyframe(0f, 0f), new Keyframe(1f, 1f));
         }
 
         /// <summary>

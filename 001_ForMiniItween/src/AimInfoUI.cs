@@ -51,16 +51,13 @@ public class AimInfoUI : MDBaseAlertView
     {
         FreshUI();
         base.showView();
-        transform.localScale = Vector3.zero;
-        MiniItween mi = MiniItween.ScaleTo(gameObject, Vector3.one, ANIM_TIME, MiniItween.EasingType.Normal);
-        mi.myDelegateFunc += showViewEnd;
+        showViewScale(ANIM_TIME);
     }
 
     public override void hiddenView()
     {
         base.hiddenView();
-        MiniItween mi = MiniItween.ScaleTo(gameObject, Vector3.zero, ANIM_TIME, MiniItween.EasingType.Normal);
-        mi.myDelegateFunc += hiddenViewEnd;
+        hiddenViewScale(ANIM_TIME);
     }
 
     public static AimInfoUI CreateAimInfoUI()

@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using System.IO;
 using UnityEngine;
 
 /// <summary>
@@ -17,21 +16,7 @@ public class ArchievementController
         {
             return;
         }
-        using (StreamReader sr = new StreamReader(new MemoryStream(text.bytes)))
-        {
-            string line;
-            while ((line = sr.ReadLine()) != null)
-            {
-                try
-                {
-                    archievements.Add(JsonFx.Json.JsonReader.Deserialize<ArchievementData>(line));
-                }
-                catch (System.Exception ex)
-                {
-                    Debug.LogError("Archievement: " + line + " " + ex.Message);
-                }
-            }
-        }
+        TableReader.Rows<ArchievementData>(text.bytes, "Archievement", archievements.Add);
     }
 
     public static ArchievementController getInstance(TextAsset text)

@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using System.IO;
 using UnityEngine;
 
 /// <summary>
@@ -26,7 +25,7 @@ public class DungeonsController
 
     private DungeonsController()
     {
-        foreach (string line in lines(InstanceOnce.St_Self.config_Dungones_Bytes))
+        foreach (string line in TableReader.Lines(InstanceOnce.St_Self.config_Dungones_Bytes))
         {
             try
             {
@@ -39,7 +38,7 @@ public class DungeonsController
                 Debug.LogError("dungeous: " + line + " " + ex.Message);
             }
         }
-        foreach (string line in lines(InstanceOnce.St_Self.config_SubDungones_Bytes))
+        foreach (string line in TableReader.Lines(InstanceOnce.St_Self.config_SubDungones_Bytes))
         {
             try
             {
@@ -337,26 +336,5 @@ public class DungeonsController
         {
             player.finishedSubDungonsId = Mathf.Max(player.finishedSubDungonsId, floorid);
         }
-    }
-
-    private static List<string> lines(byte[] bytes)
-    {
-        List<string> list = new List<string>();
-        if (bytes == null)
-        {
-            return list;
-        }
-        using (StreamReader sr = new StreamReader(new MemoryStream(bytes)))
-        {
-            string line;
-            while ((line = sr.ReadLine()) != null)
-            {
-                if (line.Trim().Length > 0)
-                {
-                    list.Add(line);
-                }
-            }
-        }
-        return list;
     }
 }

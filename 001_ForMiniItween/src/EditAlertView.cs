@@ -48,16 +48,13 @@ public class EditAlertView : MDBaseAlertView
 	public override void showView()
 	{
 		base.showView();
-		transform.localScale = Vector3.zero;
-		MiniItween so = MiniItween.ScaleTo(gameObject, Vector3.one, 0.2f, MiniItween.EasingType.Normal);
-		so.myDelegateFunc += showViewEnd;
+		showViewScale(0.2f);
 	}
 
 	public override void hiddenView()
 	{
 		base.hiddenView();
-		MiniItween so = MiniItween.ScaleTo(gameObject, Vector3.zero, 0.2f, MiniItween.EasingType.Normal);
-		so.myDelegateFunc += hiddenViewEnd;
+		hiddenViewScale(0.2f);
 	}
 
 	public override void OnBtnOk()

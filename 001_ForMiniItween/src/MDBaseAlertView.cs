@@ -8,7 +8,8 @@ using System.Collections;
 /// hide animation ends (hiddenViewEnd), and CLICK_OK / CLICK_CANCEL / CLICK_OTHER when a button
 /// (whose str_Send names OnBtnOk, OnBtnCancel or OnBtnOther) is pressed. A button press only
 /// reports; the listener decides whether to hide the dialog, and destroys it on VIEW_DID_HIDDEN.
-/// Subclasses play their own show and hide tweens and hand showViewEnd / hiddenViewEnd to them.
+/// Subclasses play their own show and hide tweens and hand showViewEnd / hiddenViewEnd to them;
+/// showViewScale / hiddenViewScale are the common grow-in and shrink-out ones.
 /// </summary>
 public class MDBaseAlertView : MonoBehaviour
 {
@@ -79,9 +80,30 @@ public class MDBaseAlertView : MonoBehaviour
 		showViewEnd();
 	}
 
+	/// <summary>
+	/// The grow-in show: the dialog starts at no size and grows to full size in time seconds, then
+	/// the show ends. An override of showView calls it after base.showView().
+	/// </summary>
+	protected void showViewScale(float time)
+	{
+		transform.localScale = Vector3.zero;
+		MiniItween mi = MiniItween.ScaleTo(gameObject, Vector3.one, time, MiniItween.EasingType.Normal);
+		mi.myDelegateFunc += showViewEnd;
+	}
+
 	public virtual void hiddenView()
 	{
 		Notify(MDAlertBehaviour.VIEW_WILL_HIDDEN);
+	}
+
+	/// <summary>
+	/// The shrink-out hide: the dialog shrinks to no size in time seconds, then the hide ends. An
+	/// override of hiddenView calls it after base.hiddenView().
+	/// </summary>
+	protected void hiddenViewScale(float time)
+	{
+		MiniItween mi = MiniItween.ScaleTo(gameObject, Vector3.zero, time, MiniItween.EasingType.Normal);
+		mi.myDelegateFunc += hiddenViewEnd;
 	}
 
 	protected void hiddenViewEnd()

@@ -52,9 +52,8 @@ public class PVPDataManager
     public PVPShopBuyInfo buyInfo;
 
     private static bool registered;
-    private readonly object queueLock = new object();
-    private readonly Queue<Response> replies = new Queue<Response>();
-    private readonly Dictionary<int, PVPCallBack> callBacks = new Dictionary<int, PVPCallBack>();
+    private readonly object dataLock = new object();
+    private readonly ReplyQueue<PVPCallBack> replies = new ReplyQueue<PVPCallBack>();
     private int revengePlayer = -1;
     private List<int> shopBuy;
 
@@ -91,7 +90,7 @@ public class PVPDataManager
         if (!registered && onApplicationLaunched.eventCenter != null)
         {
             registered = true;
-            onApplicationLaunched.eventCenter.registerEvent(DelegateType.HTTP_DELEGATE, EventReceiver.PVP, new NotifyHttpResponseDelegate(Instance.OnReceive));
+            onApplicationLaunched.eventCenter.registerEvent(DelegateType.HTTP_DELEGATE, EventReceiver.PVP, new NotifyHttpResponseDelegate(Instance.replies.Add));
         }
     }
 
@@ -225,10 +224,7 @@ public class PVPDataManager
     private static void Send(RequestType type, object param, PVPCallBack callBack)
     {
         Init();
-        lock (Instance.queueLock)
-        {
-            Instance.callBacks[(int)type] = callBack;
-        }
+        Instance.replies.Wait(type, callBack);
         Request request = RequestFactory.instanceHttpRequest(type, param);
         onApplicationLaunched.networkEngine.httpEngine.sendHttpRequest(request);
     }
@@ -335,39 +331,16 @@ public class PVPDataManager
     #region replies
 
     /// <summary>
-    /// A reply sent to EventReceiver.PVP (network thread): kept for UpdateData.
-    /// </summary>
-    private void OnReceive(Response response)
-    {
-        lock (queueLock)
-        {
-            replies.Enqueue(response);
-        }
-    }
-
-    /// <summary>
     /// Runs on the main thread (PVPSystem's Awake and Update): for each PVP reply received, an
     /// error is shown through PVPSystem.DealError, a success finishes a purchase and calls the
     /// request's callback.
     /// </summary>
     public void UpdateData()
     {
-        while (true)
+        Response response;
+        PVPCallBack callBack;
+        while (replies.Take(out response, out callBack))
         {
-            Response response;
-            PVPCallBack callBack = null;
-            lock (queueLock)
-            {
-                if (replies.Count == 0)
-                {
-                    return;
-                }
-                response = replies.Dequeue();
-                if (callBacks.TryGetValue(response.act, out callBack))
-                {
-                    callBacks.Remove(response.act);
-                }
-            }
             if (response.status == Response.ERROR)
             {
                 PVPSystem.DealError(response);
@@ -435,7 +408,7 @@ public class PVPDataManager
         {
             return;
         }
-        lock (queueLock)
+        lock (dataLock)
         {
             if (data.baseInfo != null)
             {

@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using System.IO;
 using UnityEngine;
 
 /// <summary>
@@ -17,22 +16,7 @@ public class PVPShopController
         {
             return;
         }
-        using (StreamReader sr = new StreamReader(new MemoryStream(text.bytes)))
-        {
-            string line;
-            while ((line = sr.ReadLine()) != null)
-            {
-                try
-                {
-                    PVPShopInfo info = JsonFx.Json.JsonReader.Deserialize<PVPShopInfo>(line);
-                    shopDic.Add(info.itemid, info);
-                }
-                catch (System.Exception ex)
-                {
-                    Debug.LogError("pvpshop: " + line + " " + ex.Message);
-                }
-            }
-        }
+        TableReader.Rows<PVPShopInfo>(text.bytes, "pvpshop", info => shopDic.Add(info.itemid, info));
     }
 
     public static PVPShopController getInstance(TextAsset text)

@@ -19,9 +19,7 @@ public class RecruitDataManager
     public RecruitGiftList recruitGiftList;
     public RecruitGetGift recruitGetGift;
 
-    private readonly object queueLock = new object();
-    private readonly Queue<Response> replies = new Queue<Response>();
-    private readonly Dictionary<int, RecruitCallBack> callBacks = new Dictionary<int, RecruitCallBack>();
+    private readonly ReplyQueue<RecruitCallBack> replies = new ReplyQueue<RecruitCallBack>();
 
     public static RecruitDataManager Instance
     {
@@ -30,7 +28,7 @@ public class RecruitDataManager
             if (_instance == null)
             {
                 _instance = new RecruitDataManager();
-                onApplicationLaunched.eventCenter.registerEvent(DelegateType.HTTP_DELEGATE, EventReceiver.RECRUIT, new NotifyHttpResponseDelegate(_instance.OnReceive));
+                onApplicationLaunched.eventCenter.registerEvent(DelegateType.HTTP_DELEGATE, EventReceiver.RECRUIT, new NotifyHttpResponseDelegate(_instance.replies.Add));
             }
             return _instance;
         }
@@ -38,11 +36,7 @@ public class RecruitDataManager
 
     private static void Send(RequestType type, object param, RecruitCallBack callBack)
     {
-        RecruitDataManager manager = Instance;
-        lock (manager.queueLock)
-        {
-            manager.callBacks[(int)type] = callBack;
-        }
+        Instance.replies.Wait(type, callBack);
         onApplicationLaunched.networkEngine.httpEngine.sendHttpRequest(RequestFactory.instanceHttpRequest(type, param));
     }
 
@@ -110,32 +104,12 @@ public class RecruitDataManager
         Send(RequestType.RECRUIT_GET_INVITE_GIFT, new RequestWithIntArray(args.ToArray()), callBack);
     }
 
-    private void OnReceive(Response response)
-    {
-        lock (queueLock)
-        {
-            replies.Enqueue(response);
-        }
-    }
-
     public void UpdateData()
     {
-        while (true)
+        Response response;
+        RecruitCallBack callBack;
+        while (replies.Take(out response, out callBack))
         {
-            Response response;
-            RecruitCallBack callBack = null;
-            lock (queueLock)
-            {
-                if (replies.Count == 0)
-                {
-                    return;
-                }
-                response = replies.Dequeue();
-                if (callBacks.TryGetValue(response.act, out callBack))
-                {
-                    callBacks.Remove(response.act);
-                }
-            }
             if (response.status == Response.ERROR)
             {
                 RecruitSystem.DealError(response);

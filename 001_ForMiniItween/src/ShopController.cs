@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using System.IO;
 using UnityEngine;
 
 /// <summary>
@@ -85,22 +84,6 @@ public class ShopController
 
     private static List<string> lines(TextAsset text)
     {
-        List<string> list = new List<string>();
-        if (text == null)
-        {
-            return list;
-        }
-        using (StreamReader sr = new StreamReader(new MemoryStream(text.bytes)))
-        {
-            string line;
-            while ((line = sr.ReadLine()) != null)
-            {
-                if (line.Trim().Length > 0)
-                {
-                    list.Add(line);
-                }
-            }
-        }
-        return list;
+        return TableReader.Lines(text == null ? null : text.bytes);
     }
 }

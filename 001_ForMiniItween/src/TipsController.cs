@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using System.IO;
 using UnityEngine;
 
 /// <summary>
@@ -47,21 +46,6 @@ public class TipsController
 
     private void loadFromFile(byte[] bytes)
     {
-        using (StreamReader sr = new StreamReader(new MemoryStream(bytes)))
-        {
-            string line;
-            while ((line = sr.ReadLine()) != null)
-            {
-                try
-                {
-                    Tips tips = JsonFx.Json.JsonReader.Deserialize<Tips>(line);
-                    tipsDic.Add(tips.id, tips);
-                }
-                catch (System.Exception ex)
-                {
-                    Debug.LogError("tips: " + line + " " + ex.Message);
-                }
-            }
-        }
+        TableReader.Rows<Tips>(bytes, "tips", tips => tipsDic.Add(tips.id, tips));
     }
 }

@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using System.IO;
 using UnityEngine;
 
 /// <summary>
@@ -17,22 +16,7 @@ public class VipController
         {
             return;
         }
-        using (StreamReader sr = new StreamReader(new MemoryStream(text.bytes)))
-        {
-            string line;
-            while ((line = sr.ReadLine()) != null)
-            {
-                try
-                {
-                    VipData data = JsonFx.Json.JsonReader.Deserialize<VipData>(line);
-                    vipDic.Add(data.level, data);
-                }
-                catch (System.Exception ex)
-                {
-                    Debug.LogError("vip: " + line + " " + ex.Message);
-                }
-            }
-        }
+        TableReader.Rows<VipData>(text.bytes, "vip", data => vipDic.Add(data.level, data));
     }
 
     public static VipController getInstance(TextAsset text)

@@ -7,32 +7,18 @@ public class TweenAlpha : UITweener
     public float from = 1f;
     public float to = 1f;
 
-    UIWidget mWidget;
-    Material mMat;
-    bool mCached;
-
-    void Cache()
-    {
-        mCached = true;
-        mWidget = GetComponent<UIWidget>();
-        if (mWidget == null && renderer != null)
-        {
-            mMat = renderer.material;
-        }
-    }
-
     float current
     {
         get
         {
-            if (!mCached) Cache();
+            CacheTarget();
             if (mWidget != null) return mWidget.alpha;
             if (mMat != null) return mMat.color.a;
             return 0f;
         }
         set
         {
-            if (!mCached) Cache();
+            CacheTarget();
             if (mWidget != null)
             {
                 mWidget.alpha = value;

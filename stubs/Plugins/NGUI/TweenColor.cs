@@ -7,32 +7,18 @@ public class TweenColor : UITweener
     public Color from = Color.white;
     public Color to = Color.white;
 
-    UIWidget mWidget;
-    Material mMat;
-    bool mCached;
-
-    void Cache()
-    {
-        mCached = true;
-        mWidget = GetComponent<UIWidget>();
-        if (mWidget == null && renderer != null)
-        {
-            mMat = renderer.material;
-        }
-    }
-
     Color current
     {
         get
         {
-            if (!mCached) Cache();
+            CacheTarget();
             if (mWidget != null) return mWidget.color;
             if (mMat != null) return mMat.color;
             return Color.black;
         }
         set
         {
-            if (!mCached) Cache();
+            CacheTarget();
             if (mWidget != null) mWidget.color = value;
             else if (mMat != null) mMat.color = value;
         }

@@ -11,6 +11,28 @@ public abstract class UITweener : MonoBehaviour
     float mStartTime;
 
     /// <summary>
+    /// What the alpha and colour tweens change: the widget on this object, else its renderer's
+    /// material. CacheTarget looks them up, once.
+    /// </summary>
+    protected UIWidget mWidget;
+    protected Material mMat;
+    bool mCached;
+
+    protected void CacheTarget()
+    {
+        if (mCached)
+        {
+            return;
+        }
+        mCached = true;
+        mWidget = GetComponent<UIWidget>();
+        if (mWidget == null && renderer != null)
+        {
+            mMat = renderer.material;
+        }
+    }
+
+    /// <summary>
     /// Applies the tween at factor (0 = from, 1 = to).
     /// </summary>
     protected abstract void OnUpdate(float factor);
