@@ -6,7 +6,7 @@ namespace Launch
     {
         /// <summary>
         /// "Game", the gem battle: the main camera, the 3D camera of the pets, the battle manager with
-        /// its inspector objects, the battle UI and the stage. Manager.Awake then makes the PvpManager,
+        /// its inspector objects, the battle UI, the stage and the sound player. Manager.Awake then makes the PvpManager,
         /// which starts TechBattle on the battle the menu chose.
         /// </summary>
         private static void Game()
@@ -21,6 +21,8 @@ namespace Launch
             Manager manager = Root<Manager>("Manager");
             GamingUI gamingUI = Root<GamingUI>("GamingUI");
             StageManager stage = Root<StageManager>("StageManager");
+            // the sound player (the pets' hits and deaths play their sounds on it)
+            Root<Music>("Music");
             // Unity's serializer creates the [Serializable] field and the inspector's arrays
             manager.myPetManager = new PetManager();
             manager.myPetManager.myBattleEffect.Prefab_SkillEffect = Inspector.Asset("Prefab_SkillEffect");

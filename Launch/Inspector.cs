@@ -44,7 +44,7 @@ namespace Launch
 
         /// <summary>
         /// Every empty GameObject, Transform or component field the inspector shows (public or
-        /// [SerializeField]) and every empty list of them gets child objects.
+        /// [SerializeField]) and every empty array or List of them gets child objects.
         /// </summary>
         public static void Fill(Component target)
         {
@@ -62,6 +62,20 @@ namespace Launch
                     for (int i = 0; i < list.Length; i++)
                     {
                         list.SetValue(Make(target, f.Name + i, t.GetElementType()), i);
+                    }
+                    f.SetValue(target, list);
+                }
+                else if (IsList(t))
+                {
+                    System.Collections.IList list = f.GetValue(target) as System.Collections.IList;
+                    if (list != null && list.Count > 0)
+                    {
+                        continue;
+                    }
+                    list = (System.Collections.IList)Activator.CreateInstance(t);
+                    for (int i = 0; i < LIST_LENGTH; i++)
+                    {
+                        list.Add(Make(target, f.Name + i, t.GetGenericArguments()[0]));
                     }
                     f.SetValue(target, list);
                 }
@@ -95,6 +109,11 @@ namespace Launch
             }
         }
 
+        private static bool IsList(Type t)
+        {
+            return t.IsGenericType && t.GetGenericTypeDefinition() == typeof(System.Collections.Generic.List<>);
+        }
+
         private static bool IsNull(object value)
         {
             UnityEngine.Object o = value as UnityEngine.Object;
@@ -125,7 +144,7 @@ namespace Launch
                     {
                         continue;
                     }
-                    Type e = f.FieldType.IsArray ? f.FieldType.GetElementType() : f.FieldType;
+                    Type e = f.FieldType.IsArray ? f.FieldType.GetElementType() : IsList(f.FieldType) ? f.FieldType.GetGenericArguments()[0] : f.FieldType;
                     if (e == typeof(GameObject) || e == typeof(Transform) || (typeof(Component).IsAssignableFrom(e) && !e.IsAbstract && e.Assembly == typeof(InstanceOnce).Assembly))
                     {
                         yield return f;

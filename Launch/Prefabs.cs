@@ -41,6 +41,9 @@ namespace Launch
             Carries<TALVENOMainView>(TALVENO.YEObject("TALVENOMainView"));
             Carries<QQShopBuyStoneView>(PrefabLoader.getPrefab("Pack/XQ/XQShopBuyView", LoadType.GAMEOBJECT));
 
+            // the main menu's team on show (TALVENOMainView.didShowView, back from a fight)
+            Inspector.Fill(Carries<ShowFamilyController>(PrefabLoader.getCommonPrefab("Pack/RalsalixResources/Family02", LoadType.GAMEOBJECT)).showFamily);
+
             // the gem battle ("Game"): a pet's icon on the board (PetManager.ReadPets), the useless
             // pearl gem (a sprite like the others), the stages with their scrolling pieces
             // (StageManager.allStage)
@@ -59,9 +62,22 @@ namespace Launch
             BanFailedView failedView = Carries<BanFailedView>(failed.prefab_FailedView);
             Text(failedView.prefab_TextCommon);
             Text(failedView.prefab_TextSmall);
+            Text(failedView.prefab_TextCommonLeftUp);
             Carries<EzSpriteText>(failedView.prefab_TextBig);
-            Text(Carries<BanAlertView>(failed.prefab_AlertView).prefab_TitleText);
+            BanAlertView giveUp = Carries<BanAlertView>(failed.prefab_AlertView);
+            Text(giveUp.prefab_TitleText);
+            Text(giveUp.prefab_ContentText);
             Drawn(failedView.prefab_TextBig);
+            // the win screen of a floor (TALVENOPart1Controller.ResponseCompeleteDungeons): its
+            // labels, the pets and stones it shows, the share card
+            TALVENOFightWin win = Carries<TALVENOFightWin>(TALVENO.YEObject("TALVENOFightWin"));
+            foreach (Component part in win.gameObject.GetComponentsInChildren<Component>(true))
+            {
+                if (part is TALVENOFight_Pets || part is TALVENOFight_Stone || part is TALVENOShouFaView)
+                {
+                    Inspector.Fill(part);
+                }
+            }
             // the auto battle (BanAutoBattleManager.Instance): how many gems of a colour one move
             // gathers, each count with its weight (hearts, then each colour)
             BanAutoBattleManager auto = Carries<BanAutoBattleManager>(PrefabLoader.getPrefab("Pack/AutoBattleManager", LoadType.GAMEOBJECT));

@@ -20,17 +20,6 @@ public class AdventureItem : MonoBehaviour
 
     public static AdventureItem Create()
     {
-        Object o = TALVENO.YEObject("AdventureItem");
-        if (o == null)
-        {
-            return null;
-        }
-        GameObject g = Instantiate(o) as GameObject;
-        AdventureItem item = g.GetComponent<AdventureItem>();
-        if (item == null)
-        {
-            item = g.AddComponent<AdventureItem>();
-        }
-        return item;
+        return TALVENO.YEComponent<AdventureItem>("AdventureItem");
     }
 }

@@ -62,17 +62,6 @@ public class AimInfoUI : MDBaseAlertView
 
     public static AimInfoUI CreateAimInfoUI()
     {
-        Object o = TALVENO.YEObject("AimInfoUI");
-        if (o == null)
-        {
-            return null;
-        }
-        GameObject g = Instantiate(o) as GameObject;
-        AimInfoUI view = g.GetComponent<AimInfoUI>();
-        if (view == null)
-        {
-            view = g.AddComponent<AimInfoUI>();
-        }
-        return view;
+        return TALVENO.YEComponent<AimInfoUI>("AimInfoUI");
     }
 }

@@ -32,17 +32,6 @@ public class Announcement : MDBaseAlertView
 
     public static Announcement CreateAnnouncementView()
     {
-        Object o = TALVENO.YEObject("Announcement");
-        if (o == null)
-        {
-            return null;
-        }
-        GameObject g = Instantiate(o) as GameObject;
-        Announcement view = g.GetComponent<Announcement>();
-        if (view == null)
-        {
-            view = g.AddComponent<Announcement>();
-        }
-        return view;
+        return TALVENO.YEComponent<Announcement>("Announcement");
     }
 }

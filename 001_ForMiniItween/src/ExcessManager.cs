@@ -52,18 +52,7 @@ public class ExcessManager : MonoBehaviour
 
     public static ExcessManager CreateExcessManager()
     {
-        Object o = TALVENO.YEObject("ExcessManager");
-        if (o == null)
-        {
-            return null;
-        }
-        GameObject g = Instantiate(o) as GameObject;
-        ExcessManager view = g.GetComponent<ExcessManager>();
-        if (view == null)
-        {
-            view = g.AddComponent<ExcessManager>();
-        }
-        return view;
+        return TALVENO.YEComponent<ExcessManager>("ExcessManager");
     }
 
     /// <summary>
@@ -155,18 +144,7 @@ public class ExcessManager : MonoBehaviour
 
     static T CreateView<T>(string prefab) where T : UIExcessBase
     {
-        Object o = TALVENO.YEObject(prefab);
-        if (o == null)
-        {
-            return null;
-        }
-        GameObject g = Instantiate(o) as GameObject;
-        T view = g.GetComponent<T>();
-        if (view == null)
-        {
-            view = g.AddComponent<T>();
-        }
-        return view;
+        return TALVENO.YEComponent<T>(prefab);
     }
 
     /// <summary>

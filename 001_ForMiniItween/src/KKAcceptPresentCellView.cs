@@ -46,17 +46,6 @@ public class KKAcceptPresentCellView : TALVENOScrollViewCell
 
 	public static KKAcceptPresentCellView CreateAPCellView()
 	{
-		Object o = TALVENO.YEObject("KKAcceptPresentCellView");
-		if (o == null)
-		{
-			return null;
-		}
-		GameObject g = Instantiate(o) as GameObject;
-		KKAcceptPresentCellView view = g.GetComponent<KKAcceptPresentCellView>();
-		if (view == null)
-		{
-			view = g.AddComponent<KKAcceptPresentCellView>();
-		}
-		return view;
+		return TALVENO.YEComponent<KKAcceptPresentCellView>("KKAcceptPresentCellView");
 	}
 }

@@ -58,17 +58,6 @@ public class LimitedTimeConfirmDialog : MDBaseAlertView
 
     public static LimitedTimeConfirmDialog CreateLimitedTimeConfirmDialog()
     {
-        Object o = TALVENO.YEObject("LimitedTimeConfirmDialog");
-        if (o == null)
-        {
-            return null;
-        }
-        GameObject g = Instantiate(o) as GameObject;
-        LimitedTimeConfirmDialog view = g.GetComponent<LimitedTimeConfirmDialog>();
-        if (view == null)
-        {
-            view = g.AddComponent<LimitedTimeConfirmDialog>();
-        }
-        return view;
+        return TALVENO.YEComponent<LimitedTimeConfirmDialog>("LimitedTimeConfirmDialog");
     }
 }

@@ -1,6 +1,5 @@
 // PVP data of the player: the PVP tables, the player's standing, the opponent chosen for the next battle, and the PVP requests and their replies.
 using System.Collections.Generic;
-using System.IO;
 using UnityEngine;
 using JsonFx.Json;
 
@@ -102,27 +101,19 @@ public class PVPDataManager
             Debug.LogWarning("Loss PVP Data!");
             return rows;
         }
-        using (StreamReader sr = new StreamReader(new MemoryStream(text.bytes)))
+        foreach (string line in TableReader.Lines(text.bytes))
         {
-            string line;
-            while ((line = sr.ReadLine()) != null)
+            try
             {
-                if (line.Trim().Length == 0)
+                T row = JsonReader.Deserialize<T>(line);
+                if (row != null)
                 {
-                    continue;
+                    rows.Add(row);
                 }
-                try
-                {
-                    T row = JsonReader.Deserialize<T>(line);
-                    if (row != null)
-                    {
-                        rows.Add(row);
-                    }
-                }
-                catch (JsonDeserializationException)
-                {
-                    Debug.LogError(line);
-                }
+            }
+            catch (JsonDeserializationException)
+            {
+                Debug.LogError(line);
             }
         }
         return rows;

@@ -60,17 +60,6 @@ public class QQDailyRewardCell : MonoBehaviour
 
     public static QQDailyRewardCell CreateView()
     {
-        Object o = TALVENO.YEObject("QQDailyRewardCell");
-        if (o == null)
-        {
-            return null;
-        }
-        GameObject g = Instantiate(o) as GameObject;
-        QQDailyRewardCell cell = g.GetComponent<QQDailyRewardCell>();
-        if (cell == null)
-        {
-            cell = g.AddComponent<QQDailyRewardCell>();
-        }
-        return cell;
+        return TALVENO.YEComponent<QQDailyRewardCell>("QQDailyRewardCell");
     }
 }

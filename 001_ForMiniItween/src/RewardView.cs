@@ -187,16 +187,10 @@ public class RewardView : MDBaseAlertView
 
     public static RewardView CreateRewardView()
     {
-        Object o = TALVENO.YEObject("RewardView");
-        if (o == null)
-        {
-            return null;
-        }
-        GameObject g = Instantiate(o) as GameObject;
-        RewardView view = g.GetComponent<RewardView>();
+        RewardView view = TALVENO.YEComponent<RewardView>("RewardView");
         if (view == null)
         {
-            view = g.AddComponent<RewardView>();
+            return null;
         }
         view.FreshRewards();
         return view;

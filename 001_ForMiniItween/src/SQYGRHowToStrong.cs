@@ -1,6 +1,5 @@
 using UnityEngine;
 using System.Collections.Generic;
-using System.IO;
 
 /// <summary>
 /// The "how to get stronger" page of the raiders guide: FreshUI lists the raider items
@@ -30,17 +29,10 @@ public class SQYGRHowToStrong : MonoBehaviour, TALVENOScrollDelegate
             TextAsset text = PrefabLoader.unPackLoader(PlayerPrefs.GetString("AssetText") + "raiders_item") as TextAsset;
             if (text != null)
             {
-                using (StreamReader sr = new StreamReader(new MemoryStream(text.bytes)))
+                foreach (string line in TableReader.Lines(text.bytes))
                 {
-                    string line;
-                    while ((line = sr.ReadLine()) != null)
-                    {
-                        if (line.Trim().Length > 0)
-                        {
-                            RaidersItem ri = JsonFx.Json.JsonReader.Deserialize<RaidersItem>(line);
-                            table[ri.id] = ri;
-                        }
-                    }
+                    RaidersItem ri = JsonFx.Json.JsonReader.Deserialize<RaidersItem>(line);
+                    table[ri.id] = ri;
                 }
             }
             foreach (int id in include)

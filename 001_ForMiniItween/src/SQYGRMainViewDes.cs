@@ -8,17 +8,6 @@ public class SQYGRMainViewDes : MonoBehaviour
 {
     public static SQYGRMainViewDes CreateGRMainView()
     {
-        Object o = TALVENO.YEObject("SQYGRMainViewDes");
-        if (o == null)
-        {
-            return null;
-        }
-        GameObject g = Instantiate(o) as GameObject;
-        SQYGRMainViewDes view = g.GetComponent<SQYGRMainViewDes>();
-        if (view == null)
-        {
-            view = g.AddComponent<SQYGRMainViewDes>();
-        }
-        return view;
+        return TALVENO.YEComponent<SQYGRMainViewDes>("SQYGRMainViewDes");
     }
 }

@@ -1,6 +1,5 @@
 using UnityEngine;
 using System.Collections.Generic;
-using System.IO;
 
 /// <summary>
 /// One page of the "how to get stronger" guide: the raider item it shows (its name is the page's
@@ -36,23 +35,15 @@ public class SQYGRStrongItemView : MonoBehaviour
         {
             return;
         }
-        using (StreamReader sr = new StreamReader(new MemoryStream(text.bytes)))
+        foreach (string line in TableReader.Lines(text.bytes))
         {
-            string line;
-            while ((line = sr.ReadLine()) != null)
+            Dictionary<string, object> row = JsonFx.Json.JsonReader.Deserialize(line) as Dictionary<string, object>;
+            object item;
+            object sub;
+            if (row != null && row.TryGetValue("item", out item) && System.Convert.ToInt32(item) == ri.id
+                && row.TryGetValue("text", out sub))
             {
-                if (line.Trim().Length == 0)
-                {
-                    continue;
-                }
-                Dictionary<string, object> row = JsonFx.Json.JsonReader.Deserialize(line) as Dictionary<string, object>;
-                object item;
-                object sub;
-                if (row != null && row.TryGetValue("item", out item) && System.Convert.ToInt32(item) == ri.id
-                    && row.TryGetValue("text", out sub))
-                {
-                    lines.Add(sub as string);
-                }
+                lines.Add(sub as string);
             }
         }
     }
@@ -67,17 +58,6 @@ public class SQYGRStrongItemView : MonoBehaviour
 
     public static SQYGRStrongItemView CreateStrongItemView()
     {
-        Object o = TALVENO.YEObject("SQYGRStrongItemView");
-        if (o == null)
-        {
-            return null;
-        }
-        GameObject g = Instantiate(o) as GameObject;
-        SQYGRStrongItemView view = g.GetComponent<SQYGRStrongItemView>();
-        if (view == null)
-        {
-            view = g.AddComponent<SQYGRStrongItemView>();
-        }
-        return view;
+        return TALVENO.YEComponent<SQYGRStrongItemView>("SQYGRStrongItemView");
     }
 }

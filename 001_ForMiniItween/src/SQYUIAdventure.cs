@@ -138,17 +138,6 @@ public class SQYUIAdventure : TALVENOScrollViewCell
 
     public static SQYUIAdventure CreateAdventure()
     {
-        Object o = TALVENO.YEObject("SQYUIAdventure");
-        if (o == null)
-        {
-            return null;
-        }
-        GameObject g = Instantiate(o) as GameObject;
-        SQYUIAdventure view = g.GetComponent<SQYUIAdventure>();
-        if (view == null)
-        {
-            view = g.AddComponent<SQYUIAdventure>();
-        }
-        return view;
+        return TALVENO.YEComponent<SQYUIAdventure>("SQYUIAdventure");
     }
 }

@@ -130,17 +130,6 @@ public class SQYUIChoseHelper : TALVENOScrollViewCell
 
 	public static SQYUIChoseHelper CreateHelper()
 	{
-		Object o = TALVENO.YEObject("SQYUIChoseHelper");
-		if (o == null)
-		{
-			return null;
-		}
-		GameObject g = Instantiate(o) as GameObject;
-		SQYUIChoseHelper helper = g.GetComponent<SQYUIChoseHelper>();
-		if (helper == null)
-		{
-			helper = g.AddComponent<SQYUIChoseHelper>();
-		}
-		return helper;
+		return TALVENO.YEComponent<SQYUIChoseHelper>("SQYUIChoseHelper");
 	}
 }

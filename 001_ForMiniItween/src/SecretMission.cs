@@ -31,16 +31,10 @@ public class SecretMission : MonoBehaviour
 
     public static SecretMission Create(MainTaskUI task)
     {
-        Object o = TALVENO.YEObject("SecretMission");
-        if (o == null)
-        {
-            return null;
-        }
-        GameObject g = Instantiate(o) as GameObject;
-        SecretMission view = g.GetComponent<SecretMission>();
+        SecretMission view = TALVENO.YEComponent<SecretMission>("SecretMission");
         if (view == null)
         {
-            view = g.AddComponent<SecretMission>();
+            return null;
         }
         view.RefreshData(task);
         return view;

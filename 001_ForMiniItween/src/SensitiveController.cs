@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using System.IO;
 using UnityEngine;
 
 /// <summary>
@@ -17,17 +16,9 @@ public class SensitiveController
         {
             return;
         }
-        using (StreamReader sr = new StreamReader(new MemoryStream(text.bytes)))
+        foreach (string line in TableReader.Lines(text.bytes))
         {
-            string line;
-            while ((line = sr.ReadLine()) != null)
-            {
-                line = line.Trim();
-                if (line.Length > 0)
-                {
-                    words.Add(line.ToLowerInvariant());
-                }
-            }
+            words.Add(line.Trim().ToLowerInvariant());
         }
     }
 

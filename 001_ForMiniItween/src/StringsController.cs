@@ -1,7 +1,6 @@
 // The game's text table: GetString(id) gives the text of an id from the strings table.
 using System;
 using System.Collections.Generic;
-using System.IO;
 using UnityEngine;
 
 /// <summary>
@@ -62,32 +61,28 @@ public class StringsController
             Debug.LogError("strings table not found");
             return;
         }
-        using (StreamReader reader = new StreamReader(new MemoryStream(asset.bytes)))
+        foreach (string line in TableReader.Lines(asset.bytes))
         {
-            string line;
-            while ((line = reader.ReadLine()) != null)
+            if (line.StartsWith("#"))
             {
-                if (line.StartsWith("#") || line.Trim().Length == 0)
+                continue;
+            }
+            try
+            {
+                Strings str = fastJSON.JSON.Instance.ToObject<Strings>(line);
+                str.txt = str.txt.Replace("/(", "{").Replace("/)", "}");
+                if (strings.ContainsKey(str.id))
                 {
-                    continue;
+                    Debug.LogWarning("strings contains key = " + str.id);
                 }
-                try
+                else
                 {
-                    Strings str = fastJSON.JSON.Instance.ToObject<Strings>(line);
-                    str.txt = str.txt.Replace("/(", "{").Replace("/)", "}");
-                    if (strings.ContainsKey(str.id))
-                    {
-                        Debug.LogWarning("strings contains key = " + str.id);
-                    }
-                    else
-                    {
-                        strings.Add(str.id, str);
-                    }
+                    strings.Add(str.id, str);
                 }
-                catch (Exception)
-                {
-                    Debug.LogError(line);
-                }
+            }
+            catch (Exception)
+            {
+                Debug.LogError(line);
             }
         }
     }

@@ -1,6 +1,5 @@
 using UnityEngine;
 using System.Collections.Generic;
-using System.IO;
 
 /// <summary>
 /// The super evolutions on offer (listData, by the number of the pet each makes), worked out
@@ -34,51 +33,43 @@ public class SuperEVODataManager
             return;
         }
         PetDataController pdCtrl = onApplicationLaunched.petController;
-        using (StreamReader sr = new StreamReader(new MemoryStream(text.bytes)))
+        foreach (string line in TableReader.Lines(text.bytes))
         {
-            string line;
-            while ((line = sr.ReadLine()) != null)
+            SuperEVOConfig config = JsonFx.Json.JsonReader.Deserialize<SuperEVOConfig>(line);
+            PetIllustrationsData target;
+            if (config.foodList == null || !pdCtrl.dic_PetIllustrations.TryGetValue(config.target_ID, out target))
             {
-                if (line.Trim().Length == 0)
-                {
-                    continue;
-                }
-                SuperEVOConfig config = JsonFx.Json.JsonReader.Deserialize<SuperEVOConfig>(line);
-                PetIllustrationsData target;
-                if (config.foodList == null || !pdCtrl.dic_PetIllustrations.TryGetValue(config.target_ID, out target))
-                {
-                    continue;
-                }
-                SuperEVOItemData item = new SuperEVOItemData();
-                item.config = config;
-                item.targetInfo = target;
-                Dictionary<int, int> need = new Dictionary<int, int>();
-                foreach (int food in config.foodList)
-                {
-                    need[food] = need.ContainsKey(food) ? need[food] + 1 : 1;
-                    if (!item.mDic.ContainsKey(food))
-                    {
-                        item.mDic.Add(food, new List<Pet>());
-                    }
-                }
-                foreach (Pet pet in pdCtrl.ownedPetsArray)
-                {
-                    List<Pet> pets;
-                    if (item.mDic.TryGetValue(pet.number, out pets) && !pet.isInTeam && !pet.isPreference)
-                    {
-                        pets.Add(pet);
-                    }
-                }
-                item.canEVO = true;
-                foreach (KeyValuePair<int, int> kv in need)
-                {
-                    if (item.mDic[kv.Key].Count < kv.Value)
-                    {
-                        item.canEVO = false;
-                    }
-                }
-                listData[config.target_ID] = item;
+                continue;
             }
+            SuperEVOItemData item = new SuperEVOItemData();
+            item.config = config;
+            item.targetInfo = target;
+            Dictionary<int, int> need = new Dictionary<int, int>();
+            foreach (int food in config.foodList)
+            {
+                need[food] = need.ContainsKey(food) ? need[food] + 1 : 1;
+                if (!item.mDic.ContainsKey(food))
+                {
+                    item.mDic.Add(food, new List<Pet>());
+                }
+            }
+            foreach (Pet pet in pdCtrl.ownedPetsArray)
+            {
+                List<Pet> pets;
+                if (item.mDic.TryGetValue(pet.number, out pets) && !pet.isInTeam && !pet.isPreference)
+                {
+                    pets.Add(pet);
+                }
+            }
+            item.canEVO = true;
+            foreach (KeyValuePair<int, int> kv in need)
+            {
+                if (item.mDic[kv.Key].Count < kv.Value)
+                {
+                    item.canEVO = false;
+                }
+            }
+            listData[config.target_ID] = item;
         }
     }
 }

@@ -89,6 +89,26 @@ public static class TALVENO
         return Resources.Load(languageFolder() + PREFAB_FOLDER + name);
     }
 
+    /// <summary>
+    /// A copy of the prefab of this name (see YEObject) and its T, which is added when the prefab
+    /// has none; null when there is no such prefab.
+    /// </summary>
+    public static T YEComponent<T>(string name) where T : Component
+    {
+        Object o = YEObject(name);
+        if (o == null)
+        {
+            return null;
+        }
+        GameObject g = Object.Instantiate(o) as GameObject;
+        T view = g.GetComponent<T>();
+        if (view == null)
+        {
+            view = g.AddComponent<T>();
+        }
+        return view;
+    }
+
     public static Object YELocalObject(string name)
     {
         return Resources.Load(languageFolder() + LOCAL_PREFAB_FOLDER + name);

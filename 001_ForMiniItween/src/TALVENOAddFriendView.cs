@@ -35,17 +35,6 @@ public class TALVENOAddFriendView : MDBaseAlertView
 
     public static TALVENOAddFriendView CreateFriendView()
     {
-        Object o = TALVENO.YEObject("TALVENOAddFriendView");
-        if (o == null)
-        {
-            return null;
-        }
-        GameObject g = Instantiate(o) as GameObject;
-        TALVENOAddFriendView view = g.GetComponent<TALVENOAddFriendView>();
-        if (view == null)
-        {
-            view = g.AddComponent<TALVENOAddFriendView>();
-        }
-        return view;
+        return TALVENO.YEComponent<TALVENOAddFriendView>("TALVENOAddFriendView");
     }
 }

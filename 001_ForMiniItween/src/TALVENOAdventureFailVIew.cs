@@ -73,17 +73,6 @@ public class TALVENOAdventureFailVIew : MonoBehaviour
 
     public static TALVENOAdventureFailVIew CreateAdFailView()
     {
-        Object o = TALVENO.YEObject("TALVENOAdventureFailVIew");
-        if (o == null)
-        {
-            return null;
-        }
-        GameObject g = Instantiate(o) as GameObject;
-        TALVENOAdventureFailVIew view = g.GetComponent<TALVENOAdventureFailVIew>();
-        if (view == null)
-        {
-            view = g.AddComponent<TALVENOAdventureFailVIew>();
-        }
-        return view;
+        return TALVENO.YEComponent<TALVENOAdventureFailVIew>("TALVENOAdventureFailVIew");
     }
 }

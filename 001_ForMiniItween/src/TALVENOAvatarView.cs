@@ -50,17 +50,6 @@ public class TALVENOAvatarView : TALVENOScrollViewCell
 
 	public static TALVENOAvatarView CreateAvatarView()
 	{
-		Object o = TALVENO.YEObject("TALVENOAvatarView");
-		if (o == null)
-		{
-			return null;
-		}
-		GameObject g = Instantiate(o) as GameObject;
-		TALVENOAvatarView view = g.GetComponent<TALVENOAvatarView>();
-		if (view == null)
-		{
-			view = g.AddComponent<TALVENOAvatarView>();
-		}
-		return view;
+		return TALVENO.YEComponent<TALVENOAvatarView>("TALVENOAvatarView");
 	}
 }

@@ -69,17 +69,6 @@ public class TALVENOBookView : TALVENOScrollViewCell
 
     public static TALVENOBookView CreateBookView()
     {
-        Object o = TALVENO.YEObject("TALVENOBookView");
-        if (o == null)
-        {
-            return null;
-        }
-        GameObject g = Instantiate(o) as GameObject;
-        TALVENOBookView view = g.GetComponent<TALVENOBookView>();
-        if (view == null)
-        {
-            view = g.AddComponent<TALVENOBookView>();
-        }
-        return view;
+        return TALVENO.YEComponent<TALVENOBookView>("TALVENOBookView");
     }
 }

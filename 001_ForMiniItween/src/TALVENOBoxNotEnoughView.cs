@@ -39,17 +39,6 @@ public class TALVENOBoxNotEnoughView : MDBaseAlertView
 
     public static TALVENOBoxNotEnoughView CreateBoxNotView()
     {
-        Object o = TALVENO.YEObject("TALVENOBoxNotEnoughView");
-        if (o == null)
-        {
-            return null;
-        }
-        GameObject g = Instantiate(o) as GameObject;
-        TALVENOBoxNotEnoughView view = g.GetComponent<TALVENOBoxNotEnoughView>();
-        if (view == null)
-        {
-            view = g.AddComponent<TALVENOBoxNotEnoughView>();
-        }
-        return view;
+        return TALVENO.YEComponent<TALVENOBoxNotEnoughView>("TALVENOBoxNotEnoughView");
     }
 }

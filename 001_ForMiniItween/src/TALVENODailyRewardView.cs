@@ -68,17 +68,6 @@ public class TALVENODailyRewardView : MDBaseAlertView
 
     public static TALVENODailyRewardView CreateDailyRewardView()
     {
-        Object o = TALVENO.YEObject("TALVENODailyRewardView");
-        if (o == null)
-        {
-            return null;
-        }
-        GameObject g = Instantiate(o) as GameObject;
-        TALVENODailyRewardView view = g.GetComponent<TALVENODailyRewardView>();
-        if (view == null)
-        {
-            view = g.AddComponent<TALVENODailyRewardView>();
-        }
-        return view;
+        return TALVENO.YEComponent<TALVENODailyRewardView>("TALVENODailyRewardView");
     }
 }

@@ -109,17 +109,6 @@ public class TALVENODraggonSoulView : MonoBehaviour
 
     public static TALVENODraggonSoulView CreateDraggonSoulView()
     {
-        Object o = TALVENO.YEObject("TALVENODraggonSoulView");
-        if (o == null)
-        {
-            return null;
-        }
-        GameObject g = Instantiate(o) as GameObject;
-        TALVENODraggonSoulView view = g.GetComponent<TALVENODraggonSoulView>();
-        if (view == null)
-        {
-            view = g.AddComponent<TALVENODraggonSoulView>();
-        }
-        return view;
+        return TALVENO.YEComponent<TALVENODraggonSoulView>("TALVENODraggonSoulView");
     }
 }

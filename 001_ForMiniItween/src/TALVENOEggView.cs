@@ -35,17 +35,6 @@ public class TALVENOEggView : MonoBehaviour
 
     public static TALVENOEggView CreateEgg()
     {
-        Object o = TALVENO.YEObject("TALVENOEggView");
-        if (o == null)
-        {
-            return null;
-        }
-        GameObject g = Instantiate(o) as GameObject;
-        TALVENOEggView view = g.GetComponent<TALVENOEggView>();
-        if (view == null)
-        {
-            view = g.AddComponent<TALVENOEggView>();
-        }
-        return view;
+        return TALVENO.YEComponent<TALVENOEggView>("TALVENOEggView");
     }
 }

@@ -100,17 +100,6 @@ public class TALVENOExtendPetBoxNumberView : MonoBehaviour
 
     public static TALVENOExtendPetBoxNumberView CreateExtendView()
     {
-        Object o = TALVENO.YEObject("TALVENOExtendPetBoxNumberView");
-        if (o == null)
-        {
-            return null;
-        }
-        GameObject g = Instantiate(o) as GameObject;
-        TALVENOExtendPetBoxNumberView view = g.GetComponent<TALVENOExtendPetBoxNumberView>();
-        if (view == null)
-        {
-            view = g.AddComponent<TALVENOExtendPetBoxNumberView>();
-        }
-        return view;
+        return TALVENO.YEComponent<TALVENOExtendPetBoxNumberView>("TALVENOExtendPetBoxNumberView");
     }
 }

@@ -8,17 +8,6 @@ public class TALVENOExtendView : TALVENOScrollViewCell
 {
 	public static TALVENOExtendView CreateExtendView()
 	{
-		Object o = TALVENO.YEObject("TALVENOExtendView");
-		if (o == null)
-		{
-			return null;
-		}
-		GameObject g = Instantiate(o) as GameObject;
-		TALVENOExtendView view = g.GetComponent<TALVENOExtendView>();
-		if (view == null)
-		{
-			view = g.AddComponent<TALVENOExtendView>();
-		}
-		return view;
+		return TALVENO.YEComponent<TALVENOExtendView>("TALVENOExtendView");
 	}
 }

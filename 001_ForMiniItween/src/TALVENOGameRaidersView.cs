@@ -1,6 +1,5 @@
 using UnityEngine;
 using System.Collections.Generic;
-using System.IO;
 
 /// <summary>
 /// The raiders guide: one row per row of the raiders table (raider), by its title. A tap on a
@@ -37,16 +36,9 @@ public class TALVENOGameRaidersView : MonoBehaviour, TALVENOScrollDelegate
         TextAsset text = PrefabLoader.unPackLoader(PlayerPrefs.GetString("AssetText") + "raider") as TextAsset;
         if (text != null)
         {
-            using (StreamReader sr = new StreamReader(new MemoryStream(text.bytes)))
+            foreach (string line in TableReader.Lines(text.bytes))
             {
-                string line;
-                while ((line = sr.ReadLine()) != null)
-                {
-                    if (line.Trim().Length > 0)
-                    {
-                        raidersList.Add(JsonFx.Json.JsonReader.Deserialize<Raiders>(line));
-                    }
-                }
+                raidersList.Add(JsonFx.Json.JsonReader.Deserialize<Raiders>(line));
             }
         }
         mRaidersList.csDelegate = this;
@@ -95,16 +87,10 @@ public class TALVENOGameRaidersView : MonoBehaviour, TALVENOScrollDelegate
 
     public static TALVENOGameRaidersView CreateGRView()
     {
-        Object o = TALVENO.YEObject("TALVENOGameRaidersView");
-        if (o == null)
-        {
-            return null;
-        }
-        GameObject g = Instantiate(o) as GameObject;
-        TALVENOGameRaidersView view = g.GetComponent<TALVENOGameRaidersView>();
+        TALVENOGameRaidersView view = TALVENO.YEComponent<TALVENOGameRaidersView>("TALVENOGameRaidersView");
         if (view == null)
         {
-            view = g.AddComponent<TALVENOGameRaidersView>();
+            return null;
         }
         view.InitView();
         return view;

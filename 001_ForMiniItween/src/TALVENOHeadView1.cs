@@ -87,17 +87,6 @@ public class TALVENOHeadView1 : MonoBehaviour
 
     public static TALVENOHeadView1 CreateHeadView()
     {
-        Object o = TALVENO.YEObject("TALVENOHeadView1");
-        if (o == null)
-        {
-            return null;
-        }
-        GameObject g = Instantiate(o) as GameObject;
-        TALVENOHeadView1 view = g.GetComponent<TALVENOHeadView1>();
-        if (view == null)
-        {
-            view = g.AddComponent<TALVENOHeadView1>();
-        }
-        return view;
+        return TALVENO.YEComponent<TALVENOHeadView1>("TALVENOHeadView1");
     }
 }

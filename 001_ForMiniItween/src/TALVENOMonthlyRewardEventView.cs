@@ -78,17 +78,6 @@ public class TALVENOMonthlyRewardEventView : MDBaseAlertView
 
     public static TALVENOMonthlyRewardEventView CreateMonthlyRewardEventView()
     {
-        Object o = TALVENO.YEObject("TALVENOMonthlyRewardEventView");
-        if (o == null)
-        {
-            return null;
-        }
-        GameObject g = Instantiate(o) as GameObject;
-        TALVENOMonthlyRewardEventView view = g.GetComponent<TALVENOMonthlyRewardEventView>();
-        if (view == null)
-        {
-            view = g.AddComponent<TALVENOMonthlyRewardEventView>();
-        }
-        return view;
+        return TALVENO.YEComponent<TALVENOMonthlyRewardEventView>("TALVENOMonthlyRewardEventView");
     }
 }

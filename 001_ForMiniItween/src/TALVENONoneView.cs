@@ -8,17 +8,6 @@ public class TALVENONoneView : TALVENOScrollViewCell
 {
 	public static TALVENONoneView CreateNoneView()
 	{
-		Object o = TALVENO.YEObject("TALVENONoneView");
-		if (o == null)
-		{
-			return null;
-		}
-		GameObject g = Instantiate(o) as GameObject;
-		TALVENONoneView view = g.GetComponent<TALVENONoneView>();
-		if (view == null)
-		{
-			view = g.AddComponent<TALVENONoneView>();
-		}
-		return view;
+		return TALVENO.YEComponent<TALVENONoneView>("TALVENONoneView");
 	}
 }

@@ -52,16 +52,10 @@ public class TALVENOPlayCG : MonoBehaviour
 
     public static TALVENOPlayCG CreatePlayCG(string movieName)
     {
-        Object o = TALVENO.YEObject("TALVENOPlayCG");
-        if (o == null)
-        {
-            return null;
-        }
-        GameObject g = Instantiate(o) as GameObject;
-        TALVENOPlayCG view = g.GetComponent<TALVENOPlayCG>();
+        TALVENOPlayCG view = TALVENO.YEComponent<TALVENOPlayCG>("TALVENOPlayCG");
         if (view == null)
         {
-            view = g.AddComponent<TALVENOPlayCG>();
+            return null;
         }
         view._movieName = movieName == null ? string.Empty : movieName;
         return view;

@@ -37,17 +37,6 @@ public class TALVENOShopSkillView : TALVENOScrollViewCell
 
     public static TALVENOShopSkillView CreateSkillView()
     {
-        Object o = TALVENO.YEObject("TALVENOShopSkillView");
-        if (o == null)
-        {
-            return null;
-        }
-        GameObject g = Instantiate(o) as GameObject;
-        TALVENOShopSkillView view = g.GetComponent<TALVENOShopSkillView>();
-        if (view == null)
-        {
-            view = g.AddComponent<TALVENOShopSkillView>();
-        }
-        return view;
+        return TALVENO.YEComponent<TALVENOShopSkillView>("TALVENOShopSkillView");
     }
 }

@@ -69,17 +69,6 @@ public class TALVENOSkillView : MonoBehaviour, MDPanelViewCellInterFace
 
     public static TALVENOSkillView CreateSkillView()
     {
-        Object o = TALVENO.YEObject("TALVENOSkillView");
-        if (o == null)
-        {
-            return null;
-        }
-        GameObject g = Instantiate(o) as GameObject;
-        TALVENOSkillView view = g.GetComponent<TALVENOSkillView>();
-        if (view == null)
-        {
-            view = g.AddComponent<TALVENOSkillView>();
-        }
-        return view;
+        return TALVENO.YEComponent<TALVENOSkillView>("TALVENOSkillView");
     }
 }

@@ -51,17 +51,6 @@ public class TALVENOSkillViewTemp : MonoBehaviour
 
     public static TALVENOSkillViewTemp CreateSkillView()
     {
-        Object o = TALVENO.YEObject("TALVENOSkillViewTemp");
-        if (o == null)
-        {
-            return null;
-        }
-        GameObject g = Instantiate(o) as GameObject;
-        TALVENOSkillViewTemp view = g.GetComponent<TALVENOSkillViewTemp>();
-        if (view == null)
-        {
-            view = g.AddComponent<TALVENOSkillViewTemp>();
-        }
-        return view;
+        return TALVENO.YEComponent<TALVENOSkillViewTemp>("TALVENOSkillViewTemp");
     }
 }

@@ -8,13 +8,15 @@ using Xunit;
 /// MainTaskTrigger, NewLevelRewardManager, the controllers) against the stand-in server; and the
 /// rules the server keeps for them.
 /// </summary>
-public class AccountTaskJobsTests : IClassFixture<NetworkFixture>
+public class AccountTaskJobsTests : IDisposable
 {
-    private readonly NetworkFixture fixture;
+    // a server, game and player of its own for each test: the tests change the one player's
+    // coins, items, ranks and rewards, so none may start from what a sibling left
+    private readonly NetworkFixture fixture = new NetworkFixture();
 
-    public AccountTaskJobsTests(NetworkFixture fixture)
+    public void Dispose()
     {
-        this.fixture = fixture;
+        fixture.Dispose();
     }
 
     private static PlayerController Pc

@@ -1,6 +1,8 @@
 using System;
 using System.Collections.Generic;
 using System.Diagnostics;
+using System.IO;
+using System.Text.RegularExpressions;
 using UnityEngine;
 using Xunit;
 
@@ -165,6 +167,138 @@ public class BattleRunTests : IClassFixture<NetworkFixture>
         finally
         {
             onApplicationLaunched.eventCenter.unRegisterEvent(DelegateType.HTTP_DELEGATE, EventReceiver.BATTLE_UI, battleUi.Handler);
+        }
+    }
+}
+
+/// <summary>
+/// The whole PVE battle as the Launch program plays it (`--battle 101`): a new player's taps into
+/// the floor, the game's own auto battle in the "Game" scene, the result screens, and back in
+/// "Menu2_" the result sent to the server (WIN_BATTLE, or on a loss DEATH after "No" on the revive
+/// offer and "Yes" on the alert). Which way it goes rests on the first pet the register screen
+/// picks. Run in its own process, as the game keeps its state in statics.
+/// </summary>
+public class PveBattleRunTests : IDisposable
+{
+    private const int TIMEOUT_MS = 150000;
+
+    private readonly GameServer.Server server;
+    private readonly string dataFolder;
+
+    public PveBattleRunTests()
+    {
+        DirectoryInfo root = new DirectoryInfo(AppContext.BaseDirectory);
+        while (!File.Exists(Path.Combine(root.FullName, "Game.slnx")))
+        {
+            root = root.Parent;
+        }
+        server = new GameServer.Server(NetworkFixture.FreePort(), GameServer.Tables.Load(Path.Combine(root.FullName, GameServer.Tables.DEFAULT_RELATIVE_FOLDER)));
+        server.Start();
+        // another player on the server, whom GET_ASSISTANT offers as the helper
+        server.Handle("{\"type\":7,\"uid\":-1,\"param\":{\"mac\":\"helper\",\"ur_name\":\"Helper\",\"pet_num\":0}}");
+        dataFolder = Path.Combine(Path.GetTempPath(), "battle-run-" + Guid.NewGuid().ToString("N"));
+    }
+
+    [Fact]
+    public void AFloorIsFoughtToTheEndAndItsResultReachesThePlayer()
+    {
+        List<string> lines = RunBattle(101);
+        string log = string.Join("\n", lines);
+        GameServer.Player player = server.State.ById(int.Parse(Regex.Match(log, "logged in as (\\d+) ").Groups[1].Value));
+        Match login = Regex.Match(log, "after login: level (\\d+), coin (\\d+), stone (\\d+)");
+
+        // GET_BATTLE_INFO for the floor, whose reply loads "Game"
+        int fight = lines.FindIndex(l => l.StartsWith("player: fights on floor 101 ", StringComparison.Ordinal));
+        Assert.True(fight >= 0, log);
+        Assert.True(lines.IndexOf("scene Game") > fight, log);
+        // rounds played by the auto battle, to the match's end, and back to the menu
+        int auto = lines.IndexOf("player: taps AUTO");
+        Assert.True(auto > fight, log);
+        int end = lines.IndexOf("MatchEnd op=5");
+        Assert.True(end > auto, log);
+        Assert.Contains(lines.GetRange(auto, end - auto), l => l.StartsWith("ActionParameter op=", StringComparison.Ordinal));
+        Assert.True(lines.LastIndexOf("scene Menu2_") > end, log);
+
+        if (lines.Contains("player: taps Yes on BanAlertView"))
+        {
+            // lost: the revive offer turned down, giving up confirmed; nothing gained or paid
+            Assert.True(lines.IndexOf("player: taps No on BanFailedView") > end, log);
+            Assert.Equal(int.Parse(login.Groups[2].Value), player.Coin);
+            Assert.Equal(int.Parse(login.Groups[3].Value), player.Stone);
+        }
+        else
+        {
+            // won: WIN_BATTLE gave the floor's coins and experience
+            Assert.True(player.Coin > int.Parse(login.Groups[2].Value), log);
+            Assert.True(player.Exp > 0, log);
+        }
+    }
+
+    /// <summary>
+    /// Runs Launch with --battle until it is back at the main menu after the fight and, on a win,
+    /// the server has paid out (the game's errors are in its output).
+    /// </summary>
+    private List<string> RunBattle(int floor)
+    {
+        ProcessStartInfo start = new ProcessStartInfo("dotnet");
+        foreach (string a in new[] { Path.Combine(AppContext.BaseDirectory, "Launch.dll"), "--battle", floor.ToString(),
+            "--seconds", (TIMEOUT_MS / 1000).ToString(), "--server", server.Url, "--data", dataFolder })
+        {
+            start.ArgumentList.Add(a);
+        }
+        start.RedirectStandardOutput = true;
+        start.RedirectStandardError = true;
+        start.UseShellExecute = false;
+
+        List<string> lines = new List<string>();
+        bool done = false;
+        using (Process launch = Process.Start(start))
+        {
+            launch.OutputDataReceived += (s, e) => { if (e.Data != null) { lock (lines) { lines.Add(e.Data); } } };
+            launch.ErrorDataReceived += (s, e) => { };
+            launch.BeginOutputReadLine();
+            launch.BeginErrorReadLine();
+            Stopwatch clock = Stopwatch.StartNew();
+            int coin = -1;
+            GameServer.Player player = null;
+            while (!done && !launch.HasExited && clock.ElapsedMilliseconds < TIMEOUT_MS)
+            {
+                System.Threading.Thread.Sleep(200);
+                lock (lines)
+                {
+                    if (player == null)
+                    {
+                        Match login = Regex.Match(string.Join("\n", lines), "logged in as (\\d+) [^\\n]*\\nafter login: level \\d+, coin (\\d+)");
+                        if (login.Success)
+                        {
+                            player = server.State.ById(int.Parse(login.Groups[1].Value));
+                            coin = int.Parse(login.Groups[2].Value);
+                        }
+                    }
+                    int game = lines.IndexOf("scene Game");
+                    bool back = game >= 0 && lines.LastIndexOf("scene Menu2_") > game;
+                    done = back && (lines.Contains("player: taps Yes on BanAlertView") || (player != null && player.Coin != coin));
+                }
+            }
+            if (!launch.HasExited)
+            {
+                launch.Kill(true);
+            }
+            launch.WaitForExit();
+        }
+        lock (lines)
+        {
+            Assert.True(done, "no result back at the main menu after the fight:\n" + string.Join("\n", lines));
+            return new List<string>(lines);
+        }
+    }
+
+    public void Dispose()
+    {
+        server.Stop();
+        if (Directory.Exists(dataFolder))
+        {
+            Directory.Delete(dataFolder, true);
         }
     }
 }

@@ -11,13 +11,15 @@ using Xunit;
 /// tables (TALVENOPart6Controller) through the game's own senders and EventCenter against the
 /// stand-in server; and the rules the server keeps for them.
 /// </summary>
-public class EventJobsTests : IClassFixture<NetworkFixture>
+public class EventJobsTests : IDisposable
 {
-    private readonly NetworkFixture fixture;
+    // a server, game and player of its own for each test: the tests change the one player's
+    // coins, items, ranks and rewards, so none may start from what a sibling left
+    private readonly NetworkFixture fixture = new NetworkFixture();
 
-    public EventJobsTests(NetworkFixture fixture)
+    public void Dispose()
     {
-        this.fixture = fixture;
+        fixture.Dispose();
     }
 
     private static PlayerController Pc

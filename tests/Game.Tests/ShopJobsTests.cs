@@ -9,14 +9,15 @@ using Xunit;
 /// shop views' requests, DragonSoulManager, PVPDataManager) and EventCenter's handling of the
 /// replies, against the stand-in server: one test per job, then the rules and refusals.
 /// </summary>
-public class ShopJobsTests : IClassFixture<NetworkFixture>
+public class ShopJobsTests : IDisposable
 {
-    private readonly NetworkFixture fixture;
+    // a server, game and player of its own for each test: the tests change the one player's
+    // coins, items, ranks and rewards, so none may start from what a sibling left
+    private readonly NetworkFixture fixture = new NetworkFixture();
     private readonly TALVENONetController net;
 
-    public ShopJobsTests(NetworkFixture fixture)
+    public ShopJobsTests()
     {
-        this.fixture = fixture;
         if (TALVENONetController.netCtrlInstance == null)
         {
             new GameObject("TALVENONetController").AddComponent<TALVENONetController>();
@@ -27,6 +28,11 @@ public class ShopJobsTests : IClassFixture<NetworkFixture>
         // room in the pet box for everything these tests buy
         Me.PetBox = 500;
         Pc.ur_petBox = 500;
+    }
+
+    public void Dispose()
+    {
+        fixture.Dispose();
     }
 
     private static PlayerController Pc

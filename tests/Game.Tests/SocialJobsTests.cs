@@ -12,16 +12,22 @@ using Xunit;
 /// RecruitDataManager, RankDataManager, KakaoReceiver, KakaoFriendsManager, PVPDataManager,
 /// PVPSystem) and EventCenter, against the stand-in server holding other players to act on.
 /// </summary>
-public class SocialJobsTests : IClassFixture<NetworkFixture>
+public class SocialJobsTests : IDisposable
 {
-    private readonly NetworkFixture fixture;
+    // a server, game and player of its own for each test: the tests change the one player's
+    // coins, items, ranks and rewards, so none may start from what a sibling left
+    private readonly NetworkFixture fixture = new NetworkFixture();
     private static TALVENONetController net;
     private static EventCenter netCenter;
 
-    public SocialJobsTests(NetworkFixture fixture)
+    public SocialJobsTests()
     {
-        this.fixture = fixture;
         PVPDataManager.Init();
+    }
+
+    public void Dispose()
+    {
+        fixture.Dispose();
     }
 
     private static int Me
