@@ -300,6 +300,8 @@ public class TALVENOPart1Controller : TALVENOPartBaseController {
                 }
                 else 
                 {
+                    // The fight was lost or given up: the server closes it (DEATH).
+                    onApplicationLaunched.networkEngine.httpEngine.sendHttpRequest(RequestFactory.instanceHttpRequest(RequestType.DEATH, new CommonParam(onApplicationLaunched.playerController.ur_id)));
                     csMainView.transform.localPosition = v3_InLocalPos;
                     csMainView.didShowView();
                     
