@@ -72,7 +72,7 @@ namespace Launch
         /// button hands it on (the game's sources hold no other step from Input to Connecting
         /// while the auto battle is in use).
         /// </summary>
-        private static void Auto()
+        internal static void Auto()
         {
             Manager manager = Manager.St_Self;
             if (manager == null || GamingUI.St_Self == null || manager.GetState() != Manager.State.Input)
@@ -108,7 +108,7 @@ namespace Launch
         /// The result screens: "Yes" on the tips of a win (back to the menu) or a loss, and on a
         /// loss "No" on the revive offer, then "Yes" on the alert that asks to give up.
         /// </summary>
-        private static void Results()
+        internal static void Results()
         {
             Tap("Yes", Shown<BanTipsView>(BanWinController._Instance));
             Tap("Yes", Shown<BanTipsView>(BanFailedController._Instance));
@@ -144,7 +144,7 @@ namespace Launch
         /// <summary>
         /// A tap's handler; as in the Unity player, an exception in it is logged and the frames go on.
         /// </summary>
-        private static void Tap(System.Action handler)
+        internal static void Tap(System.Action handler)
         {
             try
             {

@@ -23,6 +23,8 @@ namespace Launch
             StageManager stage = Root<StageManager>("StageManager");
             // the sound player (the pets' hits and deaths play their sounds on it)
             Root<Music>("Music");
+            // the arena fight's side of the board (its skills, the start screen)
+            BanPvpBattle pvp = Root<BanPvpBattle>("BanPvpBattle");
             // Unity's serializer creates the [Serializable] field and the inspector's arrays
             manager.myPetManager = new PetManager();
             manager.myPetManager.myBattleEffect.Prefab_SkillEffect = Inspector.Asset("Prefab_SkillEffect");
@@ -40,6 +42,12 @@ namespace Launch
             Inspector.FillObjects(gamingUI);
             Inspector.Fill(gamingUI);
             Inspector.Fill(stage);
+            Inspector.FillObjects(pvp);
+            Inspector.Fill(pvp);
+            pvp.text_PercentPromote = Inspector.Child(pvp.gameObject, "text_PercentPromote").AddComponent<TextMesh>();
+            pvp.text_SkillValue = Inspector.Child(pvp.gameObject, "text_SkillValue").AddComponent<TextMesh>();
+            Carries<BanPvpBegin>(pvp.prefab_BanPvpBegin);
+            Carries<RalsalixRoundEffect>(pvp.prefab_RoundEffect);
             // the prefabs the scene file points at and the components they carry: the gems are
             // sprites, the floating texts labels
             for (int i = 0; i < manager.prefab_Cubes.Length; i++)

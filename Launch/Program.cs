@@ -10,7 +10,7 @@ namespace Launch
     /// resources and a data folder and the game at its server, creates the root objects of each scene
     /// as the scene files would (Scenes), runs frames, and plays the player's taps where the game waits
     /// for one (Player). What the game does is printed as it happens (Watch).
-    /// Usage: Launch [--frames N] [--seconds S] [--server URL] [--data DIR] [--fps F] [--name NAME] [--battle FLOOR]
+    /// Usage: Launch [--frames N] [--seconds S] [--server URL] [--data DIR] [--fps F] [--name NAME] [--battle FLOOR] [--pvp]
     /// (--data: the device's storage, kept between runs, by default a new one each run; --name: the
     /// name typed on the register screen)
     /// </summary>
@@ -25,7 +25,7 @@ namespace Launch
             // the device's storage; by default a new one for each run (a new device), as the server
             // stand-in keeps its players in memory only
             string data = null;
-            for (int i = 0; i + 1 < args.Length; i += 2)
+            for (int i = 0; i < args.Length; i += 2)
             {
                 switch (args[i])
                 {
@@ -36,6 +36,7 @@ namespace Launch
                     case "--fps": fps = float.Parse(args[i + 1], System.Globalization.CultureInfo.InvariantCulture); break;
                     case "--name": Player.Name = args[i + 1]; break;
                     case "--battle": Battle.Floor = int.Parse(args[i + 1]); break;
+                    case "--pvp": Pvp.Wanted = true; i--; break;
                     default: Console.Error.WriteLine("unknown option " + args[i]); return 2;
                 }
             }
@@ -76,6 +77,7 @@ namespace Launch
                 Watch.Frame();
                 Player.Frame();
                 Battle.Frame();
+                Pvp.Frame();
                 System.Threading.Thread.Sleep((int)(dt * 1000));
             }
             // the player is closed (only InstanceOnce listens)

@@ -164,6 +164,13 @@ namespace GameServer
         }
 
         /// <summary>
+        /// The level a new player begins at (Program's --start-level), and the teams it begins with
+        /// (--start-teams: more than the starter teams opens the extended ones, as EXTEND_TEAM_COUNT does).
+        /// </summary>
+        public int StartLevel = 1;
+        public int StartTeams = STARTER_TEAM_COUNT;
+
+        /// <summary>
         /// A new player for a device (and platform account): starter pets (the chosen first pet and
         /// the next pets of the table) and two teams led by the first pet.
         /// </summary>
@@ -197,6 +204,7 @@ namespace GameServer
             player.Stone = START_STONE;
             player.PetBox = START_PET_BOX;
             player.Created = call.Now;
+            player.Level = StartLevel;
             player.Power = MaxPower(player.Level);
             player.PowerTime = call.Now;
             foreach (int number in StarterPets(Tables.Int(call.Param, "pet_num")))
@@ -213,6 +221,10 @@ namespace GameServer
                     team.Members[i] = player.Pets[i].Id;
                 }
                 player.Teams.Add(team);
+            }
+            if (StartTeams > STARTER_TEAM_COUNT)
+            {
+                ExtendTeams(player);
             }
             State.Players.Add(player.Id, player);
             UsrIdDto id = new UsrIdDto();

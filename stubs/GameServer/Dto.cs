@@ -179,6 +179,25 @@ namespace GameServer
         public int speed;
         public int[] add;
         public SkillDto skill;
+        // the skills as PetDataController.convertToPet reads them (the PVP opponent's pets)
+        public PetSkillDto easySkill;
+    }
+
+    /// <summary>The client's PetSkill: leader skill, passive skill, slots and own skills.</summary>
+    public class PetSkillDto
+    {
+        public int cap;
+        public PassiveSkillDto com;
+        public int n;
+        public NegSkillDto[] own;
+    }
+
+    /// <summary>The client's PassiveSkillInfo.</summary>
+    public class PassiveSkillDto
+    {
+        public int id;
+        public int level;
+        public int exp;
     }
 
     public class FriendDto

@@ -10,10 +10,11 @@ namespace GameServer
         public const int DEFAULT_PORT = 8800;
 
         /// <summary>
-        /// GameServer [--port N] [--data DIR] [--players N] [--min-version N]. DIR is the game's AssetText
+        /// GameServer [--port N] [--data DIR] [--players N] [--min-version N] [--start-level N] [--start-teams N]. DIR is the game's AssetText
         /// folder; by default the one of this repository, found from the working folder upwards. N other players
         /// register first (through the registration request), so a newcomer finds helpers and PVP
-        /// opponents. A client older than --min-version is told to update (Server.MinVersion).
+        /// opponents. A client older than --min-version is told to update (Server.MinVersion). Players who
+        /// register later begin at --start-level with --start-teams teams (4: the extended ones open).
         /// </summary>
         public static int Main(string[] args)
         {
@@ -21,6 +22,8 @@ namespace GameServer
             string data = null;
             int players = 0;
             int minVersion = 0;
+            int startLevel = 1;
+            int startTeams = 0;
             for (int i = 0; i + 1 < args.Length; i += 2)
             {
                 if (args[i] == "--port")
@@ -39,9 +42,17 @@ namespace GameServer
                 {
                     minVersion = int.Parse(args[i + 1]);
                 }
+                else if (args[i] == "--start-level")
+                {
+                    startLevel = int.Parse(args[i + 1]);
+                }
+                else if (args[i] == "--start-teams")
+                {
+                    startTeams = int.Parse(args[i + 1]);
+                }
                 else
                 {
-                    Console.Error.WriteLine("usage: GameServer [--port N] [--data DIR] [--players N] [--min-version N]");
+                    Console.Error.WriteLine("usage: GameServer [--port N] [--data DIR] [--players N] [--min-version N] [--start-level N] [--start-teams N]");
                     return 2;
                 }
             }
@@ -56,6 +67,8 @@ namespace GameServer
                 server.Handle("{\"type\":" + Server.REGISTER_NEW_ACCOUNT + ",\"uid\":-1,\"param\":{\"mac\":\"player-" + i
                     + "\",\"ur_name\":\"Player " + i + "\",\"ur_sex\":" + (i % 2) + ",\"ur_icon\":" + i + ",\"pet_num\":0}}");
             }
+            server.StartLevel = startLevel;
+            server.StartTeams = Math.Max(startTeams, server.StartTeams);
             server.Start();
             Console.WriteLine("game server stand-in on " + server.Url + " (tables: " + data + ")");
             ManualResetEvent stop = new ManualResetEvent(false);
