@@ -44,9 +44,20 @@ namespace Launch
 
         /// <summary>
         /// Every empty GameObject, Transform or component field the inspector shows (public or
-        /// [SerializeField]) and every empty array or List of them gets child objects.
+        /// [SerializeField]) and every empty array or List of them gets child objects; a component
+        /// made so gets its own fields filled in turn (a button its title), down to DEPTH levels.
         /// </summary>
         public static void Fill(Component target)
+        {
+            Fill(target, DEPTH);
+        }
+
+        /// <summary>
+        /// Levels of components below a filled one whose fields are filled too.
+        /// </summary>
+        public const int DEPTH = 2;
+
+        private static void Fill(Component target, int depth)
         {
             foreach (FieldInfo f in InspectorFields(target))
             {
@@ -61,7 +72,7 @@ namespace Launch
                     list = Array.CreateInstance(t.GetElementType(), LIST_LENGTH);
                     for (int i = 0; i < list.Length; i++)
                     {
-                        list.SetValue(Make(target, f.Name + i, t.GetElementType()), i);
+                        list.SetValue(Make(target, f.Name + i, t.GetElementType(), depth), i);
                     }
                     f.SetValue(target, list);
                 }
@@ -75,13 +86,13 @@ namespace Launch
                     list = (System.Collections.IList)Activator.CreateInstance(t);
                     for (int i = 0; i < LIST_LENGTH; i++)
                     {
-                        list.Add(Make(target, f.Name + i, t.GetGenericArguments()[0]));
+                        list.Add(Make(target, f.Name + i, t.GetGenericArguments()[0], depth));
                     }
                     f.SetValue(target, list);
                 }
                 else if (IsNull(f.GetValue(target)))
                 {
-                    f.SetValue(target, Make(target, f.Name, t));
+                    f.SetValue(target, Make(target, f.Name, t, depth));
                 }
             }
         }
@@ -120,7 +131,7 @@ namespace Launch
             return value == null || (!ReferenceEquals(o, null) && o == null);
         }
 
-        private static object Make(Component owner, string name, Type type)
+        private static object Make(Component owner, string name, Type type, int depth)
         {
             GameObject go = Child(owner.gameObject, name);
             if (type == typeof(GameObject))
@@ -131,7 +142,12 @@ namespace Launch
             {
                 return go.transform;
             }
-            return go.AddComponent(type);
+            Component made = go.AddComponent(type);
+            if (depth > 0)
+            {
+                Fill(made, depth - 1);
+            }
+            return made;
         }
 
         private static System.Collections.Generic.IEnumerable<FieldInfo> InspectorFields(Component target)

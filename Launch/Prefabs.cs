@@ -15,6 +15,9 @@ namespace Launch
         /// </summary>
         public static void Register()
         {
+            // one rule for the prefabs named after the class they carry
+            EngineHost.PlaceholderMade -= NamedAfterItsClass;
+            EngineHost.PlaceholderMade += NamedAfterItsClass;
             // the login screen (Menu.initUIText)
             Carries<LoginUI>(ABConstant.ALLEN_PATH_PRE + "/Login_UI");
             // the standard dialog (ShowNetworkError: the login screen's error and version alerts): its
@@ -22,7 +25,7 @@ namespace Launch
             TALVENOAlertView alert = Carries<TALVENOAlertView>(TALVENO.YELocalObject("TALVENOBaseAlertView"));
             foreach (MDSQYButton button in alert.GetComponentsInChildren<MDSQYButton>())
             {
-                if (button.title == null)
+                if (button.go_Receive == null)
                 {
                     button.go_Receive = alert.gameObject;
                     button.str_Send = button.name == "btn_ok" ? "OnBtnOk" : "OnBtnCancel";
@@ -98,6 +101,75 @@ namespace Launch
                 StagePrefabInfo stage = Carries<StagePrefabInfo>(PrefabLoader.getPrefab("Pack/SceneObj/SceneObj" + i, LoadType.OTHER_RES));
                 Carries<StageRepeatObject>(stage.prefab_Normal);
                 Carries<StageRepeatObject>(stage.prefab_Boss);
+            }
+            Home();
+            Dungeons();
+            Pets();
+            Shops();
+            Social();
+            Tasks();
+            Account();
+        }
+
+        /// <summary>
+        /// The prefabs of the main menu's home screen (Part 1) and its team on show.
+        /// </summary>
+        private static void Home()
+        {
+        }
+
+        /// <summary>
+        /// The prefabs of dungeons, helpers, the fight confirmation and the gem battle's screens.
+        /// </summary>
+        private static void Dungeons()
+        {
+        }
+
+        /// <summary>
+        /// The prefabs of the pet screens (Part 2).
+        /// </summary>
+        private static void Pets()
+        {
+        }
+
+        /// <summary>
+        /// The prefabs of the shops, purchases and lottery (Part 3, Part 4).
+        /// </summary>
+        private static void Shops()
+        {
+        }
+
+        /// <summary>
+        /// The prefabs of friends, mail, ranking and PVP (Part 5).
+        /// </summary>
+        private static void Social()
+        {
+        }
+
+        /// <summary>
+        /// The prefabs of tasks, rewards and events.
+        /// </summary>
+        private static void Tasks()
+        {
+        }
+
+        /// <summary>
+        /// The prefabs of account, options and the rest (Part 6).
+        /// </summary>
+        private static void Account()
+        {
+        }
+
+        /// <summary>
+        /// A prefab named after a game component class carries that component, with the objects its
+        /// inspector sets.
+        /// </summary>
+        private static void NamedAfterItsClass(GameObject placeholder)
+        {
+            System.Type type = typeof(InstanceOnce).Assembly.GetType(placeholder.name);
+            if (type != null && typeof(MonoBehaviour).IsAssignableFrom(type) && !type.IsAbstract)
+            {
+                Inspector.Fill(placeholder.AddComponent(type));
             }
         }
 

@@ -10,9 +10,9 @@ namespace Launch
     /// resources and a data folder and the game at its server, creates the root objects of each scene
     /// as the scene files would (Scenes), runs frames, and plays the player's taps where the game waits
     /// for one (Player). What the game does is printed as it happens (Watch).
-    /// Usage: Launch [--frames N] [--seconds S] [--server URL] [--data DIR] [--fps F] [--name NAME] [--battle FLOOR] [--pvp]
+    /// Usage: Launch [--frames N] [--seconds S] [--server URL] [--data DIR] [--fps F] [--name NAME] [--battle FLOOR] [--pvp] [--taps FILE]
     /// (--data: the device's storage, kept between runs, by default a new one each run; --name: the
-    /// name typed on the register screen)
+    /// name typed on the register screen; --taps: the player's taps, see Taps)
     /// </summary>
     public static class Program
     {
@@ -37,6 +37,7 @@ namespace Launch
                     case "--name": Player.Name = args[i + 1]; break;
                     case "--battle": Battle.Floor = int.Parse(args[i + 1]); break;
                     case "--pvp": Pvp.Wanted = true; i--; break;
+                    case "--taps": Taps.Load(File.ReadAllLines(args[i + 1])); break;
                     default: Console.Error.WriteLine("unknown option " + args[i]); return 2;
                 }
             }
@@ -72,12 +73,8 @@ namespace Launch
             int frame = 0;
             while (!quit && (frames < 0 || frame < frames) && (seconds < 0 || clock.Elapsed.TotalSeconds < seconds))
             {
-                EngineHost.Frame(dt);
+                Step(dt);
                 frame++;
-                Watch.Frame();
-                Player.Frame();
-                Battle.Frame();
-                Pvp.Frame();
                 System.Threading.Thread.Sleep((int)(dt * 1000));
             }
             // the player is closed (only InstanceOnce listens)
@@ -91,6 +88,20 @@ namespace Launch
                 Directory.Delete(data, true);
             }
             return 0;
+        }
+
+        /// <summary>
+        /// One frame of the player: the engine's, then what the host prints and the player's taps.
+        /// </summary>
+        public static void Step(float dt)
+        {
+            EngineHost.Frame(dt);
+            Watch.Frame();
+            Player.Frame();
+            Battle.Frame();
+            Pvp.Frame();
+            Taps.Frame();
+            Taps.Show();
         }
 
         private static string RepositoryRoot()

@@ -24,6 +24,11 @@ public class HttpThread
     private BlockingCollection<Request> queue = new BlockingCollection<Request>();
     private Thread worker;
 
+    /// <summary>
+    /// Requests sent whose reply (or failure) has not been handed on yet.
+    /// </summary>
+    public int pending;
+
     public HttpThread()
     {
         client = new HttpClient();
@@ -62,6 +67,7 @@ public class HttpThread
 
     public void sendHttpRequest(Request request)
     {
+        Interlocked.Increment(ref pending);
         queue.Add(request);
     }
 
@@ -93,6 +99,7 @@ public class HttpThread
                 // A failing handler must not stop the requests queued behind it.
                 Debug.LogError("HttpThread: handling " + request.Type + " failed: " + e);
             }
+            Interlocked.Decrement(ref pending);
         }
     }
 

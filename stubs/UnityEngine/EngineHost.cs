@@ -20,6 +20,10 @@ namespace UnityEngine
         // Told when the game calls Application.Quit.
         public static event System.Action QuitRequested;
 
+        // Told of each blank placeholder Resources.Load hands out for a prefab, before the game gets
+        // it: the host gives it what the prefab file would hold.
+        public static event System.Action<GameObject> PlaceholderMade;
+
         // One frame: pending Start, Update, coroutines, Invoke, LateUpdate, end-of-frame coroutines,
         // the destroys that are due, then a requested scene load.
         public static void Frame(float deltaTime)
@@ -36,7 +40,20 @@ namespace UnityEngine
             Coroutine.RunDue(true);
             Object.RunPendingDestroys(false);
             inFrame = false;
+            Input.pressed = KeyCode.None;
             Application.RunPendingLoad();
+        }
+
+        // The player types on the on-screen keyboard on show and taps done; false when none is on show.
+        public static bool Type(string text)
+        {
+            return TouchScreenKeyboard.TypeOnShown(text);
+        }
+
+        // A key held down for the next frame (Escape: the phone's back key).
+        public static void PressKey(KeyCode key)
+        {
+            Input.pressed = key;
         }
 
         // Destroys every object and clears time, coroutines, invokes and the PlayerPrefs cache (for tests).
@@ -57,6 +74,14 @@ namespace UnityEngine
             if (SceneLoadRequested != null)
             {
                 SceneLoadRequested(levelName);
+            }
+        }
+
+        internal static void RaisePlaceholderMade(GameObject placeholder)
+        {
+            if (PlaceholderMade != null)
+            {
+                PlaceholderMade(placeholder);
             }
         }
 

@@ -2,9 +2,12 @@
 
 namespace UnityEngine
 {
-    // No input device here: no touches, no keys or buttons down, the mouse at the origin, no tilt.
+    // No input device here: no touches, no buttons down, the mouse at the origin, no tilt; a key only
+    // when the host presses one (down for one frame).
     public static class Input
     {
+        internal static KeyCode pressed = KeyCode.None;
+
         public static bool multiTouchEnabled { get; set; } = true;
 
         public static Vector3 mousePosition
@@ -29,12 +32,12 @@ namespace UnityEngine
 
         public static bool GetKey(KeyCode key)
         {
-            return false;
+            return key != KeyCode.None && key == pressed;
         }
 
         public static bool GetKeyDown(KeyCode key)
         {
-            return false;
+            return key != KeyCode.None && key == pressed;
         }
 
         public static bool GetMouseButton(int button)

@@ -4,6 +4,7 @@ namespace UnityEngine
 {
     public enum KeyCode
     {
+        None,
         Escape,
         Space,
         Plus,

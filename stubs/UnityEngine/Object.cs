@@ -194,5 +194,23 @@ namespace UnityEngine
             }
             return null;
         }
+
+        // Every active object of the scene that is of the type (or carries a component of it).
+        public static Object[] FindObjectsOfType(Type type)
+        {
+            List<Object> found = new List<Object>();
+            foreach (GameObject go in GameObject.SceneObjects())
+            {
+                if (go.activeInHierarchy)
+                {
+                    Object o = type == typeof(GameObject) ? go : (Object)go.GetComponent(type);
+                    if (o != null)
+                    {
+                        found.Add(o);
+                    }
+                }
+            }
+            return found.ToArray();
+        }
     }
 }

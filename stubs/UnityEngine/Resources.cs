@@ -29,6 +29,9 @@ namespace UnityEngine
             else
             {
                 asset = new GameObject(assetName, true);
+                loaded[path] = asset;
+                EngineHost.RaisePlaceholderMade((GameObject)asset);
+                return asset;
             }
             loaded[path] = asset;
             return asset;

@@ -2,9 +2,12 @@
 
 namespace UnityEngine
 {
-    // The on-screen keyboard. Nobody types here: the text stays as opened and it is never done.
+    // The on-screen keyboard: the text stays as opened until the host types on it (EngineHost.Type),
+    // which also ends it (done).
     public sealed class TouchScreenKeyboard
     {
+        private static TouchScreenKeyboard shown;
+
         public string text;
         public bool active;
         public bool done;
@@ -17,7 +20,21 @@ namespace UnityEngine
 
         public static TouchScreenKeyboard Open(string text, TouchScreenKeyboardType keyboardType)
         {
-            return new TouchScreenKeyboard(text);
+            shown = new TouchScreenKeyboard(text);
+            return shown;
+        }
+
+        internal static bool TypeOnShown(string text)
+        {
+            if (shown == null || !shown.active || shown.done)
+            {
+                return false;
+            }
+            shown.text = text;
+            shown.done = true;
+            shown.active = false;
+            shown = null;
+            return true;
         }
     }
 }

@@ -2,6 +2,7 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using System.IO;
+using System.Linq;
 using System.Reflection;
 using System.Runtime.CompilerServices;
 using UnityEngine;
@@ -109,7 +110,7 @@ public static class GameBoot
     [ModuleInitializer]
     internal static void Snapshot()
     {
-        foreach (Type type in game.GetTypes())
+        foreach (Type type in game.GetTypes().Concat(typeof(Launch.Taps).Assembly.GetTypes()))
         {
             if (type.IsGenericTypeDefinition || type.Name.Contains("<"))
             {
