@@ -123,6 +123,25 @@ namespace Launch
         /// </summary>
         private static void Dungeons()
         {
+            // the screens named after their class, as the rule above makes them, plus what their
+            // code reads besides
+            EngineHost.PlaceholderMade -= DungeonScreens;
+            EngineHost.PlaceholderMade += DungeonScreens;
+        }
+
+        /// <summary>
+        /// What a dungeon screen's code reads of its prefab besides its inspector's objects: the
+        /// scroll bar of its lists is drawn (TALVENOScrollView hides and shows it).
+        /// </summary>
+        private static void DungeonScreens(GameObject placeholder)
+        {
+            foreach (TALVENOScrollView list in placeholder.GetComponentsInChildren<TALVENOScrollView>(true))
+            {
+                if (list.processBar != null)
+                {
+                    Drawn(list.processBar.gameObject);
+                }
+            }
         }
 
         /// <summary>

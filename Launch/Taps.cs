@@ -12,7 +12,8 @@ namespace Launch
     /// TARGET, as that screen's button sends it (SendMessage); ARG is an int when it parses as one,
     /// else the child object of that name when the target has one, else text. "type TEXT" types TEXT
     /// on the keyboard on show (a text field on show is tapped to open it); "key NAME" presses a key
-    /// for one frame (Escape is the phone's back key). Empty lines and lines starting with # are skipped.
+    /// for one frame (Escape is the phone's back key); "row TARGET N" taps row N of the list on show
+    /// under TARGET (a press and release on it), "hold TARGET N" holds the finger on it. Empty lines and lines starting with # are skipped.
     /// A tap is played once its target is on show and the replies to the previous tap are in; after it
     /// the host prints what a player would see change: the screens on show, an alert's text, the
     /// player bar.
@@ -72,6 +73,7 @@ namespace Launch
             waited = 0;
             quiet = 0;
             screens = alert = bar = "";
+            held = null;
         }
 
         public static void Frame()
@@ -93,6 +95,10 @@ namespace Launch
             {
                 case "type":
                     played = Type(line.Length > 5 ? line.Substring(5) : "");
+                    break;
+                case "row":
+                case "hold":
+                    played = words.Length == 3 && Row(words[1], words[2], words[0] == "hold");
                     break;
                 case "key":
                     played = true;
@@ -162,6 +168,61 @@ namespace Launch
                 value = Find(c.transform, arg).gameObject;
             }
             Battle.Tap(() => c.gameObject.SendMessage(method, value, SendMessageOptions.RequireReceiver));
+            return true;
+        }
+
+        /// <summary>
+        /// A hold under way: the list pressed and when.
+        /// </summary>
+        private static TALVENOScrollView held;
+        private static float heldSince;
+
+        /// <summary>
+        /// A press on row N of the first active list under TARGET, where that row is drawn, and
+        /// its release at once (a tap) or after the hold time (a hold).
+        /// </summary>
+        private static bool Row(string target, string row, bool hold)
+        {
+            if (held != null)
+            {
+                held.OnRedMouseMove(Input.mousePosition);
+                if (Time.time - heldSince < TALVENOScrollView.F_HoldDownTime + 0.05f)
+                {
+                    return false;
+                }
+                Battle.Tap(() => held.OnRedMouseUp(Input.mousePosition));
+                held = null;
+                return true;
+            }
+            System.Type type = typeof(InstanceOnce).Assembly.GetType(target);
+            Component c = type != null ? UnityEngine.Object.FindObjectOfType(type) as Component : null;
+            TALVENOScrollView list = null;
+            if (c != null)
+            {
+                foreach (TALVENOScrollView l in c.GetComponentsInChildren<TALVENOScrollView>())
+                {
+                    list = list ?? l;
+                }
+            }
+            if (list == null || !SQYUIController.CanTouch)
+            {
+                return false;
+            }
+            int index = int.Parse(row, CultureInfo.InvariantCulture);
+            int across = index % list.I_Lie;
+            int down = index / list.I_Lie;
+            float offset = (float)typeof(TALVENOScrollView).GetField("f_Offset", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(list);
+            Vector3 point = new Vector3(list.f_EndSpace + list.f_TileWidth / 2f + across * (list.f_TileWidth + list.f_LieSpace),
+                -list.f_EndSpace - list.f_TileHeight / 2f - down * (list.f_TileHeight + list.f_HangSpace) + offset, 0f);
+            EngineHost.PointAt(Camera.mainCamera.WorldToScreenPoint(point));
+            Battle.Tap(() => list.OnRedMouseDown(Input.mousePosition));
+            if (hold)
+            {
+                held = list;
+                heldSince = Time.time;
+                return false;
+            }
+            Battle.Tap(() => list.OnRedMouseUp(Input.mousePosition));
             return true;
         }
 

@@ -56,6 +56,12 @@ namespace UnityEngine
             Input.pressed = key;
         }
 
+        // The finger (the mouse) at a screen point, as a press on a list reads it.
+        public static void PointAt(Vector3 screenPoint)
+        {
+            Input.mouse = screenPoint;
+        }
+
         // Destroys every object and clears time, coroutines, invokes and the PlayerPrefs cache (for tests).
         public static void Reset()
         {
@@ -67,6 +73,7 @@ namespace UnityEngine
             Application.Clear();
             PlayerPrefs.ClearCache();
             Time.Clear();
+            Input.mouse = Vector3.zero;
         }
 
         internal static void RaiseSceneLoad(string levelName)
