@@ -130,11 +130,25 @@ namespace Launch
         }
 
         /// <summary>
-        /// What a dungeon screen's code reads of its prefab besides its inspector's objects: the
-        /// scroll bar of its lists is drawn (TALVENOScrollView hides and shows it).
+        /// What a dungeon screen's code reads of its prefab besides its inspector's objects: its
+        /// texts and pictures are drawn (the code shows and hides their renderers), as is the
+        /// scroll bar of its lists.
         /// </summary>
         private static void DungeonScreens(GameObject placeholder)
         {
+            foreach (Component c in placeholder.GetComponentsInChildren<Component>(true))
+            {
+                // (the fight confirmation's red pulse on a team that lacks a colour)
+                if (c is EzSpriteText || c is EzPackedSprite || c is SysFontText || c is TextMesh || c is SXImage
+                    || c is SXSprite || c is TALVENOSprite || c.name == "go_RedAlert")
+                {
+                    Drawn(c.gameObject);
+                    if (c.renderer.sharedMaterial == null)
+                    {
+                        c.renderer.sharedMaterial = new Material(Shader.Find("Diffuse"));
+                    }
+                }
+            }
             foreach (TALVENOScrollView list in placeholder.GetComponentsInChildren<TALVENOScrollView>(true))
             {
                 if (list.processBar != null)

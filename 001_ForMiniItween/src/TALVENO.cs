@@ -46,28 +46,26 @@ public static class TALVENO
         {
             return StringsController.GetString(id).Replace("#", System.Convert.ToString(values == null ? null : values[0]));
         }
-        object[] args = new object[values.Length + 1];
-        args[0] = id;
-        System.Array.Copy(values, 0, args, 1, values.Length);
-        return YEString(args);
-    }
-
-    /// <summary>
-    /// The first argument (a string id) with each "#" in turn replaced by the next arguments.
-    /// </summary>
-    public static string YEString(params object[] args)
-    {
-        string text = toText(args[0]);
-        for (int i = 1; i < args.Length; i++)
+        string text = StringsController.GetString(id);
+        for (int i = 0; i < values.Length; i++)
         {
             int at = text.IndexOf('#');
             if (at < 0)
             {
                 break;
             }
-            text = text.Substring(0, at) + System.Convert.ToString(args[i]) + text.Substring(at + 1);
+            text = text.Substring(0, at) + System.Convert.ToString(values[i]) + text.Substring(at + 1);
         }
         return text;
+    }
+
+    /// <summary>
+    /// The arguments joined into one text: ids from the strings table, strings as they are
+    /// (YEString(1241, ":", name) gives "Your Skill:" and the name).
+    /// </summary>
+    public static string YEString(params object[] args)
+    {
+        return string.Concat(YEStrings(args));
     }
 
     /// <summary>
