@@ -1,68 +1,75 @@
 using System;
-using System.Reflection;
+using System.Collections.Generic;
 using UnityEngine;
 
 namespace Launch
 {
     /// <summary>
-    /// With --battle FLOOR, the player's taps into that floor's fight once the main menu is up and the
-    /// helpers have arrived: the floor (as the mission view opens it), the first helper and the first
-    /// team, then OK on the fight confirmation (TALVENOPart1Controller.FightConfirmOK, which sends
-    /// GET_BATTLE_INFO and loads "Game" on the reply). In the fight there is no touch: the game's own
-    /// auto battle makes the moves; back in "Menu2_" the menu reports the result (WIN_BATTLE).
+    /// The gem battle's part of the player. With --battle FLOOR, the taps into that floor's fight
+    /// (as Launch/taps/dungeons.txt taps them) once the main menu is up: the dungeon list, the
+    /// floor's city and the floor (twice: a new player's first tap asks for the helpers), the first
+    /// helper, then OK on the fight confirmation (its own OnBtnOK: its load and colour checks, then
+    /// FightConfirmOK, which sends GET_BATTLE_INFO and loads "Game" on the reply). In a PVE fight
+    /// there is no touch: the auto button is taken and the game's own auto battle makes the moves;
+    /// the result screens are tapped through; back in "Menu2_" the menu reports the result
+    /// (WIN_BATTLE).
     /// </summary>
     public static class Battle
     {
         /// <summary>
-        /// The floor to fight on (-1: none, or already entered).
+        /// The floor to fight on (-1: none, or its taps already given).
         /// </summary>
         public static int Floor = -1;
 
-        /// <summary>
-        /// A fight was entered through the taps above (the player takes the auto button in it).
-        /// </summary>
-        private static bool fighting;
-
         public static void Frame()
         {
-            if (fighting && EmptyLoad.str_LoadedLevelName == "Game")
+            if (EmptyLoad.str_LoadedLevelName == "Game" && BanBattle.g_B_UseBall)
             {
                 Auto();
                 Results();
                 return;
             }
-            TALVENOPart1Controller part1 = TALVENOPart1Controller.part1Instance;
-            if (Floor < 0 || part1 == null || EmptyLoad.str_LoadedLevelName != "Menu2_"
-                || !onApplicationLaunched.playerController.assistantCtrl.getAssistantList(out var helpers))
+            if (Floor < 0 || EmptyLoad.str_LoadedLevelName != "Menu2_" || !onApplicationLaunched.hasLoggedIn)
             {
                 return;
             }
             int floor = Floor;
             Floor = -1;
-            DungeonsUI dungeonsUI = null;
-            Dungeons dungeons = null;
-            SubDungeons subDungeons = null;
-            if (onApplicationLaunched.dungeonsController.isAvaliable(floor, ref dungeonsUI, ref dungeons, ref subDungeons) != 1)
+            List<string> taps = Taps(floor);
+            if (taps == null)
             {
                 Console.WriteLine("player: floor " + floor + " is not open");
                 return;
             }
-            Console.WriteLine("player: fights on floor " + floor + " (" + subDungeons.floorname + ") with helper " + helpers[0].name);
-            Tap(() => part1.MissonViewToSelectHelperView(dungeonsUI, dungeons, subDungeons));
-            // what the tap on the helper and OK on the confirmation set
-            TALVENODataManager dm = TALVENODataManager.getInstance();
-            dm.mHelperPet = onApplicationLaunched.petController.getPetObject(helpers[0].assisPet);
-            dm.curFriendHelper = helpers[0];
-            dm.mSubDungonesID = floor;
-            dm.mSubDungones = subDungeons;
-            dm.mPetTeamIndex = 1;
-            FieldInfo confirmation = typeof(TALVENOPart1Controller).GetField("cs_fightConfirm", BindingFlags.NonPublic | BindingFlags.Instance);
-            if (confirmation.GetValue(part1) == null)
+            Launch.Taps.Load(taps);
+        }
+
+        /// <summary>
+        /// The taps from the main menu into the fight on a floor of the normal dungeons, null when
+        /// the floor is not open.
+        /// </summary>
+        public static List<string> Taps(int floor)
+        {
+            DungeonsController dungeons = onApplicationLaunched.dungeonsController;
+            List<DungeonsUI> cities = dungeons.getCommDungoneList();
+            for (int city = 0; city < cities.Count; city++)
             {
-                confirmation.SetValue(part1, new GameObject("TALVENOFightConfirmation").AddComponent<TALVENOFightConfirmation>());
+                List<SubDungeons> floors = dungeons.getCommSubDungoneList(cities[city].dungeons.cityid);
+                int row = floors.FindIndex(f => f.floorid == floor);
+                if (row >= 0)
+                {
+                    return new List<string>
+                    {
+                        "TALVENOPart1Controller OnBtnMainView 4",
+                        "row TALVENODungeonsListView " + city,
+                        "row TALVENOSubDungeonsListView " + row,
+                        "row TALVENOSubDungeonsListView " + row,
+                        "row TALVENOHelperListView 0",
+                        "TALVENOFightConfirmation OnBtnOK",
+                    };
+                }
             }
-            Tap(part1.FightConfirmOK);
-            fighting = true;
+            return null;
         }
 
         /// <summary>
@@ -72,6 +79,8 @@ namespace Launch
         /// button hands it on (the game's sources hold no other step from Input to Connecting
         /// while the auto battle is in use).
         /// </summary>
+        private static bool noAuto;
+
         internal static void Auto()
         {
             Manager manager = Manager.St_Self;
@@ -90,9 +99,12 @@ namespace Launch
             }
             if (!GamingUI.St_Self.IsAutoBattleEnable())
             {
-                Console.WriteLine("player: no auto battle offered (level " + onApplicationLaunched.playerController.ur_level
-                    + ", " + onApplicationLaunched.playerController.autoBattleCount + " auto battles)");
-                fighting = false;
+                if (!noAuto)
+                {
+                    noAuto = true;
+                    Console.WriteLine("player: no auto battle offered (level " + onApplicationLaunched.playerController.ur_level
+                        + ", " + onApplicationLaunched.playerController.autoBattleCount + " auto battles)");
+                }
                 return;
             }
             Console.WriteLine("player: taps AUTO");
