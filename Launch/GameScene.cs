@@ -81,6 +81,28 @@ namespace Launch
             // a number's hop up and back down (Number.Effect)
             manager.numberMoveCurve.curve = new AnimationCurve(new Keyframe(0f, 0f), new Keyframe(1f, 1f));
             manager.numberMoveDownCurve.curve = new AnimationCurve(new Keyframe(0f, 0f), new Keyframe(1f, 1f));
+            // the auto button's sprite is cut from an atlas (BanSpriteForNGUI.UpdateScaleSize)
+            Cut(gamingUI.autoButtonSprite.uISprite);
+            // the combo banner (Manager.TotalComboEffect): its label, its sprite and its star,
+            // shown on the battle's panel over the gems
+            BanComboInspire combo = Root<BanComboInspire>("BanComboInspire");
+            Inspector.FillObjects(combo);
+            combo.mainPanel = manager.go_MainPanel;
+            Carries<UILabel>(combo.prefab_label);
+            Cut(Carries<UISprite>(combo.prefab_sprite));
+            Carries<BanSpriteForNGUI>(combo.prefab_sprite);
+        }
+
+        /// <summary>
+        /// A sprite of an atlas (its texture and the sprite of its name).
+        /// </summary>
+        private static void Cut(UISprite sprite)
+        {
+            if (sprite.atlas == null)
+            {
+                sprite.atlas = Inspector.Child(sprite.gameObject, "atlas").AddComponent<UIAtlas>();
+                sprite.atlas.texture = new Texture();
+            }
         }
 
         /// <summary>

@@ -116,6 +116,17 @@ namespace Launch
         /// </summary>
         private static void Home()
         {
+            // the team on show (ShowFamily.NewTeam, UserIDShow): its camera, under the camera arm,
+            // and the player's name as text meshes
+            ShowFamily family = Carries<ShowFamilyController>(PrefabLoader.getCommonPrefab("Pack/RalsalixResources/Family02", LoadType.GAMEOBJECT)).showFamily;
+            if (family.MyCamear == null)
+            {
+                family.MyCamear = Inspector.Child(family.Camear_R, "MyCamear").AddComponent<Camera>();
+            }
+            foreach (GameObject id in family.USERIDOBJ)
+            {
+                Text(id);
+            }
         }
 
         /// <summary>
