@@ -116,7 +116,7 @@ namespace Launch
         /// </summary>
         private static void Home()
         {
-            // the team on show (ShowFamily.NewTeam, UserIDShow): its camera, under the camera arm,
+            // the team on show (ShowFamily.NewTeam, UserIDShow): the camera under its camera arm,
             // and the player's name as text meshes
             ShowFamily family = Carries<ShowFamilyController>(PrefabLoader.getCommonPrefab("Pack/RalsalixResources/Family02", LoadType.GAMEOBJECT)).showFamily;
             if (family.MyCamear == null)
@@ -127,6 +127,8 @@ namespace Launch
             {
                 Text(id);
             }
+            // the team's own camera, whose viewport the field of view allows for
+            Carries<Camera>(family.gameObject);
         }
 
         /// <summary>

@@ -520,14 +520,16 @@ namespace GameServer
         }
 
         /// <summary>
-        /// The special dungeons open now: the rows of the dungeous table whose type is 2 (special).
+        /// The special dungeons open now: the rows of the dungeous table of a special type, as the
+        /// client reads it (DungeonsController: any type but 0 common, 2 heavens and 3 hero).
         /// </summary>
         private int[] SpecialDungeons()
         {
             List<int> open = new List<int>();
             foreach (JsonObject row in Tables.Dungeons)
             {
-                if (Tables.Int(row, "type") == 2)
+                int type = Tables.Int(row, "type");
+                if (type != 0 && type != 2 && type != 3)
                 {
                     open.Add(Tables.Int(row, "cityid"));
                 }

@@ -42,4 +42,36 @@ public class DungeonTapsTests
             Assert.Equal(session.Me.Power, onApplicationLaunched.playerController.ur_power);
         }
     }
+
+    /// <summary>
+    /// The floor rows on show: each floor's name with its cost and waves.
+    /// </summary>
+    private static List<string> Floors()
+    {
+        List<string> rows = new List<string>();
+        TALVENOSubDungeonsListView list = UnityEngine.Object.FindObjectOfType(typeof(TALVENOSubDungeonsListView)) as TALVENOSubDungeonsListView;
+        foreach (SQYUIAdventure cell in list.GetComponentsInChildren<SQYUIAdventure>())
+        {
+            rows.Add(cell.Title + ", " + cell.Activity + ", " + cell.OverTime);
+        }
+        return rows;
+    }
+
+    [Fact]
+    public void TheTimedHeavensAndHeroListsShowTheirFloors()
+    {
+        using (TapSession session = new TapSession())
+        {
+            // the timed (special) dungeons, as SPECIAL_DUNGONES named them at login
+            session.Play("TALVENOPart1Controller OnBtnMainView 6", "row TALVENODungeonsTimeListView 0");
+            Assert.Equal(new[] { "Temple Steps, Cost: 5, Waves: 2" }, Floors());
+            Assert.Equal(new[] { 3 }, onApplicationLaunched.dungeonsController.getSpecDungoneList().ConvertAll(d => d.dungeons.cityid));
+            // the heavens, then the hero dungeons, from the normal list's adventure button
+            session.Play("SQYUIController OnBtnBack", "SQYUIController OnBtnBack", "TALVENOPart1Controller OnBtnMainView 4",
+                "SQYUIController OnBtnAdventure", "row TALVENOAdventureTJPView 0");
+            Assert.Equal(new[] { "First Stair, Cost: 5, Waves: 2" }, Floors());
+            session.Play("SQYUIController OnBtnBack", "SQYUIController OnBtnAdventure", "row TALVENOAdventureYXPView 0");
+            Assert.Equal(new[] { "Hall Gate, Cost: 5, Waves: 2" }, Floors());
+        }
+    }
 }
