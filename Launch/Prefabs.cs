@@ -116,6 +116,19 @@ namespace Launch
         /// </summary>
         private static void Home()
         {
+            // the team on show (ShowFamily.NewTeam, UserIDShow): the camera under its camera arm,
+            // and the player's name as text meshes
+            ShowFamily family = Carries<ShowFamilyController>(PrefabLoader.getCommonPrefab("Pack/RalsalixResources/Family02", LoadType.GAMEOBJECT)).showFamily;
+            if (family.MyCamear == null)
+            {
+                family.MyCamear = Inspector.Child(family.Camear_R, "MyCamear").AddComponent<Camera>();
+            }
+            foreach (GameObject id in family.USERIDOBJ)
+            {
+                Text(id);
+            }
+            // the team's own camera, whose viewport the field of view allows for
+            Carries<Camera>(family.gameObject);
         }
 
         /// <summary>
@@ -123,6 +136,39 @@ namespace Launch
         /// </summary>
         private static void Dungeons()
         {
+            // the screens named after their class, as the rule above makes them, plus what their
+            // code reads besides
+            EngineHost.PlaceholderMade -= DungeonScreens;
+            EngineHost.PlaceholderMade += DungeonScreens;
+        }
+
+        /// <summary>
+        /// What a dungeon screen's code reads of its prefab besides its inspector's objects: its
+        /// texts and pictures are drawn (the code shows and hides their renderers), as is the
+        /// scroll bar of its lists.
+        /// </summary>
+        private static void DungeonScreens(GameObject placeholder)
+        {
+            foreach (Component c in placeholder.GetComponentsInChildren<Component>(true))
+            {
+                // (the fight confirmation's red pulse on a team that lacks a colour)
+                if (c is EzSpriteText || c is EzPackedSprite || c is SysFontText || c is TextMesh || c is SXImage
+                    || c is SXSprite || c is TALVENOSprite || c.name == "go_RedAlert")
+                {
+                    Drawn(c.gameObject);
+                    if (c.renderer.sharedMaterial == null)
+                    {
+                        c.renderer.sharedMaterial = new Material(Shader.Find("Diffuse"));
+                    }
+                }
+            }
+            foreach (TALVENOScrollView list in placeholder.GetComponentsInChildren<TALVENOScrollView>(true))
+            {
+                if (list.processBar != null)
+                {
+                    Drawn(list.processBar.gameObject);
+                }
+            }
         }
 
         /// <summary>
