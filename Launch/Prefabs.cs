@@ -151,6 +151,18 @@ namespace Launch
         /// </summary>
         private static void Tasks()
         {
+            // the team on show of the home screen, where each popup and reward view returns
+            // (ShowFamily.UserIDShow: the id texts are text meshes)
+            ShowFamily family = Carries<ShowFamilyController>(PrefabLoader.getCommonPrefab("Pack/RalsalixResources/Family02", LoadType.GAMEOBJECT)).showFamily;
+            foreach (GameObject id in family.USERIDOBJ)
+            {
+                Text(id);
+            }
+            // and its camera is brought closer to the team (ShowFamily.NewTeam)
+            if (family.MyCamear == null)
+            {
+                family.MyCamear = Inspector.Child(family.gameObject, "MyCamear").AddComponent<Camera>();
+            }
         }
 
         /// <summary>

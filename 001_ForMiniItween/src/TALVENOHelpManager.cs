@@ -12,12 +12,13 @@ public class TALVENOHelpManager : MonoBehaviour
 {
     public static TALVENOHelpManager self;
 
-    static TALVENO_HELP_STATE step = TALVENO_HELP_STATE.HELP_STATE_END;
-
+    /// <summary>
+    /// The step UserGuide keeps (saved in the account folder; set from the login's ur_help).
+    /// </summary>
     public TALVENO_HELP_STATE helpIndex
     {
-        get { return step; }
-        set { step = value; }
+        get { return (TALVENO_HELP_STATE)UserGuide.getInstance(false).data.curStep; }
+        set { UserGuide.getInstance(false).saveCurStep(value); }
     }
 
     void Awake()
@@ -38,7 +39,7 @@ public class TALVENOHelpManager : MonoBehaviour
     /// </summary>
     public bool needShowHelp()
     {
-        return step >= TALVENO_HELP_STATE.HS_Registor && step < TALVENO_HELP_STATE.H2S_Lottery_End;
+        return helpIndex >= TALVENO_HELP_STATE.HS_Registor && helpIndex < TALVENO_HELP_STATE.H2S_Lottery_End;
     }
 
     /// <summary>
@@ -46,7 +47,7 @@ public class TALVENOHelpManager : MonoBehaviour
     /// </summary>
     public bool needShowHelp2()
     {
-        return step >= TALVENO_HELP_STATE.H2S_Lottery_End && step < TALVENO_HELP_STATE.H2S_STATE_END;
+        return helpIndex >= TALVENO_HELP_STATE.H2S_Lottery_End && helpIndex < TALVENO_HELP_STATE.H2S_STATE_END;
     }
 
     public void showTargetWithKey(GUIDE_TARGET key, bool mask)

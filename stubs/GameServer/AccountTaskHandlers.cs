@@ -634,9 +634,10 @@ namespace GameServer
         }
 
         /// <summary>
-        /// MONTHLY_REWARD {ur_id}: the month card's MONTH_CARD_GEMS gems of the day, given once a day
-        /// while the card lasts. Without a card the reply shows what a card gives (rewarded
-        /// "false", nothing given); given today already: rewarded "true".
+        /// MONTHLY_REWARD {ur_id}: the month card's day: its MONTH_CARD_GEMS gems, given with the
+        /// first reply of the day while the card lasts (without a card the reply only shows what a
+        /// card gives). Every later reply of the day says rewarded "true", and the login chain
+        /// goes on past the card's view.
         /// </summary>
         [Handles(MONTHLY_REWARD)]
         private Reply MonthlyReward(Call call, Player player)
@@ -647,15 +648,15 @@ namespace GameServer
             bundle.monsters = new int[0];
             bundle.petInfo = new string[0];
             bundle.rewarded = "false";
-            if (Once(player).MonthCardLastDay >= call.Now / 86400)
+            if (record.MonthCardTaken)
             {
-                if (record.MonthCardTaken)
+                bundle.rewarded = "true";
+            }
+            else
+            {
+                record.MonthCardTaken = true;
+                if (Once(player).MonthCardLastDay >= call.Now / 86400)
                 {
-                    bundle.rewarded = "true";
-                }
-                else
-                {
-                    record.MonthCardTaken = true;
                     player.Stone += MONTH_CARD_GEMS;
                 }
             }

@@ -171,6 +171,12 @@ namespace GameServer
         public int StartTeams = STARTER_TEAM_COUNT;
 
         /// <summary>
+        /// ur_help of a new player: 0 (the tutorial ahead) or 1 (the first tutorial done, as after
+        /// FINISHED_USERGUIDE).
+        /// </summary>
+        public int StartHelp;
+
+        /// <summary>
         /// A new player for a device (and platform account): starter pets (the chosen first pet and
         /// the next pets of the table) and two teams led by the first pet.
         /// </summary>
@@ -205,6 +211,7 @@ namespace GameServer
             player.PetBox = START_PET_BOX;
             player.Created = call.Now;
             player.Level = StartLevel;
+            player.Help = StartHelp;
             player.Power = MaxPower(player.Level);
             player.PowerTime = call.Now;
             foreach (int number in StarterPets(Tables.Int(call.Param, "pet_num")))

@@ -36,6 +36,8 @@ public class TapSession : IDisposable
             Server.Handle("{\"type\":" + GameServer.Server.REGISTER_NEW_ACCOUNT + ",\"uid\":-1,\"param\":{\"mac\":\"player-" + i
                 + "\",\"ur_name\":\"Player " + i + "\",\"ur_sex\":" + (i % 2) + ",\"ur_icon\":" + i + ",\"pet_num\":0}}");
         }
+        // the player has done the first tutorial (a test of the tutorial sets StartHelp 0)
+        Server.StartHelp = 1;
         if (options != null)
         {
             options(Server);
