@@ -158,11 +158,12 @@ namespace Launch
             {
                 Text(id);
             }
-            // and its camera is brought closer to the team (ShowFamily.NewTeam)
+            // its cameras are set to the team's size (ShowFamily.NewTeam, CameraFOVCalculate)
             if (family.MyCamear == null)
             {
                 family.MyCamear = Inspector.Child(family.gameObject, "MyCamear").AddComponent<Camera>();
             }
+            Carries<Camera>(family.gameObject);
         }
 
         /// <summary>

@@ -1422,6 +1422,12 @@ public class EventCenter
 					if (re != null && re.status != Response.ERROR)
 					{
                         Debug.Log("MonthlyRewardResponse Request callback eventCenter no error");
+                        // the card's gems come with the day's first reply (not yet "rewarded")
+                        if (onApplicationLaunched.playerController.monthCard != null && re.data != null && re.data.Length > 0
+                            && re.data[0] != null && re.data[0].rewarded != "true")
+                        {
+                            onApplicationLaunched.playerController.ur_stone += re.data[0].gems;
+                        }
 					}
                     dispatchMsg(DelegateType.HTTP_DELEGATE, EventReceiver.DUNGEONS, response);
 				}

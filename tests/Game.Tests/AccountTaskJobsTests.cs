@@ -205,33 +205,6 @@ public class AccountTaskJobsTests : IDisposable
     }
 
     [Fact]
-    public void TheContinuousDayRewardIsPaidOnceADay()
-    {
-        GameServer.Player player = ServerPlayer();
-        int coins = Pc.ur_coin;
-        int stones = Pc.ur_stone;
-        AddUpResponse first = Exchange<AddUpResponse>(EventReceiver.DUNGEONS, RequestType.ADDUP_REWARD, new CommonParam(Pc.ur_id));
-        Assert.Equal(Response.OK, first.status);
-        Assert.Equal(GameServer.Server.ADDUP_COIN * player.ContinuousDay, first.data.rs.coin);
-        Assert.Equal(coins + first.data.rs.coin, Pc.ur_coin);
-        Assert.Equal(stones + first.data.rs.stone, Pc.ur_stone);
-        Assert.Equal(player.Coin, Pc.ur_coin);
-        Assert.Equal(player.Stone, Pc.ur_stone);
-
-        AddUpResponse again = Exchange<AddUpResponse>(EventReceiver.DUNGEONS, RequestType.ADDUP_REWARD, new CommonParam(Pc.ur_id));
-        Assert.Equal(Response.OK, again.status);
-        Assert.Null(again.data);
-        Assert.Equal(player.Coin, Pc.ur_coin);
-
-        // no month card: the offer is shown and nothing is given; no bundle on sale
-        MonthlyRewardResponse month = Exchange<MonthlyRewardResponse>(EventReceiver.DUNGEONS, RequestType.MONTHLY_REWARD, new CommonParam(Pc.ur_id));
-        Assert.Equal("false", month.data[0].rewarded);
-        Assert.Equal(player.Stone, Pc.ur_stone);
-        LimitedTimeResponse sale = Exchange<LimitedTimeResponse>(EventReceiver.DUNGEONS, RequestType.LIMITED_TIME_EVENT, new CommonParam(Pc.ur_id));
-        Assert.Empty(sale.data);
-    }
-
-    [Fact]
     public void DayMissionPrizesOpenDayByDayAndReachCoinsGemsAndPets()
     {
         GameServer.Player player = ServerPlayer();

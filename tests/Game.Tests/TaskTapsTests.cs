@@ -1,0 +1,55 @@
+using System.Collections.Generic;
+using Xunit;
+
+/// <summary>
+/// Tasks, rewards and events tapped from the main menu as Launch/taps/tasks.txt taps them: the
+/// login popups, the tutorial, tasks, day mission, inbox, sign-in, new-level rewards, activities
+/// and bulletin; after each claim the client shows what the server gave.
+/// </summary>
+public class TaskTapsTests
+{
+    private static PlayerController Pc
+    {
+        get { return onApplicationLaunched.playerController; }
+    }
+
+    /// <summary>
+    /// The client's coins and gems are the server's.
+    /// </summary>
+    private static void Agree(TapSession s)
+    {
+        Assert.Equal(s.Me.Coin, Pc.ur_coin);
+        Assert.Equal(s.Me.Stone, Pc.ur_stone);
+    }
+
+    [Fact]
+    public void TheLoginPopupsComeInOrderAndEachIsTappedAwayOnce()
+    {
+        using (TapSession s = new TapSession())
+        {
+            int coins = Pc.ur_coin;
+            List<string> lines = s.Play("Announcement OnBtnOk", "AimInfoUI OnBtnOk");
+            // the continuous-day reward, paid on both sides
+            Assert.Contains(lines, l => l.Contains("TALVENODailyRewardView"));
+            Assert.True(Pc.ur_coin > coins);
+            Agree(s);
+            // no bundle on sale: the month card's view, once; OK ends the chain on the home screen
+            lines = s.Play("TALVENODailyRewardView OnBtnOk", "TALVENOMonthlyRewardEventView OnBtnOk", "LimitedTimeConfirmDialog OnBtnOk");
+            Assert.Single(UnityEngine.Object.FindObjectsOfType(typeof(TALVENOMonthlyRewardEventView)));
+            Agree(s);
+        }
+    }
+
+    [Fact]
+    public void TheTutorialGoesOnFromTheStepUserGuideSaved()
+    {
+        using (TapSession s = new TapSession(server => server.StartHelp = 0))
+        {
+            // registered: UserGuide saved HS_RegistorEnd; the menu took it and moved the guide on
+            Assert.Equal(TALVENO_HELP_STATE.HS_DungonsUINew1, TALVENOHelpManager.self.helpIndex);
+            Assert.Equal((int)TALVENO_HELP_STATE.HS_DungonsUINew1, UserGuide.getInstance(false).data.curStep);
+            Assert.True(TALVENOHelpManager.self.needShowHelp());
+            Assert.Equal(0, s.Me.Help);
+        }
+    }
+}
