@@ -164,6 +164,25 @@ namespace Launch
                 family.MyCamear = Inspector.Child(family.gameObject, "MyCamear").AddComponent<Camera>();
             }
             Carries<Camera>(family.gameObject);
+
+            // the day mission (OnBtnMainView 15): its list's scroll bar is drawn
+            Drawn(Carries<DayMissionManager>(GalbelixLoadPrefab.GetPrefab("DayMissionManager")).list.processBar.gameObject);
+            // a prize in the reward window (RewardWindow.ShowReward): its icons are sprites
+            foreach (string name in new string[] { "TALVENOMsRewardView", "TALVENOMsRewardView_Pet", "TALVENOMsRewardView_book" })
+            {
+                Sprites(Carries<TALVENOMsRewardView>(TALVENO.YENotLanguageObj(name)).gameObject);
+            }
+        }
+
+        /// <summary>
+        /// Each TALVENOSprite under the object is drawn by a sprite.
+        /// </summary>
+        private static void Sprites(GameObject go)
+        {
+            foreach (TALVENOSprite sprite in go.GetComponentsInChildren<TALVENOSprite>(true))
+            {
+                Carries<SmoothMoves.Sprite>(sprite.gameObject);
+            }
         }
 
         /// <summary>

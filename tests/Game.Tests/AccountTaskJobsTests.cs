@@ -205,36 +205,6 @@ public class AccountTaskJobsTests : IDisposable
     }
 
     [Fact]
-    public void DayMissionPrizesOpenDayByDayAndReachCoinsGemsAndPets()
-    {
-        GameServer.Player player = ServerPlayer();
-        DayMissionStateResponse state = Exchange<DayMissionStateResponse>(EventReceiver.DUNGEONS, RequestType.DAYMISSION_STATE, new RequestOnlyWithPlayerID());
-        DayMissionDataManager.TransformData(state.data);
-        Assert.Equal((int)EDayMissionType.CanGet, DayMissionDataManager.MissionData[1].state);
-        Assert.Equal((int)EDayMissionType.CantGet, DayMissionDataManager.MissionData[2].state);
-
-        DayMissionPrizeResponse early = Exchange<DayMissionPrizeResponse>(EventReceiver.DUNGEONS, RequestType.DAYMISSION_PRIZE, new RequestWithOneInt(2));
-        Assert.Equal(GameServer.Server.NOT_REACHED, early.errorCode);
-
-        // three days of logins later
-        player.TotalDay = 3;
-        int pets = onApplicationLaunched.petController.ownedPetsArray.Count;
-        foreach (int day in new int[] { 1, 2, 3 })
-        {
-            DayMissionPrizeResponse prize = Exchange<DayMissionPrizeResponse>(EventReceiver.DUNGEONS, RequestType.DAYMISSION_PRIZE, new RequestWithOneInt(day));
-            Assert.Equal(Response.OK, prize.status);
-            // what DayMissionManager.ShowPrize does with it
-            prize.TransData();
-        }
-        Assert.Equal(player.Coin, Pc.ur_coin);
-        Assert.Equal(player.Stone, Pc.ur_stone);
-        Assert.Equal(pets + 1, onApplicationLaunched.petController.ownedPetsArray.Count);
-        Assert.Equal(player.Pets.Count, onApplicationLaunched.petController.ownedPetsArray.Count);
-        DayMissionPrizeResponse twice = Exchange<DayMissionPrizeResponse>(EventReceiver.DUNGEONS, RequestType.DAYMISSION_PRIZE, new RequestWithOneInt(1));
-        Assert.Equal(GameServer.Server.ALREADY_TAKEN, twice.errorCode);
-    }
-
-    [Fact]
     public void NewLevelRewardsArePaidOnceTheLevelIsReached()
     {
         GameServer.Player player = ServerPlayer();

@@ -52,4 +52,24 @@ public class TaskTapsTests
             Assert.Equal(0, s.Me.Help);
         }
     }
+
+    [Fact]
+    public void DayMissionPrizesAreClaimedDayByDay()
+    {
+        using (TapSession s = new TapSession())
+        {
+            // three days of logins
+            s.Me.TotalDay = 3;
+            int pets = onApplicationLaunched.petController.ownedPetsArray.Count;
+            s.Play("TALVENOPart1Controller OnBtnMainView 15", "DayMissionItem GetPrize", "RewardWindow Close",
+                "DayMissionManager requestGetPrize 2", "RewardWindow Close", "DayMissionManager requestGetPrize 3", "RewardWindow Close");
+            foreach (int day in new int[] { 1, 2, 3 })
+            {
+                Assert.Equal((int)EDayMissionType.AlreadyGet, DayMissionDataManager.MissionData[day].state);
+            }
+            Agree(s);
+            Assert.Equal(pets + 1, onApplicationLaunched.petController.ownedPetsArray.Count);
+            Assert.Equal(s.Me.Pets.Count, onApplicationLaunched.petController.ownedPetsArray.Count);
+        }
+    }
 }
