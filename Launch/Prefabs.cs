@@ -167,6 +167,13 @@ namespace Launch
 
             // the day mission (OnBtnMainView 15): its list's scroll bar is drawn
             Drawn(Carries<DayMissionManager>(GalbelixLoadPrefab.GetPrefab("DayMissionManager")).list.processBar.gameObject);
+            // the new-level rewards (OnBtnMainView 20): the list and its rows, each row's prizes
+            NewLevelRewardUIManager levels = Carries<NewLevelRewardUIManager>(PrefabLoader.getCommonPrefab("Pack/robin/NewLevelList", LoadType.GAMEOBJECT));
+            foreach (TALVENOScrollView list in levels.gameObject.GetComponentsInChildren<TALVENOScrollView>(true))
+            {
+                Drawn(list.processBar.gameObject);
+            }
+            Carries<NewlevelRewardItem>(PrefabLoader.getCommonPrefab("Pack/robin/NewLevelReward", LoadType.GAMEOBJECT));
             // a prize in the reward window (RewardWindow.ShowReward): its icons are sprites
             foreach (string name in new string[] { "TALVENOMsRewardView", "TALVENOMsRewardView_Pet", "TALVENOMsRewardView_book" })
             {

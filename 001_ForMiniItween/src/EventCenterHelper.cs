@@ -213,6 +213,7 @@ public class EventCenterHelper
 			// on.
 			hasLogined = true;
 			onApplicationLaunched.hasLoggedIn = true;
+			NewLevelRewardManager.getInstance().requestNewLevelReward();
 
             //保存崩溃日志系统的数据
             onApplicationLaunched.hasCrash = true;

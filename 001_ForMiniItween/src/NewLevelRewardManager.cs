@@ -5,6 +5,7 @@ using System.Collections.Generic;
 /// (RECEIVE_NEW_LEVEL_REWARD). isComing tells how many rewards can be taken now (level reached,
 /// not taken); isReceived hands over each claim's reply. Both may be raised off the main thread.
 /// One request at a time: status is REQUESTING until its reply (or resetStatus after a failure).
+/// The list is asked for when the login is through and each time the menu's Part 1 is made.
 /// </summary>
 public class NewLevelRewardManager
 {
@@ -72,6 +73,20 @@ public class NewLevelRewardManager
         {
             isComing(countReceivable());
         }
+    }
+
+    /// <summary>
+    /// Asks for the level rewards once the player is logged in; ignored while another request waits.
+    /// </summary>
+    public void requestNewLevelReward()
+    {
+        if (status != READY || !onApplicationLaunched.hasLoggedIn)
+        {
+            return;
+        }
+        status = REQUESTING;
+        Request request = RequestFactory.instanceHttpRequest(RequestType.NEW_LEVEL_REWARD, new CommonParam(onApplicationLaunched.playerController.ur_id));
+        onApplicationLaunched.networkEngine.httpEngine.sendHttpRequest(request);
     }
 
     /// <summary>

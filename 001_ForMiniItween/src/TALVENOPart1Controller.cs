@@ -188,6 +188,8 @@ public class TALVENOPart1Controller : TALVENOPartBaseController {
         netCtrl = TALVENONetController.netCtrlInstance;
         pCtrl = onApplicationLaunched.playerController;
         pdCtrl = onApplicationLaunched.petController;
+        NewLevelRewardManager.getInstance().isComing += NewRewardIsComing;
+        NewLevelRewardManager.getInstance().requestNewLevelReward();
     }
 
     /// <summary>

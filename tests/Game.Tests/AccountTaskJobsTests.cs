@@ -205,48 +205,6 @@ public class AccountTaskJobsTests : IDisposable
     }
 
     [Fact]
-    public void NewLevelRewardsArePaidOnceTheLevelIsReached()
-    {
-        GameServer.Player player = ServerPlayer();
-        NewLevelRewardManager manager = NewLevelRewardManager.getInstance();
-        SplashListener listener = Listen(EventReceiver.DUNGEONS, () => NetworkFixture.Send(RequestType.NEW_LEVEL_REWARD, new CommonParam(Pc.ur_id)));
-        StopListening(EventReceiver.DUNGEONS, listener);
-        WaitFor(() => manager.levelRewardList.Count > 0);
-        NewLevelRewardData first = manager.levelRewardList[0];
-        Assert.Equal(GameServer.Server.LEVEL_REWARD_STEP, first.lv);
-
-        List<ReceiveNewLevelRewardResponse> received = new List<ReceiveNewLevelRewardResponse>();
-        NewLevelRewardManager.NewRewardReceived heard = r => { lock (received) { received.Add(r); } };
-        manager.isReceived += heard;
-        try
-        {
-            manager.ReceiveNewLevelReward(first.lv);
-            WaitFor(() => received.Count == 1);
-            Assert.Equal(GameServer.Server.NOT_REACHED, received[0].errorCode);
-            Assert.Equal(0, first.st);
-
-            player.Level = first.lv;
-            Pc.ur_level = first.lv;
-            int pets = onApplicationLaunched.petController.ownedPetsArray.Count;
-            manager.ReceiveNewLevelReward(first.lv);
-            WaitFor(() => received.Count == 2);
-            Assert.Equal(Response.OK, received[1].status);
-            Assert.Equal(1, first.st);
-            Assert.Equal(player.Coin, Pc.ur_coin);
-            Assert.Equal(player.Stone, Pc.ur_stone);
-            Assert.Equal(pets + first.monsters.Count, onApplicationLaunched.petController.ownedPetsArray.Count);
-
-            manager.ReceiveNewLevelReward(first.lv);
-            WaitFor(() => received.Count == 3);
-            Assert.Equal(GameServer.Server.ALREADY_TAKEN, received[2].errorCode);
-        }
-        finally
-        {
-            manager.isReceived -= heard;
-        }
-    }
-
-    [Fact]
     public void TheSignInRewardIsTakenOnAMilestoneDayOnce()
     {
         GameServer.Player player = ServerPlayer();

@@ -72,4 +72,20 @@ public class TaskTapsTests
             Assert.Equal(s.Me.Pets.Count, onApplicationLaunched.petController.ownedPetsArray.Count);
         }
     }
+
+    [Fact]
+    public void TheRewardOfALevelReachedIsClaimedFromTheList()
+    {
+        using (TapSession s = new TapSession(server => server.StartLevel = 5))
+        {
+            int pets = onApplicationLaunched.petController.ownedPetsArray.Count;
+            s.Play("TALVENOPart1Controller OnBtnMainView 20", "NewlevelRewardItem onButtonClick");
+            NewLevelRewardData reward = NewLevelRewardManager.getInstance().levelRewardList[0];
+            Assert.Equal(5, reward.lv);
+            Assert.Equal(1, reward.st);
+            Agree(s);
+            Assert.Equal(pets + 1, onApplicationLaunched.petController.ownedPetsArray.Count);
+            Assert.Equal(s.Me.Pets.Count, onApplicationLaunched.petController.ownedPetsArray.Count);
+        }
+    }
 }
