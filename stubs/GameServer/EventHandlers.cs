@@ -714,6 +714,22 @@ namespace GameServer
         #region bulletin and raiders
 
         /// <summary>
+        /// The notice board of the bulletin table; each picture is a file of the server's cdn, each
+        /// link (of a Link entry) a page of the server.
+        /// </summary>
+        private void SeedBulletins()
+        {
+            foreach (JsonObject row in Tables.Bulletins)
+            {
+                BulletinDto entry = new BulletinDto();
+                entry.tc = Url + "cdn/" + Tables.Str(row, "tc");
+                entry.lty = Tables.Int(row, "lty");
+                entry.tl = Tables.Str(row, "tl").Length > 0 ? Url + Tables.Str(row, "tl") : "";
+                Bulletins.Add(entry);
+            }
+        }
+
+        /// <summary>
         /// BULLETIN_INFO {ur_id}: the bulletin's entries.
         /// </summary>
         [Handles(BULLETIN_INFO)]

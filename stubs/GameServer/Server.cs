@@ -52,6 +52,7 @@ namespace GameServer
             Tables = tables;
             listener.Prefixes.Add(Url);
             SeedNotices();
+            SeedBulletins();
         }
 
         public string Url

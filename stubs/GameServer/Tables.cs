@@ -11,7 +11,8 @@ namespace GameServer
     /// The tables the server shares with the client, read from the client's AssetText folder (one
     /// JSON object per line): petData (pets: number, rarity, minHP, minAtt, minCure, speed),
     /// userlevel (player levels), task (daily tasks), text_MainTask (main-task steps), dungeous
-    /// (dungeons: cityid, type), subdungeous (floors: floorid, waves, costPower) and shop (shopId, stone).
+    /// (dungeons: cityid, type), subdungeous (floors: floorid, waves, costPower), shop (shopId, stone)
+    /// and bulletin (the notice board: tc picture file, lty jump type, tl link).
     /// A missing file gives an empty table.
     /// </summary>
     public class Tables
@@ -27,6 +28,7 @@ namespace GameServer
         public List<JsonObject> Dungeons = new List<JsonObject>();
         public List<JsonObject> Floors = new List<JsonObject>();
         public List<JsonObject> Shop = new List<JsonObject>();
+        public List<JsonObject> Bulletins = new List<JsonObject>();
 
         public static Tables Load(string folder)
         {
@@ -39,6 +41,7 @@ namespace GameServer
             tables.Dungeons = ReadLines(folder, "dungeous");
             tables.Floors = ReadLines(folder, "subdungeous");
             tables.Shop = ReadLines(folder, "shop");
+            tables.Bulletins = ReadLines(folder, "bulletin");
             return tables;
         }
 

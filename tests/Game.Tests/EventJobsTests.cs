@@ -332,35 +332,20 @@ public class EventJobsTests : IDisposable
     }
 
     [Fact]
-    public void BulletinNoticesAndWorldMessagesReachTheirControllers()
+    public void WorldMessagesReachTheirController()
     {
         GameServer.Server server = fixture.Server;
-        server.Bulletins.Add(new GameServer.BulletinDto { tc = "http://127.0.0.1/b1.png", lty = (int)EBulletinJumpType.Shop, tl = "" });
-        server.Bulletins.Add(new GameServer.BulletinDto { tc = "http://127.0.0.1/b2.png", lty = (int)EBulletinJumpType.Link, tl = "http://127.0.0.1/news" });
-        BulletinInfoResponse bulletin = Exchange<BulletinInfoResponse>(EventReceiver.DUNGEONS, () => NetworkFixture.Send(RequestType.BULLETIN_INFO, new RequestOnlyWithPlayerID()));
-        Assert.Equal(Response.OK, bulletin.status);
-        List<BulletinInfoItem> items = BulletinData.Instance.data;
-        Assert.Equal(EBulletinJumpType.Shop, items[items.Count - 2].type);
-        Assert.Equal("http://127.0.0.1/news", items[items.Count - 1].address);
-
-        server.State.Notices.Add(new GameServer.SystemNoticeDto { id = 2, type = SystemNotice.LOGIN_TEXT, title = "Today", content = "Double coins today" });
         server.State.WorldMessages.Add(new GameServer.WorldMessageDto { ur_id = 1, ur_name = "Anna", msg = "hello", time = 1 });
         server.State.WorldMessages.Add(new GameServer.WorldMessageDto { ur_id = 2, ur_name = "Bert", msg = "hi", time = 2 });
         try
         {
-            NoticeController.getInstance().notice_login = null;
-            NoticeController.getInstance().getSystemNotice();
-            RunFramesUntil(() => NoticeController.getInstance().notice_login != null);
-            Assert.Equal("Double coins today", NoticeController.getInstance().notice_login);
             onApplicationLaunched.worldMsgController.tryToUpdateWorldMsg();
             RunFramesUntil(() => { lock (onApplicationLaunched.worldMsgController.worldMessages) { return onApplicationLaunched.worldMsgController.worldMessages.Count == 2; } });
             Assert.Equal("hi", onApplicationLaunched.worldMsgController.worldMessages[1].msg);
         }
         finally
         {
-            server.State.Notices.RemoveAll(n => n.id == 2);
             server.State.WorldMessages.Clear();
-            server.Bulletins.Clear();
         }
     }
 

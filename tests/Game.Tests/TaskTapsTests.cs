@@ -88,4 +88,20 @@ public class TaskTapsTests
             Assert.Equal(s.Me.Pets.Count, onApplicationLaunched.petController.ownedPetsArray.Count);
         }
     }
+
+    [Fact]
+    public void TheNoticeAndTheBulletinShowTheServersEntries()
+    {
+        using (TapSession s = new TapSession())
+        {
+            // the login's notice is the server's
+            Assert.Equal(s.Server.State.Notices[0].content, NoticeController.getInstance().notice_login);
+            List<string> lines = s.Play("Announcement OnBtnOk", "TALVENOPart1Controller OnBtnMainView 14", "BulletinJump OnClickItem 0");
+            BulletinJump board = (BulletinJump)UnityEngine.Object.FindObjectOfType(typeof(BulletinJump));
+            Assert.Equal(s.Server.Bulletins.Count, board.items.Count);
+            Assert.Equal(EBulletinJumpType.Shop, board.items[1].type);
+            // the first is a link to a page of the server
+            Assert.Contains("OpenURL " + s.Server.Url + "news", lines);
+        }
+    }
 }
