@@ -104,4 +104,27 @@ public class TaskTapsTests
             Assert.Contains("OpenURL " + s.Server.Url + "news", lines);
         }
     }
+
+    [Fact]
+    public void TheActivitiesGiveWhatTheirViewsShow()
+    {
+        // the convention's morning window open all day
+        using (TapSession s = new TapSession(server => { server.AmStart = 0; server.AmEnd = 24; }))
+        {
+            ExcessDataManager excess = ExcessDataManager.Instance;
+            // a wish: its gems paid and the gems won, on both sides
+            s.Play("TALVENOPart1Controller OnBtnMainView 16", "WishManager OnButtonClicked 1", "RewardWindow Close");
+            Assert.Equal(GameServer.Server.WISHES_PER_DAY - 1, excess.wishCurrRemainCount);
+            Agree(s);
+            // the blessing (a pet), then the convention (power)
+            int pets = onApplicationLaunched.petController.ownedPetsArray.Count;
+            s.Play("ExcessManager CloseExcessView", "ExcessManager OnClickItem 1", "BlessingManager GetPrize");
+            Assert.True(excess.blessingState.used);
+            Assert.Equal(pets + 1, onApplicationLaunched.petController.ownedPetsArray.Count);
+            Assert.Equal(s.Me.Pets.Count, onApplicationLaunched.petController.ownedPetsArray.Count);
+            s.Play("ExcessManager CloseExcessView", "ExcessManager OnClickItem 2", "ConventionManager GetPrize");
+            Assert.Equal(GameServer.Server.CONVENTION_POWER, excess.conventionPrize.value);
+            Assert.Equal(s.Me.Power, Pc.ur_power);
+        }
+    }
 }
