@@ -2,8 +2,9 @@ using UnityEngine;
 using System.Collections.Generic;
 
 /// <summary>
-/// The reward inbox of the main menu: the level rewards the player has (the reward list's
-/// entries of type 3, from PlayerController), read again each time it is refreshed, and the
+/// The reward inbox of the main menu: the gifts the player has (the reward list's entries of
+/// type 3 level, 4 login day and 5 system, from PlayerController, as the main view counts them),
+/// read again each time it is refreshed, each claimed by its tap (OnBtnGift), and the
 /// panel of the gifts friends sent, which opens over it (OnBtnFriendPanel). Back first closes
 /// that panel (OnBack is false then), and only then leaves the inbox (true). Its notices go to
 /// myAlertViewBehaviour as MDBaseAlertView's. Made from the "RewardView" prefab.
@@ -11,6 +12,8 @@ using System.Collections.Generic;
 public class RewardView : MDBaseAlertView
 {
     List<uReward> levelRewards = new List<uReward>();
+    // the gifts on show, in the reward list's order: each one's kind and the gift
+    List<KeyValuePair<uReward, uName>> gifts = new List<KeyValuePair<uReward, uName>>();
     bool friendPanelShown;
     // the gift of each claim request sent, marked collected when its reply is accepted
     Dictionary<RequestType, uName> claiming = new Dictionary<RequestType, uName>();
@@ -157,9 +160,39 @@ public class RewardView : MDBaseAlertView
         get { return friendPanelShown; }
     }
 
+    /// <summary>
+    /// The gifts on show: a level's, a login day's and a system reward's, in the reward list's order.
+    /// </summary>
+    public List<KeyValuePair<uReward, uName>> Gifts
+    {
+        get { return gifts; }
+    }
+
     public void FreshRewards()
     {
         levelRewards = onApplicationLaunched.playerController.getlevelReward();
+        gifts = new List<KeyValuePair<uReward, uName>>();
+        foreach (uReward kind in onApplicationLaunched.playerController.RewardList)
+        {
+            if ((kind.type == 3 || kind.type == 4 || kind.type == 5) && kind.gifts != null)
+            {
+                foreach (uName gift in kind.gifts)
+                {
+                    gifts.Add(new KeyValuePair<uReward, uName>(kind, gift));
+                }
+            }
+        }
+    }
+
+    /// <summary>
+    /// Tap on the index-th gift on show: it is claimed.
+    /// </summary>
+    public void OnBtnGift(int index)
+    {
+        if (index >= 0 && index < gifts.Count)
+        {
+            ClaimGift(gifts[index].Key, gifts[index].Value);
+        }
     }
 
     public void OnBtnFriendPanel()

@@ -234,6 +234,16 @@ namespace GameServer
                 ExtendTeams(player);
             }
             State.Players.Add(player.Id, player);
+            // the operators' gifts of the systemreward table wait in the new player's inbox
+            foreach (JsonObject gift in Tables.SystemRewards)
+            {
+                List<int> pets = new List<int>();
+                foreach (JsonNode pet in gift["pets"] as JsonArray ?? new JsonArray())
+                {
+                    pets.Add((int)pet);
+                }
+                GiveSystemReward(player, Tables.Int(gift, "coin"), Tables.Int(gift, "stone"), pets.ToArray());
+            }
             UsrIdDto id = new UsrIdDto();
             id.ur_id = player.Id;
             return Ok(id);

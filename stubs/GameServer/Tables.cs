@@ -12,7 +12,8 @@ namespace GameServer
     /// JSON object per line): petData (pets: number, rarity, minHP, minAtt, minCure, speed),
     /// userlevel (player levels), task (daily tasks), text_MainTask (main-task steps), dungeous
     /// (dungeons: cityid, type), subdungeous (floors: floorid, waves, costPower), shop (shopId, stone)
-    /// and bulletin (the notice board: tc picture file, lty jump type, tl link).
+    /// bulletin (the notice board: tc picture file, lty jump type, tl link) and systemreward (the
+    /// operators' gifts each new player finds in the inbox: coin, stone, pets).
     /// A missing file gives an empty table.
     /// </summary>
     public class Tables
@@ -29,6 +30,7 @@ namespace GameServer
         public List<JsonObject> Floors = new List<JsonObject>();
         public List<JsonObject> Shop = new List<JsonObject>();
         public List<JsonObject> Bulletins = new List<JsonObject>();
+        public List<JsonObject> SystemRewards = new List<JsonObject>();
 
         public static Tables Load(string folder)
         {
@@ -42,6 +44,7 @@ namespace GameServer
             tables.Floors = ReadLines(folder, "subdungeous");
             tables.Shop = ReadLines(folder, "shop");
             tables.Bulletins = ReadLines(folder, "bulletin");
+            tables.SystemRewards = ReadLines(folder, "systemreward");
             return tables;
         }
 

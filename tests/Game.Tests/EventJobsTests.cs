@@ -98,59 +98,6 @@ public class EventJobsTests : IDisposable
     }
 
     [Fact]
-    public void ClaimedInboxGiftsReachCoinsStonesAndPets()
-    {
-        GameServer.Player player = ServerPlayer();
-        player.Level = 20;
-        int first = GameServer.Tables.Int(fixture.Server.Tables.Pets[0], "number");
-        int second = GameServer.Tables.Int(fixture.Server.Tables.Pets[1], "number");
-        int systemId = fixture.Server.GiveSystemReward(player, 300, 7, new int[] { first, second });
-        RewardListResponse list = Exchange<RewardListResponse>(EventReceiver.DUNGEONS, () => NetworkFixture.Send(RequestType.GET_REWARD_LIST, new CommonParam(Pc.ur_id)));
-        Assert.Equal(Response.OK, list.status);
-
-        RewardView view = new GameObject("RewardView").AddComponent<RewardView>();
-        try
-        {
-            view.FreshRewards();
-            uReward levels = Assert.Single(view.LevelRewards);
-            Assert.Equal(new int[] { 10, 20 }, Array.ConvertAll(levels.gifts, g => g.id));
-            int pets = PetCount;
-            foreach (uName gift in levels.gifts)
-            {
-                GetRewardResp got = Exchange<GetRewardResp>(EventReceiver.REWARDVIEW, () => view.ClaimGift(levels, gift));
-                Assert.Equal(Response.OK, got.status);
-                Assert.Equal(1, gift.isGetten);
-            }
-            Assert.Equal(pets + 2, PetCount);
-
-            int coins = Pc.ur_coin;
-            int friendPoints = Pc.ur_fvalue;
-            uName day = Gift(Pc.getPlayerReward(), 1);
-            Exchange<GetContinueRewardResp>(EventReceiver.REWARDVIEW, () => view.ClaimGift(Pc.getPlayerReward(), day));
-            Assert.Equal(coins + GameServer.Server.DAILY_GIFT_COIN, Pc.ur_coin);
-            Assert.Equal(friendPoints + GameServer.Server.DAILY_GIFT_FRIEND, Pc.ur_fvalue);
-            Assert.Equal(1, day.isGetten);
-
-            int stones = Pc.ur_stone;
-            uName system = Gift(Pc.getSystemReward(), systemId);
-            Exchange<GetSystemRewardResponse>(EventReceiver.REWARDVIEW, () => view.ClaimGift(Pc.getSystemReward(), system));
-            Assert.Equal(coins + GameServer.Server.DAILY_GIFT_COIN + 300, Pc.ur_coin);
-            Assert.Equal(stones + 7, Pc.ur_stone);
-            Assert.Equal(1, system.isGetten);
-            Assert.Equal(pets + 4, PetCount);
-            Assert.Contains(onApplicationLaunched.petController.ownedPetsArray.ToArray(), p => ((Pet)p).number == second);
-
-            Assert.Equal(player.Coin, Pc.ur_coin);
-            Assert.Equal(player.Stone, Pc.ur_stone);
-            Assert.Equal(player.Pets.Count, PetCount);
-        }
-        finally
-        {
-            UnityEngine.Object.Destroy(view.gameObject);
-        }
-    }
-
-    [Fact]
     public void AGiftIsClaimedOnceAndOnlyWhenReached()
     {
         GameServer.Player player = ServerPlayer();

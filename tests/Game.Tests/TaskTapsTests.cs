@@ -127,4 +127,23 @@ public class TaskTapsTests
             Assert.Equal(s.Me.Power, Pc.ur_power);
         }
     }
+
+    [Fact]
+    public void TheInboxsLevelDayAndSystemGiftsAreClaimedByTheirTaps()
+    {
+        using (TapSession s = new TapSession(server => server.StartLevel = 20))
+        {
+            int pets = onApplicationLaunched.petController.ownedPetsArray.Count;
+            s.Play("TALVENOPart1Controller OnBtnMainView 0");
+            RewardView inbox = (RewardView)UnityEngine.Object.FindObjectOfType(typeof(RewardView));
+            // levels 10 and 20, the first login day, the operators' gift
+            Assert.Equal(new int[] { 3, 3, 4, 5 }, inbox.Gifts.ConvertAll(g => g.Key.type).ToArray());
+            s.Play("RewardView OnBtnGift 0", "RewardView OnBtnGift 1", "RewardView OnBtnGift 2", "RewardView OnBtnGift 3");
+            Assert.All(inbox.Gifts, g => Assert.Equal(1, g.Value.isGetten));
+            Agree(s);
+            Assert.Equal(s.Me.FriendPoints, Pc.ur_fvalue);
+            Assert.Equal(s.Me.Pets.Count, onApplicationLaunched.petController.ownedPetsArray.Count);
+            Assert.Equal(pets + 4, onApplicationLaunched.petController.ownedPetsArray.Count);
+        }
+    }
 }
