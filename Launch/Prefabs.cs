@@ -197,6 +197,45 @@ namespace Launch
         /// </summary>
         private static void Tasks()
         {
+            // the team on show of the home screen, where each popup and reward view returns
+            // (ShowFamily.UserIDShow: the id texts are text meshes)
+            ShowFamily family = Carries<ShowFamilyController>(PrefabLoader.getCommonPrefab("Pack/RalsalixResources/Family02", LoadType.GAMEOBJECT)).showFamily;
+            foreach (GameObject id in family.USERIDOBJ)
+            {
+                Text(id);
+            }
+            // its cameras are set to the team's size (ShowFamily.NewTeam, CameraFOVCalculate)
+            if (family.MyCamear == null)
+            {
+                family.MyCamear = Inspector.Child(family.gameObject, "MyCamear").AddComponent<Camera>();
+            }
+            Carries<Camera>(family.gameObject);
+
+            // the day mission (OnBtnMainView 15): its list's scroll bar is drawn
+            Drawn(Carries<DayMissionManager>(GalbelixLoadPrefab.GetPrefab("DayMissionManager")).list.processBar.gameObject);
+            // the new-level rewards (OnBtnMainView 20): the list and its rows, each row's prizes
+            NewLevelRewardUIManager levels = Carries<NewLevelRewardUIManager>(PrefabLoader.getCommonPrefab("Pack/robin/NewLevelList", LoadType.GAMEOBJECT));
+            foreach (TALVENOScrollView list in levels.gameObject.GetComponentsInChildren<TALVENOScrollView>(true))
+            {
+                Drawn(list.processBar.gameObject);
+            }
+            Carries<NewlevelRewardItem>(PrefabLoader.getCommonPrefab("Pack/robin/NewLevelReward", LoadType.GAMEOBJECT));
+            // a prize in the reward window (RewardWindow.ShowReward): its icons are sprites
+            foreach (string name in new string[] { "TALVENOMsRewardView", "TALVENOMsRewardView_Pet", "TALVENOMsRewardView_book" })
+            {
+                Sprites(Carries<TALVENOMsRewardView>(TALVENO.YENotLanguageObj(name)).gameObject);
+            }
+        }
+
+        /// <summary>
+        /// Each TALVENOSprite under the object is drawn by a sprite.
+        /// </summary>
+        private static void Sprites(GameObject go)
+        {
+            foreach (TALVENOSprite sprite in go.GetComponentsInChildren<TALVENOSprite>(true))
+            {
+                Carries<SmoothMoves.Sprite>(sprite.gameObject);
+            }
         }
 
         /// <summary>

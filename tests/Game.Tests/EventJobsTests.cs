@@ -98,59 +98,6 @@ public class EventJobsTests : IDisposable
     }
 
     [Fact]
-    public void ClaimedInboxGiftsReachCoinsStonesAndPets()
-    {
-        GameServer.Player player = ServerPlayer();
-        player.Level = 20;
-        int first = GameServer.Tables.Int(fixture.Server.Tables.Pets[0], "number");
-        int second = GameServer.Tables.Int(fixture.Server.Tables.Pets[1], "number");
-        int systemId = fixture.Server.GiveSystemReward(player, 300, 7, new int[] { first, second });
-        RewardListResponse list = Exchange<RewardListResponse>(EventReceiver.DUNGEONS, () => NetworkFixture.Send(RequestType.GET_REWARD_LIST, new CommonParam(Pc.ur_id)));
-        Assert.Equal(Response.OK, list.status);
-
-        RewardView view = new GameObject("RewardView").AddComponent<RewardView>();
-        try
-        {
-            view.FreshRewards();
-            uReward levels = Assert.Single(view.LevelRewards);
-            Assert.Equal(new int[] { 10, 20 }, Array.ConvertAll(levels.gifts, g => g.id));
-            int pets = PetCount;
-            foreach (uName gift in levels.gifts)
-            {
-                GetRewardResp got = Exchange<GetRewardResp>(EventReceiver.REWARDVIEW, () => view.ClaimGift(levels, gift));
-                Assert.Equal(Response.OK, got.status);
-                Assert.Equal(1, gift.isGetten);
-            }
-            Assert.Equal(pets + 2, PetCount);
-
-            int coins = Pc.ur_coin;
-            int friendPoints = Pc.ur_fvalue;
-            uName day = Gift(Pc.getPlayerReward(), 1);
-            Exchange<GetContinueRewardResp>(EventReceiver.REWARDVIEW, () => view.ClaimGift(Pc.getPlayerReward(), day));
-            Assert.Equal(coins + GameServer.Server.DAILY_GIFT_COIN, Pc.ur_coin);
-            Assert.Equal(friendPoints + GameServer.Server.DAILY_GIFT_FRIEND, Pc.ur_fvalue);
-            Assert.Equal(1, day.isGetten);
-
-            int stones = Pc.ur_stone;
-            uName system = Gift(Pc.getSystemReward(), systemId);
-            Exchange<GetSystemRewardResponse>(EventReceiver.REWARDVIEW, () => view.ClaimGift(Pc.getSystemReward(), system));
-            Assert.Equal(coins + GameServer.Server.DAILY_GIFT_COIN + 300, Pc.ur_coin);
-            Assert.Equal(stones + 7, Pc.ur_stone);
-            Assert.Equal(1, system.isGetten);
-            Assert.Equal(pets + 4, PetCount);
-            Assert.Contains(onApplicationLaunched.petController.ownedPetsArray.ToArray(), p => ((Pet)p).number == second);
-
-            Assert.Equal(player.Coin, Pc.ur_coin);
-            Assert.Equal(player.Stone, Pc.ur_stone);
-            Assert.Equal(player.Pets.Count, PetCount);
-        }
-        finally
-        {
-            UnityEngine.Object.Destroy(view.gameObject);
-        }
-    }
-
-    [Fact]
     public void AGiftIsClaimedOnceAndOnlyWhenReached()
     {
         GameServer.Player player = ServerPlayer();
@@ -227,80 +174,6 @@ public class EventJobsTests : IDisposable
     }
 
     [Fact]
-    public void ActivitiesAreListedAndTheirPrizesReachThePlayer()
-    {
-        GameServer.Player player = ServerPlayer();
-        ExcessDataManager excess = ExcessDataManager.Instance;
-        excess.excessList = null;
-        ExcessDataManager.requestExcessList();
-        RunFramesUntil(() => excess.excessList != null);
-        Assert.Equal(new EExcessType[] { EExcessType.Wish, EExcessType.Blessing, EExcessType.Convention }, excess.excessList.ConvertAll(e => e.type).ToArray());
-
-        // the wish wheel: each wish costs its gems and gives the prize at the place drawn
-        bool open = false;
-        ExcessDataManager.requestWishState(() => open = true);
-        RunFramesUntil(() => open);
-        Assert.True(excess.wishCurrState);
-        Assert.Equal(GameServer.Server.WISHES_PER_DAY, excess.wishCurrRemainCount);
-        bool listed = false;
-        ExcessDataManager.requestWishListInfo(() => listed = true);
-        RunFramesUntil(() => listed);
-        Assert.Equal(GameServer.Server.WISH_GEMS.Length, excess.wishListData.Length);
-        for (int wish = 0; wish < GameServer.Server.WISHES_PER_DAY; wish++)
-        {
-            int stones = player.Stone;
-            int place = -1;
-            ExcessDataManager.requestWishResult(index => place = index);
-            RunFramesUntil(() => place >= 0);
-            Assert.Equal(ERewardItemType.Gem, excess.wishListData[place].type);
-            Assert.Equal(stones - excess.wishCurrCost + excess.wishListData[place].value, player.Stone);
-            // what WishManager does with it: the cost paid (StartMove), the gems won (ListAnimFinished)
-            Pc.ur_stone += excess.wishListData[place].value - excess.wishCurrCost;
-        }
-        Assert.Equal(player.Stone, Pc.ur_stone);
-        Assert.Equal(0, excess.wishCurrRemainCount);
-        Assert.Equal(GameServer.Server.NO_WISHES_LEFT, Direct(RequestType.AWARD_RESULT, new RequestOnlyWithPlayerID()).errorCode);
-
-        // the blessing: once a day, a pet
-        bool blessState = false;
-        ExcessDataManager.requestBlessingState(() => blessState = true);
-        RunFramesUntil(() => blessState);
-        Assert.False(excess.blessingState.used);
-        int pets = PetCount;
-        bool blessed = false;
-        ExcessDataManager.requestBlessingPrize(() => blessed = true);
-        RunFramesUntil(() => blessed);
-        Assert.True(excess.blessingPrize.state);
-        Assert.True(excess.blessingState.used);
-        Assert.Equal(pets + 1, PetCount);
-        Assert.Equal(player.Pets.Count, PetCount);
-        Assert.Equal(GameServer.Server.ALREADY_TAKEN, Direct(RequestType.BLESSING_PRIZE, new RequestOnlyWithPlayerID()).errorCode);
-
-        // the convention: the morning window open all day, the afternoon one never
-        fixture.Server.AmStart = 0;
-        fixture.Server.AmEnd = 24;
-        fixture.Server.PmStart = 0;
-        fixture.Server.PmEnd = 0;
-        bool convention = false;
-        ExcessDataManager.requestConventionState(() => convention = true);
-        RunFramesUntil(() => convention);
-        Assert.Equal(24, excess.conventionState.amEnd);
-        Assert.False(excess.conventionState.amUsed);
-        player.Power = 0;
-        Pc.ur_power = 0;
-        bool prize = false;
-        ExcessDataManager.requestConventionPrize(() => prize = true, 1);
-        RunFramesUntil(() => prize);
-        Assert.Equal(GameServer.Server.CONVENTION_POWER, excess.conventionPrize.value);
-        // what ConventionManager.ShowPrize does with it
-        Pc.AddPower(excess.conventionPrize.value);
-        Assert.Equal(GameServer.Server.CONVENTION_POWER, player.Power);
-        Assert.Equal(player.Power, Pc.ur_power);
-        Assert.Equal(GameServer.Server.ALREADY_TAKEN, Direct(RequestType.CONVENTION_PRIZE, new RequestWithOneInt(1)).errorCode);
-        Assert.Equal(GameServer.Server.OUT_OF_WINDOW, Direct(RequestType.CONVENTION_PRIZE, new RequestWithOneInt(2)).errorCode);
-    }
-
-    [Fact]
     public void AnEventNotRunningIsNotListedAndRefused()
     {
         GameServer.Server server = fixture.Server;
@@ -332,35 +205,20 @@ public class EventJobsTests : IDisposable
     }
 
     [Fact]
-    public void BulletinNoticesAndWorldMessagesReachTheirControllers()
+    public void WorldMessagesReachTheirController()
     {
         GameServer.Server server = fixture.Server;
-        server.Bulletins.Add(new GameServer.BulletinDto { tc = "http://127.0.0.1/b1.png", lty = (int)EBulletinJumpType.Shop, tl = "" });
-        server.Bulletins.Add(new GameServer.BulletinDto { tc = "http://127.0.0.1/b2.png", lty = (int)EBulletinJumpType.Link, tl = "http://127.0.0.1/news" });
-        BulletinInfoResponse bulletin = Exchange<BulletinInfoResponse>(EventReceiver.DUNGEONS, () => NetworkFixture.Send(RequestType.BULLETIN_INFO, new RequestOnlyWithPlayerID()));
-        Assert.Equal(Response.OK, bulletin.status);
-        List<BulletinInfoItem> items = BulletinData.Instance.data;
-        Assert.Equal(EBulletinJumpType.Shop, items[items.Count - 2].type);
-        Assert.Equal("http://127.0.0.1/news", items[items.Count - 1].address);
-
-        server.State.Notices.Add(new GameServer.SystemNoticeDto { id = 2, type = SystemNotice.LOGIN_TEXT, title = "Today", content = "Double coins today" });
         server.State.WorldMessages.Add(new GameServer.WorldMessageDto { ur_id = 1, ur_name = "Anna", msg = "hello", time = 1 });
         server.State.WorldMessages.Add(new GameServer.WorldMessageDto { ur_id = 2, ur_name = "Bert", msg = "hi", time = 2 });
         try
         {
-            NoticeController.getInstance().notice_login = null;
-            NoticeController.getInstance().getSystemNotice();
-            RunFramesUntil(() => NoticeController.getInstance().notice_login != null);
-            Assert.Equal("Double coins today", NoticeController.getInstance().notice_login);
             onApplicationLaunched.worldMsgController.tryToUpdateWorldMsg();
             RunFramesUntil(() => { lock (onApplicationLaunched.worldMsgController.worldMessages) { return onApplicationLaunched.worldMsgController.worldMessages.Count == 2; } });
             Assert.Equal("hi", onApplicationLaunched.worldMsgController.worldMessages[1].msg);
         }
         finally
         {
-            server.State.Notices.RemoveAll(n => n.id == 2);
             server.State.WorldMessages.Clear();
-            server.Bulletins.Clear();
         }
     }
 

@@ -1,0 +1,149 @@
+using System.Collections.Generic;
+using Xunit;
+
+/// <summary>
+/// Tasks, rewards and events tapped from the main menu as Launch/taps/tasks.txt taps them: the
+/// login popups, the tutorial, tasks, day mission, inbox, sign-in, new-level rewards, activities
+/// and bulletin; after each claim the client shows what the server gave.
+/// </summary>
+public class TaskTapsTests
+{
+    private static PlayerController Pc
+    {
+        get { return onApplicationLaunched.playerController; }
+    }
+
+    /// <summary>
+    /// The client's coins and gems are the server's.
+    /// </summary>
+    private static void Agree(TapSession s)
+    {
+        Assert.Equal(s.Me.Coin, Pc.ur_coin);
+        Assert.Equal(s.Me.Stone, Pc.ur_stone);
+    }
+
+    [Fact]
+    public void TheLoginPopupsComeInOrderAndEachIsTappedAwayOnce()
+    {
+        using (TapSession s = new TapSession())
+        {
+            int coins = Pc.ur_coin;
+            List<string> lines = s.Play("Announcement OnBtnOk", "AimInfoUI OnBtnOk");
+            // the continuous-day reward, paid on both sides
+            Assert.Contains(lines, l => l.Contains("TALVENODailyRewardView"));
+            Assert.True(Pc.ur_coin > coins);
+            Agree(s);
+            // no bundle on sale: the month card's view, once; OK ends the chain on the home screen
+            lines = s.Play("TALVENODailyRewardView OnBtnOk", "TALVENOMonthlyRewardEventView OnBtnOk", "LimitedTimeConfirmDialog OnBtnOk");
+            Assert.Single(UnityEngine.Object.FindObjectsOfType(typeof(TALVENOMonthlyRewardEventView)));
+            Agree(s);
+        }
+    }
+
+    [Fact]
+    public void TheTutorialGoesOnFromTheStepUserGuideSaved()
+    {
+        using (TapSession s = new TapSession(server => server.StartHelp = 0))
+        {
+            // registered: UserGuide saved HS_RegistorEnd; the menu took it and moved the guide on
+            Assert.Equal(TALVENO_HELP_STATE.HS_DungonsUINew1, TALVENOHelpManager.self.helpIndex);
+            Assert.Equal((int)TALVENO_HELP_STATE.HS_DungonsUINew1, UserGuide.getInstance(false).data.curStep);
+            Assert.True(TALVENOHelpManager.self.needShowHelp());
+            Assert.Equal(0, s.Me.Help);
+        }
+    }
+
+    [Fact]
+    public void DayMissionPrizesAreClaimedDayByDay()
+    {
+        using (TapSession s = new TapSession())
+        {
+            // three days of logins
+            s.Me.TotalDay = 3;
+            int pets = onApplicationLaunched.petController.ownedPetsArray.Count;
+            s.Play("TALVENOPart1Controller OnBtnMainView 15", "DayMissionItem GetPrize", "RewardWindow Close",
+                "DayMissionManager requestGetPrize 2", "RewardWindow Close", "DayMissionManager requestGetPrize 3", "RewardWindow Close");
+            foreach (int day in new int[] { 1, 2, 3 })
+            {
+                Assert.Equal((int)EDayMissionType.AlreadyGet, DayMissionDataManager.MissionData[day].state);
+            }
+            Agree(s);
+            Assert.Equal(pets + 1, onApplicationLaunched.petController.ownedPetsArray.Count);
+            Assert.Equal(s.Me.Pets.Count, onApplicationLaunched.petController.ownedPetsArray.Count);
+        }
+    }
+
+    [Fact]
+    public void TheRewardOfALevelReachedIsClaimedFromTheList()
+    {
+        using (TapSession s = new TapSession(server => server.StartLevel = 5))
+        {
+            int pets = onApplicationLaunched.petController.ownedPetsArray.Count;
+            s.Play("TALVENOPart1Controller OnBtnMainView 20", "NewlevelRewardItem onButtonClick");
+            NewLevelRewardData reward = NewLevelRewardManager.getInstance().levelRewardList[0];
+            Assert.Equal(5, reward.lv);
+            Assert.Equal(1, reward.st);
+            Agree(s);
+            Assert.Equal(pets + 1, onApplicationLaunched.petController.ownedPetsArray.Count);
+            Assert.Equal(s.Me.Pets.Count, onApplicationLaunched.petController.ownedPetsArray.Count);
+        }
+    }
+
+    [Fact]
+    public void TheNoticeAndTheBulletinShowTheServersEntries()
+    {
+        using (TapSession s = new TapSession())
+        {
+            // the login's notice is the server's
+            Assert.Equal(s.Server.State.Notices[0].content, NoticeController.getInstance().notice_login);
+            List<string> lines = s.Play("Announcement OnBtnOk", "TALVENOPart1Controller OnBtnMainView 14", "BulletinJump OnClickItem 0");
+            BulletinJump board = (BulletinJump)UnityEngine.Object.FindObjectOfType(typeof(BulletinJump));
+            Assert.Equal(s.Server.Bulletins.Count, board.items.Count);
+            Assert.Equal(EBulletinJumpType.Shop, board.items[1].type);
+            // the first is a link to a page of the server
+            Assert.Contains("OpenURL " + s.Server.Url + "news", lines);
+        }
+    }
+
+    [Fact]
+    public void TheActivitiesGiveWhatTheirViewsShow()
+    {
+        // the convention's morning window open all day
+        using (TapSession s = new TapSession(server => { server.AmStart = 0; server.AmEnd = 24; }))
+        {
+            ExcessDataManager excess = ExcessDataManager.Instance;
+            // a wish: its gems paid and the gems won, on both sides
+            s.Play("TALVENOPart1Controller OnBtnMainView 16", "WishManager OnButtonClicked 1", "RewardWindow Close");
+            Assert.Equal(GameServer.Server.WISHES_PER_DAY - 1, excess.wishCurrRemainCount);
+            Agree(s);
+            // the blessing (a pet), then the convention (power)
+            int pets = onApplicationLaunched.petController.ownedPetsArray.Count;
+            s.Play("ExcessManager CloseExcessView", "ExcessManager OnClickItem 1", "BlessingManager GetPrize");
+            Assert.True(excess.blessingState.used);
+            Assert.Equal(pets + 1, onApplicationLaunched.petController.ownedPetsArray.Count);
+            Assert.Equal(s.Me.Pets.Count, onApplicationLaunched.petController.ownedPetsArray.Count);
+            s.Play("ExcessManager CloseExcessView", "ExcessManager OnClickItem 2", "ConventionManager GetPrize");
+            Assert.Equal(GameServer.Server.CONVENTION_POWER, excess.conventionPrize.value);
+            Assert.Equal(s.Me.Power, Pc.ur_power);
+        }
+    }
+
+    [Fact]
+    public void TheInboxsLevelDayAndSystemGiftsAreClaimedByTheirTaps()
+    {
+        using (TapSession s = new TapSession(server => server.StartLevel = 20))
+        {
+            int pets = onApplicationLaunched.petController.ownedPetsArray.Count;
+            s.Play("TALVENOPart1Controller OnBtnMainView 0");
+            RewardView inbox = (RewardView)UnityEngine.Object.FindObjectOfType(typeof(RewardView));
+            // levels 10 and 20, the first login day, the operators' gift
+            Assert.Equal(new int[] { 3, 3, 4, 5 }, inbox.Gifts.ConvertAll(g => g.Key.type).ToArray());
+            s.Play("RewardView OnBtnGift 0", "RewardView OnBtnGift 1", "RewardView OnBtnGift 2", "RewardView OnBtnGift 3");
+            Assert.All(inbox.Gifts, g => Assert.Equal(1, g.Value.isGetten));
+            Agree(s);
+            Assert.Equal(s.Me.FriendPoints, Pc.ur_fvalue);
+            Assert.Equal(s.Me.Pets.Count, onApplicationLaunched.petController.ownedPetsArray.Count);
+            Assert.Equal(pets + 4, onApplicationLaunched.petController.ownedPetsArray.Count);
+        }
+    }
+}
