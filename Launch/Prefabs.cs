@@ -144,6 +144,33 @@ namespace Launch
         /// </summary>
         private static void Social()
         {
+            // Part 5 (TALVENOPart5Controller.responesEnd): the friend screen, its mail list and the
+            // mail bar over it (on the tool bar Go_Delete)
+            GameObject friends = (GameObject)PrefabLoader.getPrefab("Pack/quavedex/FriendView/Panel_Friends", LoadType.GAMEOBJECT);
+            Carries<FriendCtrl>(friends);
+            Carries<MailView>(friends);
+            Carries<DeleteInfo>(friends.transform.Find("Go_Delete").gameObject);
+            ScrollBars(friends);
+            // the menu holds its cells itself (no delegate): it does not scroll
+            friends.transform.Find("cs_menuList").GetComponent<TALVENOScrollView>().b_MoveEnable = false;
+            // the rows: a friend, one asking to be a friend, a mail
+            Carries<FriendItemCtrl>(PrefabLoader.getPrefab("Pack/quavedex/FriendView/FriendItem", LoadType.GAMEOBJECT));
+            Carries<AddFriendItemCtrl>(PrefabLoader.getPrefab("Pack/quavedex/FriendView/AddFriendItem", LoadType.GAMEOBJECT));
+            Carries<MailItemCtrl>(PrefabLoader.getCommonPrefab("Pack/robin/MailItem", LoadType.GAMEOBJECT));
+        }
+
+        /// <summary>
+        /// The scroll bars of the lists on a prefab are drawn (TALVENOScrollView.CalculateMaxOffset).
+        /// </summary>
+        private static void ScrollBars(GameObject prefab)
+        {
+            foreach (TALVENOScrollView list in prefab.GetComponentsInChildren<TALVENOScrollView>(true))
+            {
+                if (list.processBar != null)
+                {
+                    Drawn(list.processBar.gameObject);
+                }
+            }
         }
 
         /// <summary>

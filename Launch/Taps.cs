@@ -11,7 +11,8 @@ namespace Launch
     /// "TARGET METHOD [ARG]" sends METHOD to the first active object that carries the game component
     /// TARGET, as that screen's button sends it (SendMessage); ARG is an int when it parses as one,
     /// else the child object of that name when the target has one, else text. "type TEXT" types TEXT
-    /// on the keyboard on show (a text field on show is tapped to open it); "key NAME" presses a key
+    /// on the keyboard on show (a text field on show is tapped to open it); "row TARGET LIST N" taps
+    /// row N of the list on TARGET's child object LIST; "key NAME" presses a key
     /// for one frame (Escape is the phone's back key). Empty lines and lines starting with # are skipped.
     /// A tap is played once its target is on show and the replies to the previous tap are in; after it
     /// the host prints what a player would see change: the screens on show, an alert's text, the
@@ -94,6 +95,10 @@ namespace Launch
                 case "type":
                     played = Type(line.Length > 5 ? line.Substring(5) : "");
                     break;
+                case "row":
+                    string[] row = line.Split(' ');
+                    played = row.Length == 4 && Row(row[1], row[2], int.Parse(row[3], CultureInfo.InvariantCulture));
+                    break;
                 case "key":
                     played = true;
                     EngineHost.PressKey((KeyCode)Enum.Parse(typeof(KeyCode), words[1]));
@@ -162,6 +167,36 @@ namespace Launch
                 value = Find(c.transform, arg).gameObject;
             }
             Battle.Tap(() => c.gameObject.SendMessage(method, value, SendMessageOptions.RequireReceiver));
+            return true;
+        }
+
+        /// <summary>
+        /// A tap on row N of the list (a TALVENOScrollView) on the child object LIST of the first
+        /// active TARGET: pressed and let go at once on the row's place on screen, as the UI camera
+        /// hands a touch to the list.
+        /// </summary>
+        private static bool Row(string target, string list, int n)
+        {
+            System.Type type = typeof(InstanceOnce).Assembly.GetType(target);
+            Component c = type != null ? UnityEngine.Object.FindObjectOfType(type) as Component : null;
+            Transform child = c != null ? Find(c.transform, list) : null;
+            TALVENOScrollView view = child != null ? child.GetComponent<TALVENOScrollView>() : null;
+            if (view == null || !view.gameObject.activeInHierarchy || n >= (view.csDelegate != null ? view.csDelegate.NumberOfScrollCells() : view.GetScrollListCount()))
+            {
+                return false;
+            }
+            // the row's middle where the list looks for it (TALVENOScrollView.ClickWhat)
+            int hang = n / view.I_Lie;
+            int lie = n % view.I_Lie;
+            float offset = view.getCurrentPos().y - view.transform.position.y;
+            Vector3 world = view.transform.position + new Vector3(lie * (view.f_LieSpace + view.f_TileWidth) + view.f_EndSpace + view.f_TileWidth / 2,
+                -hang * (view.f_HangSpace + view.f_TileHeight) - view.f_EndSpace - view.f_TileHeight / 2 + offset, 0);
+            Vector3 screen = Camera.mainCamera.WorldToScreenPoint(world);
+            Battle.Tap(() =>
+            {
+                view.OnRedMouseDown(screen);
+                view.OnRedMouseUp(screen);
+            });
             return true;
         }
 

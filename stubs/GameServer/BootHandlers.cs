@@ -471,6 +471,12 @@ namespace GameServer
                     shown.speed = pet.Speed;
                     shown.add = (int[])pet.Add.Clone();
                     shown.skill = Skills(pet);
+                    // the client builds each pet from these (PetDataController.convertToPet)
+                    shown.easySkill = new PetSkillDto();
+                    shown.easySkill.cap = shown.skill.cap;
+                    shown.easySkill.com = new PassiveSkillDto { id = shown.skill.com, level = shown.skill.l, exp = shown.skill.e };
+                    shown.easySkill.n = shown.skill.n;
+                    shown.easySkill.own = shown.skill.own;
                     pets.Add(shown);
                 }
             }

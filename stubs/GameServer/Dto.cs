@@ -179,7 +179,7 @@ namespace GameServer
         public int speed;
         public int[] add;
         public SkillDto skill;
-        // the skills as PetDataController.convertToPet reads them (the PVP opponent's pets)
+        // the skills as PetDataController.convertToPet reads them (friends, helpers, PVP teams)
         public PetSkillDto easySkill;
     }
 

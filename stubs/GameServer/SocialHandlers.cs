@@ -465,17 +465,7 @@ namespace GameServer
         private List<SimplePetDto> TeamPets(Player player)
         {
             FriendDto shown = AsFriend(player);
-            List<SimplePetDto> pets = new List<SimplePetDto>(shown.pets ?? new SimplePetDto[0]);
-            foreach (SimplePetDto pet in pets)
-            {
-                // the fight against them builds each pet from these (PvpTechBattleInitData)
-                pet.easySkill = new PetSkillDto();
-                pet.easySkill.cap = pet.skill.cap;
-                pet.easySkill.com = new PassiveSkillDto { id = pet.skill.com, level = pet.skill.l, exp = pet.skill.e };
-                pet.easySkill.n = pet.skill.n;
-                pet.easySkill.own = pet.skill.own;
-            }
-            return pets;
+            return new List<SimplePetDto>(shown.pets ?? new SimplePetDto[0]);
         }
 
         /// <summary>
