@@ -153,10 +153,37 @@ namespace Launch
             ScrollBars(friends);
             // the menu holds its cells itself (no delegate): it does not scroll
             friends.transform.Find("cs_menuList").GetComponent<TALVENOScrollView>().b_MoveEnable = false;
+            // the add-friend view: the friend's id is typed in its text field
+            GameObject add = (GameObject)PrefabLoader.getPrefab("Pack/quavedex/FriendView/Panel_AddFriend", LoadType.GAMEOBJECT);
+            ScrollBars(add);
+            Field(add.transform.Find("txtFrindID").gameObject);
             // the rows: a friend, one asking to be a friend, a mail
-            Carries<FriendItemCtrl>(PrefabLoader.getPrefab("Pack/quavedex/FriendView/FriendItem", LoadType.GAMEOBJECT));
+            DrawnParts(Carries<FriendItemCtrl>(PrefabLoader.getPrefab("Pack/quavedex/FriendView/FriendItem", LoadType.GAMEOBJECT)).gameObject);
             Carries<AddFriendItemCtrl>(PrefabLoader.getPrefab("Pack/quavedex/FriendView/AddFriendItem", LoadType.GAMEOBJECT));
             Carries<MailItemCtrl>(PrefabLoader.getCommonPrefab("Pack/robin/MailItem", LoadType.GAMEOBJECT));
+        }
+
+        /// <summary>
+        /// The texts and pictures of a prefab are drawn (a pet view shows or hides them).
+        /// </summary>
+        private static void DrawnParts(GameObject prefab)
+        {
+            foreach (Component part in prefab.GetComponentsInChildren<Component>(true))
+            {
+                if ((part is EzSpriteText || part is SXImage || part is SXSprite) && part.GetComponent<MeshRenderer>() == null)
+                {
+                    part.gameObject.AddComponent<MeshRenderer>().sharedMaterial = new Material(Shader.Find("Unlit/Transparent"));
+                }
+            }
+        }
+
+        /// <summary>
+        /// A text the player types in: tapped, it opens the keyboard (MDInputArea).
+        /// </summary>
+        private static void Field(GameObject text)
+        {
+            MDInputArea field = Carries<MDInputArea>(text);
+            field.Content = text.GetComponent<MDSQYText>();
         }
 
         /// <summary>

@@ -179,7 +179,7 @@ namespace Launch
         {
             System.Type type = typeof(InstanceOnce).Assembly.GetType(target);
             Component c = type != null ? UnityEngine.Object.FindObjectOfType(type) as Component : null;
-            Transform child = c != null ? Find(c.transform, list) : null;
+            Transform child = c == null ? null : c.transform.Find(list) != null ? c.transform.Find(list) : Find(c.transform, list);
             TALVENOScrollView view = child != null ? child.GetComponent<TALVENOScrollView>() : null;
             if (view == null || !view.gameObject.activeInHierarchy || n >= (view.csDelegate != null ? view.csDelegate.NumberOfScrollCells() : view.GetScrollListCount()))
             {

@@ -227,6 +227,7 @@ namespace GameServer
                 ExtendTeams(player);
             }
             State.Players.Add(player.Id, player);
+            AppliedByOthers(player);
             UsrIdDto id = new UsrIdDto();
             id.ur_id = player.Id;
             return Ok(id);

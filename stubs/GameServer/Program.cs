@@ -24,6 +24,7 @@ namespace GameServer
             int minVersion = 0;
             int startLevel = 1;
             int startTeams = 0;
+            int applies = 0;
             for (int i = 0; i + 1 < args.Length; i += 2)
             {
                 if (args[i] == "--port")
@@ -50,9 +51,13 @@ namespace GameServer
                 {
                     startTeams = int.Parse(args[i + 1]);
                 }
+                else if (args[i] == "--applies")
+                {
+                    applies = int.Parse(args[i + 1]);
+                }
                 else
                 {
-                    Console.Error.WriteLine("usage: GameServer [--port N] [--data DIR] [--players N] [--min-version N] [--start-level N] [--start-teams N]");
+                    Console.Error.WriteLine("usage: GameServer [--port N] [--data DIR] [--players N] [--min-version N] [--start-level N] [--start-teams N] [--applies N]");
                     return 2;
                 }
             }
@@ -69,6 +74,7 @@ namespace GameServer
             }
             server.StartLevel = startLevel;
             server.StartTeams = Math.Max(startTeams, server.StartTeams);
+            server.Applies = applies;
             server.Start();
             Console.WriteLine("game server stand-in on " + server.Url + " (tables: " + data + ")");
             ManualResetEvent stop = new ManualResetEvent(false);

@@ -128,6 +128,29 @@ namespace GameServer
 
         #region friends
 
+        /// <summary>
+        /// How many of the players already there (first registered first) ask each new player to
+        /// be friends (Program's --applies).
+        /// </summary>
+        public int Applies;
+
+        private void AppliedByOthers(Player player)
+        {
+            int asked = 0;
+            foreach (Player other in State.Players.Values)
+            {
+                if (asked >= Applies)
+                {
+                    break;
+                }
+                if (other.Id != player.Id && !IsRival(other))
+                {
+                    Apply(other, player.Id);
+                    asked++;
+                }
+            }
+        }
+
         private Reply Apply(Player player, int targetId)
         {
             Player target = State.ById(targetId);
