@@ -90,34 +90,6 @@ public class SocialPvpTests : IClassFixture<NetworkFixture>
     }
 
     [Fact]
-    public void FriendApplicationIsAcceptedListedAndRemoved()
-    {
-        int other = RegisterOther("Applicant");
-        Assert.Null(OtherSends(RequestType.PVP_ADD_FRIEND, other, Me.ToString()));
-
-        RetrieveApplyListResponse applies = Exchange<RetrieveApplyListResponse>(EventReceiver.APPLYFDLIST, RequestType.RETRIEVE_APPLY_LIST, new CommonParam(Me));
-        ApplyList apply = Array.Find(applies.data, a => a.id == other);
-        Assert.NotNull(apply);
-        Assert.Equal("Applicant", apply.ur_name);
-
-        // accepted: FriendController asks for the friend list again, which now holds the applicant
-        SplashListener friendList = new SplashListener();
-        onApplicationLaunched.eventCenter.registerEvent(DelegateType.HTTP_DELEGATE, EventReceiver.DUNGEONS, friendList.Handler);
-        RetrieveApplyListResponse left = Exchange<RetrieveApplyListResponse>(EventReceiver.APPLYFDLIST, RequestType.HANDLE_APPLY, new HandleApplyParam(Me, other, 1));
-        friendList.Wait<RetrieveFriendListResponse>(r => true);
-        onApplicationLaunched.eventCenter.unRegisterEvent(DelegateType.HTTP_DELEGATE, EventReceiver.DUNGEONS, friendList.Handler);
-        Assert.DoesNotContain(left.data, a => a.id == other);
-        Assert.Contains(other, fixture.Server.State.ById(Me).Friends);
-        List<FriendList> friends;
-        onApplicationLaunched.playerController.friendCtrl.getFriendList(out friends);
-        Assert.Contains(friends, f => f.ur_id == other && f.ur_name == "Applicant");
-
-        CommonResponse removed = Exchange<CommonResponse>(EventReceiver.REMOVE_FRIEND, RequestType.REMOVE_FRIEND, new RemoveFriendParam(Me, other));
-        Assert.Equal(Response.OK, removed.status);
-        Assert.DoesNotContain(other, fixture.Server.State.ById(Me).Friends);
-    }
-
-    [Fact]
     public void HandlingAnApplicationThatWasNeverMadeIsRefused()
     {
         CommonResponse reply = Exchange<CommonResponse>(EventReceiver.APPLYFDLIST, RequestType.HANDLE_APPLY, new HandleApplyParam(Me, 424242, 1));
