@@ -157,6 +157,9 @@ namespace Launch
             GameObject add = (GameObject)PrefabLoader.getPrefab("Pack/quavedex/FriendView/Panel_AddFriend", LoadType.GAMEOBJECT);
             ScrollBars(add);
             Field(add.transform.Find("txtFrindID").gameObject);
+            // a mail opened (MailView.showSingleMsgDetail): the big dialog; a reply is typed in
+            // EditAlertView's field
+            Dialog(Carries<TALVENOAlertView>(PrefabLoader.getPrefab("Pack/member_a/FriendView/Panel_BigAlertView", LoadType.GAMEOBJECT)));
             // the rows: a friend, one asking to be a friend, a mail
             DrawnParts(Carries<FriendItemCtrl>(PrefabLoader.getPrefab("Pack/quavedex/FriendView/FriendItem", LoadType.GAMEOBJECT)).gameObject);
             Carries<AddFriendItemCtrl>(PrefabLoader.getPrefab("Pack/quavedex/FriendView/AddFriendItem", LoadType.GAMEOBJECT));
@@ -173,6 +176,21 @@ namespace Launch
                 if ((part is EzSpriteText || part is SXImage || part is SXSprite) && part.GetComponent<MeshRenderer>() == null)
                 {
                     part.gameObject.AddComponent<MeshRenderer>().sharedMaterial = new Material(Shader.Find("Unlit/Transparent"));
+                }
+            }
+        }
+
+        /// <summary>
+        /// A dialog's buttons send their taps to it.
+        /// </summary>
+        private static void Dialog(TALVENOAlertView alert)
+        {
+            foreach (MDSQYButton button in alert.gameObject.GetComponentsInChildren<MDSQYButton>(true))
+            {
+                if (button.go_Receive == null)
+                {
+                    button.go_Receive = alert.gameObject;
+                    button.str_Send = button.name == "btn_ok" ? "OnBtnOk" : "OnBtnCancel";
                 }
             }
         }

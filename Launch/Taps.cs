@@ -215,7 +215,8 @@ namespace Launch
         }
 
         /// <summary>
-        /// The keyboard on show takes the text; else the text field on show is tapped to open it.
+        /// The keyboard on show takes the text; else the text field on show (the one in front) is
+        /// tapped to open it.
         /// </summary>
         private static bool Type(string text)
         {
@@ -223,7 +224,15 @@ namespace Launch
             {
                 return true;
             }
-            MDInputArea field = UnityEngine.Object.FindObjectOfType(typeof(MDInputArea)) as MDInputArea;
+            // the field in front (a dialog's over the screen's)
+            MDInputArea field = null;
+            foreach (MDInputArea shown in UnityEngine.Object.FindObjectsOfType(typeof(MDInputArea)))
+            {
+                if (field == null || shown.transform.position.z < field.transform.position.z)
+                {
+                    field = shown;
+                }
+            }
             if (field != null)
             {
                 field.OnRedMouseDown(Vector3.zero);

@@ -15,6 +15,11 @@ public class MailController
     public int unReadSys;
 
     private List<RetrieveMsgList> mails = new List<RetrieveMsgList>();
+    /// <summary>
+    /// Read mail removed on the device only (MailView.DeleteItem): left out of each list the
+    /// server sends after.
+    /// </summary>
+    private HashSet<int> removed = new HashSet<int>();
 
     private MailController()
     {
@@ -51,6 +56,7 @@ public class MailController
             if (response.data != null)
             {
                 mails.AddRange(response.data);
+                mails.RemoveAll(m => removed.Contains(m.id));
             }
         }
     }
@@ -130,6 +136,7 @@ public class MailController
         lock (mails)
         {
             mails.RemoveAll(m => m.id == id);
+            removed.Add(id);
         }
     }
 

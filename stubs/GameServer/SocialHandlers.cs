@@ -130,12 +130,13 @@ namespace GameServer
 
         /// <summary>
         /// How many of the players already there (first registered first) ask each new player to
-        /// be friends (Program's --applies).
+        /// be friends, each with a mail saying so (Program's --applies).
         /// </summary>
         public int Applies;
 
         private void AppliedByOthers(Player player)
         {
+            long now = DateTimeOffset.UtcNow.ToUnixTimeSeconds();
             int asked = 0;
             foreach (Player other in State.Players.Values)
             {
@@ -146,6 +147,7 @@ namespace GameServer
                 if (other.Id != player.Id && !IsRival(other))
                 {
                     Apply(other, player.Id);
+                    Deliver(other, player.Id, other.Name + " (" + other.Id + ") asks to be your friend.", now);
                     asked++;
                 }
             }

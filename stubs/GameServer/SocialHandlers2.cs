@@ -137,15 +137,20 @@ namespace GameServer
             {
                 return Error(UNKNOWN_PLAYER);
             }
+            Deliver(player, to, text, call.Now);
+            return Ok(null);
+        }
+
+        private void Deliver(Player from, int to, string text, long now)
+        {
             MailDto mail = new MailDto();
             mail.id = nextMailId++;
-            mail.send_id = player.Id;
-            mail.send_from = player.Name;
-            mail.send_icon = player.Icon;
+            mail.send_id = from.Id;
+            mail.send_from = from.Name;
+            mail.send_icon = from.Icon;
             mail.message = text;
-            mail.addtime = call.Now;
+            mail.addtime = now;
             Mailbox(to).Insert(0, mail);
-            return Ok(null);
         }
 
         [Handles(RETRIEVE_MESSAGE_LIST)]
