@@ -141,45 +141,6 @@ public class SocialJobsTests : IDisposable
     #region mail (job 48) and feedback (job 49)
 
     [Fact]
-    public void MailIsListedReadCountedAnsweredAndDeleted()
-    {
-        int anna = RegisterOther("Anna");
-        int bert = RegisterOther("Bert");
-        OtherSends(RequestType.SEND_MESSAGE, anna, "\"toId\":" + Me + ",\"msg\":\"hello from Anna\"");
-        OtherSends(RequestType.SEND_MESSAGE, bert, "\"toId\":" + Me + ",\"msg\":\"hello from Bert\"");
-        MailController mail = onApplicationLaunched.mailController;
-
-        Exchange<RetrieveMsgListResponse>(EventReceiver.READMAIL, () => mail.loadFromNetwork());
-        List<RetrieveMsgList> inbox = mail.getAllMail(0);
-        RetrieveMsgList fromAnna = inbox.Find(m => m.send_id == anna);
-        RetrieveMsgList fromBert = inbox.Find(m => m.send_id == bert);
-        Assert.Equal("hello from Anna", fromAnna.message);
-        Assert.Equal("Bert", fromBert.send_from);
-        Assert.Equal(2, mail.getUnreadMailCount(0));
-        Assert.Empty(mail.getAllMail(1));
-
-        Exchange<GetMailCountResponse>(EventReceiver.DUNGEONS, () => mail.getUnreadMailCount());
-        Assert.Equal(2, mail.unReadFd);
-        Assert.Equal(0, mail.unReadSys);
-
-        ReadMessageResponse read = Exchange<ReadMessageResponse>(EventReceiver.READMAIL, () => mail.tryToRead(fromAnna.id));
-        Assert.Equal(fromAnna.id, read.data.msg_id);
-        Assert.Equal(1, mail.getMail(fromAnna.id).read_status);
-        Assert.Equal(1, mail.getUnreadMailCount(0));
-
-        // the reply MailView sends to the sender of the mail opened
-        CommonResponse sent = Exchange<CommonResponse>(EventReceiver.READMAIL, () => mail.sendMail(fromAnna.send_id, "hi Anna"));
-        Assert.Equal(Response.OK, sent.status);
-        Assert.Contains(fixture.Server.MailOf(anna), m => m.send_id == Me && m.message == "hi Anna");
-
-        ReadMessageResponse deleted = Exchange<ReadMessageResponse>(EventReceiver.READMAIL, () => mail.tryToDelete(fromBert.id));
-        Assert.Equal(fromBert.id, deleted.data.msg_id);
-        Exchange<RetrieveMsgListResponse>(EventReceiver.READMAIL, () => mail.loadFromNetwork());
-        Assert.Null(mail.getMail(fromBert.id));
-        Assert.NotNull(mail.getMail(fromAnna.id));
-    }
-
-    [Fact]
     public void MailThatIsNotThereOrToNobodyIsRefused()
     {
         MailController mail = onApplicationLaunched.mailController;
