@@ -164,6 +164,8 @@ namespace Launch
             DrawnParts(Carries<FriendItemCtrl>(PrefabLoader.getPrefab("Pack/quavedex/FriendView/FriendItem", LoadType.GAMEOBJECT)).gameObject);
             Carries<AddFriendItemCtrl>(PrefabLoader.getPrefab("Pack/quavedex/FriendView/AddFriendItem", LoadType.GAMEOBJECT));
             Carries<MailItemCtrl>(PrefabLoader.getCommonPrefab("Pack/robin/MailItem", LoadType.GAMEOBJECT));
+            // the arena (Part 1's PVP button): the pets of the teams it shows are drawn
+            DrawnParts((GameObject)TALVENO.YEObject("TALVENOPetView"));
         }
 
         /// <summary>

@@ -12,7 +12,8 @@ namespace Launch
     /// TARGET, as that screen's button sends it (SendMessage); ARG is an int when it parses as one,
     /// else the child object of that name when the target has one, else text. "type TEXT" types TEXT
     /// on the keyboard on show (a text field on show is tapped to open it); "row TARGET LIST N" taps
-    /// row N of the list on TARGET's child object LIST; "key NAME" presses a key
+    /// row N of the list on TARGET's child object LIST; "fight" plays the battle in "Game" to its end
+    /// with the auto battle; "key NAME" presses a key
     /// for one frame (Escape is the phone's back key). Empty lines and lines starting with # are skipped.
     /// A tap is played once its target is on show and the replies to the previous tap are in; after it
     /// the host prints what a player would see change: the screens on show, an alert's text, the
@@ -37,6 +38,7 @@ namespace Launch
         private static string screens = "";
         private static string alert = "";
         private static string bar = "";
+        private static bool fighting;
 
         /// <summary>
         /// Why the run stopped (a tap whose target never showed), else null.
@@ -72,6 +74,7 @@ namespace Launch
             Stopped = null;
             waited = 0;
             quiet = 0;
+            fighting = false;
             screens = alert = bar = "";
         }
 
@@ -98,6 +101,9 @@ namespace Launch
                 case "row":
                     string[] row = line.Split(' ');
                     played = row.Length == 4 && Row(row[1], row[2], int.Parse(row[3], CultureInfo.InvariantCulture));
+                    break;
+                case "fight":
+                    played = Fight();
                     break;
                 case "key":
                     played = true;
@@ -168,6 +174,28 @@ namespace Launch
             }
             Battle.Tap(() => c.gameObject.SendMessage(method, value, SendMessageOptions.RequireReceiver));
             return true;
+        }
+
+        /// <summary>
+        /// "fight": the battle in "Game" played with the auto battle, its result screens tapped
+        /// through (Battle), until the game is back in the menu.
+        /// </summary>
+        private static bool Fight()
+        {
+            if (EmptyLoad.str_LoadedLevelName == "Game")
+            {
+                fighting = true;
+                waited = 0;
+                Battle.Auto();
+                Battle.Results();
+                return false;
+            }
+            if (fighting && EmptyLoad.str_LoadedLevelName == "Menu2_" && SQYUIController.uiCtrlInstance != null)
+            {
+                fighting = false;
+                return true;
+            }
+            return false;
         }
 
         /// <summary>
