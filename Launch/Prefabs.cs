@@ -190,6 +190,80 @@ namespace Launch
         /// </summary>
         private static void Social()
         {
+            // Part 5 (TALVENOPart5Controller.responesEnd): the friend screen, its mail list and the
+            // mail bar over it (on the tool bar Go_Delete)
+            GameObject friends = (GameObject)PrefabLoader.getPrefab("Pack/quavedex/FriendView/Panel_Friends", LoadType.GAMEOBJECT);
+            Carries<FriendCtrl>(friends);
+            Carries<MailView>(friends);
+            Carries<DeleteInfo>(friends.transform.Find("Go_Delete").gameObject);
+            ScrollBars(friends);
+            // the menu holds its cells itself (no delegate): it does not scroll
+            friends.transform.Find("cs_menuList").GetComponent<TALVENOScrollView>().b_MoveEnable = false;
+            // the add-friend view: the friend's id is typed in its text field
+            GameObject add = (GameObject)PrefabLoader.getPrefab("Pack/quavedex/FriendView/Panel_AddFriend", LoadType.GAMEOBJECT);
+            ScrollBars(add);
+            Field(add.transform.Find("txtFrindID").gameObject);
+            // a mail opened (MailView.showSingleMsgDetail): the big dialog; a reply is typed in
+            // EditAlertView's field
+            Dialog(Carries<TALVENOAlertView>(PrefabLoader.getPrefab("Pack/member_a/FriendView/Panel_BigAlertView", LoadType.GAMEOBJECT)));
+            // the rows: a friend, one asking to be a friend, a mail
+            DrawnParts(Carries<FriendItemCtrl>(PrefabLoader.getPrefab("Pack/quavedex/FriendView/FriendItem", LoadType.GAMEOBJECT)).gameObject);
+            Carries<AddFriendItemCtrl>(PrefabLoader.getPrefab("Pack/quavedex/FriendView/AddFriendItem", LoadType.GAMEOBJECT));
+            Carries<MailItemCtrl>(PrefabLoader.getCommonPrefab("Pack/robin/MailItem", LoadType.GAMEOBJECT));
+            // the arena (Part 1's PVP button): the pets of the teams it shows are drawn
+            DrawnParts((GameObject)TALVENO.YEObject("TALVENOPetView"));
+        }
+
+        /// <summary>
+        /// The texts and pictures of a prefab are drawn (a pet view shows or hides them).
+        /// </summary>
+        private static void DrawnParts(GameObject prefab)
+        {
+            foreach (Component part in prefab.GetComponentsInChildren<Component>(true))
+            {
+                if ((part is EzSpriteText || part is SXImage || part is SXSprite) && part.GetComponent<MeshRenderer>() == null)
+                {
+                    part.gameObject.AddComponent<MeshRenderer>().sharedMaterial = new Material(Shader.Find("Unlit/Transparent"));
+                }
+            }
+        }
+
+        /// <summary>
+        /// A dialog's buttons send their taps to it.
+        /// </summary>
+        private static void Dialog(TALVENOAlertView alert)
+        {
+            foreach (MDSQYButton button in alert.gameObject.GetComponentsInChildren<MDSQYButton>(true))
+            {
+                if (button.go_Receive == null)
+                {
+                    button.go_Receive = alert.gameObject;
+                    button.str_Send = button.name == "btn_ok" ? "OnBtnOk" : "OnBtnCancel";
+                }
+            }
+        }
+
+        /// <summary>
+        /// A text the player types in: tapped, it opens the keyboard (MDInputArea).
+        /// </summary>
+        private static void Field(GameObject text)
+        {
+            MDInputArea field = Carries<MDInputArea>(text);
+            field.Content = text.GetComponent<MDSQYText>();
+        }
+
+        /// <summary>
+        /// The scroll bars of the lists on a prefab are drawn (TALVENOScrollView.CalculateMaxOffset).
+        /// </summary>
+        private static void ScrollBars(GameObject prefab)
+        {
+            foreach (TALVENOScrollView list in prefab.GetComponentsInChildren<TALVENOScrollView>(true))
+            {
+                if (list.processBar != null)
+                {
+                    Drawn(list.processBar.gameObject);
+                }
+            }
         }
 
         /// <summary>

@@ -12,8 +12,12 @@ namespace Launch
     /// TARGET, as that screen's button sends it (SendMessage); ARG is an int when it parses as one,
     /// else the child object of that name when the target has one, else text. "type TEXT" types TEXT
     /// on the keyboard on show (a text field on show is tapped to open it); "key NAME" presses a key
-    /// for one frame (Escape is the phone's back key); "row TARGET N" taps row N of the list on show
-    /// under TARGET (a press and release on it), "hold TARGET N" holds the finger on it. Empty lines and lines starting with # are skipped.
+    /// for one frame (Escape is the phone's back key); "row TARGET [LIST] N" taps row N of the list
+    /// on show under TARGET (its child object LIST, else the first list under it, else the list whose
+    /// taps go to a TARGET), a press and release where the row is drawn; "hold TARGET [LIST] N" holds
+    /// the finger on it; "fight" waits for the battle in "Game" to end (the arena's and the
+    /// contest's played with the auto battle) and the menu to be back. Empty lines and lines
+    /// starting with # are skipped.
     /// A tap is played once its target is on show and the replies to the previous tap are in; after it
     /// the host prints what a player would see change: the screens on show, an alert's text, the
     /// player bar.
@@ -37,6 +41,7 @@ namespace Launch
         private static string screens = "";
         private static string alert = "";
         private static string bar = "";
+        private static bool fighting;
 
         /// <summary>
         /// Why the run stopped (a tap whose target never showed), else null.
@@ -72,6 +77,7 @@ namespace Launch
             Stopped = null;
             waited = 0;
             quiet = 0;
+            fighting = false;
             screens = alert = bar = "";
             held = null;
         }
@@ -98,7 +104,12 @@ namespace Launch
                     break;
                 case "row":
                 case "hold":
-                    played = words.Length == 3 && Row(words[1], words[2], words[0] == "hold");
+                    string[] row = line.Split(' ');
+                    played = (row.Length == 3 || row.Length == 4) && Row(row[1], row.Length == 4 ? row[2] : null,
+                        int.Parse(row[row.Length - 1], CultureInfo.InvariantCulture), row[0] == "hold");
+                    break;
+                case "fight":
+                    played = Fight();
                     break;
                 case "key":
                     played = true;
@@ -178,10 +189,37 @@ namespace Launch
         private static float heldSince;
 
         /// <summary>
-        /// A press on row N of the first active list under TARGET, where that row is drawn, and
-        /// its release at once (a tap) or after the hold time (a hold).
+        /// "fight": the battle in "Game" to its end, and back to the menu. A PVE fight is played by
+        /// Battle; the arena's and the contest's are played here with the auto battle, their result
+        /// screens tapped through.
         /// </summary>
-        private static bool Row(string target, string row, bool hold)
+        private static bool Fight()
+        {
+            if (EmptyLoad.str_LoadedLevelName == "Game")
+            {
+                fighting = true;
+                waited = 0;
+                if (!BanBattle.g_B_UseBall)
+                {
+                    Battle.Auto();
+                    Battle.Results();
+                }
+                return false;
+            }
+            if (fighting && EmptyLoad.str_LoadedLevelName == "Menu2_" && SQYUIController.uiCtrlInstance != null)
+            {
+                fighting = false;
+                return true;
+            }
+            return false;
+        }
+
+        /// <summary>
+        /// A press on row N of the list on show under TARGET (its child object LIST, else the first
+        /// list under it, else the list whose taps go to a TARGET), where that row is drawn
+        /// (TALVENOScrollView.ClickWhat), and its release at once (a tap) or after the hold time.
+        /// </summary>
+        private static bool Row(string target, string listName, int index, bool hold)
         {
             if (held != null)
             {
@@ -194,26 +232,15 @@ namespace Launch
                 held = null;
                 return true;
             }
-            System.Type type = typeof(InstanceOnce).Assembly.GetType(target);
-            Component c = type != null ? UnityEngine.Object.FindObjectOfType(type) as Component : null;
-            TALVENOScrollView list = null;
-            if (c != null)
-            {
-                foreach (TALVENOScrollView l in c.GetComponentsInChildren<TALVENOScrollView>())
-                {
-                    list = list ?? l;
-                }
-            }
+            TALVENOScrollView list = List(target, listName);
             if (list == null || !SQYUIController.CanTouch)
             {
                 return false;
             }
-            int index = int.Parse(row, CultureInfo.InvariantCulture);
             int across = index % list.I_Lie;
             int down = index / list.I_Lie;
-            float offset = (float)typeof(TALVENOScrollView).GetField("f_Offset", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(list);
             Vector3 point = new Vector3(list.f_EndSpace + list.f_TileWidth / 2f + across * (list.f_TileWidth + list.f_LieSpace),
-                -list.f_EndSpace - list.f_TileHeight / 2f - down * (list.f_TileHeight + list.f_HangSpace) + offset, 0f);
+                -list.f_EndSpace - list.f_TileHeight / 2f - down * (list.f_TileHeight + list.f_HangSpace) + list.GetOffset(), 0f);
             EngineHost.PointAt(Camera.mainCamera.WorldToScreenPoint(point));
             Battle.Tap(() => list.OnRedMouseDown(Input.mousePosition));
             if (hold)
@@ -224,6 +251,32 @@ namespace Launch
             }
             Battle.Tap(() => list.OnRedMouseUp(Input.mousePosition));
             return true;
+        }
+
+        private static TALVENOScrollView List(string target, string listName)
+        {
+            System.Type type = typeof(InstanceOnce).Assembly.GetType(target);
+            Component c = type != null ? UnityEngine.Object.FindObjectOfType(type) as Component : null;
+            if (c != null && listName != null)
+            {
+                Transform child = Find(c.transform, listName);
+                TALVENOScrollView named = child != null ? child.GetComponent<TALVENOScrollView>() : null;
+                return named != null && named.gameObject.activeInHierarchy ? named : null;
+            }
+            TALVENOScrollView[] lists = c != null ? c.GetComponentsInChildren<TALVENOScrollView>() : new TALVENOScrollView[0];
+            if (lists.Length > 0)
+            {
+                return lists[0];
+            }
+            foreach (TALVENOScrollView shown in UnityEngine.Object.FindObjectsOfType(typeof(TALVENOScrollView)))
+            {
+                object to = shown.myOnTapDeletate != null ? shown.myOnTapDeletate.Target : shown.csDelegate;
+                if (to != null && to.GetType().Name == target)
+                {
+                    return shown;
+                }
+            }
+            return null;
         }
 
         private static Transform Find(Transform parent, string name)
@@ -241,7 +294,8 @@ namespace Launch
         }
 
         /// <summary>
-        /// The keyboard on show takes the text; else the text field on show is tapped to open it.
+        /// The keyboard on show takes the text; else the text field on show (the one in front) is
+        /// tapped to open it.
         /// </summary>
         private static bool Type(string text)
         {
@@ -249,7 +303,15 @@ namespace Launch
             {
                 return true;
             }
-            MDInputArea field = UnityEngine.Object.FindObjectOfType(typeof(MDInputArea)) as MDInputArea;
+            // the field in front (a dialog's over the screen's)
+            MDInputArea field = null;
+            foreach (MDInputArea shown in UnityEngine.Object.FindObjectsOfType(typeof(MDInputArea)))
+            {
+                if (field == null || shown.transform.position.z < field.transform.position.z)
+                {
+                    field = shown;
+                }
+            }
             if (field != null)
             {
                 field.OnRedMouseDown(Vector3.zero);

@@ -25,6 +25,7 @@ namespace GameServer
             int startLevel = 1;
             int startTeams = 0;
             int startHelp = 0;
+            int applies = 0;
             for (int i = 0; i + 1 < args.Length; i += 2)
             {
                 if (args[i] == "--port")
@@ -55,9 +56,13 @@ namespace GameServer
                 {
                     startHelp = int.Parse(args[i + 1]);
                 }
+                else if (args[i] == "--applies")
+                {
+                    applies = int.Parse(args[i + 1]);
+                }
                 else
                 {
-                    Console.Error.WriteLine("usage: GameServer [--port N] [--data DIR] [--players N] [--min-version N] [--start-level N] [--start-teams N] [--start-help 0|1]");
+                    Console.Error.WriteLine("usage: GameServer [--port N] [--data DIR] [--players N] [--min-version N] [--start-level N] [--start-teams N] [--start-help 0|1] [--applies N]");
                     return 2;
                 }
             }
@@ -75,6 +80,7 @@ namespace GameServer
             server.StartLevel = startLevel;
             server.StartHelp = startHelp;
             server.StartTeams = Math.Max(startTeams, server.StartTeams);
+            server.Applies = applies;
             server.Start();
             Console.WriteLine("game server stand-in on " + server.Url + " (tables: " + data + ")");
             ManualResetEvent stop = new ManualResetEvent(false);

@@ -128,6 +128,31 @@ namespace GameServer
 
         #region friends
 
+        /// <summary>
+        /// How many of the players already there (first registered first) ask each new player to
+        /// be friends, each with a mail saying so (Program's --applies).
+        /// </summary>
+        public int Applies;
+
+        private void AppliedByOthers(Player player)
+        {
+            long now = DateTimeOffset.UtcNow.ToUnixTimeSeconds();
+            int asked = 0;
+            foreach (Player other in State.Players.Values)
+            {
+                if (asked >= Applies)
+                {
+                    break;
+                }
+                if (other.Id != player.Id && !IsRival(other))
+                {
+                    Apply(other, player.Id);
+                    Deliver(other, player.Id, other.Name + " (" + other.Id + ") asks to be your friend.", now);
+                    asked++;
+                }
+            }
+        }
+
         private Reply Apply(Player player, int targetId)
         {
             Player target = State.ById(targetId);
@@ -465,17 +490,7 @@ namespace GameServer
         private List<SimplePetDto> TeamPets(Player player)
         {
             FriendDto shown = AsFriend(player);
-            List<SimplePetDto> pets = new List<SimplePetDto>(shown.pets ?? new SimplePetDto[0]);
-            foreach (SimplePetDto pet in pets)
-            {
-                // the fight against them builds each pet from these (PvpTechBattleInitData)
-                pet.easySkill = new PetSkillDto();
-                pet.easySkill.cap = pet.skill.cap;
-                pet.easySkill.com = new PassiveSkillDto { id = pet.skill.com, level = pet.skill.l, exp = pet.skill.e };
-                pet.easySkill.n = pet.skill.n;
-                pet.easySkill.own = pet.skill.own;
-            }
-            return pets;
+            return new List<SimplePetDto>(shown.pets ?? new SimplePetDto[0]);
         }
 
         /// <summary>
