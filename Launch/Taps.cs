@@ -233,7 +233,9 @@ namespace Launch
                 return true;
             }
             TALVENOScrollView list = List(target, listName);
-            if (list == null || !SQYUIController.CanTouch)
+            // the row has to be there (a list fills once its reply is in)
+            if (list == null || !SQYUIController.CanTouch
+                || index >= (list.csDelegate != null ? list.csDelegate.NumberOfScrollCells() : list.GetScrollListCount()))
             {
                 return false;
             }
