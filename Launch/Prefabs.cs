@@ -158,6 +158,28 @@ namespace Launch
         /// </summary>
         private static void Account()
         {
+            // Part 6's menu (TALVENOPart6Controller.uiWillShowPart): a list whose first child is
+            // hidden, and its rows: a title, an icon under a frame
+            GameObject part = (GameObject)PrefabLoader.getPrefab("Pack/QG/part", LoadType.GAMEOBJECT);
+            if (part.transform.childCount == 0)
+            {
+                Inspector.Child(Inspector.Child(part, "list"), "bg").transform.parent.gameObject.AddComponent<TALVENOScrollView>();
+            }
+            Row((GameObject)PrefabLoader.getPrefab("Pack/QG/Item", LoadType.GAMEOBJECT));
+            // the pet on show that leaving Part 6 clears (ShowOne.soInstance)
+            Carries<ShowOne>(PrefabLoader.getCommonPrefab("Pack/RalsalixResources/OneCharacterShow_nl", LoadType.GAMEOBJECT));
+        }
+
+        /// <summary>
+        /// A row of a Part 6 list: its title (child 0) and its icon (child 1's child 0).
+        /// </summary>
+        private static void Row(GameObject row)
+        {
+            if (row.transform.childCount == 0)
+            {
+                Inspector.Child(row, "title").AddComponent<MDSQYText>();
+                Inspector.Child(Inspector.Child(row, "frame"), "icon").AddComponent<SQYFBXSprite>();
+            }
         }
 
         /// <summary>
