@@ -168,6 +168,35 @@ namespace Launch
             Row((GameObject)PrefabLoader.getPrefab("Pack/QG/Item", LoadType.GAMEOBJECT));
             // the pet on show that leaving Part 6 clears (ShowOne.soInstance)
             Carries<ShowOne>(PrefabLoader.getCommonPrefab("Pack/RalsalixResources/OneCharacterShow_nl", LoadType.GAMEOBJECT));
+            // the options (row 5, BanOptionController.Instance): a view stack with its own UI
+            // camera, and the options view
+            BanOptionController options = Carries<BanOptionController>(PrefabLoader.getPrefab("Pack/BanOptionController", LoadType.GAMEOBJECT));
+            Carries<Camera>(Carries<RedUICamera>(options.gameObject).gameObject);
+            options.prefab_OptionView = OptionView((GameObject)PrefabLoader.getPrefab("Pack/BanOptionView", LoadType.GAMEOBJECT));
+        }
+
+        /// <summary>
+        /// The options view (BanOptionView): its labels are text meshes, each toggle is the button
+        /// its name tells ButtonMesssage, drawn by its first child; the volume sliders have knobs.
+        /// </summary>
+        private static GameObject OptionView(GameObject prefab)
+        {
+            BanOptionView view = Carries<BanOptionView>(prefab);
+            if (view.slider_BG.go_Slider.name == "go_Slider")
+            {
+                Text(view.prefab_Text = Inspector.Asset("prefab_Text"));
+                Text(view.prefab_RightText = Inspector.Asset("prefab_RightText"));
+                foreach (GameObject toggle in new[] { view.go_ShuXingGuan, view.go_ShuXingKai, view.go_HuaMianCha, view.go_HuaMianHao,
+                    view.go_SpeedNormal, view.go_SpeedAdd, view.go_TiShiKai, view.go_TiShiGuan, view.go_TouchKai, view.go_TouchGuan,
+                    view.go_BGSoundDisable, view.go_FXSoundDisable })
+                {
+                    toggle.name = toggle.name.Substring("go_".Length);
+                    Drawn(Inspector.Child(toggle, "picture"));
+                }
+                view.slider_BG.go_Slider.name = view.slider_FX.go_Slider.name = "knob";
+                Inspector.Child(prefab, "Close");
+            }
+            return prefab;
         }
 
         /// <summary>
