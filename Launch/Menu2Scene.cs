@@ -38,6 +38,9 @@ namespace Launch
             part4.AnimationObj = new GameObject[5];
             Child<TALVENOPart5Controller>(ui, "Part_5").uiCtrl = ui;
             Child<TALVENOPart6Controller>(ui, "Part_6").uiCtrl = ui;
+            // account: the platform account binding's answers (HandleThirdPartyAccount.instance,
+            // Part6Index1)
+            Root<HandleThirdPartyAccount>("HandleThirdPartyAccount");
         }
     }
 }

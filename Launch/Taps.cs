@@ -12,7 +12,7 @@ namespace Launch
     /// TARGET, as that screen's button sends it (SendMessage); ARG is an int when it parses as one,
     /// else the child object of that name when the target has one, else text. "type TEXT" types TEXT
     /// on the keyboard on show (a text field on show is tapped to open it); "key NAME" presses a key
-    /// for one frame (Escape is the phone's back key). Empty lines and lines starting with # are skipped.
+    /// for one frame (Escape is the phone's back key); "row N" taps row N of the list on show. Empty lines and lines starting with # are skipped.
     /// A tap is played once its target is on show and the replies to the previous tap are in; after it
     /// the host prints what a player would see change: the screens on show, an alert's text, the
     /// player bar.
@@ -94,6 +94,9 @@ namespace Launch
                 case "type":
                     played = Type(line.Length > 5 ? line.Substring(5) : "");
                     break;
+                case "row":
+                    played = Row(int.Parse(words[1], CultureInfo.InvariantCulture));
+                    break;
                 case "key":
                     played = true;
                     EngineHost.PressKey((KeyCode)Enum.Parse(typeof(KeyCode), words[1]));
@@ -162,6 +165,33 @@ namespace Launch
                 value = Find(c.transform, arg).gameObject;
             }
             Battle.Tap(() => c.gameObject.SendMessage(method, value, SendMessageOptions.RequireReceiver));
+            return true;
+        }
+
+        /// <summary>
+        /// Row N of the list on show (a TALVENOScrollView on the screen, the nearest to its middle),
+        /// as a tap on it reaches its owner (myOnTapDeletate).
+        /// </summary>
+        private static bool Row(int n)
+        {
+            Camera camera = Camera.main;
+            TALVENOScrollView shown = null;
+            float best = float.MaxValue;
+            foreach (TALVENOScrollView list in UnityEngine.Object.FindObjectsOfType(typeof(TALVENOScrollView)))
+            {
+                float x = camera != null ? camera.WorldToScreenPoint(list.transform.position).x : 0f;
+                float off = Mathf.Abs(x - Screen.width / 2f);
+                if (list.gameObject.activeInHierarchy && list.myOnTapDeletate != null && x >= 0f && x < Screen.width && off < best)
+                {
+                    shown = list;
+                    best = off;
+                }
+            }
+            if (shown == null)
+            {
+                return false;
+            }
+            Battle.Tap(() => shown.myOnTapDeletate(n));
             return true;
         }
 
