@@ -19,6 +19,13 @@ namespace Launch
             menu.LoginTipsPrefab = Inspector.Asset<LoginTips>("LoginTips").gameObject;
             menu.ServerListPrefab = Inspector.Asset("ServerList");
             menu.go_TextUI = Inspector.Asset("TextUI");
+            // account: the scene's main camera, which the server list's scroll list measures
+            // itself with
+            Camera camera = Root<Camera>("Main Camera");
+            camera.gameObject.tag = "MainCamera";
+            camera.transform.position = new Vector3(0f, 0f, -50f);
+            camera.orthographic = true;
+            camera.orthographicSize = 4.8f;
         }
     }
 }

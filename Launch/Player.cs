@@ -1,4 +1,5 @@
 using System;
+using System.Reflection;
 using UnityEngine;
 
 namespace Launch
@@ -15,6 +16,15 @@ namespace Launch
         /// The name typed on the register screen.
         /// </summary>
         public static string Name = "Newcomer";
+
+        /// <summary>
+        /// The server chosen on the login screen's list before LOGIN (null: the one the game
+        /// selects).
+        /// </summary>
+        public static string Partition;
+
+        private static bool listTapped;
+        private static bool serverTapped;
 
         private static bool loginTapped;
         private static bool nameTyped;
@@ -52,9 +62,53 @@ namespace Launch
             {
                 return;
             }
+            if (Partition != null && !ChooseServer(menu))
+            {
+                return;
+            }
             loginTapped = true;
             Console.WriteLine("player: taps LOGIN");
             menu.gameObject.SendMessage("onButtonClick", 0, SendMessageOptions.RequireReceiver);
+        }
+
+        /// <summary>
+        /// The server list (Menu.onButtonClick(BTN_SERVERLIST)), then the server of that name in it
+        /// (ServerItemCtrl.OnButtonClick, left or right of its row); true once the list has closed.
+        /// </summary>
+        private static bool ChooseServer(Menu menu)
+        {
+            if (!listTapped)
+            {
+                listTapped = true;
+                Console.WriteLine("player: taps SERVERLIST");
+                menu.gameObject.SendMessage("onButtonClick", 1, SendMessageOptions.RequireReceiver);
+                return false;
+            }
+            if (UnityEngine.Object.FindObjectOfType(typeof(ServerListCtrl)) == null)
+            {
+                return true;
+            }
+            if (serverTapped)
+            {
+                return false;
+            }
+            string shown = ShowModifyServerName.showModifiedServerName(Partition);
+            foreach (ServerItemCtrl row in UnityEngine.Object.FindObjectsOfType(typeof(ServerItemCtrl)))
+            {
+                string[] sides = { "txtLeftServer", "txtRightServer" };
+                for (int side = 0; side < sides.Length; side++)
+                {
+                    MDSQYText label = (MDSQYText)typeof(ServerItemCtrl).GetField(sides[side], BindingFlags.NonPublic | BindingFlags.Instance).GetValue(row);
+                    if (row.gameObject.activeInHierarchy && label != null && label.text == shown)
+                    {
+                        serverTapped = true;
+                        Console.WriteLine("player: taps server " + Partition);
+                        row.gameObject.SendMessage("OnButtonClick", side, SendMessageOptions.RequireReceiver);
+                        return false;
+                    }
+                }
+            }
+            return false;
         }
 
         /// <summary>

@@ -158,6 +158,11 @@ namespace Launch
         /// </summary>
         private static void Account()
         {
+            // the login screen's server list (Menu.showServerList, the scene's ServerListPrefab):
+            // its scroll list and the row it makes for each pair of servers
+            ServerListCtrl servers = Carries<ServerListCtrl>(Inspector.Asset("ServerList"));
+            Carries<ServerItemCtrl>(servers.transform.Find("pb_ServerItem").gameObject);
+            Drawn(servers.transform.Find("scrView").GetComponent<TALVENOScrollView>().processBar.gameObject);
             // Part 6's menu (TALVENOPart6Controller.uiWillShowPart): a list whose first child is
             // hidden, and its rows: a title, an icon under a frame
             GameObject part = (GameObject)PrefabLoader.getPrefab("Pack/QG/part", LoadType.GAMEOBJECT);
@@ -173,6 +178,19 @@ namespace Launch
             BanOptionController options = Carries<BanOptionController>(PrefabLoader.getPrefab("Pack/BanOptionController", LoadType.GAMEOBJECT));
             Carries<Camera>(Carries<RedUICamera>(options.gameObject).gameObject);
             options.prefab_OptionView = OptionView((GameObject)PrefabLoader.getPrefab("Pack/BanOptionView", LoadType.GAMEOBJECT));
+            // the back key's quit prompt (BanQuitController.Instance): a view stack with its own UI
+            // camera, and the alert with its texts and its Yes and No buttons
+            BanQuitController quit = Carries<BanQuitController>(PrefabLoader.unPackLoader("UnPack/BanQuitController"));
+            Carries<Camera>(Carries<RedUICamera>(quit.gameObject).gameObject);
+            BanAlertView ask = Carries<BanAlertView>(Inspector.Asset("BanQuitAlertView"));
+            if (quit.prefab_AlertView != ask.gameObject)
+            {
+                quit.prefab_AlertView = ask.gameObject;
+                Text(ask.prefab_TitleText);
+                Text(ask.prefab_ContentText);
+                Inspector.Child(ask.gameObject, "Yes");
+                Inspector.Child(ask.gameObject, "No");
+            }
         }
 
         /// <summary>

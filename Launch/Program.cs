@@ -10,9 +10,10 @@ namespace Launch
     /// resources and a data folder and the game at its server, creates the root objects of each scene
     /// as the scene files would (Scenes), runs frames, and plays the player's taps where the game waits
     /// for one (Player). What the game does is printed as it happens (Watch).
-    /// Usage: Launch [--frames N] [--seconds S] [--server URL] [--data DIR] [--fps F] [--name NAME] [--battle FLOOR] [--pvp] [--taps FILE]
+    /// Usage: Launch [--frames N] [--seconds S] [--server URL] [--data DIR] [--fps F] [--name NAME] [--partition NAME] [--battle FLOOR] [--pvp] [--taps FILE]
     /// (--data: the device's storage, kept between runs, by default a new one each run; --name: the
-    /// name typed on the register screen; --taps: the player's taps, see Taps)
+    /// name typed on the register screen; --partition: the server chosen on the login screen's list;
+    /// --taps: the player's taps, see Taps)
     /// </summary>
     public static class Program
     {
@@ -35,6 +36,7 @@ namespace Launch
                     case "--data": data = args[i + 1]; break;
                     case "--fps": fps = float.Parse(args[i + 1], System.Globalization.CultureInfo.InvariantCulture); break;
                     case "--name": Player.Name = args[i + 1]; break;
+                    case "--partition": Player.Partition = args[i + 1]; break;
                     case "--battle": Battle.Floor = int.Parse(args[i + 1]); break;
                     case "--pvp": Pvp.Wanted = true; i--; break;
                     case "--taps": Taps.Load(File.ReadAllLines(args[i + 1])); break;

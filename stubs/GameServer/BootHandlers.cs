@@ -117,20 +117,24 @@ namespace GameServer
         }
 
         /// <summary>
-        /// One partition: this server itself.
+        /// The partitions of the table "partition" (id, name, stat), each served by this server.
         /// </summary>
         private Reply PartitionServers()
         {
-            PartitionServerDto self = new PartitionServerDto();
-            self.id = "1";
-            self.name = "127.0.0.1:" + Port;
-            self.url = Url;
-            self.cdn = Url + "cdn/";
-            self.up = Url + "up/";
-            self.cb = Url + "pay/";
-            // 9: shown as a new server
-            self.stat = 9;
-            return Ok(new PartitionServerDto[] { self });
+            List<PartitionServerDto> list = new List<PartitionServerDto>();
+            foreach (JsonObject row in Tables.ReadLines(Tables.Folder, "partition"))
+            {
+                PartitionServerDto partition = new PartitionServerDto();
+                partition.id = Tables.Str(row, "id");
+                partition.name = Tables.Str(row, "name");
+                partition.url = Url;
+                partition.cdn = Url + "cdn/";
+                partition.up = Url + "up/";
+                partition.cb = Url + "pay/";
+                partition.stat = Tables.Int(row, "stat");
+                list.Add(partition);
+            }
+            return Ok(list.ToArray());
         }
 
         private Reply CheckMac(Call call)

@@ -26,9 +26,11 @@ public class TapSession : IDisposable
     {
     }
 
-    /// <param name="options">the server's start options (--start-level …), before its players register</param>
+    /// <param name="options">the server's start options (--start-level …), and Launch's (Player.Partition …)</param>
     public TapSession(Action<GameServer.Server> options)
     {
+        // a new process's game first, so that the options may also set Launch's own (--partition …)
+        GameBoot.Clear();
         Server = new GameServer.Server(NetworkFixture.FreePort(),
             GameServer.Tables.Load(Path.Combine(GameBoot.Root, GameServer.Tables.DEFAULT_RELATIVE_FOLDER)));
         for (int i = 1; i <= PLAYERS; i++)
@@ -44,7 +46,6 @@ public class TapSession : IDisposable
         Environment.SetEnvironmentVariable(HttpThread.SERVER_URL_VARIABLE, Server.Url);
         Console.SetOut(output);
         Console.SetError(output);
-        GameBoot.Clear();
         EngineHost.SceneLoadRequested += Launch.Scenes.Create;
         Launch.Scenes.Create("Menu");
         Until(() => onApplicationLaunched.hasLoggedIn && SQYUIController.uiCtrlInstance != null
