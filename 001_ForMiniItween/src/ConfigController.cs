@@ -26,6 +26,14 @@ public class ConfigController
         return instance;
     }
 
+    /// <summary>
+    /// How many config files there are (numbers 0 to count - 1).
+    /// </summary>
+    public int getConfigFileCount()
+    {
+        return FILE_NAMES.Length;
+    }
+
     public string getConfigFile(int fileType)
     {
         return DeviceInfo.getDocumentPath(FILE_NAMES[fileType]);

@@ -1,9 +1,15 @@
+using System;
+using System.IO;
+using System.Net.Http;
+using System.Threading;
 using UnityEngine;
 
 /// <summary>
-/// Checks that the packed resources are in the cache before the game goes on (JumpBack) or
-/// stops (JumpFailure). Nothing is downloaded here: the resources folder given to the engine
-/// holds them all, so the cache is reported complete.
+/// Brings the chosen server's config files (ConfigController's: daily and main tasks) from its cdn
+/// into the document folder before the game goes on: a file missing or changed there is written
+/// anew (JumpStart once the first one is, progress as the files come), then JumpBack; a cdn that
+/// can't be reached gives JumpFailure. The download runs on its own thread; the callers' callbacks
+/// hand their work to the main thread.
 /// </summary>
 public class LoadResourceUI
 {
@@ -17,7 +23,7 @@ public class LoadResourceUI
     public DownloadFinish JumpBack;
     public DownloadFailure JumpFailure;
 
-    // Nothing is downloaded here, so no download is ever running.
+    // True while the files are being fetched.
     public static bool mIsDownloading = false;
     public bool mIsHidden = true;
     public float progress;
@@ -44,10 +50,61 @@ public class LoadResourceUI
 
     public void checkCacheResource()
     {
-        Debug.Log("resources: all cached (" + ResourceLoader._loader.cdnUrl + ")");
+        string cdn = ResourceLoader._loader.cdnUrl;
+        progress = 0f;
+        mIsDownloading = true;
+        Thread download = new Thread(() => downloadConfigFiles(cdn));
+        download.IsBackground = true;
+        download.Start();
+    }
+
+    private void downloadConfigFiles(string cdn)
+    {
+        ConfigController config = ConfigController.getInstance();
+        int count = config.getConfigFileCount();
+        bool started = false;
+        try
+        {
+            using (HttpClient client = new HttpClient())
+            {
+                for (int i = 0; i < count; i++)
+                {
+                    string file = config.getConfigFile(i);
+                    byte[] data = client.GetByteArrayAsync(cdn + Path.GetFileName(file)).Result;
+                    if (!File.Exists(file) || !sameBytes(File.ReadAllBytes(file), data))
+                    {
+                        if (!started && JumpStart != null)
+                        {
+                            JumpStart();
+                        }
+                        started = true;
+                        File.WriteAllBytes(file, data);
+                    }
+                    progress = (i + 1f) / count;
+                }
+            }
+        }
+        catch (Exception e)
+        {
+            mIsDownloading = false;
+            Debug.Log("resources: download failed (" + cdn + "): " + e.GetBaseException().Message);
+            if (JumpFailure != null)
+            {
+                JumpFailure();
+            }
+            return;
+        }
+        mIsDownloading = false;
+        mIsHidden = true;
+        Debug.Log("resources: " + (started ? "downloaded" : "all cached") + " (" + cdn + ")");
         if (JumpBack != null)
         {
             JumpBack();
         }
+    }
+
+    private static bool sameBytes(byte[] a, byte[] b)
+    {
+        return ((ReadOnlySpan<byte>)a).SequenceEqual(b);
     }
 }

@@ -128,7 +128,7 @@ namespace GameServer
                 partition.id = Tables.Str(row, "id");
                 partition.name = Tables.Str(row, "name");
                 partition.url = Url;
-                partition.cdn = Url + "cdn/";
+                partition.cdn = CdnUrl;
                 partition.up = Url + "up/";
                 partition.cb = Url + "pay/";
                 partition.stat = Tables.Int(row, "stat");

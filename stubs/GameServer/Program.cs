@@ -10,11 +10,12 @@ namespace GameServer
         public const int DEFAULT_PORT = 8800;
 
         /// <summary>
-        /// GameServer [--port N] [--data DIR] [--players N] [--min-version N] [--start-level N] [--start-teams N]. DIR is the game's AssetText
+        /// GameServer [--port N] [--data DIR] [--players N] [--min-version N] [--start-level N] [--start-teams N] [--cdn URL]. DIR is the game's AssetText
         /// folder; by default the one of this repository, found from the working folder upwards. N other players
         /// register first (through the registration request), so a newcomer finds helpers and PVP
         /// opponents. A client older than --min-version is told to update (Server.MinVersion). Players who
-        /// register later begin at --start-level with --start-teams teams (4: the extended ones open).
+        /// register later begin at --start-level with --start-teams teams (4: the extended ones open). The
+        /// partitions' resources are at --cdn (by default this server's "cdn/").
         /// </summary>
         public static int Main(string[] args)
         {
@@ -24,6 +25,7 @@ namespace GameServer
             int minVersion = 0;
             int startLevel = 1;
             int startTeams = 0;
+            string cdn = null;
             for (int i = 0; i + 1 < args.Length; i += 2)
             {
                 if (args[i] == "--port")
@@ -50,9 +52,13 @@ namespace GameServer
                 {
                     startTeams = int.Parse(args[i + 1]);
                 }
+                else if (args[i] == "--cdn")
+                {
+                    cdn = args[i + 1];
+                }
                 else
                 {
-                    Console.Error.WriteLine("usage: GameServer [--port N] [--data DIR] [--players N] [--min-version N] [--start-level N] [--start-teams N]");
+                    Console.Error.WriteLine("usage: GameServer [--port N] [--data DIR] [--players N] [--min-version N] [--start-level N] [--start-teams N] [--cdn URL]");
                     return 2;
                 }
             }
@@ -62,6 +68,7 @@ namespace GameServer
             }
             Server server = new Server(port, Tables.Load(data));
             server.MinVersion = minVersion;
+            server.Cdn = cdn;
             for (int i = 1; i <= players; i++)
             {
                 server.Handle("{\"type\":" + Server.REGISTER_NEW_ACCOUNT + ",\"uid\":-1,\"param\":{\"mac\":\"player-" + i

@@ -97,6 +97,11 @@ namespace GameServer
 
         private void Serve(HttpListenerContext context)
         {
+            if (context.Request.Url.AbsolutePath.StartsWith("/" + CDN_FOLDER + "/", StringComparison.Ordinal))
+            {
+                ServeCdn(context);
+                return;
+            }
             string body;
             using (StreamReader reader = new StreamReader(context.Request.InputStream, Encoding.UTF8))
             {
