@@ -165,12 +165,23 @@ namespace Launch
             Drawn(servers.transform.Find("scrView").GetComponent<TALVENOScrollView>().processBar.gameObject);
             // Part 6's menu (TALVENOPart6Controller.uiWillShowPart): a list whose first child is
             // hidden, and its rows: a title, an icon under a frame
-            GameObject part = (GameObject)PrefabLoader.getPrefab("Pack/QG/part", LoadType.GAMEOBJECT);
-            if (part.transform.childCount == 0)
-            {
-                Inspector.Child(Inspector.Child(part, "list"), "bg").transform.parent.gameObject.AddComponent<TALVENOScrollView>();
-            }
+            List((GameObject)PrefabLoader.getPrefab("Pack/QG/part", LoadType.GAMEOBJECT));
+            List((GameObject)PrefabLoader.getPrefab("Pack/QG/part2", LoadType.GAMEOBJECT));
             Row((GameObject)PrefabLoader.getPrefab("Pack/QG/Item", LoadType.GAMEOBJECT));
+            // the credits (Part6Index10): their text is the third child
+            GameObject credits = (GameObject)PrefabLoader.getPrefab("Pack/QG/Credits", LoadType.GAMEOBJECT);
+            if (credits.transform.childCount == 0)
+            {
+                Inspector.Child(credits, "frame");
+                Inspector.Child(credits, "title");
+                Inspector.Child(credits, "text").AddComponent<MDSQYText>();
+            }
+            // the notice page (Part6Index2): its text view
+            GameObject notice = (GameObject)PrefabLoader.getPrefab("Pack/QG/TexObj", LoadType.GAMEOBJECT);
+            if (notice.transform.childCount == 0)
+            {
+                Inspector.Child(notice, "BanTextView").AddComponent<BanTextView>();
+            }
             // the pet on show that leaving Part 6 clears (ShowOne.soInstance)
             Carries<ShowOne>(PrefabLoader.getCommonPrefab("Pack/RalsalixResources/OneCharacterShow_nl", LoadType.GAMEOBJECT));
             // the options (row 5, BanOptionController.Instance): a view stack with its own UI
@@ -215,6 +226,17 @@ namespace Launch
                 Inspector.Child(prefab, "Close");
             }
             return prefab;
+        }
+
+        /// <summary>
+        /// A Part 6 list: the scroll list is the first child, whose own first child is hidden.
+        /// </summary>
+        private static void List(GameObject list)
+        {
+            if (list.transform.childCount == 0)
+            {
+                Inspector.Child(Inspector.Child(list, "list"), "bg").transform.parent.gameObject.AddComponent<TALVENOScrollView>();
+            }
         }
 
         /// <summary>

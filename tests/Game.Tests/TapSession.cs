@@ -27,7 +27,8 @@ public class TapSession : IDisposable
     }
 
     /// <param name="options">the server's start options (--start-level …), and Launch's (Player.Partition …)</param>
-    public TapSession(Action<GameServer.Server> options)
+    /// <param name="mainMenu">false: the taps start once logged in, wherever the game then is (the login screen when its download failed)</param>
+    public TapSession(Action<GameServer.Server> options, bool mainMenu = true)
     {
         // a new process's game first, so that the options may also set Launch's own (--partition …)
         GameBoot.Clear();
@@ -48,7 +49,7 @@ public class TapSession : IDisposable
         Console.SetError(output);
         EngineHost.SceneLoadRequested += Launch.Scenes.Create;
         Launch.Scenes.Create("Menu");
-        Until(() => onApplicationLaunched.hasLoggedIn && SQYUIController.uiCtrlInstance != null
+        Until(() => onApplicationLaunched.hasLoggedIn && (SQYUIController.uiCtrlInstance != null || !mainMenu)
             && onApplicationLaunched.networkEngine.httpEngine.pending == 0);
         Play();
     }
