@@ -174,6 +174,11 @@ namespace Launch
         /// </summary>
         private static bool Row(int n)
         {
+            // the lists slide in and out (SQYUIController.ObjectEaseDelay): taps wait until they are in
+            if (!SQYUIController.CanTouch)
+            {
+                return false;
+            }
             Camera camera = Camera.main;
             TALVENOScrollView shown = null;
             float best = float.MaxValue;

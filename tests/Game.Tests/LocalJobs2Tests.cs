@@ -132,8 +132,7 @@ public class VersionGateTests : IDisposable
 }
 
 /// <summary>
-/// The pages of Part 6 the player only reads (community links with the version row) and the
-/// app-rating prompt, built from their prefabs as the scene's prefab files hold them.
+/// The app-rating prompt, built from its prefab as the scene's prefab files hold it.
 /// </summary>
 public class LocalJobs2Tests : IClassFixture<NetworkFixture>
 {
@@ -142,114 +141,6 @@ public class LocalJobs2Tests : IClassFixture<NetworkFixture>
     public LocalJobs2Tests(NetworkFixture fixture)
     {
         this.fixture = fixture;
-    }
-
-    /// <summary>The prefab at path, with one child per component type given (in that order).</summary>
-    private static GameObject Prefab(string path, params Type[] children)
-    {
-        GameObject prefab = (GameObject)Resources.Load(path);
-        if (prefab.transform.childCount == 0)
-        {
-            foreach (Type t in children)
-            {
-                GameObject child = new GameObject(t.Name);
-                child.transform.parent = prefab.transform;
-                child.AddComponent(t);
-            }
-        }
-        return prefab;
-    }
-
-    /// <summary>Everything written to the console while run runs.</summary>
-    private static string Console(System.Action run)
-    {
-        TextWriter before = System.Console.Out;
-        StringWriter captured = new StringWriter();
-        System.Console.SetOut(captured);
-        try
-        {
-            run();
-        }
-        finally
-        {
-            System.Console.SetOut(before);
-        }
-        return captured.ToString();
-    }
-
-    [Fact]
-    public void TheCommunityPageListsItsRowsAndTheVersionAndOpensTheLinks()
-    {
-        // Pack/QG/Item: the row's title, then its icon holder with the icon; Pack/QG/part: the list
-        GameObject item = Prefab("Pack/QG/Item", typeof(MDSQYText));
-        if (item.transform.childCount == 1)
-        {
-            GameObject holder = new GameObject("icon");
-            holder.transform.parent = item.transform;
-            new GameObject("sprite").AddComponent<SQYFBXSprite>().transform.parent = holder.transform;
-        }
-        Prefab("Pack/QG/part", typeof(TALVENOScrollView));
-        GameObject part1 = null;
-        if (TALVENOPart1Controller.part1Instance == null)
-        {
-            part1 = new GameObject("Part_1");
-            part1.AddComponent<TALVENOPart1Controller>();
-        }
-        // the menu scene's UI camera, which the lists measure themselves with
-        GameObject camera = new GameObject("RedUICamera");
-        camera.tag = "MainCamera";
-        camera.transform.position = new Vector3(0f, 0f, -50f);
-        camera.AddComponent<Camera>().orthographic = true;
-        camera.GetComponent<Camera>().orthographicSize = 4.8f;
-        GameObject part6 = new GameObject("Part_6");
-        try
-        {
-            TALVENOPart6Controller controller = part6.AddComponent<TALVENOPart6Controller>();
-            EngineHost.Frame(0.05f);
-            // the row names come from the strings table (2091 on)
-            Assert.Equal(StringsController.GetString(2091), controller.RewardChildName[0]);
-            Part6Index6 page = Part6Index6.getInstance();
-            page.SetParent(part6);
-            page.CreateView();
-
-            TALVENOScrollView list = page.GetScrollList(0);
-            List<string> rows = new List<string>();
-            for (int i = 0; i < list.GetScrollListCount(); i++)
-            {
-                rows.Add(list.GetObjUseIndex(i).transform.GetChild(0).GetComponent<MDSQYText>().text);
-            }
-            List<string> expected = new List<string>(controller.RewardChildName);
-            expected.Add(StringsController.GetString(2215) + "1.1");
-            Assert.Equal(expected, rows);
-            // the version row sits in the slot after the last named row
-            Assert.Equal(list.GetPos(controller.RewardChildName.Length), list.GetObjUseIndex(controller.RewardChildName.Length).transform.position);
-
-            // the first three rows open the forum, twitter and facebook; the version row nothing
-            string opened = Console(() =>
-            {
-                for (int i = 0; i < 3; i++)
-                {
-                    list.myOnTapDeletate(i);
-                }
-                list.myOnTapDeletate(controller.RewardChildName.Length);
-            });
-            Assert.Equal(new[]
-            {
-                "OpenURL http://forum.examplestudio.example",
-                "OpenURL https://twitter.com/examplestudio",
-                "OpenURL https://www.facebook.com/examplestudio",
-            }, opened.Split(Environment.NewLine, StringSplitOptions.RemoveEmptyEntries));
-        }
-        finally
-        {
-            Part6Index6.getInstance().ResetPos();
-            UnityEngine.Object.DestroyImmediate(part6);
-            UnityEngine.Object.DestroyImmediate(camera);
-            if (part1 != null)
-            {
-                UnityEngine.Object.DestroyImmediate(part1);
-            }
-        }
     }
 
     [Fact]

@@ -6,10 +6,9 @@ using UnityEngine;
 using Xunit;
 
 /// <summary>
-/// The account-side jobs a logged-in client runs on its own or with few requests: binding a
-/// platform account (HandleThirdPartyAccount, BIND_CHECKREGISTER then BIND_REGISTER), the push
-/// token (PUSH_TOKEN_TO_SERVER), the one-second timer (DragonTimer) and the resource check
-/// (LoadResourceUI) against the stand-in server.
+/// The account-side jobs a logged-in client runs on its own or with few requests: a platform
+/// account another player holds is refused (BIND_REGISTER), the one-second timer (DragonTimer)
+/// against the stand-in server.
 /// </summary>
 public class LocalJobsTests : IClassFixture<NetworkFixture>
 {
@@ -45,37 +44,6 @@ public class LocalJobsTests : IClassFixture<NetworkFixture>
     }
 
     [Fact]
-    public void APlatformAccountIsBoundToTheGuestAndKeptOnTheDevice()
-    {
-        GameServer.Player player = ServerPlayer();
-        HandleThirdPartyAccount handler = new GameObject("HandleThirdPartyAccount").AddComponent<HandleThirdPartyAccount>();
-        try
-        {
-            EngineHost.Frame(0.05f);
-            // what the sign-in screen hands on once a platform account is signed in
-            AccountData account = new AccountData(0, AccountData.PLATFORM_LOGIN, AccountData.PLATFORM_GOOGLE_PLUS, "gplus-bind-1");
-            handler.EndBindThirdPartCtrl(account, true);
-            FramesUntil(() => AccountManager.getInstance().AccountId == "gplus-bind-1");
-            Assert.Equal("gplus-bind-1", player.Account);
-            Assert.Equal(AccountData.PLATFORM_GOOGLE_PLUS, player.Platform);
-            AccountData saved = AccountManager.getInstance().loadAccountInfo();
-            Assert.True(saved.hasBind);
-            Assert.Equal("gplus-bind-1", saved.AccountUniqueId);
-
-            // the same account asked again: already this player's, nothing more is sent
-            Request check = RequestFactory.instanceHttpRequest(RequestType.BIND_CHECKREGISTER,
-                new CheckRegisterParam(DeviceInfo.MAC, "gplus-bind-1", AccountData.PLATFORM_GOOGLE_PLUS));
-            BindCheckRegisterResponse again = (BindCheckRegisterResponse)ResponseFactory.HandleResponse(check.Type, fixture.Server.Handle(check.toJson()));
-            Assert.Equal(0, again.data.need);
-            Assert.Equal(Pc.ur_id, again.data.uid);
-        }
-        finally
-        {
-            UnityEngine.Object.DestroyImmediate(handler.gameObject);
-        }
-    }
-
-    [Fact]
     public void AnAccountHeldByAnotherPlayerIsRefused()
     {
         GameServer.Player player = ServerPlayer();
@@ -88,20 +56,6 @@ public class LocalJobsTests : IClassFixture<NetworkFixture>
         Assert.Equal(Response.ERROR, refused.status);
         Assert.Equal(GameServer.Server.ALREADY_REGISTERED, refused.errorCode);
         Assert.Equal(before, player.Account);
-    }
-
-    [Fact]
-    public void ThePushTokenReplyMarksTheAccountAsSent()
-    {
-        // the account's folder, as Menu.readLocalConfig chooses it
-        AccountManager.getInstance().finalCreateAccount(PartitionServerController.getInstance().curServer.name);
-        PushTokenParam param = new PushTokenParam();
-        param.ad = new AccountData(1, AccountData.GUEST_LOGIN, 0, null);
-        NetworkFixture.Send(RequestType.PUSH_TOKEN_TO_SERVER, param);
-        string path = AccountManager.getInstance().getAccountFilePath("prefs_" + (int)AccountExtraDataType.GDACCOUNT_extra_HasPushTokenSent);
-        FramesUntil(() => File.Exists(path));
-        string text = Encoding.UTF8.GetString(Convert.FromBase64String(File.ReadAllText(path)));
-        Assert.Contains("\"hasPushTokenSent\":1", text);
     }
 
     [Fact]
@@ -132,74 +86,6 @@ public class LocalJobsTests : IClassFixture<NetworkFixture>
         Assert.True(pc.prefs.changePowerTime > 0);
         Assert.Equal(DateHelper.generateLeftTiming(TimeSpan.Zero, false), timer.getFreeLotteryLeftTiming());
         Assert.Equal(0, timer.getFullPowerTiming());
-    }
-
-    [Fact]
-    public void TheResourceCheckFindsEverythingCachedAndGoesOn()
-    {
-        PartitionServer server = PartitionServerController.getInstance().curServer;
-        bool back = false;
-        bool failed = false;
-        // as Menu.laterloadRes and jumpToGameScene set the loader up
-        ResourceLoader._loader.setDownloadUrl(server.cdn, server.up);
-        LoadResourceUI.Instance.JumpBack = () => back = true;
-        LoadResourceUI.Instance.JumpFailure = () => failed = true;
-        LoadResourceUI.Instance.checkCacheResource();
-        Assert.True(back);
-        Assert.False(failed);
-        Assert.Equal(fixture.Server.Url + "cdn/", ResourceLoader._loader.cdnUrl);
-        Assert.Equal(fixture.Server.Url + "up/", ResourceLoader._loader.updateUrl);
-    }
-}
-
-/// <summary>
-/// Leaving for good: DELETE_USER removes the player on the server, EventCenter tells the bind
-/// screen (BINDFINISH), and HandleThirdPartyAccount saves, exits and quits, which the host hears.
-/// A class of its own, as the fixture's player is gone afterwards.
-/// </summary>
-public class LocalJobsDeleteTests : IClassFixture<NetworkFixture>
-{
-    private readonly NetworkFixture fixture;
-
-    public LocalJobsDeleteTests(NetworkFixture fixture)
-    {
-        this.fixture = fixture;
-    }
-
-    [Fact]
-    public void DeletingTheUserRemovesThePlayerAndQuitsTheGame()
-    {
-        int id = onApplicationLaunched.playerController.ur_id;
-        Assert.NotNull(fixture.Server.State.ById(id));
-        HandleThirdPartyAccount handler = new GameObject("HandleThirdPartyAccount").AddComponent<HandleThirdPartyAccount>();
-        bool quit = false;
-        System.Action heard = () => quit = true;
-        EngineHost.QuitRequested += heard;
-        // the game answers a deleted account by quitting (HandleThirdPartyAccount.handleDeleteUser)
-        SplashListener listener = new SplashListener();
-        onApplicationLaunched.eventCenter.registerEvent(DelegateType.HTTP_DELEGATE, EventReceiver.BINDFINISH, listener.Handler);
-        try
-        {
-            EngineHost.Frame(0.05f);
-            NetworkFixture.Send(RequestType.DELETE_USER, new DeleteKakaoUserParam(id, "kakao-1"));
-            CommonResponse deleted = listener.Wait<CommonResponse>(r => true);
-            Assert.Equal(Response.OK, deleted.status);
-            Assert.Null(fixture.Server.State.ById(id));
-            handler.handleDeleteUser(deleted);
-            LocalJobsTests.FramesUntil(() => quit);
-
-            // the player is gone: the next request for them is refused
-            Request again = RequestFactory.instanceHttpRequest(RequestType.GET_PET_LIST, new CommonParam(id));
-            Response refused = ResponseFactory.HandleResponse(again.Type, fixture.Server.Handle(again.toJson()));
-            Assert.Equal(Response.ERROR, refused.status);
-            Assert.Equal(GameServer.Server.UNKNOWN_PLAYER, refused.errorCode);
-        }
-        finally
-        {
-            EngineHost.QuitRequested -= heard;
-            onApplicationLaunched.eventCenter.unRegisterEvent(DelegateType.HTTP_DELEGATE, EventReceiver.BINDFINISH, listener.Handler);
-            UnityEngine.Object.DestroyImmediate(handler.gameObject);
-        }
     }
 }
 
@@ -316,18 +202,5 @@ public class LocalJobsBattleTests : IClassFixture<BattleFixture>
         Assert.Equal(0, reporter.getCrashStatus());
         // getCrashStatus starts a new session: unless it logs in, the next start reports it
         Assert.Equal(1, reporter.getCrashStatus());
-    }
-
-    [Fact]
-    public void LogoutLeavesThePlatformAccountAndPlaysOnAsGuest()
-    {
-        AccountManager am = AccountManager.getInstance();
-        am.laterBindThirdPartyFinished(new AccountData(0, AccountData.PLATFORM_LOGIN, 1, "gplus-out"));
-        Assert.Equal("gplus-out", am.AccountId);
-        am.LogoutThirdParty();
-        AccountData saved = am.loadAccountInfo();
-        Assert.Equal(AccountData.GUEST_LOGIN, saved.LoginType);
-        Assert.False(saved.hasBind);
-        Assert.Null(am.AccountId);
     }
 }

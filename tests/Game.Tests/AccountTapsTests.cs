@@ -1,0 +1,163 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using UnityEngine;
+using Xunit;
+
+/// <summary>
+/// Account, options and the rest, played as Launch/taps/account.txt plays them: the server list on
+/// the login screen, the resource download, binding and unbinding a platform account, the options,
+/// help, credits and links, and quitting by the back key.
+/// </summary>
+public class AccountTapsTests
+{
+    /// <summary>
+    /// The title of a root row of Part 6 (its Name index).
+    /// </summary>
+    private static string Row(int name)
+    {
+        return GameObject.Find(name.ToString()).transform.GetChild(0).GetComponent<MDSQYText>().text;
+    }
+
+    /// <summary>
+    /// The text of the alert on show, once there is one.
+    /// </summary>
+    private static string Alert(TapSession session)
+    {
+        session.Until(() => UnityEngine.Object.FindObjectOfType(typeof(TALVENOAlertView)) != null);
+        Component view = (Component)UnityEngine.Object.FindObjectOfType(typeof(TALVENOAlertView));
+        return view.transform.Find("lab_Message").GetComponent<BanTextView>().targetString;
+    }
+
+    [Fact]
+    public void TheServerListOffersEachPartitionAndThePlayerPlaysOnTheOneChosen()
+    {
+        using (TapSession session = new TapSession(server => Launch.Player.Partition = "Partition 2"))
+        {
+            PartitionServerController servers = PartitionServerController.getInstance();
+            Assert.Equal(new[] { "Partition 1", "Partition 2" }, servers.serverList.ConvertAll(s => s.name).ToArray());
+            Assert.Equal("Partition 2", servers.curServer.name);
+            Assert.Equal("Partition 2", servers.lastServerList[0].name);
+            Assert.Equal(session.Server.Url, servers.curServer.url);
+            Assert.Equal(onApplicationLaunched.playerController.ur_name, session.Me.Name);
+            // the login downloaded the partition's config files from its cdn
+            string cdn = Path.Combine(session.Server.Tables.Folder, GameServer.Server.CDN_FOLDER);
+            Assert.Equal(File.ReadAllText(Path.Combine(cdn, "task_data.txt")),
+                File.ReadAllText(ConfigController.getInstance().getConfigFile(ConfigController.FILE_TASK_DATA)));
+            Assert.Equal(File.ReadAllText(Path.Combine(cdn, "main_task_data.txt")), File.ReadAllText(ConfigController.getInstance().getConfigFile(1)));
+        }
+    }
+
+    [Fact]
+    public void WithoutItsCdnTheDownloadFailsAndThePlayerStaysOnTheLoginScreen()
+    {
+        using (TapSession session = new TapSession(server => server.Cdn = "http://127.0.0.1:" + NetworkFixture.FreePort() + "/cdn/", false))
+        {
+            Assert.Equal(StringsController.GetString(162), Alert(session));
+            session.Play("TALVENOAlertView OnBtnOk");
+            Assert.Null(SQYUIController.uiCtrlInstance);
+            string cdn = Path.Combine(session.Server.Tables.Folder, GameServer.Server.CDN_FOLDER);
+            string tasks = ConfigController.getInstance().getConfigFile(ConfigController.FILE_TASK_DATA);
+            Assert.NotEqual(File.ReadAllText(Path.Combine(cdn, "task_data.txt")), File.Exists(tasks) ? File.ReadAllText(tasks) : null);
+        }
+    }
+
+    [Fact]
+    public void APlatformAccountIsBoundFromPartSixAndUnboundByItsRow()
+    {
+        using (TapSession session = new TapSession())
+        {
+            session.Play("SQYUIController OnBtnPartWithIndex 5", "TALVENOPart6Controller OnClickIndex 0", "row 0");
+            // the sign-in stays "not signed in": nothing is bound
+            BindThirdPartAccountController signIn = (BindThirdPartAccountController)UnityEngine.Object.FindObjectOfType(typeof(BindThirdPartAccountController));
+            Assert.NotNull(signIn);
+            Assert.Null(session.Me.Account);
+            // the platform's answer, once its account is signed in (the test's own call)
+            signIn.sinaWeiBoDidLogIn("weibo-7");
+            Assert.Equal(StringsController.GetString(120), Alert(session));
+            session.Play("TALVENOAlertView OnBtnOk");
+            Assert.Equal("weibo-7", session.Me.Account);
+            AccountData saved = AccountManager.getInstance().loadAccountInfo();
+            Assert.True(saved.hasBind);
+            Assert.Equal("weibo-7", saved.AccountUniqueId);
+
+            // the first row now signs the platform account out and switches the notifications
+            Assert.Equal(StringsController.GetString(2230), Row(0));
+            session.Play("TALVENOPart6Controller OnClickIndex 0");
+            saved = AccountManager.getInstance().loadAccountInfo();
+            Assert.Equal(AccountData.GUEST_LOGIN, saved.LoginType);
+            Assert.False(saved.hasBind);
+            Assert.Equal(StringsController.GetString(2231), Row(0));
+            Assert.Equal(0, SharedPrefs.getInstance().loadAndroidPrefs(true).notificationStatus);
+        }
+    }
+
+    [Fact]
+    public void TheOptionsSwitchSpeedAndTouchAndKeepThem()
+    {
+        using (TapSession session = new TapSession())
+        {
+            Assert.False(BanGameData.b_BattleAddSpeedEnable);
+            Assert.True(BanGameData.b_UseTouchOrGravity);
+            session.Play("SQYUIController OnBtnPartWithIndex 5", "TALVENOPart6Controller OnClickIndex 4",
+                "BanOptionView ButtonMesssage SpeedAdd", "BanOptionView ButtonMesssage TouchGuan");
+            BanOptionView view = (BanOptionView)UnityEngine.Object.FindObjectOfType(typeof(BanOptionView));
+            Assert.True(view.go_SpeedAdd.transform.GetChild(0).renderer.enabled);
+            Assert.False(view.go_SpeedNormal.transform.GetChild(0).renderer.enabled);
+            Assert.Equal(1, PlayerPrefs.GetInt("BattleAddSpeedEnable", -1));
+            Assert.Equal(0, PlayerPrefs.GetInt("UseTouchOrGravity", -1));
+            session.Play("BanOptionView ButtonMesssage Close");
+            Assert.False(BanOptionController.IsInShow());
+        }
+    }
+
+    [Fact]
+    public void HelpOpensTheLinksAndShowsTheVersionTheCreditsAndTheNotice()
+    {
+        using (TapSession session = new TapSession())
+        {
+            session.Play("SQYUIController OnBtnPartWithIndex 5", "TALVENOPart6Controller OnClickIndex 5");
+            Assert.Contains("OpenURL http://forum.examplestudio.example", session.Play("row 0"));
+            Assert.Contains("OpenURL https://twitter.com/examplestudio", session.Play("row 1"));
+            Assert.Contains("OpenURL https://www.facebook.com/examplestudio", session.Play("row 2"));
+            TALVENOScrollView links = Part6Index6.getInstance().GetScrollList(0);
+            int version = TALVENOPart6Controller.getInstance().RewardChildName.Length;
+            Assert.Equal(StringsController.GetString(2215) + "1.1", links.GetObjUseIndex(version).transform.GetChild(0).GetComponent<MDSQYText>().text);
+
+            session.Play("TALVENOPart6Controller OnBack", "TALVENOPart6Controller OnClickIndex 8");
+            TALVENOScrollView credits = Part6Index10.getInstance().GetScrollList(0);
+            Assert.Equal(StringsController.GetString(2021), credits.GetObjUseIndex(9).transform.GetChild(2).GetComponent<MDSQYText>().text);
+
+            session.Play("TALVENOPart6Controller OnBack", "TALVENOPart6Controller OnClickIndex 2");
+            Assert.Equal(onApplicationLaunched.noticeController.notice_login,
+                Part6Index2.getInstance().GetObj().transform.Find("BanTextView").GetComponent<BanTextView>().targetString);
+        }
+    }
+
+    [Fact]
+    public void TheBackKeyAsksAndNoStaysAndYesQuits()
+    {
+        using (TapSession session = new TapSession())
+        {
+            // the tutorial left (its own way out): the back key asks only after it
+            UserGuide.getInstance().escapeUserGuide();
+            bool quit = false;
+            System.Action heard = () => quit = true;
+            EngineHost.QuitRequested += heard;
+            try
+            {
+                session.Play("Announcement OnBtnOk", "key Escape");
+                Assert.True(BanQuitController.IsExist());
+                session.Play("BanAlertView ButtonMessage No");
+                Assert.False(quit);
+                session.Until(() => !BanQuitController.IsExist());
+                session.Play("key Escape", "BanAlertView ButtonMessage Yes");
+                Assert.True(quit);
+            }
+            finally
+            {
+                EngineHost.QuitRequested -= heard;
+            }
+        }
+    }
+}
