@@ -306,6 +306,7 @@ namespace GameServer
                 player.PowerTime = call.Now;
             }
             player.LoginTime = call.Now;
+            player.Crashes += Tables.Int(call.Param, "crash");
 
             LoginDataDto data = new LoginDataDto();
             data.ur_id = player.Id;

@@ -39,6 +39,8 @@ namespace GameServer
         public string Mac;
         public string Account;
         public int Platform;
+        // logins that reported the session before as ended without logging in (LOGIN crash)
+        public int Crashes;
         public string Name;
         public int Sex;
         public int Icon;

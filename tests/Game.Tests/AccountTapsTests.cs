@@ -135,7 +135,7 @@ public class AccountTapsTests
     }
 
     [Fact]
-    public void TheBackKeyAsksAndNoStaysAndYesQuits()
+    public void TheBackKeyAsksAndNoStaysAndYesQuitsAfterALoggedInSession()
     {
         using (TapSession session = new TapSession())
         {
@@ -153,6 +153,9 @@ public class AccountTapsTests
                 session.Until(() => !BanQuitController.IsExist());
                 session.Play("key Escape", "BanAlertView ButtonMessage Yes");
                 Assert.True(quit);
+                // the session logged in before it ended: the next start reports no crash
+                Assert.Equal(bool.TrueString, File.ReadAllText(DeviceInfo.getDocumentPath("crash")));
+                Assert.Equal(0, session.Me.Crashes);
             }
             finally
             {
