@@ -112,7 +112,7 @@ public class AccountTapsTests
     }
 
     [Fact]
-    public void HelpOpensTheLinksAndShowsTheVersionTheCreditsAndTheNotice()
+    public void HelpOpensTheLinksAndShowsTheVersionTheCreditsTheNoticeAndThePrivileges()
     {
         using (TapSession session = new TapSession())
         {
@@ -131,6 +131,10 @@ public class AccountTapsTests
             session.Play("TALVENOPart6Controller OnBack", "TALVENOPart6Controller OnClickIndex 2");
             Assert.Equal(onApplicationLaunched.noticeController.notice_login,
                 Part6Index2.getInstance().GetObj().transform.Find("BanTextView").GetComponent<BanTextView>().targetString);
+
+            // the privileges: the month card's reward
+            session.Play("TALVENOPart6Controller OnBack", "TALVENOPart6Controller OnClickIndex 1");
+            Assert.NotNull(UnityEngine.Object.FindObjectOfType(typeof(TALVENOMonthlyRewardEventView)));
         }
     }
 
