@@ -12,7 +12,8 @@ namespace Launch
     /// TARGET, as that screen's button sends it (SendMessage); ARG is an int when it parses as one,
     /// else the child object of that name when the target has one, else text. "type TEXT" types TEXT
     /// on the keyboard on show (a text field on show is tapped to open it); "key NAME" presses a key
-    /// for one frame (Escape is the phone's back key); "row N" taps row N of the list on show. Empty lines and lines starting with # are skipped.
+    /// for one frame (Escape is the phone's back key); "row N" taps row N of the list on show. Empty
+    /// lines and lines starting with # are skipped.
     /// A tap is played once its target is on show and the replies to the previous tap are in; after it
     /// the host prints what a player would see change: the screens on show, an alert's text, the
     /// player bar.
