@@ -182,6 +182,8 @@ namespace Launch
             {
                 Inspector.Child(notice, "BanTextView").AddComponent<BanTextView>();
             }
+            // the raiders guide (row 6, TALVENOGameRaidersView): its list's scroll bar is drawn
+            Drawn(Carries<TALVENOGameRaidersView>(TALVENO.YEObject("TALVENOGameRaidersView")).gameObject.GetComponentsInChildren<TALVENOScrollView>(true)[0].processBar.gameObject);
             // the pet on show that leaving Part 6 clears (ShowOne.soInstance)
             Carries<ShowOne>(PrefabLoader.getCommonPrefab("Pack/RalsalixResources/OneCharacterShow_nl", LoadType.GAMEOBJECT));
             // the options (row 5, BanOptionController.Instance): a view stack with its own UI

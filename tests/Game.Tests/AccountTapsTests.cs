@@ -112,7 +112,7 @@ public class AccountTapsTests
     }
 
     [Fact]
-    public void HelpOpensTheLinksAndShowsTheVersionTheCreditsTheNoticeAndThePrivileges()
+    public void HelpOpensTheLinksAndShowsTheVersionCreditsNoticeGuidesAndPrivileges()
     {
         using (TapSession session = new TapSession())
         {
@@ -131,6 +131,11 @@ public class AccountTapsTests
             session.Play("TALVENOPart6Controller OnBack", "TALVENOPart6Controller OnClickIndex 2");
             Assert.Equal(onApplicationLaunched.noticeController.notice_login,
                 Part6Index2.getInstance().GetObj().transform.Find("BanTextView").GetComponent<BanTextView>().targetString);
+
+            // the raiders guide: a row for each guide of the raiders table
+            session.Play("TALVENOPart6Controller OnBack", "TALVENOPart6Controller OnClickIndex 6");
+            TALVENOGameRaidersView raiders = (TALVENOGameRaidersView)UnityEngine.Object.FindObjectOfType(typeof(TALVENOGameRaidersView));
+            Assert.Equal(File.ReadAllLines(Path.Combine(session.Server.Tables.Folder, "raider.txt")).Length, raiders.RaidersList.Count);
 
             // the privileges: the month card's reward
             session.Play("TALVENOPart6Controller OnBack", "TALVENOPart6Controller OnClickIndex 1");
