@@ -317,6 +317,99 @@ namespace Launch
         /// </summary>
         private static void Account()
         {
+            // the login screen's server list (Menu.showServerList, the scene's ServerListPrefab):
+            // its scroll list and the row it makes for each pair of servers
+            ServerListCtrl servers = Carries<ServerListCtrl>(Inspector.Asset("ServerList"));
+            Carries<ServerItemCtrl>(servers.transform.Find("pb_ServerItem").gameObject);
+            Drawn(servers.transform.Find("scrView").GetComponent<TALVENOScrollView>().processBar.gameObject);
+            // Part 6's menu (TALVENOPart6Controller.uiWillShowPart): a list whose first child is
+            // hidden, and its rows: a title, an icon under a frame
+            List((GameObject)PrefabLoader.getPrefab("Pack/QG/part", LoadType.GAMEOBJECT));
+            List((GameObject)PrefabLoader.getPrefab("Pack/QG/part2", LoadType.GAMEOBJECT));
+            Row((GameObject)PrefabLoader.getPrefab("Pack/QG/Item", LoadType.GAMEOBJECT));
+            // the credits (Part6Index10): their text is the third child
+            GameObject credits = (GameObject)PrefabLoader.getPrefab("Pack/QG/Credits", LoadType.GAMEOBJECT);
+            if (credits.transform.childCount == 0)
+            {
+                Inspector.Child(credits, "frame");
+                Inspector.Child(credits, "title");
+                Inspector.Child(credits, "text").AddComponent<MDSQYText>();
+            }
+            // the notice page (Part6Index2): its text view
+            GameObject notice = (GameObject)PrefabLoader.getPrefab("Pack/QG/TexObj", LoadType.GAMEOBJECT);
+            if (notice.transform.childCount == 0)
+            {
+                Inspector.Child(notice, "BanTextView").AddComponent<BanTextView>();
+            }
+            // the raiders guide (row 6, TALVENOGameRaidersView): its list's scroll bar is drawn
+            Drawn(Carries<TALVENOGameRaidersView>(TALVENO.YEObject("TALVENOGameRaidersView")).gameObject.GetComponentsInChildren<TALVENOScrollView>(true)[0].processBar.gameObject);
+            // the pet on show that leaving Part 6 clears (ShowOne.soInstance)
+            Carries<ShowOne>(PrefabLoader.getCommonPrefab("Pack/RalsalixResources/OneCharacterShow_nl", LoadType.GAMEOBJECT));
+            // the options (row 5, BanOptionController.Instance): a view stack with its own UI
+            // camera, and the options view
+            BanOptionController options = Carries<BanOptionController>(PrefabLoader.getPrefab("Pack/BanOptionController", LoadType.GAMEOBJECT));
+            Carries<Camera>(Carries<RedUICamera>(options.gameObject).gameObject);
+            options.prefab_OptionView = OptionView((GameObject)PrefabLoader.getPrefab("Pack/BanOptionView", LoadType.GAMEOBJECT));
+            // the back key's quit prompt (BanQuitController.Instance): a view stack with its own UI
+            // camera, and the alert with its texts and its Yes and No buttons
+            BanQuitController quit = Carries<BanQuitController>(PrefabLoader.unPackLoader("UnPack/BanQuitController"));
+            Carries<Camera>(Carries<RedUICamera>(quit.gameObject).gameObject);
+            BanAlertView ask = Carries<BanAlertView>(Inspector.Asset("BanQuitAlertView"));
+            if (quit.prefab_AlertView != ask.gameObject)
+            {
+                quit.prefab_AlertView = ask.gameObject;
+                Text(ask.prefab_TitleText);
+                Text(ask.prefab_ContentText);
+                Inspector.Child(ask.gameObject, "Yes");
+                Inspector.Child(ask.gameObject, "No");
+            }
+        }
+
+        /// <summary>
+        /// The options view (BanOptionView): its labels are text meshes, each toggle is the button
+        /// its name tells ButtonMesssage, drawn by its first child; the volume sliders have knobs.
+        /// </summary>
+        private static GameObject OptionView(GameObject prefab)
+        {
+            BanOptionView view = Carries<BanOptionView>(prefab);
+            if (view.slider_BG.go_Slider.name == "go_Slider")
+            {
+                Text(view.prefab_Text = Inspector.Asset("prefab_Text"));
+                Text(view.prefab_RightText = Inspector.Asset("prefab_RightText"));
+                foreach (GameObject toggle in new[] { view.go_ShuXingGuan, view.go_ShuXingKai, view.go_HuaMianCha, view.go_HuaMianHao,
+                    view.go_SpeedNormal, view.go_SpeedAdd, view.go_TiShiKai, view.go_TiShiGuan, view.go_TouchKai, view.go_TouchGuan,
+                    view.go_BGSoundDisable, view.go_FXSoundDisable })
+                {
+                    toggle.name = toggle.name.Substring("go_".Length);
+                    Drawn(Inspector.Child(toggle, "picture"));
+                }
+                view.slider_BG.go_Slider.name = view.slider_FX.go_Slider.name = "knob";
+                Inspector.Child(prefab, "Close");
+            }
+            return prefab;
+        }
+
+        /// <summary>
+        /// A Part 6 list: the scroll list is the first child, whose own first child is hidden.
+        /// </summary>
+        private static void List(GameObject list)
+        {
+            if (list.transform.childCount == 0)
+            {
+                Inspector.Child(Inspector.Child(list, "list"), "bg").transform.parent.gameObject.AddComponent<TALVENOScrollView>();
+            }
+        }
+
+        /// <summary>
+        /// A row of a Part 6 list: its title (child 0) and its icon (child 1's child 0).
+        /// </summary>
+        private static void Row(GameObject row)
+        {
+            if (row.transform.childCount == 0)
+            {
+                Inspector.Child(row, "title").AddComponent<MDSQYText>();
+                Inspector.Child(Inspector.Child(row, "frame"), "icon").AddComponent<SQYFBXSprite>();
+            }
         }
 
         /// <summary>

@@ -13,8 +13,8 @@ namespace Launch
     /// else the child object of that name when the target has one, else text. "type TEXT" types TEXT
     /// on the keyboard on show (a text field on show is tapped to open it); "key NAME" presses a key
     /// for one frame (Escape is the phone's back key); "row TARGET [LIST] N" taps row N of the list
-    /// on show under TARGET (its child object LIST, else the first list under it, else the list whose
-    /// taps go to a TARGET), a press and release where the row is drawn; "hold TARGET [LIST] N" holds
+    /// on show under TARGET (its child object LIST, else the one under it nearest the screen's
+    /// middle, else the list whose taps go to a TARGET), a press and release where the row is drawn; "hold TARGET [LIST] N" holds
     /// the finger on it; "fight" waits for the battle in "Game" to end (the arena's and the
     /// contest's played with the auto battle) and the menu to be back. Empty lines and lines
     /// starting with # are skipped.
@@ -215,8 +215,8 @@ namespace Launch
         }
 
         /// <summary>
-        /// A press on row N of the list on show under TARGET (its child object LIST, else the first
-        /// list under it, else the list whose taps go to a TARGET), where that row is drawn
+        /// A press on row N of the list on show under TARGET (its child object LIST, else the list
+        /// under it nearest the screen's middle, else the list whose taps go to a TARGET), where that row is drawn
         /// (TALVENOScrollView.ClickWhat), and its release at once (a tap) or after the hold time.
         /// </summary>
         private static bool Row(string target, string listName, int index, bool hold)
@@ -265,10 +265,22 @@ namespace Launch
                 TALVENOScrollView named = child != null ? child.GetComponent<TALVENOScrollView>() : null;
                 return named != null && named.gameObject.activeInHierarchy ? named : null;
             }
-            TALVENOScrollView[] lists = c != null ? c.GetComponentsInChildren<TALVENOScrollView>() : new TALVENOScrollView[0];
-            if (lists.Length > 0)
+            // of the lists under it, the one on the screen nearest its middle (the others slid out)
+            TALVENOScrollView list = null;
+            float best = float.MaxValue;
+            foreach (TALVENOScrollView under in c != null ? c.GetComponentsInChildren<TALVENOScrollView>() : new TALVENOScrollView[0])
             {
-                return lists[0];
+                float x = Camera.mainCamera.WorldToScreenPoint(under.transform.position).x;
+                float off = Mathf.Abs(x - Screen.width / 2f);
+                if (under.gameObject.activeInHierarchy && x >= 0f && x < Screen.width && off < best)
+                {
+                    list = under;
+                    best = off;
+                }
+            }
+            if (list != null)
+            {
+                return list;
             }
             foreach (TALVENOScrollView shown in UnityEngine.Object.FindObjectsOfType(typeof(TALVENOScrollView)))
             {
