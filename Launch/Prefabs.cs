@@ -130,6 +130,44 @@ namespace Launch
         /// </summary>
         private static void Pets()
         {
+            // the Part 2 menu (TALVENOPart2Controller.uiWillShowPart): one cell per menu type, its
+            // list with a drawn scroll bar
+            TALVENOMenuCells cells = Carries<TALVENOMenuCells>(TALVENO.YEObject("TALVENOMenuCells"));
+            if (cells.goList.Count == 0 || cells.goList[0].GetComponent<TALVENOMenuCellController>() == null)
+            {
+                cells.goList = new System.Collections.Generic.List<GameObject>();
+                foreach (TALVENOMenuCellController.MENU_TYPE type in System.Enum.GetValues(typeof(TALVENOMenuCellController.MENU_TYPE)))
+                {
+                    TALVENOMenuCellController cell = Inspector.Child(cells.gameObject, type.ToString()).AddComponent<TALVENOMenuCellController>();
+                    cell.mMenuType = type;
+                    Inspector.Fill(cell);
+                    cells.goList.Add(cell.gameObject);
+                }
+            }
+            List(Carries<TALVENOMenuViewController>(TALVENO.YENotLanguageObj("TALVENOMenuViewController")).menuList);
+            // back on Part 1 from Part 2: the main menu's team on show writes the player's id on
+            // its text meshes (ShowFamily.UserIDShow) and places its cameras after the team (NewTeam)
+            ShowFamily family = Carries<ShowFamilyController>(PrefabLoader.getCommonPrefab("Pack/RalsalixResources/Family02", LoadType.GAMEOBJECT)).showFamily;
+            foreach (GameObject id in family.USERIDOBJ)
+            {
+                Text(id);
+            }
+            if (family.MyCamear == null)
+            {
+                family.MyCamear = Carries<Camera>(Inspector.Child(family.gameObject, "MyCamear"));
+            }
+            Carries<Camera>(family.gameObject);
+        }
+
+        /// <summary>
+        /// A scroll list whose scroll bar is drawn.
+        /// </summary>
+        private static void List(TALVENOScrollView list)
+        {
+            if (list.processBar != null)
+            {
+                Drawn(list.processBar.gameObject);
+            }
         }
 
         /// <summary>
