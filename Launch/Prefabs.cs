@@ -144,7 +144,10 @@ namespace Launch
                     cells.goList.Add(cell.gameObject);
                 }
             }
-            List(Carries<TALVENOMenuViewController>(TALVENO.YENotLanguageObj("TALVENOMenuViewController")).menuList);
+            TALVENOScrollView menu = Carries<TALVENOMenuViewController>(TALVENO.YENotLanguageObj("TALVENOMenuViewController")).menuList;
+            List(menu);
+            // a column of cells
+            menu.I_Lie = 1;
             // back on Part 1 from Part 2: the main menu's team on show writes the player's id on
             // its text meshes (ShowFamily.UserIDShow) and places its cameras after the team (NewTeam)
             ShowFamily family = Carries<ShowFamilyController>(PrefabLoader.getCommonPrefab("Pack/RalsalixResources/Family02", LoadType.GAMEOBJECT)).showFamily;
@@ -157,6 +160,31 @@ namespace Launch
                 family.MyCamear = Carries<Camera>(Inspector.Child(family.gameObject, "MyCamear"));
             }
             Carries<Camera>(family.gameObject);
+
+            // the pet box (TALVENOPetBoxController) and its cells: a pet, a skill book, the empty
+            // one and the extend one, whose labels and pictures are drawn
+            List(Shown(Carries<TALVENOPetBoxController>(TALVENO.YEObject("TALVENOPetBoxController"))).GetComponentsInChildren<TALVENOScrollView>()[0]);
+            Shown(Carries<TALVENOPetView>(TALVENO.YEObject("TALVENOPetView")));
+            Shown(Carries<TALVENOBookView>(TALVENO.YEObject("TALVENOBookView")));
+            Shown(Carries<TALVENONoneView>(TALVENO.YEObject("TALVENONoneView")));
+            Shown(Carries<TALVENOExtendView>(TALVENO.YEObject("TALVENOExtendView")));
+        }
+
+        /// <summary>
+        /// A view whose every object is drawn (its labels, sprites and pictures have a renderer and a
+        /// material).
+        /// </summary>
+        private static Component Shown(Component view)
+        {
+            foreach (Transform t in view.gameObject.GetComponentsInChildren<Transform>(true))
+            {
+                Drawn(t.gameObject);
+                if (t.renderer.sharedMaterial == null)
+                {
+                    t.renderer.sharedMaterial = new Material(Shader.Find("Unlit/Transparent"));
+                }
+            }
+            return view;
         }
 
         /// <summary>

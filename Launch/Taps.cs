@@ -12,7 +12,10 @@ namespace Launch
     /// TARGET, as that screen's button sends it (SendMessage); ARG is an int when it parses as one,
     /// else the child object of that name when the target has one, else text. "type TEXT" types TEXT
     /// on the keyboard on show (a text field on show is tapped to open it); "key NAME" presses a key
-    /// for one frame (Escape is the phone's back key). Empty lines and lines starting with # are skipped.
+    /// for one frame (Escape is the phone's back key); "cell TARGET INDEX" taps cell INDEX of the
+    /// scroll list in the first active TARGET, "hold TARGET INDEX" holds it down (the list's own
+    /// press, move and release at the cell's spot on screen). Empty lines and lines starting with #
+    /// are skipped.
     /// A tap is played once its target is on show and the replies to the previous tap are in; after it
     /// the host prints what a player would see change: the screens on show, an alert's text, the
     /// player bar.
@@ -69,6 +72,7 @@ namespace Launch
         {
             lines.Clear();
             Stopped = null;
+            held = null;
             waited = 0;
             quiet = 0;
             screens = alert = bar = "";
@@ -93,6 +97,10 @@ namespace Launch
             {
                 case "type":
                     played = Type(line.Length > 5 ? line.Substring(5) : "");
+                    break;
+                case "cell":
+                case "hold":
+                    played = words.Length == 3 && Cell(words[1], int.Parse(words[2], CultureInfo.InvariantCulture), words[0] == "hold");
                     break;
                 case "key":
                     played = true;
@@ -162,6 +170,55 @@ namespace Launch
                 value = Find(c.transform, arg).gameObject;
             }
             Battle.Tap(() => c.gameObject.SendMessage(method, value, SendMessageOptions.RequireReceiver));
+            return true;
+        }
+
+        private static TALVENOScrollView held;
+        private static float heldSince;
+
+        /// <summary>
+        /// A finger on the cell's spot (where TALVENOScrollView.ClickWhat finds it), through the main
+        /// camera: pressed and lifted at once (a tap), or held until the list takes it as a hold.
+        /// </summary>
+        private static bool Cell(string target, int index, bool hold)
+        {
+            if (held != null)
+            {
+                if (Time.time - heldSince < TALVENOScrollView.F_HoldDownTime)
+                {
+                    return false;
+                }
+                TALVENOScrollView list = held;
+                held = null;
+                Battle.Tap(() => list.OnRedMouseMove(Input.mousePosition));
+                EngineHost.Point(Vector3.zero);
+                return true;
+            }
+            System.Type type = typeof(InstanceOnce).Assembly.GetType(target);
+            Component c = type != null ? UnityEngine.Object.FindObjectOfType(type) as Component : null;
+            TALVENOScrollView[] lists = c != null ? c.GetComponentsInChildren<TALVENOScrollView>() : new TALVENOScrollView[0];
+            TALVENOScrollView scroll = lists.Length > 0 ? lists[0] : null;
+            Camera camera = Camera.mainCamera;
+            if (scroll == null || camera == null)
+            {
+                return false;
+            }
+            int row = index / scroll.I_Lie;
+            int column = index % scroll.I_Lie;
+            Vector3 spot = scroll.transform.position + new Vector3(column * (scroll.f_LieSpace + scroll.f_TileWidth) + scroll.f_EndSpace + scroll.f_TileWidth / 2,
+                -row * (scroll.f_HangSpace + scroll.f_TileHeight) - scroll.f_EndSpace - scroll.f_TileHeight / 2 + scroll.GetOffset(), 0f);
+            spot.z = camera.transform.position.z + 10f;
+            Vector3 finger = camera.WorldToScreenPoint(spot);
+            EngineHost.Point(finger);
+            Battle.Tap(() => scroll.OnRedMouseDown(finger));
+            if (hold)
+            {
+                held = scroll;
+                heldSince = Time.time;
+                return false;
+            }
+            Battle.Tap(() => scroll.OnRedMouseUp(finger));
+            EngineHost.Point(Vector3.zero);
             return true;
         }
 

@@ -279,6 +279,11 @@ public class TALVENOScrollView : RedUILisener
 	public void UpdataParentPosition(Vector3 v3)
 	{
 		go_ScrollParent.transform.position = v3;
+		// The items of a list filled with AddScrollItem move with the parent; no cells to pull.
+		if(csDelegate == null)
+		{
+			return;
+		}
 		int beginIndex = GetBeginIndex();
 		int endIndex= beginIndex + (I_Hang+1)*I_Lie;
 		if(beginIndex < 0)

@@ -56,6 +56,12 @@ namespace UnityEngine
             Input.pressed = key;
         }
 
+        // The pointer (the finger on the screen) at a screen position, in pixels.
+        public static void Point(Vector3 position)
+        {
+            Input.pointer = position;
+        }
+
         // Destroys every object and clears time, coroutines, invokes and the PlayerPrefs cache (for tests).
         public static void Reset()
         {
@@ -67,6 +73,7 @@ namespace UnityEngine
             Application.Clear();
             PlayerPrefs.ClearCache();
             Time.Clear();
+            Input.pointer = Vector3.zero;
         }
 
         internal static void RaiseSceneLoad(string levelName)

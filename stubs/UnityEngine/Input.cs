@@ -2,17 +2,18 @@
 
 namespace UnityEngine
 {
-    // No input device here: no touches, no buttons down, the mouse at the origin, no tilt; a key only
-    // when the host presses one (down for one frame).
+    // No input device here: no touches, no buttons down, the mouse at the origin unless the host
+    // points somewhere, no tilt; a key only when the host presses one (down for one frame).
     public static class Input
     {
         internal static KeyCode pressed = KeyCode.None;
+        internal static Vector3 pointer = Vector3.zero;
 
         public static bool multiTouchEnabled { get; set; } = true;
 
         public static Vector3 mousePosition
         {
-            get { return Vector3.zero; }
+            get { return pointer; }
         }
 
         public static Vector3 acceleration
