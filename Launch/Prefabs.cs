@@ -168,6 +168,19 @@ namespace Launch
             Shown(Carries<TALVENOBookView>(TALVENO.YEObject("TALVENOBookView")));
             Shown(Carries<TALVENONoneView>(TALVENO.YEObject("TALVENONoneView")));
             Shown(Carries<TALVENOExtendView>(TALVENO.YEObject("TALVENOExtendView")));
+
+            // the team (TALVENOPart2Controller.petETeamView)
+            Shown(Carries<TALVENOPetTeamEController>(TALVENO.YEObject("TALVENOPetTeamView")));
+
+            // the 3D stages that show one pet (ShowOne.CreateShowOne), each with its camera
+            foreach (string stage in new[] { "OneCharacterShow_nl", "ShowOneCompound_nl", "ShowOneEvolution_nl", "OneCharacterShowMeger_nl", "OneCharacterShow_NewEgg_nl" })
+            {
+                ShowOne show = Carries<ShowOne>(PrefabLoader.getCommonPrefab("Pack/RalsalixResources/" + stage, LoadType.GAMEOBJECT));
+                if (show.C_Camera == null)
+                {
+                    show.C_Camera = Carries<Camera>(Inspector.Child(show.gameObject, "C_Camera"));
+                }
+            }
         }
 
         /// <summary>

@@ -171,6 +171,12 @@ namespace GameServer
         public int StartTeams = STARTER_TEAM_COUNT;
 
         /// <summary>
+        /// Pets and skill books a new player also begins with, out of its teams: { number, level }
+        /// each (a test's start option, as a lottery or a battle would have left them).
+        /// </summary>
+        public List<int[]> StartPets = new List<int[]>();
+
+        /// <summary>
         /// A new player for a device (and platform account): starter pets (the chosen first pet and
         /// the next pets of the table) and two teams led by the first pet.
         /// </summary>
@@ -221,6 +227,10 @@ namespace GameServer
                     team.Members[i] = player.Pets[i].Id;
                 }
                 player.Teams.Add(team);
+            }
+            foreach (int[] extra in StartPets)
+            {
+                player.Pets.Add(NewPet(extra[0], extra[1]));
             }
             if (StartTeams > STARTER_TEAM_COUNT)
             {

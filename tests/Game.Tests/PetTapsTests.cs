@@ -1,0 +1,105 @@
+using System.Collections.Generic;
+using System.Linq;
+using Xunit;
+
+/// <summary>
+/// The pet jobs (Part 2) played by a player's taps from the main menu, as Launch/taps/pets.txt plays
+/// them: the Part 2 menu's cells, the box, team, merge, evolution, super evolution, skills, sell,
+/// box size, pet info and talents; after each, the client shows what the server holds.
+/// </summary>
+public class PetTapsTests
+{
+    /// <summary>
+    /// The Part 2 menu's cells (TALVENOMenuCellController.MENU_TYPE, one a row).
+    /// </summary>
+    private const string TEAM = "cell TALVENOMenuViewController 0";
+    private const string MERGE = "cell TALVENOMenuViewController 1";
+    private const string EVOLUTION = "cell TALVENOMenuViewController 2";
+    private const string SKILL = "cell TALVENOMenuViewController 3";
+    private const string BOX = "cell TALVENOMenuViewController 4";
+    private const string SELL = "cell TALVENOMenuViewController 5";
+    private const string SUPER_EVO = "cell TALVENOMenuViewController 6";
+    private const string PART2 = "SQYUIController OnBtnPartWithIndex 1";
+    private const string BACK = "SQYUIController OnBtnBack";
+
+    private static PetDataController Pets
+    {
+        get { return onApplicationLaunched.petController; }
+    }
+
+    private static PlayerController Pc
+    {
+        get { return onApplicationLaunched.playerController; }
+    }
+
+    /// <summary>
+    /// The client's box is the server's: the same pets and books, at the same levels.
+    /// </summary>
+    private static void Agree(TapSession s)
+    {
+        Assert.Equal(s.Me.Pets.Count, Pets.ownedPetsArray.Count + Pets.ownedSkillBookArray.Count);
+        foreach (GameServer.OwnedPet owned in s.Me.Pets)
+        {
+            Pet pet = Pets.getPetObjectFromID(owned.Id);
+            Assert.True(pet != null || Pets.getSkillBookFromId(owned.Id) != null, "pet " + owned.Id + " not in the client's box");
+            if (pet != null)
+            {
+                Assert.Equal(owned.Number, pet.number);
+                Assert.Equal(owned.Level, pet.level);
+            }
+        }
+        Assert.Equal(s.Me.Coin, Pc.ur_coin);
+        Assert.Equal(s.Me.Stone, Pc.ur_stone);
+    }
+
+    // job 22
+    [Fact]
+    public void TheBoxSortsAndTwoPetsAreMadeFavourites()
+    {
+        using (TapSession s = new TapSession())
+        {
+            int sort = Pc.prefs.fPetSortIndex;
+            s.Play(PART2, BOX, "TALVENOPetBoxController OnBtnRank");
+            Assert.NotNull(UnityEngine.Object.FindObjectOfType(typeof(TALVENOPetBoxController)));
+            Assert.Equal(sort + 1, Pc.prefs.fPetSortIndex);
+
+            s.Play("cell TALVENOPetBoxController 0", "TALVENOPetOperatView OnBtnAddPreference", "TALVENOPetOperatView OnBtnCancel",
+                "cell TALVENOPetBoxController 2", "TALVENOPetOperatView OnBtnAddPreference", "TALVENOPetOperatView OnBtnCancel", BACK);
+
+            Assert.Equal(2, Pets.ownedPetsArray.Cast<Pet>().Count(p => p.isPreference));
+            Assert.True(((Pet)Pets.ownedPetsArray[0]).isPreference);
+            Agree(s);
+        }
+    }
+
+    // job 23
+    [Fact]
+    public void APetJoinsEachOfTwoTeamsAndTheRankIsFetched()
+    {
+        using (TapSession s = new TapSession(server =>
+        {
+            server.StartPets.AddRange(new[] { new[] { 4, 1 }, new[] { 5, 1 } });
+            server.StartTeams = 4;
+        }))
+        {
+            int[] extra = s.Me.Pets.Skip(3).Select(p => p.Id).ToArray();
+            // slot 3 is empty: a tap opens the box on it, whose first cell is "none"; the rank
+            // button turns to the next team
+            List<string> lines = s.Play(PART2, TEAM, "TALVENOPetTeamEController OnBtnSelectPet 3", "cell TALVENOPetBoxController 4",
+                "SQYUIController OnBtnRank", "TALVENOPetTeamEController OnBtnSelectPet 3", "cell TALVENOPetBoxController 5",
+                "TALVENOPetTeamEController OnBtnFresh", BACK);
+            Assert.Contains(lines, l => l.Contains("TALVENOPetTeamView"));
+
+            for (int i = 0; i < 2; i++)
+            {
+                PetTeam team = Pets.myTeams[i];
+                Assert.Contains(team.team, p => p != null && extra.Contains(p.id));
+                GameServer.Team onServer = s.Me.Teams.First(t => t.Id == team.team_id);
+                Assert.Equal(team.team.Select(p => p == null ? 0 : p.id), onServer.Members.Take(team.team.Count));
+            }
+            Assert.True(Pets.myTeams[1].rank > 0);
+            Assert.Equal(Pets.myTeams[1].rank, Pc.team_ranking[1]);
+            Agree(s);
+        }
+    }
+}
