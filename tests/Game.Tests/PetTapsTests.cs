@@ -102,4 +102,23 @@ public class PetTapsTests
             Agree(s);
         }
     }
+
+    // job 24
+    [Fact]
+    public void APetEatsTwoPetsAndLevelsUp()
+    {
+        using (TapSession s = new TapSession(server => server.StartPets.AddRange(new[] { new[] { 5, 1 }, new[] { 5, 1 } })))
+        {
+            int coin = s.Me.Coin;
+            // the head pet, picked in the box (the operating view's select), then its food
+            s.Play(PART2, MERGE, "cell TALVENOPetBoxController 0", "TALVENOPetOperatView OnBtnAddPreference",
+                "TALVENOMergeController OnBtnAddMore", "cell TALVENOPetBoxController 3", "cell TALVENOPetBoxController 4",
+                "TALVENOPetBoxController OnBtnSellOk", "TALVENOMergeController OnBtnOk");
+
+            Assert.Equal(3, s.Me.Pets.Count);
+            Assert.Contains(s.Me.Pets, p => p.Level > 1);
+            Assert.True(s.Me.Coin < coin);
+            Agree(s);
+        }
+    }
 }
