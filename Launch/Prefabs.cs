@@ -172,6 +172,9 @@ namespace Launch
             // the team (TALVENOPart2Controller.petETeamView)
             Shown(Carries<TALVENOPetTeamEController>(TALVENO.YEObject("TALVENOPetTeamView")));
 
+            // the evolution's animation (FixedPointFX.CreateFixedPointFX)
+            Carries<FixedPointFX>(PrefabLoader.getCommonPrefab("Pack/RalsalixResources/JinHuanAnimation_nl", LoadType.GAMEOBJECT));
+
             // the 3D stages that show one pet (ShowOne.CreateShowOne), each with its camera
             foreach (string stage in new[] { "OneCharacterShow_nl", "ShowOneCompound_nl", "ShowOneEvolution_nl", "OneCharacterShowMeger_nl", "OneCharacterShow_NewEgg_nl" })
             {

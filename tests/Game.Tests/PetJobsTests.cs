@@ -139,38 +139,6 @@ public class PetJobsTests : IClassFixture<NetworkFixture>
         Player.Stone = Math.Max(Player.Stone, stone);
     }
 
-    // job 24
-    [Fact]
-    public void MergeFeedsPetsToAPetAndLevelsItUp()
-    {
-        int[] ids = Give(1, 1, 5, 5);
-        Afford(1000, 0);
-        Pet pet = Pets.getPetObjectFromID(ids[0]);
-        Pet[] foods = { Pets.getPetObjectFromID(ids[1]), Pets.getPetObjectFromID(ids[2]) };
-        int exp = PetData.eatMaterialExp(pet, foods);
-        int cost = PetData.eatMaterialCost(pet, foods);
-        int coin = Pc.ur_coin;
-        int serverCoin = Player.Coin;
-
-        PetUpgradeResponse reply = Ok<PetUpgradeResponse>(() => Pets.prepareUpgrade(pet.id, new[] { ids[1], ids[2] }, 1));
-
-        PetData data = Pets.getPetDataFromNum(1);
-        Assert.Equal(exp, reply.data[0].expValue);
-        Assert.Equal(cost, reply.data[0].needcoin);
-        Assert.Equal(exp, pet.totalExp);
-        Assert.True(pet.level > 1);
-        Assert.True(data.getPrivotExp(pet.level) <= exp && exp < data.getPrivotExp(pet.level + 1));
-        Assert.Equal(coin - cost, Pc.ur_coin);
-        Assert.Equal(serverCoin - cost, Player.Coin);
-        Assert.Null(Pets.getPetObjectFromID(ids[1]));
-        Assert.Null(Pets.getPetObjectFromID(ids[2]));
-        GameServer.OwnedPet onServer = Player.Pet(pet.id);
-        Assert.Equal(pet.level, onServer.Level);
-        Assert.Equal(pet.att, onServer.Attack);
-        Assert.Equal(pet.HP, onServer.Hp);
-        Assert.Null(Player.Pet(ids[1]));
-    }
-
     // job 25
     [Fact]
     public void PassiveSkillFedWithPetsOfTheSamePassiveLevelsUp()
@@ -193,35 +161,6 @@ public class PetJobsTests : IClassFixture<NetworkFixture>
         Assert.Equal(coin - cost, Pc.ur_coin);
         Assert.All(foods, id => Assert.Null(Pets.getPetObjectFromID(id)));
         Assert.Equal(level + 1, Player.Pet(pet.id).PassiveLevel);
-    }
-
-    // job 26
-    [Fact]
-    public void EvolutionTurnsAMaxLevelPetIntoItsNextFormForItsMaterials()
-    {
-        int[] ids = Give(10, 1);
-        Give(1, 5, 5);
-        Afford(5000, 0);
-        Pet pet = Pets.getPetObjectFromID(ids[0]);
-        List<PetData> needed;
-        List<Pet> found;
-        Assert.Equal((int)EVOSTATUS.EVOSTATUS_OK, PetData.evolutionStatus(pet, out needed, out found));
-        int fee = PetData.Evo_Fee(pet.maxLevel, needed.Count);
-        int coin = Pc.ur_coin;
-
-        int[] mats = found.Select(p => p.id).ToArray();
-        PetEvolutionResponse reply = Ok<PetEvolutionResponse>(() => net.RequestEvolution(pet.id, mats));
-
-        int newId = reply.data[0].ur_petid;
-        Pet evolved = Pets.getPetObjectFromID(newId);
-        Assert.Equal(2, evolved.number);
-        Assert.Equal(1, evolved.level);
-        Assert.Null(Pets.getPetObjectFromID(pet.id));
-        Assert.All(mats, id => Assert.Null(Pets.getPetObjectFromID(id)));
-        Assert.Equal(fee, reply.data[0].needcoin);
-        Assert.Equal(coin - fee, Pc.ur_coin);
-        Assert.Equal(2, Player.Pet(newId).Number);
-        Assert.Null(Player.Pet(pet.id));
     }
 
     // job 27

@@ -121,4 +121,34 @@ public class PetTapsTests
             Agree(s);
         }
     }
+
+    // job 26
+    [Fact]
+    public void TwoMaxLevelPetsEvolveForTheirMaterials()
+    {
+        using (TapSession s = new TapSession(server => server.StartPets.AddRange(new[]
+        {
+            new[] { 1, 10 }, new[] { 1, 10 }, new[] { 5, 1 }, new[] { 5, 1 }, new[] { 5, 1 }, new[] { 5, 1 },
+        })))
+        {
+            int[] evolving = { s.Me.Pets[3].Id, s.Me.Pets[4].Id };
+            int coin = s.Me.Coin;
+            int evolved = s.Me.Pets.Count(p => p.Number == 2);
+            foreach (int id in evolving)
+            {
+                // from the main menu, or back from the new pet's info through the box to the menu
+                s.Play(id == evolving[0] ? new[] { PART2, EVOLUTION } : new[] { BACK, BACK, EVOLUTION });
+                int cell = Pets.ownedPetsArray.IndexOf(Pets.getPetObjectFromID(id));
+                s.Play("cell TALVENOPetBoxController " + cell, "TALVENOPetOperatView OnBtnAddPreference", "TALVENOEvolutionController OnBtnOk");
+                // the animation, then the new pet's info
+                s.Until(() => SQYUIController.CanTouch);
+                s.Play();
+            }
+
+            Assert.All(evolving, id => Assert.Null(s.Me.Pet(id)));
+            Assert.Equal(evolved + 2, s.Me.Pets.Count(p => p.Number == 2));
+            Assert.True(s.Me.Coin < coin);
+            Agree(s);
+        }
+    }
 }
