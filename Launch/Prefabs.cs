@@ -148,6 +148,9 @@ namespace Launch
             List(menu);
             // a column of cells
             menu.I_Lie = 1;
+            // the buy-gems view under the main menu (Part 3's, made at login): its list's scroll bar
+            // is drawn (TALVENOScrollView.CalculateMaxOffset), as every scroll list's in the pet screens
+            List(Carries<QQShopBuyStoneView>(PrefabLoader.getPrefab("Pack/XQ/XQShopBuyView", LoadType.GAMEOBJECT)).buyStoneList);
             // back on Part 1 from Part 2: the main menu's team on show writes the player's id on
             // its text meshes (ShowFamily.UserIDShow) and places its cameras after the team (NewTeam)
             ShowFamily family = Carries<ShowFamilyController>(PrefabLoader.getCommonPrefab("Pack/RalsalixResources/Family02", LoadType.GAMEOBJECT)).showFamily;
@@ -171,6 +174,9 @@ namespace Launch
 
             // the team (TALVENOPart2Controller.petETeamView)
             Shown(Carries<TALVENOPetTeamEController>(TALVENO.YEObject("TALVENOPetTeamView")));
+
+            // super evolution: its list of targets and the view of one
+            Shown(Carries<SuperEVOManager>(GalbelixLoadPrefab.GetPrefab("SuperEVOManager")));
 
             // the evolution's animation (FixedPointFX.CreateFixedPointFX)
             Carries<FixedPointFX>(PrefabLoader.getCommonPrefab("Pack/RalsalixResources/JinHuanAnimation_nl", LoadType.GAMEOBJECT));
@@ -198,6 +204,11 @@ namespace Launch
                 if (t.renderer.sharedMaterial == null)
                 {
                     t.renderer.sharedMaterial = new Material(Shader.Find("Unlit/Transparent"));
+                }
+                // a sprite is drawn by its SmoothMoves sprite
+                if (t.GetComponent<TALVENOSprite>() != null && t.GetComponent<SmoothMoves.Sprite>() == null)
+                {
+                    t.gameObject.AddComponent<SmoothMoves.Sprite>();
                 }
             }
             return view;

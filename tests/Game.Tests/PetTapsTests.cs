@@ -151,4 +151,24 @@ public class PetTapsTests
             Agree(s);
         }
     }
+
+    // job 27
+    [Fact]
+    public void ASuperEvolutionEatsItsFoodsAndMakesItsPet()
+    {
+        using (TapSession s = new TapSession(server => server.StartPets.AddRange(new[] { new[] { 2, 1 }, new[] { 5, 1 } })))
+        {
+            int[] foods = s.Me.Pets.Skip(3).Select(p => p.Id).ToArray();
+            int coin = s.Me.Coin;
+            int stone = s.Me.Stone;
+            int made = s.Me.Pets.Count(p => p.Number == 3);
+            List<string> dbg = new List<string>(); foreach (string t in new[] { PART2, SUPER_EVO, "cell SuperEVOManager 0", "SuperEVOView OnClickEVO", "TALVENOAlertView OnBtnOk" }) { dbg.AddRange(s.Play(t)); } System.IO.File.WriteAllLines("/tmp/pets/lines.txt", dbg);
+
+            Assert.All(foods, id => Assert.Null(s.Me.Pet(id)));
+            Assert.Equal(made + 1, s.Me.Pets.Count(p => p.Number == 3));
+            Assert.True(s.Me.Coin < coin);
+            Assert.True(s.Me.Stone < stone);
+            Agree(s);
+        }
+    }
 }
