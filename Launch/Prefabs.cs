@@ -176,7 +176,12 @@ namespace Launch
             Shown(Carries<TALVENOPetTeamEController>(TALVENO.YEObject("TALVENOPetTeamView")));
 
             // super evolution: its list of targets and the view of one
-            Shown(Carries<SuperEVOManager>(GalbelixLoadPrefab.GetPrefab("SuperEVOManager")));
+            SuperEVOManager superEvo = (SuperEVOManager)Shown(Carries<SuperEVOManager>(GalbelixLoadPrefab.GetPrefab("SuperEVOManager")));
+            // the start button is touched on its collider
+            if (superEvo.view._start == null)
+            {
+                superEvo.view._start = superEvo.view.start.AddComponent<BoxCollider>();
+            }
 
             // the evolution's animation (FixedPointFX.CreateFixedPointFX)
             Carries<FixedPointFX>(PrefabLoader.getCommonPrefab("Pack/RalsalixResources/JinHuanAnimation_nl", LoadType.GAMEOBJECT));

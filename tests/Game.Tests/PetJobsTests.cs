@@ -163,30 +163,6 @@ public class PetJobsTests : IClassFixture<NetworkFixture>
         Assert.Equal(level + 1, Player.Pet(pet.id).PassiveLevel);
     }
 
-    // job 27
-    [Fact]
-    public void SuperEvolutionMakesTheTablesPetFromItsFoods()
-    {
-        Give(1, 2, 5);
-        Afford(5000, 10);
-        SuperEVODataManager.Instance.InitData();
-        SuperEVOItemData item = SuperEVODataManager.Instance.listData[3];
-        Assert.True(item.canEVO);
-        List<int> foods = item.config.foodList.Select(n => item.mDic[n].First().id).ToList();
-        int coin = Player.Coin;
-        int stone = Player.Stone;
-        int count = Pets.ownedPetsArray.Count;
-
-        SuperEVOResponse reply = Ok<SuperEVOResponse>(() => net.RequestSuperEVO(item.config.target_ID, foods));
-
-        Pet made = Pets.getPetObjectFromID(reply.data.ur_petid);
-        Assert.Equal(3, made.number);
-        Assert.Equal(count + 1, Pets.ownedPetsArray.Count);
-        Assert.Equal(coin - item.config.coin, Player.Coin);
-        Assert.Equal(stone - item.config.stone, Player.Stone);
-        Assert.All(foods, id => Assert.Null(Player.Pet(id)));
-    }
-
     // job 28
     [Fact]
     public void SkillBooksTeachTheirSkillsToPets()

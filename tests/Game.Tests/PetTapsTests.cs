@@ -162,7 +162,10 @@ public class PetTapsTests
             int coin = s.Me.Coin;
             int stone = s.Me.Stone;
             int made = s.Me.Pets.Count(p => p.Number == 3);
-            List<string> dbg = new List<string>(); foreach (string t in new[] { PART2, SUPER_EVO, "cell SuperEVOManager 0", "SuperEVOView OnClickEVO", "TALVENOAlertView OnBtnOk" }) { dbg.AddRange(s.Play(t)); } System.IO.File.WriteAllLines("/tmp/pets/lines.txt", dbg);
+            s.Play(PART2, SUPER_EVO, "cell SuperEVOManager 0", "SuperEVOView OnClickEVO", "TALVENOAlertView OnBtnOk");
+            // the foods move into the new pet, then it shows; back to the list
+            s.Until(() => SQYUIController.CanTouch);
+            s.Play(BACK);
 
             Assert.All(foods, id => Assert.Null(s.Me.Pet(id)));
             Assert.Equal(made + 1, s.Me.Pets.Count(p => p.Number == 3));
