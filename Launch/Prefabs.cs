@@ -167,10 +167,17 @@ namespace Launch
             // the pet box (TALVENOPetBoxController) and its cells: a pet, a skill book, the empty
             // one and the extend one, whose labels and pictures are drawn
             List(Shown(Carries<TALVENOPetBoxController>(TALVENO.YEObject("TALVENOPetBoxController"))).GetComponentsInChildren<TALVENOScrollView>()[0]);
-            Shown(Carries<TALVENOPetView>(TALVENO.YEObject("TALVENOPetView")));
-            Shown(Carries<TALVENOBookView>(TALVENO.YEObject("TALVENOBookView")));
-            Shown(Carries<TALVENONoneView>(TALVENO.YEObject("TALVENONoneView")));
-            Shown(Carries<TALVENOExtendView>(TALVENO.YEObject("TALVENOExtendView")));
+            // and the pet screens named after their class (each carries it by the name rule)
+            foreach (string screen in new[]
+            {
+                "TALVENOPetView", "TALVENOBookView", "TALVENONoneView", "TALVENOExtendView", "TALVENOPetOperatView",
+                "TALVENOMergeController", "TALVENOEvolutionController", "SQYUISkillController", "TALVENOCellsSkillLearned",
+                "TALVENOCellsSkillNoLearned", "TALVENOSkillView", "TALVENOStudyBookView", "TALVENOStudySkillAlertView",
+                "TALVENOSellAlertView", "TALVENOExtendPetBoxNumberView", "TALVENOSkillDescriptionView", "TALVENOPetInformation",
+            })
+            {
+                Shown(((GameObject)TALVENO.YEObject(screen)).transform);
+            }
 
             // the team (TALVENOPart2Controller.petETeamView)
             Shown(Carries<TALVENOPetTeamEController>(TALVENO.YEObject("TALVENOPetTeamView")));
@@ -183,8 +190,16 @@ namespace Launch
                 superEvo.view._start = superEvo.view.start.AddComponent<BoxCollider>();
             }
 
-            // the evolution's animation (FixedPointFX.CreateFixedPointFX)
+            // the evolution's and a learned skill's animations (FixedPointFX.CreateFixedPointFX,
+            // TALVENOSkillMergeAnimation.CreateSkillMerge)
             Carries<FixedPointFX>(PrefabLoader.getCommonPrefab("Pack/RalsalixResources/JinHuanAnimation_nl", LoadType.GAMEOBJECT));
+            TALVENOSkillMergeAnimation skillMerge = Carries<TALVENOSkillMergeAnimation>(PrefabLoader.getPrefab("Pack/RalsalixResources/SkillMerge_nl", LoadType.GAMEOBJECT));
+            // its effect cues: one per success type after the first two (no effect prefabs here)
+            SMEvent cues = skillMerge.gameObject.GetComponentsInChildren<SMEvent>()[0];
+            while (cues.list_Generate.Count < 5)
+            {
+                cues.list_Generate.Add(new SMEventGenerateInfo());
+            }
 
             // the 3D stages that show one pet (ShowOne.CreateShowOne), each with its camera
             foreach (string stage in new[] { "OneCharacterShow_nl", "ShowOneCompound_nl", "ShowOneEvolution_nl", "OneCharacterShowMeger_nl", "OneCharacterShow_NewEgg_nl" })

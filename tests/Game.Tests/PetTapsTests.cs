@@ -174,4 +174,41 @@ public class PetTapsTests
             Agree(s);
         }
     }
+
+    /// <summary>
+    /// The cell of a pet or book in the box on show (its tab lists them in the client's order).
+    /// </summary>
+    private static string Cell(int id)
+    {
+        Pet pet = Pets.getPetObjectFromID(id);
+        int index = pet != null ? Pets.ownedPetsArray.IndexOf(pet) : Pets.ownedSkillBookArray.IndexOf(Pets.getSkillBookFromId(id));
+        return "cell TALVENOPetBoxController " + index;
+    }
+
+    // job 28
+    [Fact]
+    public void TwoPetsLearnTheSkillsOfTwoBooks()
+    {
+        using (TapSession s = new TapSession(server => server.StartPets.AddRange(new[] { new[] { 4, 1 }, new[] { 4, 1 }, new[] { 3001, 1 }, new[] { 3003, 1 } })))
+        {
+            int[] pets = { s.Me.Pets[3].Id, s.Me.Pets[4].Id };
+            int[] books = { s.Me.Pets[5].Id, s.Me.Pets[6].Id };
+            for (int i = 0; i < 2; i++)
+            {
+                // the pet in the box, an open slot on its skill screen, the book in the box, OK
+                s.Play(i == 0 ? new[] { PART2, SKILL } : new[] { BACK });
+                s.Play(Cell(pets[i]), "SQYUISkillController OnBtnStudyNewSkill 0");
+                s.Play(Cell(books[i]), "TALVENOStudyBookView OnBtnOk");
+                // the skill's animation
+                s.Until(() => SQYUIController.CanTouch);
+            }
+
+            Assert.Equal(3001, Pets.getPetObjectFromID(pets[0]).skills.Single().d);
+            Assert.Equal(3003, Pets.getPetObjectFromID(pets[1]).skills.Single().d);
+            Assert.Equal(3001, s.Me.Pet(pets[0]).Skills.Single().d);
+            Assert.Equal(3003, s.Me.Pet(pets[1]).Skills.Single().d);
+            Assert.All(books, id => Assert.Null(s.Me.Pet(id)));
+            Agree(s);
+        }
+    }
 }
