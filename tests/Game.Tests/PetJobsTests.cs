@@ -163,57 +163,6 @@ public class PetJobsTests : IClassFixture<NetworkFixture>
         Assert.Equal(level + 1, Player.Pet(pet.id).PassiveLevel);
     }
 
-    // job 28
-    [Fact]
-    public void SkillBooksTeachTheirSkillsToPets()
-    {
-        int[] pets = Give(1, 4, 4);
-        int[] books = Give(1, 3001, 3003);
-        Assert.NotNull(Pets.getSkillBookFromId(books[0]));
-
-        Ok<SkillLearnResponse>(() => net.RequestStudySkill(pets[0], books[0]));
-        Ok<SkillLearnResponse>(() => net.RequestStudySkill(pets[1], books[1]));
-
-        Assert.Equal(3001, Pets.getPetObjectFromID(pets[0]).skills.Single().d);
-        Assert.Equal(3003, Pets.getPetObjectFromID(pets[1]).skills.Single().d);
-        Assert.Null(Pets.getSkillBookFromId(books[0]));
-        Assert.Null(Pets.getSkillBookFromId(books[1]));
-        Assert.Null(Player.Pet(books[0]));
-        Assert.Equal(3003, Player.Pet(pets[1]).Skills[0].d);
-    }
-
-    // job 29
-    [Fact]
-    public void SkillSlotIsAddedSkillUpgradedWithABookAndReset()
-    {
-        int[] pets = Give(1, 4);
-        int[] books = Give(1, 3001, 3001, 3003);
-        Afford(1000, 50);
-        Ok<SkillLearnResponse>(() => net.RequestStudySkill(pets[0], books[0]));
-        Pet pet = Pets.getPetObjectFromID(pets[0]);
-        int slots = pet.slot;
-        Pc.ur_stone = Player.Stone;
-
-        AddNegSlotResponse slot = Ok<AddNegSlotResponse>(() => net.RequestExtendPassiveSlot(pet.id));
-        Assert.Equal(slots + 1, pet.slot);
-        Assert.Equal(Player.Stone, Pc.ur_stone);
-        Assert.Equal(slot.data, Player.Stone);
-        Ok<SkillLearnResponse>(() => net.RequestStudySkill(pet.id, books[2]));
-
-        int coin = Pc.ur_coin;
-        Ok<SkillUpgradeResponse>(() => net.RequestUpgradeSkill(pet.id, new[] { books[1] }));
-        Assert.Equal(3002, pet.skills[0].d);
-        Assert.Equal(coin - GameUtils.getSkillBookLevel1(), Pc.ur_coin);
-        Assert.Null(Pets.getSkillBookFromId(books[1]));
-
-        int stone = Pc.ur_stone;
-        RemoveNegSkillResponse removed = Ok<RemoveNegSkillResponse>(() => net.RequestResetPetSkill(pet.id, 1));
-        Assert.Equal(3003, pet.skills.Single().d);
-        Assert.Equal(stone - removed.data.stone, Pc.ur_stone);
-        Assert.Equal(Player.Stone, Pc.ur_stone);
-        Assert.Equal(3003, Player.Pet(pet.id).Skills.Single().d);
-    }
-
     // job 30
     [Fact]
     public void PetsAndBooksSellForTheClientsPrices()

@@ -211,4 +211,44 @@ public class PetTapsTests
             Agree(s);
         }
     }
+
+    // job 29
+    [Fact]
+    public void ASkillSlotIsAddedTheSkillUpgradedAndAnotherReset()
+    {
+        using (TapSession s = new TapSession(server => server.StartPets.AddRange(new[]
+        {
+            new[] { 4, 1 }, new[] { 3001, 1 }, new[] { 3001, 1 }, new[] { 3003, 1 },
+        })))
+        {
+            int pet = s.Me.Pets[3].Id;
+            int[] books = s.Me.Pets.Skip(4).Select(p => p.Id).ToArray();
+            int stone = s.Me.Stone;
+            s.Play(PART2, SKILL);
+            s.Play(Cell(pet), "SQYUISkillController OnBtnStudyNewSkill 0");
+            s.Play(Cell(books[0]), "TALVENOStudyBookView OnBtnOk");
+            s.Until(() => SQYUIController.CanTouch);
+            int slots = Pets.getPetObjectFromID(pet).slot;
+            // the locked slot bought; a second skill learned in it
+            s.Play("SQYUISkillController OnBtnStudyNewSkill 1", "TALVENOAlertView OnBtnOk", "SQYUISkillController OnBtnStudyNewSkill 0");
+            s.Play(Cell(books[2]), "TALVENOStudyBookView OnBtnOk");
+            s.Until(() => SQYUIController.CanTouch);
+            Assert.Equal(slots + 1, Pets.getPetObjectFromID(pet).slot);
+
+            // the first skill (the row after the passive one) upgraded with the other book of its chain
+            s.Play("SQYUISkillController OnBtnLearnedSkillWithSkill 1", "TALVENOStudySkillAlertView OnBtnOk");
+            s.Until(() => SQYUIController.CanTouch);
+            Assert.Equal(3002, Pets.getPetObjectFromID(pet).skills[0].d);
+
+            // reset: the first skill deleted
+            s.Play("SQYUISkillController OnBtnReset", "SQYUISkillController OnBtnDeleteSkillWithIndex 1", "TALVENOAlertView OnBtnOk");
+
+            Assert.Equal(3003, Pets.getPetObjectFromID(pet).skills.Single().d);
+            Assert.Equal(3003, s.Me.Pet(pet).Skills.Single().d);
+            Assert.Equal(slots + 1, s.Me.Pet(pet).Slots);
+            Assert.All(books, id => Assert.Null(s.Me.Pet(id)));
+            Assert.True(s.Me.Stone < stone);
+            Agree(s);
+        }
+    }
 }
