@@ -139,30 +139,6 @@ public class PetJobsTests : IClassFixture<NetworkFixture>
         Player.Stone = Math.Max(Player.Stone, stone);
     }
 
-    // job 25
-    [Fact]
-    public void PassiveSkillFedWithPetsOfTheSamePassiveLevelsUp()
-    {
-        int[] ids = Give(1, 2, 1, 1, 1, 1, 1);
-        Afford(1000, 0);
-        Pet pet = Pets.getPetObjectFromID(ids[0]);
-        int[] foods = ids.Skip(1).ToArray();
-        int level = pet.pSkill.level;
-        int cost = PetData.getUpgradePriceWithPet(level, foods.Length);
-        upgrade_passive_skill step = onApplicationLaunched.skillController.getUpradeSkillInfo(pet.pSkill.id, level);
-        int coin = Pc.ur_coin;
-
-        PetUpgradeResponse reply = Ok<PetUpgradeResponse>(() => Pets.prepareUpgrade(pet.id, foods, 2));
-
-        Assert.Equal(cost, reply.data[0].needcoin);
-        Assert.Equal(201, pet.pSkill.id);
-        Assert.Equal(level + 1, pet.pSkill.level);
-        Assert.Equal(foods.Length * step.feedexp - step.nextexp, pet.pSkill.exp);
-        Assert.Equal(coin - cost, Pc.ur_coin);
-        Assert.All(foods, id => Assert.Null(Pets.getPetObjectFromID(id)));
-        Assert.Equal(level + 1, Player.Pet(pet.id).PassiveLevel);
-    }
-
     // job 30
     [Fact]
     public void PetsAndBooksSellForTheClientsPrices()

@@ -122,6 +122,33 @@ public class PetTapsTests
         }
     }
 
+    // job 25
+    [Fact]
+    public void APetsPassiveSkillEatsPetsOfTheSamePassiveAndLevelsUp()
+    {
+        using (TapSession s = new TapSession(server => server.StartPets.AddRange(new[]
+        {
+            new[] { 2, 1 }, new[] { 1, 1 }, new[] { 1, 1 }, new[] { 1, 1 }, new[] { 1, 1 }, new[] { 1, 1 },
+        })))
+        {
+            int pet = s.Me.Pets[3].Id;
+            int[] foods = s.Me.Pets.Skip(4).Select(p => p.Id).ToArray();
+            int level = s.Me.Pet(pet).PassiveLevel;
+            int coin = s.Me.Coin;
+            s.Play(PART2, SKILL);
+            // the pet's skill screen, its passive skill's row, the foods in the box, OK, confirm
+            s.Play(Cell(pet), "SQYUISkillController OnBtnLearnedSkillWithSkill 0");
+            s.Play(foods.Select(Cell).ToArray());
+            s.Play("TALVENOPetBoxController OnBtnSellOk", "TALVENOSellAlertView OnBtnOk");
+
+            Assert.Equal(level + 1, s.Me.Pet(pet).PassiveLevel);
+            Assert.Equal(level + 1, Pets.getPetObjectFromID(pet).pSkill.level);
+            Assert.All(foods, id => Assert.Null(s.Me.Pet(id)));
+            Assert.True(s.Me.Coin < coin);
+            Agree(s);
+        }
+    }
+
     // job 26
     [Fact]
     public void TwoMaxLevelPetsEvolveForTheirMaterials()
