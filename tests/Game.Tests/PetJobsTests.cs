@@ -139,27 +139,6 @@ public class PetJobsTests : IClassFixture<NetworkFixture>
         Player.Stone = Math.Max(Player.Stone, stone);
     }
 
-    // job 30
-    [Fact]
-    public void PetsAndBooksSellForTheClientsPrices()
-    {
-        int[] pets = Give(3, 4, 5);
-        int[] books = Give(1, 3003);
-        Pet[] sold = pets.Select(id => Pets.getPetObjectFromID(id)).ToArray();
-        int price = PetData.getSellPriceWithPets(sold) + PetData.getSellPriceWithSkillBook(new[] { Pets.getSkillBookFromId(books[0]) });
-        int coin = Pc.ur_coin;
-        int serverCoin = Player.Coin;
-
-        SellPetResponse reply = Ok<SellPetResponse>(() => net.RequestSellPet(pets.Concat(books).ToArray()));
-
-        Assert.Equal(price, reply.data[0].ur_coin);
-        Assert.Equal(coin + price, Pc.ur_coin);
-        Assert.Equal(serverCoin + price, Player.Coin);
-        Assert.All(pets, id => Assert.Null(Pets.getPetObjectFromID(id)));
-        Assert.Null(Pets.getSkillBookFromId(books[0]));
-        Assert.All(pets.Concat(books), id => Assert.Null(Player.Pet(id)));
-    }
-
     // job 31
     [Fact]
     public void PetBoxGrowsForGems()

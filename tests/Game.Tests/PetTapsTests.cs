@@ -203,12 +203,19 @@ public class PetTapsTests
     }
 
     /// <summary>
-    /// The cell of a pet or book in the box on show (its tab lists them in the client's order).
+    /// The cell of a pet or book in the box on show: its tab lists them in the client's order, the
+    /// All tab the books after the pets.
     /// </summary>
     private static string Cell(int id)
     {
+        return Cell(id, false);
+    }
+
+    private static string Cell(int id, bool allTab)
+    {
         Pet pet = Pets.getPetObjectFromID(id);
-        int index = pet != null ? Pets.ownedPetsArray.IndexOf(pet) : Pets.ownedSkillBookArray.IndexOf(Pets.getSkillBookFromId(id));
+        int index = pet != null ? Pets.ownedPetsArray.IndexOf(pet)
+            : (allTab ? Pets.ownedPetsArray.Count : 0) + Pets.ownedSkillBookArray.IndexOf(Pets.getSkillBookFromId(id));
         return "cell TALVENOPetBoxController " + index;
     }
 
@@ -275,6 +282,27 @@ public class PetTapsTests
             Assert.Equal(slots + 1, s.Me.Pet(pet).Slots);
             Assert.All(books, id => Assert.Null(s.Me.Pet(id)));
             Assert.True(s.Me.Stone < stone);
+            Agree(s);
+        }
+    }
+
+    // job 30
+    [Fact]
+    public void TwoPetsAndABookAreSold()
+    {
+        using (TapSession s = new TapSession(server => server.StartPets.AddRange(new[] { new[] { 4, 3 }, new[] { 5, 1 }, new[] { 3003, 1 } })))
+        {
+            int[] sold = s.Me.Pets.Skip(3).Select(p => p.Id).ToArray();
+            int coin = s.Me.Coin;
+            s.Play(PART2, SELL);
+            s.Play(sold.Select(id => Cell(id, true)).ToArray());
+            int price = PetData.getSellPriceWithPets(sold.Take(2).Select(id => Pets.getPetObjectFromID(id)).ToArray())
+                + PetData.getSellPriceWithSkillBook(new[] { Pets.getSkillBookFromId(sold[2]) });
+            // a book among them asks first; then the price to confirm
+            s.Play("TALVENOPetBoxController OnBtnSellOk", "TALVENOAlertView OnBtnOk", "TALVENOSellAlertView OnBtnOk");
+
+            Assert.All(sold, id => Assert.Null(s.Me.Pet(id)));
+            Assert.Equal(coin + price, s.Me.Coin);
             Agree(s);
         }
     }
