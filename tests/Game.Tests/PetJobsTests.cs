@@ -139,22 +139,6 @@ public class PetJobsTests : IClassFixture<NetworkFixture>
         Player.Stone = Math.Max(Player.Stone, stone);
     }
 
-    // job 31
-    [Fact]
-    public void PetBoxGrowsForGems()
-    {
-        Afford(0, 2 * GameUtils.getExtendPetBox());
-        Pc.ur_stone = Player.Stone;
-        int box = Player.PetBox;
-
-        Ok<ExtendBoxResponse>(() => net.RequestExtendPetBoxNumber());
-        Ok<ExtendBoxResponse>(() => net.RequestExtendPetBoxNumber());
-
-        Assert.True(Pc.ur_petBox > box);
-        Assert.Equal(Player.PetBox, Pc.ur_petBox);
-        Assert.Equal(Player.Stone, Pc.ur_stone);
-    }
-
     // job 32
     [Fact]
     public void EncyclopediaListsEveryPetAndThePetsOwnedAreSeen()

@@ -306,4 +306,29 @@ public class PetTapsTests
             Agree(s);
         }
     }
+
+    // job 31
+    [Fact]
+    public void ThePetBoxIsExtendedTwiceForGems()
+    {
+        using (TapSession s = new TapSession())
+        {
+            int box = s.Me.PetBox;
+            int stone = s.Me.Stone;
+            // the extend cell after the box's last place, in the row below the screen: a first
+            // touch moves the list by nothing, which lays that row out
+            // (TALVENOScrollView.UpdataParentPosition); the second opens the dialog. The Pets tab
+            // counts every place, then the skill books' tab the places after the pets.
+            s.Play(PART2, BOX);
+            string extend = "cell TALVENOPetBoxController " + (Pc.ur_petBox - Pets.ownedSkillBookArray.Count);
+            s.Play(extend, extend, "TALVENOExtendPetBoxNumberView OnBtnOk", "TALVENOPetBoxController OnBtnSkill");
+            extend = "cell TALVENOPetBoxController " + (Pc.ur_petBox - Pets.ownedPetsArray.Count);
+            s.Play(extend, extend, "TALVENOExtendPetBoxNumberView OnBtnOk");
+
+            Assert.True(s.Me.PetBox > box);
+            Assert.Equal(s.Me.PetBox, Pc.ur_petBox);
+            Assert.Equal(stone - 2 * GameUtils.getExtendPetBox(), s.Me.Stone);
+            Agree(s);
+        }
+    }
 }
