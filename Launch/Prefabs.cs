@@ -174,6 +174,7 @@ namespace Launch
                 "TALVENOMergeController", "TALVENOEvolutionController", "SQYUISkillController", "TALVENOCellsSkillLearned",
                 "TALVENOCellsSkillNoLearned", "TALVENOSkillView", "TALVENOStudyBookView", "TALVENOStudySkillAlertView",
                 "TALVENOSellAlertView", "TALVENOExtendPetBoxNumberView", "TALVENOSkillDescriptionView", "TALVENOPetInformation",
+                "TALVENOPetIllustrations",
             })
             {
                 Shown(((GameObject)TALVENO.YEObject(screen)).transform);
@@ -199,6 +200,15 @@ namespace Launch
             while (cues.list_Generate.Count < 5)
             {
                 cues.list_Generate.Add(new SMEventGenerateInfo());
+            }
+
+            // a pet's data (QGPetInformation.CreatePetInfo: the pet book, super evolution's targets)
+            Shown(Carries<QGPetInformation>(PrefabLoader.getPrefab("Pack/QG/Panel_PetInfo2", LoadType.GAMEOBJECT)));
+            // its background with the pet book's words on its first child (CreateBackground)
+            GameObject background = (GameObject)PrefabLoader.getPrefab("Pack/QG/background", LoadType.GAMEOBJECT);
+            if (background.transform.childCount == 0)
+            {
+                Shown(Inspector.Child(background, "describe").AddComponent<MDSQYText>());
             }
 
             // the 3D stages that show one pet (ShowOne.CreateShowOne), each with its camera

@@ -139,25 +139,6 @@ public class PetJobsTests : IClassFixture<NetworkFixture>
         Player.Stone = Math.Max(Player.Stone, stone);
     }
 
-    // job 32
-    [Fact]
-    public void EncyclopediaListsEveryPetAndThePetsOwnedAreSeen()
-    {
-        foreach (PetIllustrationsData entry in Pets.dic_PetIllustrations.Values)
-        {
-            Assert.Equal(Pets.getPetDataFromNum(entry.number).name, entry.name);
-        }
-        Assert.True(Pets.dic_PetIllustrations.Count >= 2);
-        foreach (GameServer.OwnedPet owned in Player.Pets.Where(p => p.Number < 3000 && p.Level == 1))
-        {
-            Pet pet = Pets.getPetObjectFromID(owned.Id);
-            Assert.Equal(1, Pets.statusCtrl.getPetStatus(owned.Number).status);
-            PetData data = Pets.getPetDataFromNum(owned.Number);
-            Assert.Equal(data.getPrivotAttack(pet.level), pet.att);
-            Assert.Equal(owned.Attack, pet.att);
-        }
-    }
-
     // job 33
     [Fact]
     public void TalentsAreLearnedPointByPointAndResetForGems()

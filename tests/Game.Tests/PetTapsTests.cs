@@ -331,4 +331,35 @@ public class PetTapsTests
             Agree(s);
         }
     }
+
+    // job 32
+    [Fact]
+    public void TwoPetsInfoFromTheBoxAndTwoFromTheBookShowTheirModels()
+    {
+        using (TapSession s = new TapSession())
+        {
+            // a held pet in the box shows its info and model, back returns to the box
+            s.Play(PART2, BOX);
+            for (int i = 0; i < 2; i++)
+            {
+                Pet pet = (Pet)Pets.ownedPetsArray[i];
+                s.Play("hold TALVENOPetBoxController " + i);
+                Assert.Equal(pet.number, ShowOne.soInstance.ShowCharacterID);
+                s.Play(BACK);
+            }
+
+            // the pet book from the main menu: a tapped pet shows its data and model
+            s.Play("SQYUIController OnBtnPartWithIndex 0", "TALVENOMainView ButtonOnClick 7");
+            TALVENOPetIllustrations book = (TALVENOPetIllustrations)UnityEngine.Object.FindObjectOfType(typeof(TALVENOPetIllustrations));
+            Assert.True(book.Pets.Count >= 2);
+            for (int i = 0; i < 2; i++)
+            {
+                s.Play("cell TALVENOPetIllustrations " + i);
+                Assert.Equal(book.Pets[i].number, ShowOne.soInstance.ShowCharacterID);
+                Assert.NotNull(QGPetInformation.me);
+                s.Play(BACK);
+            }
+            Agree(s);
+        }
+    }
 }
