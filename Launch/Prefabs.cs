@@ -166,7 +166,7 @@ namespace Launch
 
             // the pet box (TALVENOPetBoxController) and its cells: a pet, a skill book, the empty
             // one and the extend one, whose labels and pictures are drawn
-            List(Shown(Carries<TALVENOPetBoxController>(TALVENO.YEObject("TALVENOPetBoxController"))).GetComponentsInChildren<TALVENOScrollView>()[0]);
+            Shown(Carries<TALVENOPetBoxController>(TALVENO.YEObject("TALVENOPetBoxController")));
             // and the pet screens named after their class (each carries it by the name rule)
             foreach (string screen in new[]
             {

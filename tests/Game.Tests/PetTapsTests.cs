@@ -4,8 +4,10 @@ using Xunit;
 
 /// <summary>
 /// The pet jobs (Part 2) played by a player's taps from the main menu, as Launch/taps/pets.txt plays
-/// them: the Part 2 menu's cells, the box, team, merge, evolution, super evolution, skills, sell,
-/// box size, pet info and talents; after each, the client shows what the server holds.
+/// them: the Part 2 menu's cells, the box, team, merge, passive feeding, evolution, super evolution,
+/// skills, sell, box size, pet info and the pet book; after each, the client shows what the server
+/// holds. The pets a job works on besides the three starters are the server's start pets (as a
+/// lottery or a battle would have left them).
 /// </summary>
 public class PetTapsTests
 {
@@ -33,7 +35,8 @@ public class PetTapsTests
     }
 
     /// <summary>
-    /// The client's box is the server's: the same pets and books, at the same levels.
+    /// The client's box is the server's: the same pets and books, at the same levels; and the same
+    /// coin and gems.
     /// </summary>
     private static void Agree(TapSession s)
     {
