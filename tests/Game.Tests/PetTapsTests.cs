@@ -184,23 +184,30 @@ public class PetTapsTests
 
     // job 27
     [Fact]
-    public void ASuperEvolutionEatsItsFoodsAndMakesItsPet()
+    public void TwoSuperEvolutionsEatTheirFoodsAndMakeTheirPets()
     {
-        using (TapSession s = new TapSession(server => server.StartPets.AddRange(new[] { new[] { 2, 1 }, new[] { 5, 1 } })))
+        using (TapSession s = new TapSession(server => server.StartPets.AddRange(new[] { new[] { 2, 1 }, new[] { 5, 1 }, new[] { 5, 1 }, new[] { 5, 1 } })))
         {
             int[] foods = s.Me.Pets.Skip(3).Select(p => p.Id).ToArray();
             int coin = s.Me.Coin;
             int stone = s.Me.Stone;
-            int made = s.Me.Pets.Count(p => p.Number == 3);
-            s.Play(PART2, SUPER_EVO, "cell SuperEVOManager 0", "SuperEVOView OnClickEVO", "TALVENOAlertView OnBtnOk");
-            // the foods move into the new pet, then it shows; back to the list
-            s.Until(() => SQYUIController.CanTouch);
-            s.Play(BACK);
+            int[] made = { s.Me.Pets.Count(p => p.Number == 4), s.Me.Pets.Count(p => p.Number == 3) };
+            // the list's second recipe (Tide Turtle from two slimes), then, back through the menu
+            // (the list counts the pets afresh), its first (Inferno Wolf)
+            for (int i = 1; i >= 0; i--)
+            {
+                s.Play(i == 1 ? new[] { PART2, SUPER_EVO } : new[] { BACK, BACK, SUPER_EVO });
+                s.Play("cell SuperEVOManager " + i, "SuperEVOView OnClickEVO", "TALVENOAlertView OnBtnOk");
+                // the foods move into the new pet, then it shows
+                s.Until(() => SQYUIController.CanTouch);
+                s.Play();
+            }
 
             Assert.All(foods, id => Assert.Null(s.Me.Pet(id)));
-            Assert.Equal(made + 1, s.Me.Pets.Count(p => p.Number == 3));
+            Assert.Equal(made[0] + 1, s.Me.Pets.Count(p => p.Number == 4));
+            Assert.Equal(made[1] + 1, s.Me.Pets.Count(p => p.Number == 3));
             Assert.True(s.Me.Coin < coin);
-            Assert.True(s.Me.Stone < stone);
+            Assert.True(s.Me.Stone < stone - 10);
             Agree(s);
         }
     }
