@@ -176,6 +176,129 @@ namespace Launch
         /// </summary>
         private static void Pets()
         {
+            // the Part 2 menu (TALVENOPart2Controller.uiWillShowPart): one cell per menu type, its
+            // list with a drawn scroll bar
+            TALVENOMenuCells cells = Carries<TALVENOMenuCells>(TALVENO.YEObject("TALVENOMenuCells"));
+            if (cells.goList.Count == 0 || cells.goList[0].GetComponent<TALVENOMenuCellController>() == null)
+            {
+                cells.goList = new System.Collections.Generic.List<GameObject>();
+                foreach (TALVENOMenuCellController.MENU_TYPE type in System.Enum.GetValues(typeof(TALVENOMenuCellController.MENU_TYPE)))
+                {
+                    TALVENOMenuCellController cell = Inspector.Child(cells.gameObject, type.ToString()).AddComponent<TALVENOMenuCellController>();
+                    cell.mMenuType = type;
+                    Inspector.Fill(cell);
+                    cells.goList.Add(cell.gameObject);
+                }
+            }
+            TALVENOScrollView menu = Carries<TALVENOMenuViewController>(TALVENO.YENotLanguageObj("TALVENOMenuViewController")).menuList;
+            List(menu);
+            // a column of cells
+            menu.I_Lie = 1;
+            // the buy-gems view under the main menu (Part 3's, made at login): its list's scroll bar
+            // is drawn (TALVENOScrollView.CalculateMaxOffset), as every scroll list's in the pet screens
+            List(Carries<QQShopBuyStoneView>(PrefabLoader.getPrefab("Pack/XQ/XQShopBuyView", LoadType.GAMEOBJECT)).buyStoneList);
+            // back on Part 1 from Part 2: the main menu's team on show writes the player's id on
+            // its text meshes (ShowFamily.UserIDShow) and places its cameras after the team (NewTeam)
+            ShowFamily family = Carries<ShowFamilyController>(PrefabLoader.getCommonPrefab("Pack/RalsalixResources/Family02", LoadType.GAMEOBJECT)).showFamily;
+            foreach (GameObject id in family.USERIDOBJ)
+            {
+                Text(id);
+            }
+            if (family.MyCamear == null)
+            {
+                family.MyCamear = Carries<Camera>(Inspector.Child(family.gameObject, "MyCamear"));
+            }
+            Carries<Camera>(family.gameObject);
+
+            // the pet box (TALVENOPetBoxController) and its cells: a pet, a skill book, the empty
+            // one and the extend one, whose labels and pictures are drawn
+            Shown(Carries<TALVENOPetBoxController>(TALVENO.YEObject("TALVENOPetBoxController")));
+            // and the pet screens named after their class (each carries it by the name rule)
+            foreach (string screen in new[]
+            {
+                "TALVENOPetView", "TALVENOBookView", "TALVENONoneView", "TALVENOExtendView", "TALVENOPetOperatView",
+                "TALVENOMergeController", "TALVENOEvolutionController", "SQYUISkillController", "TALVENOCellsSkillLearned",
+                "TALVENOCellsSkillNoLearned", "TALVENOSkillView", "TALVENOStudyBookView", "TALVENOStudySkillAlertView",
+                "TALVENOSellAlertView", "TALVENOExtendPetBoxNumberView", "TALVENOSkillDescriptionView", "TALVENOPetInformation",
+                "TALVENOPetIllustrations",
+            })
+            {
+                Shown(((GameObject)TALVENO.YEObject(screen)).transform);
+            }
+
+            // the team (TALVENOPart2Controller.petETeamView)
+            Shown(Carries<TALVENOPetTeamEController>(TALVENO.YEObject("TALVENOPetTeamView")));
+
+            // super evolution: its list of targets and the view of one
+            SuperEVOManager superEvo = (SuperEVOManager)Shown(Carries<SuperEVOManager>(GalbelixLoadPrefab.GetPrefab("SuperEVOManager")));
+            // the start button is touched on its collider
+            if (superEvo.view._start == null)
+            {
+                superEvo.view._start = superEvo.view.start.AddComponent<BoxCollider>();
+            }
+
+            // the evolution's and a learned skill's animations (FixedPointFX.CreateFixedPointFX,
+            // TALVENOSkillMergeAnimation.CreateSkillMerge)
+            Carries<FixedPointFX>(PrefabLoader.getCommonPrefab("Pack/RalsalixResources/JinHuanAnimation_nl", LoadType.GAMEOBJECT));
+            TALVENOSkillMergeAnimation skillMerge = Carries<TALVENOSkillMergeAnimation>(PrefabLoader.getPrefab("Pack/RalsalixResources/SkillMerge_nl", LoadType.GAMEOBJECT));
+            // its effect cues: one per success type after the first two (no effect prefabs here)
+            SMEvent cues = skillMerge.gameObject.GetComponentsInChildren<SMEvent>()[0];
+            while (cues.list_Generate.Count < 5)
+            {
+                cues.list_Generate.Add(new SMEventGenerateInfo());
+            }
+
+            // a pet's data (QGPetInformation.CreatePetInfo: the pet book, super evolution's targets)
+            Shown(Carries<QGPetInformation>(PrefabLoader.getPrefab("Pack/QG/Panel_PetInfo2", LoadType.GAMEOBJECT)));
+            // its background with the pet book's words on its first child (CreateBackground)
+            GameObject background = (GameObject)PrefabLoader.getPrefab("Pack/QG/background", LoadType.GAMEOBJECT);
+            if (background.transform.childCount == 0)
+            {
+                Shown(Inspector.Child(background, "describe").AddComponent<MDSQYText>());
+            }
+
+            // the 3D stages that show one pet (ShowOne.CreateShowOne), each with its camera
+            foreach (string stage in new[] { "OneCharacterShow_nl", "ShowOneCompound_nl", "ShowOneEvolution_nl", "OneCharacterShowMeger_nl", "OneCharacterShow_NewEgg_nl" })
+            {
+                ShowOne show = Carries<ShowOne>(PrefabLoader.getCommonPrefab("Pack/RalsalixResources/" + stage, LoadType.GAMEOBJECT));
+                if (show.C_Camera == null)
+                {
+                    show.C_Camera = Carries<Camera>(Inspector.Child(show.gameObject, "C_Camera"));
+                }
+            }
+        }
+
+        /// <summary>
+        /// A view whose every object is drawn (its labels, sprites and pictures have a renderer and a
+        /// material).
+        /// </summary>
+        private static Component Shown(Component view)
+        {
+            foreach (Transform t in view.gameObject.GetComponentsInChildren<Transform>(true))
+            {
+                Drawn(t.gameObject);
+                if (t.renderer.sharedMaterial == null)
+                {
+                    t.renderer.sharedMaterial = new Material(Shader.Find("Unlit/Transparent"));
+                }
+                // a sprite is drawn by its SmoothMoves sprite
+                if (t.GetComponent<TALVENOSprite>() != null && t.GetComponent<SmoothMoves.Sprite>() == null)
+                {
+                    t.gameObject.AddComponent<SmoothMoves.Sprite>();
+                }
+            }
+            return view;
+        }
+
+        /// <summary>
+        /// A scroll list whose scroll bar is drawn.
+        /// </summary>
+        private static void List(TALVENOScrollView list)
+        {
+            if (list.processBar != null)
+            {
+                Drawn(list.processBar.gameObject);
+            }
         }
 
         /// <summary>

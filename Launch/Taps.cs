@@ -75,6 +75,7 @@ namespace Launch
         {
             lines.Clear();
             Stopped = null;
+            held = null;
             waited = 0;
             quiet = 0;
             fighting = false;
