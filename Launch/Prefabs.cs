@@ -166,18 +166,31 @@ namespace Launch
             Carries<Camera>(family.gameObject);
 
             // the day mission (OnBtnMainView 15): its list's scroll bar is drawn
-            Drawn(Carries<DayMissionManager>(GalbelixLoadPrefab.GetPrefab("DayMissionManager")).list.processBar.gameObject);
+            ScrollBars(Carries<DayMissionManager>(GalbelixLoadPrefab.GetPrefab("DayMissionManager")).gameObject);
             // the new-level rewards (OnBtnMainView 20): the list and its rows, each row's prizes
             NewLevelRewardUIManager levels = Carries<NewLevelRewardUIManager>(PrefabLoader.getCommonPrefab("Pack/robin/NewLevelList", LoadType.GAMEOBJECT));
-            foreach (TALVENOScrollView list in levels.gameObject.GetComponentsInChildren<TALVENOScrollView>(true))
-            {
-                Drawn(list.processBar.gameObject);
-            }
+            ScrollBars(levels.gameObject);
             Carries<NewlevelRewardItem>(PrefabLoader.getCommonPrefab("Pack/robin/NewLevelReward", LoadType.GAMEOBJECT));
+            // the daily tasks (Mission OnBtnIndex 0): their list
+            ScrollBars(Carries<TALVENOMissionView>(TALVENO.YEObject("TALVENOMissionView")).gameObject);
             // a prize in the reward window (RewardWindow.ShowReward): its icons are sprites
             foreach (string name in new string[] { "TALVENOMsRewardView", "TALVENOMsRewardView_Pet", "TALVENOMsRewardView_book" })
             {
                 Sprites(Carries<TALVENOMsRewardView>(TALVENO.YENotLanguageObj(name)).gameObject);
+            }
+        }
+
+        /// <summary>
+        /// The scroll bar of each list under the object is drawn.
+        /// </summary>
+        private static void ScrollBars(GameObject go)
+        {
+            foreach (TALVENOScrollView list in go.GetComponentsInChildren<TALVENOScrollView>(true))
+            {
+                if (list.processBar != null)
+                {
+                    Drawn(list.processBar.gameObject);
+                }
             }
         }
 

@@ -146,4 +146,22 @@ public class TaskTapsTests
             Assert.Equal(pets + 4, onApplicationLaunched.petController.ownedPetsArray.Count);
         }
     }
+
+    [Fact]
+    public void TheMissionViewShowsTheDaysTasksAndTheStoryTask()
+    {
+        using (TapSession s = new TapSession())
+        {
+            // the first tutorial done (ur_help 1): the tasks count
+            Assert.True(UserGuide.getInstance(false).data.curStep >= 300);
+            s.Play("TALVENOPart1Controller OnBtnMainView 8", "Mission OnBtnIndex 0");
+            Assert.NotNull(UnityEngine.Object.FindObjectOfType(typeof(TALVENOMissionView)));
+            Assert.Equal(3, onApplicationLaunched.taskController.todayTaskList.Count);
+            Assert.Equal(s.Server.TaskScore(s.Me), onApplicationLaunched.taskController.totalScore);
+            // the first story task not done yet
+            s.Play("Mission OnBtnIndex 1");
+            SecretMission story = (SecretMission)UnityEngine.Object.FindObjectOfType(typeof(SecretMission));
+            Assert.Equal(s.Server.MainTaskProgress(s.Me, story.task.MainTaskId), story.progress);
+        }
+    }
 }
