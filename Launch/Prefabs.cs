@@ -173,6 +173,19 @@ namespace Launch
             Carries<NewlevelRewardItem>(PrefabLoader.getCommonPrefab("Pack/robin/NewLevelReward", LoadType.GAMEOBJECT));
             // the daily tasks (Mission OnBtnIndex 0): their list
             ScrollBars(Carries<TALVENOMissionView>(TALVENO.YEObject("TALVENOMissionView")).gameObject);
+            // the daily sign-in (its button sends DailyRewardViewDelegate 9 to Part 1)
+            // with a place for the prize of each of its seven milestones
+            QQDailyRewardView signIn = Carries<QQDailyRewardView>(PrefabLoader.getPrefab("Pack/XQ/QQDailyReward", LoadType.GAMEOBJECT));
+            while (signIn.list_imgdayup.Count < 7)
+            {
+                signIn.list_imgdayup.Add(Inspector.Child(signIn.gameObject, "list_imgdayup" + signIn.list_imgdayup.Count));
+            }
+            // (the milestones reached are marked by sprites)
+            foreach (GameObject day in signIn.list_imgdayup)
+            {
+                Carries<TALVENOSprite>(day);
+            }
+            Sprites(signIn.gameObject);
             // a prize in the reward window (RewardWindow.ShowReward): its icons are sprites
             foreach (string name in new string[] { "TALVENOMsRewardView", "TALVENOMsRewardView_Pet", "TALVENOMsRewardView_book" })
             {

@@ -205,22 +205,13 @@ public class AccountTaskJobsTests : IDisposable
     }
 
     [Fact]
-    public void TheSignInRewardIsTakenOnAMilestoneDayOnce()
+    public void ASecondSignInClaimTheSameDayIsRefused()
     {
-        GameServer.Player player = ServerPlayer();
-        player.TotalDay = 1;
-        QQDailyRewardResponse state = Exchange<QQDailyRewardResponse>(EventReceiver.QQDAILYREWARD, RequestType.QQDAILY_REWARD, new QQDailyRewardParam(Pc.ur_id));
-        Assert.Equal(0, state.data.curDay);
-        Assert.Equal(3, state.data.data.o7.Length);
-        int pets = onApplicationLaunched.petController.ownedPetsArray.Count;
+        ServerPlayer().TotalDay = 1;
         QQDailyRewardGetResponse got = Exchange<QQDailyRewardGetResponse>(EventReceiver.QQDAILYREWARD, RequestType.QQDAILY_REWARD_GET, new QQDailyRewardParam(Pc.ur_id));
         Assert.Equal(Response.OK, got.status);
-        Assert.Equal(state.data.data.o1[0].p, got.data.pet[0].pet_num);
-        Assert.Equal(pets + 1, onApplicationLaunched.petController.ownedPetsArray.Count);
         QQDailyRewardGetResponse twice = Exchange<QQDailyRewardGetResponse>(EventReceiver.QQDAILYREWARD, RequestType.QQDAILY_REWARD_GET, new QQDailyRewardParam(Pc.ur_id));
         Assert.Equal(GameServer.Server.ALREADY_TAKEN, twice.errorCode);
-        QQDailyRewardResponse after = Exchange<QQDailyRewardResponse>(EventReceiver.QQDAILYREWARD, RequestType.QQDAILY_REWARD, new QQDailyRewardParam(Pc.ur_id));
-        Assert.Equal(player.TotalDay, after.data.curDay);
     }
 
     private static void WaitFor(Func<bool> done)

@@ -164,4 +164,22 @@ public class TaskTapsTests
             Assert.Equal(s.Server.MainTaskProgress(s.Me, story.task.MainTaskId), story.progress);
         }
     }
+
+    [Fact]
+    public void TheSignInPrizeOfAMilestoneDayIsTakenOnce()
+    {
+        using (TapSession s = new TapSession())
+        {
+            // the first login day is a milestone: its prize, a pet
+            int pets = onApplicationLaunched.petController.ownedPetsArray.Count;
+            s.Play("TALVENOPart1Controller DailyRewardViewDelegate 9", "QQDailyRewardView OnBtnOk");
+            Assert.Equal(pets + 1, onApplicationLaunched.petController.ownedPetsArray.Count);
+            Assert.Equal(s.Me.Pets.Count, onApplicationLaunched.petController.ownedPetsArray.Count);
+            Agree(s);
+            // opened again the same day: taken already, the view closes with nothing to claim
+            s.Play("TALVENOPart1Controller DailyRewardViewDelegate 9");
+            Assert.Null(UnityEngine.Object.FindObjectOfType(typeof(QQDailyRewardView)));
+            Assert.Equal(pets + 1, onApplicationLaunched.petController.ownedPetsArray.Count);
+        }
+    }
 }
