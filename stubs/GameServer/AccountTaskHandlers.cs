@@ -664,6 +664,15 @@ namespace GameServer
         }
 
         /// <summary>
+        /// A month card for the player, from today for so many days (what a paid purchase gives;
+        /// only a test's own call).
+        /// </summary>
+        public void GiveMonthCard(Player player, int days)
+        {
+            Once(player).MonthCardLastDay = DateTimeOffset.UtcNow.ToUnixTimeSeconds() / 86400 + days - 1;
+        }
+
+        /// <summary>
         /// LIMITED_TIME_EVENT {ur_id}: the bundles on sale now; the stand-in sells none, so the
         /// login chain goes on to the month card.
         /// </summary>

@@ -131,46 +131,19 @@ public class EventJobsTests : IDisposable
     }
 
     [Fact]
-    public void FriendsGiftsWaitUntilAcceptedAndAreGivenOnceADay()
+    public void FriendsGiftsAreRefusedTwiceADayAndToStrangers()
     {
         GameServer.Player player = ServerPlayer();
         int anna = RegisterOther("Anna");
-        int bert = RegisterOther("Bert");
         int stranger = RegisterOther("Stranger");
-        foreach (int friend in new int[] { anna, bert })
-        {
-            player.Friends.Add(friend);
-            fixture.Server.State.ById(friend).Friends.Add(player.Id);
-        }
-        RewardView view = new GameObject("RewardView").AddComponent<RewardView>();
-        try
-        {
-            Assert.Equal(GameServer.Server.NO_GIFT_WAITING, Direct(RequestType.LOOKUP_GIFT, new RequestOnlyWithPlayerID()).errorCode);
-            Assert.Equal(Response.OK, OtherSends(RequestType.PRESENT_AS_A_GIFT, anna, ",\"value\":" + player.Id));
-            Assert.Equal(Response.OK, OtherSends(RequestType.PRESENT_AS_A_GIFT, bert, ",\"value\":" + player.Id));
-            Assert.Equal(GameServer.Server.GIFT_SENT_TODAY, OtherSends(RequestType.PRESENT_AS_A_GIFT, anna, ",\"value\":" + player.Id));
-            Assert.Equal(GameServer.Server.NOT_A_FRIEND, OtherSends(RequestType.PRESENT_AS_A_GIFT, stranger, ",\"value\":" + player.Id));
-            Assert.Equal(Response.OK, Direct(RequestType.LOOKUP_GIFT, new RequestOnlyWithPlayerID()).status);
-
-            int bottles = Pc.ur_battery1;
-            PresentGiftResponse accepted = Exchange<PresentGiftResponse>(EventReceiver.REWARDVIEW, () => view.AcceptGifts());
-            Assert.Equal(Response.OK, accepted.status);
-            Assert.Equal(bottles + 2, Pc.ur_battery1);
-            Assert.Equal(player.Batteries[0], Pc.ur_battery1);
-            PresentGiftResponse none = Exchange<PresentGiftResponse>(EventReceiver.REWARDVIEW, () => view.AcceptGifts());
-            Assert.Equal(GameServer.Server.NO_GIFT_WAITING, none.errorCode);
-            Assert.Equal(bottles + 2, Pc.ur_battery1);
-
-            PresentGiftResponse given = Exchange<PresentGiftResponse>(EventReceiver.REWARDVIEW, () => view.PresentGift(anna));
-            Assert.Equal(Response.OK, given.status);
-            Assert.Equal(GameServer.Server.GIFT_SENT_TODAY, Exchange<PresentGiftResponse>(EventReceiver.REWARDVIEW, () => view.PresentGift(anna)).errorCode);
-            Assert.Equal(GameServer.Server.NOT_A_FRIEND, Exchange<PresentGiftResponse>(EventReceiver.REWARDVIEW, () => view.PresentGift(stranger)).errorCode);
-            Assert.Equal(Response.OK, OtherSends(RequestType.LOOKUP_GIFT, anna, ""));
-        }
-        finally
-        {
-            UnityEngine.Object.Destroy(view.gameObject);
-        }
+        player.Friends.Add(anna);
+        fixture.Server.State.ById(anna).Friends.Add(player.Id);
+        Assert.Equal(GameServer.Server.NO_GIFT_WAITING, Direct(RequestType.LOOKUP_GIFT, new RequestOnlyWithPlayerID()).errorCode);
+        Assert.Equal(GameServer.Server.NO_GIFT_WAITING, Direct(RequestType.ACCEPT_GIFT, new RequestOnlyWithPlayerID()).errorCode);
+        Assert.Equal(Response.OK, OtherSends(RequestType.PRESENT_AS_A_GIFT, anna, ",\"value\":" + player.Id));
+        Assert.Equal(GameServer.Server.GIFT_SENT_TODAY, OtherSends(RequestType.PRESENT_AS_A_GIFT, anna, ",\"value\":" + player.Id));
+        Assert.Equal(GameServer.Server.NOT_A_FRIEND, OtherSends(RequestType.PRESENT_AS_A_GIFT, stranger, ",\"value\":" + player.Id));
+        Assert.Equal(GameServer.Server.NOT_A_FRIEND, Direct(RequestType.PRESENT_AS_A_GIFT, new RequestWithOneInt(stranger)).errorCode);
     }
 
     [Fact]

@@ -182,4 +182,42 @@ public class TaskTapsTests
             Assert.Equal(pets + 1, onApplicationLaunched.petController.ownedPetsArray.Count);
         }
     }
+
+    [Fact]
+    public void AFriendsGiftIsAcceptedAndOneIsSentBack()
+    {
+        using (TapSession s = new TapSession())
+        {
+            // a player of the server is the player's friend, and sends the day's gift
+            GameServer.Player friend = s.Server.State.ById(s.Me.Id - 1);
+            s.Me.Friends.Add(friend.Id);
+            friend.Friends.Add(s.Me.Id);
+            s.Server.Handle("{\"type\":" + (int)RequestType.PRESENT_AS_A_GIFT + ",\"param\":{\"ur_id\":" + friend.Id + ",\"value\":" + s.Me.Id + "}}");
+            int bottles = Pc.ur_battery1;
+            s.Play("TALVENOPart1Controller OnBtnMainView 0", "RewardView OnBtnFriendPanel", "RewardView AcceptGifts",
+                "RewardView PresentGift " + friend.Id);
+            Assert.Equal(bottles + 1, Pc.ur_battery1);
+            Assert.Equal(s.Me.Batteries[0], Pc.ur_battery1);
+            // the gift sent back waits for the friend
+            Assert.Contains("\"status\":0", s.Server.Handle("{\"type\":" + (int)RequestType.LOOKUP_GIFT + ",\"param\":{\"ur_id\":" + friend.Id + "}}"));
+        }
+    }
+
+    [Fact]
+    public void TheMonthCardsGemsReachBothSidesOnceADay()
+    {
+        using (TapSession s = new TapSession())
+        {
+            // a card paid for (the test's own call, on both sides)
+            s.Server.GiveMonthCard(s.Me, 30);
+            long now = System.DateTimeOffset.UtcNow.ToUnixTimeSeconds();
+            Pc.monthCard = new MonthCard(new long[] { now, now + 30 * 86400, 0 });
+            int stones = Pc.ur_stone;
+            s.Play("Announcement OnBtnOk", "AimInfoUI OnBtnOk");
+            int afterAddUp = Pc.ur_stone;
+            s.Play("TALVENODailyRewardView OnBtnOk", "TALVENOMonthlyRewardEventView OnBtnOk", "LimitedTimeConfirmDialog OnBtnOk");
+            Assert.Equal(afterAddUp + GameServer.Server.MONTH_CARD_GEMS, Pc.ur_stone);
+            Agree(s);
+        }
+    }
 }
