@@ -164,6 +164,8 @@ namespace Launch
                 family.MyCamear = Inspector.Child(family.gameObject, "MyCamear").AddComponent<Camera>();
             }
             Carries<Camera>(family.gameObject);
+            // the buy-gems view made with the main menu: its list's scroll bar is drawn
+            ScrollBars(Carries<QQShopBuyStoneView>(PrefabLoader.getPrefab("Pack/XQ/XQShopBuyView", LoadType.GAMEOBJECT)).gameObject);
 
             // the day mission (OnBtnMainView 15): its list's scroll bar is drawn
             ScrollBars(Carries<DayMissionManager>(GalbelixLoadPrefab.GetPrefab("DayMissionManager")).gameObject);
@@ -173,14 +175,13 @@ namespace Launch
             Carries<NewlevelRewardItem>(PrefabLoader.getCommonPrefab("Pack/robin/NewLevelReward", LoadType.GAMEOBJECT));
             // the daily tasks (Mission OnBtnIndex 0): their list
             ScrollBars(Carries<TALVENOMissionView>(TALVENO.YEObject("TALVENOMissionView")).gameObject);
-            // the daily sign-in (its button sends DailyRewardViewDelegate 9 to Part 1)
-            // with a place for the prize of each of its seven milestones
+            // the daily sign-in (its button sends DailyRewardViewDelegate 9 to Part 1), with a place
+            // for the prize of each of its seven milestones, marked by a sprite once reached
             QQDailyRewardView signIn = Carries<QQDailyRewardView>(PrefabLoader.getPrefab("Pack/XQ/QQDailyReward", LoadType.GAMEOBJECT));
             while (signIn.list_imgdayup.Count < 7)
             {
                 signIn.list_imgdayup.Add(Inspector.Child(signIn.gameObject, "list_imgdayup" + signIn.list_imgdayup.Count));
             }
-            // (the milestones reached are marked by sprites)
             foreach (GameObject day in signIn.list_imgdayup)
             {
                 Carries<TALVENOSprite>(day);

@@ -18,6 +18,8 @@ public class TapSession : IDisposable
 
     public readonly GameServer.Server Server;
     private readonly StringWriter output = new StringWriter();
+    // the game's threads print too (replies, timers): every write and the read hold its lock
+    private readonly TextWriter writer;
     private readonly TextWriter console = Console.Out;
     private readonly TextWriter errors = Console.Error;
     private int read;
@@ -44,8 +46,9 @@ public class TapSession : IDisposable
         }
         Server.Start();
         Environment.SetEnvironmentVariable(HttpThread.SERVER_URL_VARIABLE, Server.Url);
-        Console.SetOut(output);
-        Console.SetError(output);
+        writer = TextWriter.Synchronized(output);
+        Console.SetOut(writer);
+        Console.SetError(writer);
         GameBoot.Clear();
         EngineHost.SceneLoadRequested += Launch.Scenes.Create;
         Launch.Scenes.Create("Menu");
@@ -89,7 +92,10 @@ public class TapSession : IDisposable
         Stopwatch clock = Stopwatch.StartNew();
         while (!done())
         {
-            Assert.True(clock.ElapsedMilliseconds < TIMEOUT_MS, "timed out:\n" + string.Join("\n", Lines()));
+            if (clock.ElapsedMilliseconds >= TIMEOUT_MS)
+            {
+                Assert.Fail("timed out:\n" + string.Join("\n", Lines()));
+            }
             Step();
         }
     }
@@ -105,7 +111,11 @@ public class TapSession : IDisposable
     /// </summary>
     private List<string> Lines()
     {
-        string all = output.ToString();
+        string all;
+        lock (writer)
+        {
+            all = output.ToString();
+        }
         List<string> lines = new List<string>(all.Substring(read).Split('\n'));
         read = all.Length;
         return lines;

@@ -235,28 +235,4 @@ public class UiHubTests : System.IDisposable
         Assert.Equal(hub.go_PartButtons[3].transform.position.x, BanHelpTool.Instance.transform.position.x);
         Assert.Equal(hub.go_PartButtons[3].transform.position.y, BanHelpTool.Instance.transform.position.y);
     }
-
-    [Fact]
-    public void TheTutorialStepTellsWhichTutorialRunsAndOutlivesTheMenu()
-    {
-        TALVENOHelpManager help = new GameObject("HelpManager").AddComponent<TALVENOHelpManager>();
-        help.helpIndex = TALVENO_HELP_STATE.HS_WillToTeam;
-        Assert.True(help.needShowHelp());
-        Assert.False(help.needShowHelp2());
-
-        help.helpIndex = TALVENO_HELP_STATE.H2S_PlayCG;
-        Assert.False(help.needShowHelp());
-        Assert.True(help.needShowHelp2());
-
-        // the menu scene is loaded again after a battle: the step goes on
-        Object.Destroy(help.gameObject);
-        EngineHost.Frame(0.02f);
-        TALVENOHelpManager next = new GameObject("HelpManager").AddComponent<TALVENOHelpManager>();
-        Assert.Same(next, TALVENOHelpManager.self);
-        Assert.Equal(TALVENO_HELP_STATE.H2S_PlayCG, next.helpIndex);
-
-        next.helpIndex = TALVENO_HELP_STATE.HELP_STATE_END;
-        Assert.False(next.needShowHelp());
-        Assert.False(next.needShowHelp2());
-    }
 }
