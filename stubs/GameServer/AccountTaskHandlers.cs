@@ -50,6 +50,16 @@ namespace GameServer
         public string PushToken;
     }
 
+    public class BundleDto
+    {
+        public string message;
+        public string item_banner;
+        public string new_price;
+        public string old_price;
+        public string sTime;
+        public string eTime;
+    }
+
     public class MonthlyBundleDto
     {
         public string rewarded;
@@ -673,13 +683,33 @@ namespace GameServer
         }
 
         /// <summary>
-        /// LIMITED_TIME_EVENT {ur_id}: the bundles on sale now; the stand-in sells none, so the
-        /// login chain goes on to the month card.
+        /// LIMITED_TIME_EVENT {ur_id}: the bundles of the limitedtime table on sale now (each day
+        /// from startHour to endHour, the server's local time), with today's start and end and the
+        /// banner a file of the server's cdn; none on sale, and the login chain goes on to the
+        /// month card.
         /// </summary>
         [Handles(LIMITED_TIME_EVENT)]
         private Reply LimitedTimeEvent(Call call, Player player)
         {
-            return Ok(new object[0]);
+            DateTime now = DateTimeOffset.FromUnixTimeSeconds(call.Now).ToLocalTime().DateTime;
+            List<BundleDto> onSale = new List<BundleDto>();
+            foreach (JsonObject row in Tables.LimitedTimeBundles)
+            {
+                DateTime start = now.Date.AddHours(Tables.Int(row, "startHour"));
+                DateTime end = now.Date.AddHours(Tables.Int(row, "endHour"));
+                if (now >= start && now < end)
+                {
+                    BundleDto bundle = new BundleDto();
+                    bundle.message = Tables.Str(row, "message");
+                    bundle.item_banner = Url + "cdn/" + Tables.Str(row, "item_banner");
+                    bundle.new_price = Tables.Str(row, "new_price");
+                    bundle.old_price = Tables.Str(row, "old_price");
+                    bundle.sTime = start.ToString("yyyy-MM-dd HH:mm:ss");
+                    bundle.eTime = end.ToString("yyyy-MM-dd HH:mm:ss");
+                    onSale.Add(bundle);
+                }
+            }
+            return Ok(onSale.ToArray());
         }
 
         /// <summary>

@@ -33,9 +33,13 @@ public class TaskTapsTests
             Assert.Contains(lines, l => l.Contains("TALVENODailyRewardView"));
             Assert.True(Pc.ur_coin > coins);
             Agree(s);
-            // no bundle on sale: the month card's view, once; OK ends the chain on the home screen
-            lines = s.Play("TALVENODailyRewardView OnBtnOk", "TALVENOMonthlyRewardEventView OnBtnOk", "LimitedTimeConfirmDialog OnBtnOk");
+            // the bundle on sale today (the limitedtime table), then the month card's view, once;
+            // OK ends the chain on the home screen
+            lines = s.Play("TALVENODailyRewardView OnBtnOk", "TALVENOLimitedTimeEventView OnBtnOk", "TALVENOMonthlyRewardEventView OnBtnOk",
+                "LimitedTimeConfirmDialog OnBtnOk", "LimitedTimeConfirmDialog OnBtnOk");
+            Assert.Equal("0.99", onApplicationLaunched.shopController.mLimitedTimeBundle.new_price);
             Assert.Single(UnityEngine.Object.FindObjectsOfType(typeof(TALVENOMonthlyRewardEventView)));
+            Assert.Contains(lines, l => l.Contains("ResponseMonthlyReward callback1"));
             Agree(s);
         }
     }
@@ -212,10 +216,9 @@ public class TaskTapsTests
             s.Server.GiveMonthCard(s.Me, 30);
             long now = System.DateTimeOffset.UtcNow.ToUnixTimeSeconds();
             Pc.monthCard = new MonthCard(new long[] { now, now + 30 * 86400, 0 });
-            int stones = Pc.ur_stone;
             s.Play("Announcement OnBtnOk", "AimInfoUI OnBtnOk");
             int afterAddUp = Pc.ur_stone;
-            s.Play("TALVENODailyRewardView OnBtnOk", "TALVENOMonthlyRewardEventView OnBtnOk", "LimitedTimeConfirmDialog OnBtnOk");
+            s.Play("TALVENODailyRewardView OnBtnOk", "TALVENOLimitedTimeEventView OnBtnOk", "TALVENOMonthlyRewardEventView OnBtnOk");
             Assert.Equal(afterAddUp + GameServer.Server.MONTH_CARD_GEMS, Pc.ur_stone);
             Agree(s);
         }
