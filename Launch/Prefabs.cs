@@ -175,6 +175,13 @@ namespace Launch
             Carries<NewlevelRewardItem>(PrefabLoader.getCommonPrefab("Pack/robin/NewLevelReward", LoadType.GAMEOBJECT));
             // the daily tasks (Mission OnBtnIndex 0): their list
             ScrollBars(Carries<TALVENOMissionView>(TALVENO.YEObject("TALVENOMissionView")).gameObject);
+            // the wish wheel (ExcessManager's first activity): its eight places, one for each
+            // prize the server lists (WishManager.StartMove stops on the place drawn)
+            WishGridList wheel = Carries<WishManager>(TALVENO.YEObject("WishManager")).list;
+            while (wheel.list.Count < 8)
+            {
+                wheel.list.Add(Carries<WishGirdItem>(Inspector.Child(wheel.gameObject, "list" + wheel.list.Count)));
+            }
             // the daily sign-in (its button sends DailyRewardViewDelegate 9 to Part 1), with a place
             // for the prize of each of its seven milestones, marked by a sprite once reached
             QQDailyRewardView signIn = Carries<QQDailyRewardView>(PrefabLoader.getPrefab("Pack/XQ/QQDailyReward", LoadType.GAMEOBJECT));

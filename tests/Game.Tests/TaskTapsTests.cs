@@ -116,10 +116,14 @@ public class TaskTapsTests
         using (TapSession s = new TapSession(server => { server.AmStart = 0; server.AmEnd = 24; }))
         {
             ExcessDataManager excess = ExcessDataManager.Instance;
-            // a wish: its gems paid and the gems won, on both sides
-            s.Play("TALVENOPart1Controller OnBtnMainView 16", "WishManager OnButtonClicked 1", "RewardWindow Close");
-            Assert.Equal(GameServer.Server.WISHES_PER_DAY - 1, excess.wishCurrRemainCount);
-            Agree(s);
+            // the day's wishes: their gems paid and the gems won, on both sides
+            s.Play("TALVENOPart1Controller OnBtnMainView 16");
+            for (int wish = 0; wish < GameServer.Server.WISHES_PER_DAY; wish++)
+            {
+                s.Play("WishManager OnButtonClicked 1", "RewardWindow Close");
+                Agree(s);
+            }
+            Assert.Equal(0, excess.wishCurrRemainCount);
             // the blessing (a pet), then the convention (power)
             int pets = onApplicationLaunched.petController.ownedPetsArray.Count;
             s.Play("ExcessManager CloseExcessView", "ExcessManager OnClickItem 1", "BlessingManager GetPrize");
