@@ -407,20 +407,54 @@ namespace Launch
                 family.MyCamear = Inspector.Child(family.gameObject, "MyCamear").AddComponent<Camera>();
             }
             Carries<Camera>(family.gameObject);
+            // the buy-gems view made with the main menu: its list's scroll bar is drawn
+            ScrollBars(Carries<QQShopBuyStoneView>(PrefabLoader.getPrefab("Pack/XQ/XQShopBuyView", LoadType.GAMEOBJECT)).gameObject);
 
             // the day mission (OnBtnMainView 15): its list's scroll bar is drawn
-            Drawn(Carries<DayMissionManager>(GalbelixLoadPrefab.GetPrefab("DayMissionManager")).list.processBar.gameObject);
+            ScrollBars(Carries<DayMissionManager>(GalbelixLoadPrefab.GetPrefab("DayMissionManager")).gameObject);
             // the new-level rewards (OnBtnMainView 20): the list and its rows, each row's prizes
             NewLevelRewardUIManager levels = Carries<NewLevelRewardUIManager>(PrefabLoader.getCommonPrefab("Pack/robin/NewLevelList", LoadType.GAMEOBJECT));
-            foreach (TALVENOScrollView list in levels.gameObject.GetComponentsInChildren<TALVENOScrollView>(true))
-            {
-                Drawn(list.processBar.gameObject);
-            }
+            ScrollBars(levels.gameObject);
             Carries<NewlevelRewardItem>(PrefabLoader.getCommonPrefab("Pack/robin/NewLevelReward", LoadType.GAMEOBJECT));
+            // the daily tasks (Mission OnBtnIndex 0): their list
+            ScrollBars(Carries<TALVENOMissionView>(TALVENO.YEObject("TALVENOMissionView")).gameObject);
+            // the wish wheel (ExcessManager's first activity): its eight places, one for each
+            // prize the server lists (WishManager.StartMove stops on the place drawn)
+            WishGridList wheel = Carries<WishManager>(TALVENO.YEObject("WishManager")).list;
+            while (wheel.list.Count < 8)
+            {
+                wheel.list.Add(Carries<WishGirdItem>(Inspector.Child(wheel.gameObject, "list" + wheel.list.Count)));
+            }
+            // the daily sign-in (its button sends DailyRewardViewDelegate 9 to Part 1), with a place
+            // for the prize of each of its seven milestones, marked by a sprite once reached
+            QQDailyRewardView signIn = Carries<QQDailyRewardView>(PrefabLoader.getPrefab("Pack/XQ/QQDailyReward", LoadType.GAMEOBJECT));
+            while (signIn.list_imgdayup.Count < 7)
+            {
+                signIn.list_imgdayup.Add(Inspector.Child(signIn.gameObject, "list_imgdayup" + signIn.list_imgdayup.Count));
+            }
+            foreach (GameObject day in signIn.list_imgdayup)
+            {
+                Carries<TALVENOSprite>(day);
+            }
+            Sprites(signIn.gameObject);
             // a prize in the reward window (RewardWindow.ShowReward): its icons are sprites
             foreach (string name in new string[] { "TALVENOMsRewardView", "TALVENOMsRewardView_Pet", "TALVENOMsRewardView_book" })
             {
                 Sprites(Carries<TALVENOMsRewardView>(TALVENO.YENotLanguageObj(name)).gameObject);
+            }
+        }
+
+        /// <summary>
+        /// The scroll bar of each list under the object is drawn.
+        /// </summary>
+        private static void ScrollBars(GameObject go)
+        {
+            foreach (TALVENOScrollView list in go.GetComponentsInChildren<TALVENOScrollView>(true))
+            {
+                if (list.processBar != null)
+                {
+                    Drawn(list.processBar.gameObject);
+                }
             }
         }
 

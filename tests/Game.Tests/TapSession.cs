@@ -18,6 +18,8 @@ public class TapSession : IDisposable
 
     public readonly GameServer.Server Server;
     private readonly StringWriter output = new StringWriter();
+    // the game's threads print too (replies, timers): every write and the read hold its lock
+    private readonly TextWriter writer;
     private readonly TextWriter console = Console.Out;
     private readonly TextWriter errors = Console.Error;
     private int read;
@@ -47,8 +49,9 @@ public class TapSession : IDisposable
         }
         Server.Start();
         Environment.SetEnvironmentVariable(HttpThread.SERVER_URL_VARIABLE, Server.Url);
-        Console.SetOut(output);
-        Console.SetError(output);
+        writer = TextWriter.Synchronized(output);
+        Console.SetOut(writer);
+        Console.SetError(writer);
         EngineHost.SceneLoadRequested += Launch.Scenes.Create;
         Launch.Scenes.Create("Menu");
         Until(() => onApplicationLaunched.hasLoggedIn && (SQYUIController.uiCtrlInstance != null || !mainMenu)
@@ -110,7 +113,11 @@ public class TapSession : IDisposable
     /// </summary>
     private List<string> Lines()
     {
-        string all = output.ToString();
+        string all;
+        lock (writer)
+        {
+            all = output.ToString();
+        }
         List<string> lines = new List<string>(all.Substring(read).Split('\n'));
         read = all.Length;
         return lines;

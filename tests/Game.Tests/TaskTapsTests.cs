@@ -33,9 +33,13 @@ public class TaskTapsTests
             Assert.Contains(lines, l => l.Contains("TALVENODailyRewardView"));
             Assert.True(Pc.ur_coin > coins);
             Agree(s);
-            // no bundle on sale: the month card's view, once; OK ends the chain on the home screen
-            lines = s.Play("TALVENODailyRewardView OnBtnOk", "TALVENOMonthlyRewardEventView OnBtnOk", "LimitedTimeConfirmDialog OnBtnOk");
+            // the bundle on sale today (the limitedtime table), then the month card's view, once;
+            // OK ends the chain on the home screen
+            lines = s.Play("TALVENODailyRewardView OnBtnOk", "TALVENOLimitedTimeEventView OnBtnOk", "TALVENOMonthlyRewardEventView OnBtnOk",
+                "LimitedTimeConfirmDialog OnBtnOk", "LimitedTimeConfirmDialog OnBtnOk");
+            Assert.Equal("0.99", onApplicationLaunched.shopController.mLimitedTimeBundle.new_price);
             Assert.Single(UnityEngine.Object.FindObjectsOfType(typeof(TALVENOMonthlyRewardEventView)));
+            Assert.Contains(lines, l => l.Contains("ResponseMonthlyReward callback1"));
             Agree(s);
         }
     }
@@ -112,10 +116,14 @@ public class TaskTapsTests
         using (TapSession s = new TapSession(server => { server.AmStart = 0; server.AmEnd = 24; }))
         {
             ExcessDataManager excess = ExcessDataManager.Instance;
-            // a wish: its gems paid and the gems won, on both sides
-            s.Play("TALVENOPart1Controller OnBtnMainView 16", "WishManager OnButtonClicked 1", "RewardWindow Close");
-            Assert.Equal(GameServer.Server.WISHES_PER_DAY - 1, excess.wishCurrRemainCount);
-            Agree(s);
+            // the day's wishes: their gems paid and the gems won, on both sides
+            s.Play("TALVENOPart1Controller OnBtnMainView 16");
+            for (int wish = 0; wish < GameServer.Server.WISHES_PER_DAY; wish++)
+            {
+                s.Play("WishManager OnButtonClicked 1", "RewardWindow Close");
+                Agree(s);
+            }
+            Assert.Equal(0, excess.wishCurrRemainCount);
             // the blessing (a pet), then the convention (power)
             int pets = onApplicationLaunched.petController.ownedPetsArray.Count;
             s.Play("ExcessManager CloseExcessView", "ExcessManager OnClickItem 1", "BlessingManager GetPrize");
@@ -144,6 +152,79 @@ public class TaskTapsTests
             Assert.Equal(s.Me.FriendPoints, Pc.ur_fvalue);
             Assert.Equal(s.Me.Pets.Count, onApplicationLaunched.petController.ownedPetsArray.Count);
             Assert.Equal(pets + 4, onApplicationLaunched.petController.ownedPetsArray.Count);
+        }
+    }
+
+    [Fact]
+    public void TheMissionViewShowsTheDaysTasksAndTheStoryTask()
+    {
+        using (TapSession s = new TapSession())
+        {
+            // the first tutorial done (ur_help 1): the tasks count
+            Assert.True(UserGuide.getInstance(false).data.curStep >= 300);
+            s.Play("TALVENOPart1Controller OnBtnMainView 8", "Mission OnBtnIndex 0");
+            Assert.NotNull(UnityEngine.Object.FindObjectOfType(typeof(TALVENOMissionView)));
+            Assert.Equal(3, onApplicationLaunched.taskController.todayTaskList.Count);
+            Assert.Equal(s.Server.TaskScore(s.Me), onApplicationLaunched.taskController.totalScore);
+            // the first story task not done yet
+            s.Play("Mission OnBtnIndex 1");
+            SecretMission story = (SecretMission)UnityEngine.Object.FindObjectOfType(typeof(SecretMission));
+            Assert.Equal(s.Server.MainTaskProgress(s.Me, story.task.MainTaskId), story.progress);
+        }
+    }
+
+    [Fact]
+    public void TheSignInPrizeOfAMilestoneDayIsTakenOnce()
+    {
+        using (TapSession s = new TapSession())
+        {
+            // the first login day is a milestone: its prize, a pet
+            int pets = onApplicationLaunched.petController.ownedPetsArray.Count;
+            s.Play("TALVENOPart1Controller DailyRewardViewDelegate 9", "QQDailyRewardView OnBtnOk");
+            Assert.Equal(pets + 1, onApplicationLaunched.petController.ownedPetsArray.Count);
+            Assert.Equal(s.Me.Pets.Count, onApplicationLaunched.petController.ownedPetsArray.Count);
+            Agree(s);
+            // opened again the same day: taken already, the view closes with nothing to claim
+            s.Play("TALVENOPart1Controller DailyRewardViewDelegate 9");
+            Assert.Null(UnityEngine.Object.FindObjectOfType(typeof(QQDailyRewardView)));
+            Assert.Equal(pets + 1, onApplicationLaunched.petController.ownedPetsArray.Count);
+        }
+    }
+
+    [Fact]
+    public void AFriendsGiftIsAcceptedAndOneIsSentBack()
+    {
+        using (TapSession s = new TapSession())
+        {
+            // a player of the server is the player's friend, and sends the day's gift
+            GameServer.Player friend = s.Server.State.ById(s.Me.Id - 1);
+            s.Me.Friends.Add(friend.Id);
+            friend.Friends.Add(s.Me.Id);
+            s.Server.Handle("{\"type\":" + (int)RequestType.PRESENT_AS_A_GIFT + ",\"param\":{\"ur_id\":" + friend.Id + ",\"value\":" + s.Me.Id + "}}");
+            int bottles = Pc.ur_battery1;
+            s.Play("TALVENOPart1Controller OnBtnMainView 0", "RewardView OnBtnFriendPanel", "RewardView AcceptGifts",
+                "RewardView PresentGift " + friend.Id);
+            Assert.Equal(bottles + 1, Pc.ur_battery1);
+            Assert.Equal(s.Me.Batteries[0], Pc.ur_battery1);
+            // the gift sent back waits for the friend
+            Assert.Contains("\"status\":0", s.Server.Handle("{\"type\":" + (int)RequestType.LOOKUP_GIFT + ",\"param\":{\"ur_id\":" + friend.Id + "}}"));
+        }
+    }
+
+    [Fact]
+    public void TheMonthCardsGemsReachBothSidesOnceADay()
+    {
+        using (TapSession s = new TapSession())
+        {
+            // a card paid for (the test's own call, on both sides)
+            s.Server.GiveMonthCard(s.Me, 30);
+            long now = System.DateTimeOffset.UtcNow.ToUnixTimeSeconds();
+            Pc.monthCard = new MonthCard(new long[] { now, now + 30 * 86400, 0 });
+            s.Play("Announcement OnBtnOk", "AimInfoUI OnBtnOk");
+            int afterAddUp = Pc.ur_stone;
+            s.Play("TALVENODailyRewardView OnBtnOk", "TALVENOLimitedTimeEventView OnBtnOk", "TALVENOMonthlyRewardEventView OnBtnOk");
+            Assert.Equal(afterAddUp + GameServer.Server.MONTH_CARD_GEMS, Pc.ur_stone);
+            Agree(s);
         }
     }
 }
