@@ -445,20 +445,6 @@ namespace Launch
         }
 
         /// <summary>
-        /// The scroll bar of each list under the object is drawn.
-        /// </summary>
-        private static void ScrollBars(GameObject go)
-        {
-            foreach (TALVENOScrollView list in go.GetComponentsInChildren<TALVENOScrollView>(true))
-            {
-                if (list.processBar != null)
-                {
-                    Drawn(list.processBar.gameObject);
-                }
-            }
-        }
-
-        /// <summary>
         /// Each TALVENOSprite under the object is drawn by a sprite.
         /// </summary>
         private static void Sprites(GameObject go)
