@@ -137,6 +137,63 @@ namespace Launch
         /// </summary>
         private static void Shops()
         {
+            // Part 3: the shop's menu, the gem offers and their cells (sprites are SmoothMoves sprites)
+            Sprites(Carries<QQShopMenuView>(PrefabLoader.getPrefab("Pack/XQ/XQShopMenu", LoadType.GAMEOBJECT)));
+            Sprites(Carries<QQShopBuyStoneView>(PrefabLoader.getPrefab("Pack/XQ/XQShopBuyView", LoadType.GAMEOBJECT)));
+            Sprites(Carries<QQShopBuyStoneCells>(PrefabLoader.getPrefab("Pack/XQ/QQShopBuyStoneCells", LoadType.GAMEOBJECT)));
+
+            // Part 4: the lottery's menu, a scroll list as the first child of its root, and its items
+            ScrollRoot("Pack/QG/lotterparent");
+            Sprites(Carries<FriendPoint>(PrefabLoader.getPrefab("Pack/QG/FriendPoint", LoadType.GAMEOBJECT)));
+            Label(PrefabLoader.getPrefab("Pack/QG/FriendPoint12", LoadType.GAMEOBJECT), "CountText12");
+        }
+
+        /// <summary>
+        /// A list screen's root: its first child carries the scroll list.
+        /// </summary>
+        private static TALVENOScrollView ScrollRoot(string path)
+        {
+            GameObject root = (GameObject)PrefabLoader.getPrefab(path, LoadType.GAMEOBJECT);
+            if (root.transform.childCount == 0)
+            {
+                Inspector.Child(root, "ScrollView").AddComponent<TALVENOScrollView>();
+            }
+            TALVENOScrollView list = root.transform.GetChild(0).GetComponent<TALVENOScrollView>();
+            Sprites(list);
+            return list;
+        }
+
+        /// <summary>
+        /// A child label of that name on the prefab.
+        /// </summary>
+        private static MDSQYText Label(Object prefab, string name)
+        {
+            GameObject go = (GameObject)prefab;
+            Transform child = go.transform.Find(name);
+            if (child == null)
+            {
+                child = Inspector.Child(go, name).transform;
+            }
+            return child.GetComponent<MDSQYText>() != null ? child.GetComponent<MDSQYText>() : child.gameObject.AddComponent<MDSQYText>();
+        }
+
+        /// <summary>
+        /// Each TALVENOSprite in the prefab draws through the SmoothMoves sprite beside it; each
+        /// scroll list's bar is drawn.
+        /// </summary>
+        private static void Sprites(Component prefab)
+        {
+            foreach (TALVENOSprite sprite in prefab.gameObject.GetComponentsInChildren<TALVENOSprite>(true))
+            {
+                if (sprite.GetComponent<SmoothMoves.Sprite>() == null)
+                {
+                    sprite.gameObject.AddComponent<SmoothMoves.Sprite>();
+                }
+            }
+            foreach (BanProcessBar bar in prefab.gameObject.GetComponentsInChildren<BanProcessBar>(true))
+            {
+                Drawn(bar.gameObject);
+            }
         }
 
         /// <summary>
