@@ -38,6 +38,10 @@ namespace Launch
             part4.AnimationObj = new GameObject[5];
             Child<TALVENOPart5Controller>(ui, "Part_5").uiCtrl = ui;
             Child<TALVENOPart6Controller>(ui, "Part_6").uiCtrl = ui;
+
+            // the store's purchase logic (BuyStone.Instance): the gem shop's store callbacks hand
+            // their orders to it
+            Root<BuyStone>("BuyStone");
         }
     }
 }

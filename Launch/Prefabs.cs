@@ -141,11 +141,34 @@ namespace Launch
             Sprites(Carries<QQShopMenuView>(PrefabLoader.getPrefab("Pack/XQ/XQShopMenu", LoadType.GAMEOBJECT)));
             Sprites(Carries<QQShopBuyStoneView>(PrefabLoader.getPrefab("Pack/XQ/XQShopBuyView", LoadType.GAMEOBJECT)));
             Sprites(Carries<QQShopBuyStoneCells>(PrefabLoader.getPrefab("Pack/XQ/QQShopBuyStoneCells", LoadType.GAMEOBJECT)));
+            // the use-stone shop, its dialogs (the dialog with a title, the count dialog)
+            Sprites(Carries<QQShopUseStoneView>(PrefabLoader.getPrefab("Pack/XQ/XQShopUseView", LoadType.GAMEOBJECT)));
+            Buttons(Carries<TALVENOAlertView>(TALVENO.YELocalObject("TALVENOAlertViewWithTitle")));
+            Buttons(Carries<QQShopAlertView>(PrefabLoader.getPrefab("Pack/XQ/QQShopAlertViewTitle", LoadType.GAMEOBJECT)));
+            Buttons(Carries<QQShopAlertView>(PrefabLoader.getPrefab("Pack/XQ/QQShopAlertViewEnergy", LoadType.GAMEOBJECT)));
+            Sprites(Carries<TALVENOPetViewTemp>(TALVENO.YEObject("TALVENOPetViewTemp")));
 
             // Part 4: the lottery's menu, a scroll list as the first child of its root, and its items
             ScrollRoot("Pack/QG/lotterparent");
             Sprites(Carries<FriendPoint>(PrefabLoader.getPrefab("Pack/QG/FriendPoint", LoadType.GAMEOBJECT)));
             Label(PrefabLoader.getPrefab("Pack/QG/FriendPoint12", LoadType.GAMEOBJECT), "CountText12");
+        }
+
+        /// <summary>
+        /// A dialog's buttons send their taps to the dialog (btn_ok OnBtnOk, the others OnBtnCancel).
+        /// </summary>
+        private static void Buttons(Component alert)
+        {
+            Sprites(alert);
+            foreach (MDSQYButton button in alert.GetComponentsInChildren<MDSQYButton>())
+            {
+                if (button.go_Receive == null)
+                {
+                    button.go_Receive = alert.gameObject;
+                    button.str_Send = button.name == "btn_ok" ? "OnBtnOk" : "OnBtnCancel";
+                    Inspector.Fill(button);
+                }
+            }
         }
 
         /// <summary>
@@ -190,9 +213,16 @@ namespace Launch
                     sprite.gameObject.AddComponent<SmoothMoves.Sprite>();
                 }
             }
-            foreach (BanProcessBar bar in prefab.gameObject.GetComponentsInChildren<BanProcessBar>(true))
+            foreach (Component part in prefab.gameObject.GetComponentsInChildren<Component>(true))
             {
-                Drawn(bar.gameObject);
+                if (part is BanProcessBar || part is EzSpriteText || part is SXImage || part is SXSprite)
+                {
+                    Drawn(part.gameObject);
+                    if (part.renderer.sharedMaterial == null)
+                    {
+                        part.renderer.sharedMaterial = new Material(Shader.Find("Unlit/Transparent"));
+                    }
+                }
             }
         }
 

@@ -389,15 +389,20 @@ namespace GameServer
         {
             JsonObject item = ShopItem(Tables.Int(call.Param, "propId", -1));
             int nm = Tables.Int(call.Param, "nm", 1);
-            if (item == null || nm < 1)
+            if (item == null)
             {
                 return Error(NO_SUCH_ITEM);
             }
             int type = Tables.Int(item, "type");
             int shopId = Tables.Int(item, "shopId");
+            // the coin pouch's dialog has no count (the client sends 0)
             if (type == SHOP_TYPE_COIN)
             {
                 nm = 1;
+            }
+            if (nm < 1)
+            {
+                return Error(NO_SUCH_ITEM);
             }
             if (VipLevel(player) < Tables.Int(item, "vipcharge"))
             {
