@@ -147,6 +147,44 @@ namespace Launch
             Buttons(Carries<QQShopAlertView>(PrefabLoader.getPrefab("Pack/XQ/QQShopAlertViewTitle", LoadType.GAMEOBJECT)));
             Buttons(Carries<QQShopAlertView>(PrefabLoader.getPrefab("Pack/XQ/QQShopAlertViewEnergy", LoadType.GAMEOBJECT)));
             Sprites(Carries<TALVENOPetViewTemp>(TALVENO.YEObject("TALVENOPetViewTemp")));
+            // VIP info, the VIP shop (its list's root and the shop's screen)
+            Sprites(Carries<QQVipInfoView>(PrefabLoader.getPrefab("Pack/XQ/XQVipInfoView", LoadType.GAMEOBJECT)));
+            ScrollRoot("Pack/QG/part2");
+            Sprites(Carries<VIPShop>(PrefabLoader.getPrefab("Pack/QG/VipShopScene", LoadType.GAMEOBJECT)));
+            // the mystical merchant: its list's root, the notice with the refresh button, and a
+            // row: [0] count, price, -, name labels; [1] the buy button with its label; [3] the
+            // place of the pet's or book's icon
+            ScrollRoot("Pack/QG/part3Item");
+            Carries<OnBtnIndex>(PrefabLoader.getPrefab("Pack/QG/mysticalHelp", LoadType.GAMEOBJECT));
+            // the auction: its list's root, its rows, a pet's panel, the bid dialog
+            ScrollRoot("Pack/QG/shoplist");
+            Sprites(Carries<AuctionShop>(PrefabLoader.getPrefab("Pack/QG/AuctionChild", LoadType.GAMEOBJECT)));
+            Sprites(Carries<ShowPetAndBook>(PrefabLoader.getPrefab("Pack/QG/Shop_Pet", LoadType.GAMEOBJECT)));
+            Buttons(Carries<AuctionBuy>(PrefabLoader.getPrefab("Pack/QG/buy", LoadType.GAMEOBJECT)));
+            // the pets' and books' icons in the lists
+            Sprites(Carries<TALVENOPetView>(TALVENO.YEObject("TALVENOPetView")));
+            Sprites(Carries<TALVENOBookView>(TALVENO.YEObject("TALVENOBookView")));
+            MysticalMerchant row = Carries<MysticalMerchant>(PrefabLoader.getPrefab("Pack/QG/MysticalMerchant", LoadType.GAMEOBJECT));
+            if (row.transform.Find("info") == null)
+            {
+                row.gameObject.AddComponent<OnBtnIndex>();
+                row.Price_font.transform.SetParent(null);
+                row.Btn_font.transform.SetParent(null);
+                row.temp.transform.SetParent(null);
+                GameObject labels = Inspector.Child(row.gameObject, "info");
+                Inspector.Child(labels, "count").AddComponent<MDSQYText>();
+                row.Price_font.transform.SetParent(labels.transform);
+                Inspector.Child(labels, "icon");
+                Inspector.Child(labels, "name").AddComponent<MDSQYText>();
+                TALVENOButton buy = Inspector.Child(row.gameObject, "Button").AddComponent<TALVENOButton>();
+                buy.go_Receive = row.gameObject;
+                buy.str_Send = "OnBtnClickIndex";
+                buy.b_SendValue = true;
+                row.Btn_font.name = "font";
+                row.Btn_font.transform.SetParent(buy.transform);
+                Inspector.Child(row.gameObject, "bg");
+                row.temp.transform.SetParent(row.transform);
+            }
 
             // Part 4: the lottery's menu, a scroll list as the first child of its root, and its items
             ScrollRoot("Pack/QG/lotterparent");
@@ -179,7 +217,7 @@ namespace Launch
             GameObject root = (GameObject)PrefabLoader.getPrefab(path, LoadType.GAMEOBJECT);
             if (root.transform.childCount == 0)
             {
-                Inspector.Child(root, "ScrollView").AddComponent<TALVENOScrollView>();
+                Inspector.Fill(Inspector.Child(root, "ScrollView").AddComponent<TALVENOScrollView>());
             }
             TALVENOScrollView list = root.transform.GetChild(0).GetComponent<TALVENOScrollView>();
             Sprites(list);

@@ -10,7 +10,8 @@ namespace Launch
     /// The input device's stand-in (--taps FILE): the player's taps, one a line, played in order.
     /// "TARGET METHOD [ARG]" sends METHOD to the first active object that carries the game component
     /// TARGET, as that screen's button sends it (SendMessage); ARG is an int when it parses as one,
-    /// else the child object of that name when the target has one, else text. "type TEXT" types TEXT
+    /// else the child object of that name when the target has one, else text. "cell TARGET N" taps
+    /// cell N of the scroll list whose taps go to TARGET. "type TEXT" types TEXT
     /// on the keyboard on show (a text field on show is tapped to open it); "key NAME" presses a key
     /// for one frame (Escape is the phone's back key). Empty lines and lines starting with # are skipped.
     /// A tap is played once its target is on show and the replies to the previous tap are in; after it
@@ -94,6 +95,9 @@ namespace Launch
                 case "type":
                     played = Type(line.Length > 5 ? line.Substring(5) : "");
                     break;
+                case "cell":
+                    played = words.Length == 3 && Cell(words[1], int.Parse(words[2].Trim(), CultureInfo.InvariantCulture));
+                    break;
                 case "key":
                     played = true;
                     EngineHost.PressKey((KeyCode)Enum.Parse(typeof(KeyCode), words[1]));
@@ -163,6 +167,35 @@ namespace Launch
             }
             Battle.Tap(() => c.gameObject.SendMessage(method, value, SendMessageOptions.RequireReceiver));
             return true;
+        }
+
+        /// <summary>
+        /// "cell TARGET N": a tap on cell N of the scroll list on show whose taps go to TARGET (its
+        /// tap handler's or its delegate's class), pressed and released at that cell's place on
+        /// the screen (the list not scrolled).
+        /// </summary>
+        private static bool Cell(string target, int index)
+        {
+            foreach (TALVENOScrollView list in UnityEngine.Object.FindObjectsOfType(typeof(TALVENOScrollView)))
+            {
+                object to = list.myOnTapDeletate != null ? list.myOnTapDeletate.Target : list.csDelegate;
+                if (!list.gameObject.activeInHierarchy || to == null || to.GetType().Name != target)
+                {
+                    continue;
+                }
+                int hang = index / list.I_Lie;
+                int lie = index % list.I_Lie;
+                Vector3 place = new Vector3(list.f_EndSpace + list.f_TileWidth / 2 + lie * (list.f_LieSpace + list.f_TileWidth),
+                    -list.f_EndSpace - list.f_TileHeight / 2 - hang * (list.f_HangSpace + list.f_TileHeight), 0f);
+                Vector3 screen = Camera.main.WorldToScreenPoint(place);
+                Battle.Tap(() =>
+                {
+                    list.OnRedMouseDown(screen);
+                    list.OnRedMouseUp(screen);
+                });
+                return true;
+            }
+            return false;
         }
 
         private static Transform Find(Transform parent, string name)

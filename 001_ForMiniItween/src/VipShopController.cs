@@ -2,14 +2,15 @@ using System.Collections.Generic;
 
 /// <summary>
 /// The VIP shop's tiers (GET_VIP_INFO): pets (ShowItemMonster) and skill books (ShowItemSkillbook),
-/// one list per tier. ShopMenuData.p is read as p[0] the player's VIP level, then four numbers per
-/// item: the tier's VIP level, the item's number (3000 to 4999 a skill book), its price in gems
+/// one list per tier. ShopMenuData.p is read as p[0] the player's VIP level, then after the shop
+/// menu's numbers (QQShopMenuView.handleSuccess reads p[0] to p[5]) four numbers per item: the tier's VIP level, the item's number (3000 to 4999 a skill book), its price in gems
 /// and 1 once the tier was bought. A tier is open (show 1) when the player's VIP level reaches it
 /// and it was not bought. BUY_VIP_ITEM's reply sets the gems left and adds what was bought.
 /// </summary>
 public class VipShopController
 {
     private const int ITEM_FIELDS = 4;
+    private const int MENU_FIELDS = 6;
 
     private static VipShopController _instance;
 
@@ -35,7 +36,7 @@ public class VipShopController
         }
         int[] p = response.data.p;
         int playerVip = p[0];
-        for (int i = 1; i + ITEM_FIELDS <= p.Length; i += ITEM_FIELDS)
+        for (int i = MENU_FIELDS; i + ITEM_FIELDS <= p.Length; i += ITEM_FIELDS)
         {
             short vipLevel = (short)p[i];
             int number = p[i + 1];

@@ -506,13 +506,30 @@ namespace GameServer
             return number >= FIRST_BOOK_NUMBER && number <= LAST_BOOK_NUMBER;
         }
 
-        /// <summary>GET_VIP_INFO {ur_id}: p = [VIP level, then vip, number, price, bought of each offer].</summary>
+        /// <summary>
+        /// GET_VIP_INFO {ur_id}: p as the shop menu reads it (QQShopMenuView.handleSuccess): the
+        /// VIP level, the bar (that level of the vip table's highest), 1 where the merchant, the
+        /// auction and the VIP shop have something to offer; then vip, number, price, bought of
+        /// each VIP shop offer.
+        /// </summary>
         [Handles(GET_VIP_INFO)]
         private Reply VipInfo(Call call, Player player)
         {
             List<int> p = new List<int>();
+            int top = 0;
+            foreach (JsonObject level in ShopRows(ref shopVipRows, "vip"))
+            {
+                top = Math.Max(top, Tables.Int(level, "level"));
+            }
+            RunAuctions(call.Now);
+            List<int[]> offers = VipOffers(player);
             p.Add(VipLevel(player));
-            foreach (int[] offer in VipOffers(player))
+            p.Add(VipLevel(player));
+            p.Add(top);
+            p.Add(ShopRows(ref shopMerchantRows, "ShenMiShangDian").Count > 0 ? 1 : 0);
+            p.Add(auctions.Count > 0 ? 1 : 0);
+            p.Add(offers.Count > 0 ? 1 : 0);
+            foreach (int[] offer in offers)
             {
                 p.AddRange(offer);
             }
@@ -746,8 +763,8 @@ namespace GameServer
         }
 
         /// <summary>
-        /// RISE_AUCTION {ur_id, id, price, cashtype}: a bid of at least the floor price, or the
-        /// highest bid plus a step, up to the ceiling, in the auction's currency, by someone
+        /// RISE_AUCTION {ur_id, id, price, cashtype}: a bid of at least the floor price plus a
+        /// step, or the highest bid plus a step (AuctionBuy's rule), up to the ceiling, in the auction's currency, by someone
         /// other than the highest bidder. The bid is paid; the bid it beats is paid back; a bid
         /// at the ceiling wins at once.
         /// </summary>
@@ -774,7 +791,7 @@ namespace GameServer
             }
             AuctionDto info = auction.Info;
             int price = Tables.Int(call.Param, "price");
-            int least = info.price > 0 ? info.price + info.stepPrice : info.floorPrice;
+            int least = (info.price > 0 ? info.price : info.floorPrice) + info.stepPrice;
             if (Tables.Int(call.Param, "cashtype") != info.cashType || price < least || price > info.ceilPrice || auction.Bidder == player.Id)
             {
                 return Error(AUCTION_PRICE_CHANGED);
