@@ -158,9 +158,16 @@ namespace Launch
             Carries<OnBtnIndex>(PrefabLoader.getPrefab("Pack/QG/mysticalHelp", LoadType.GAMEOBJECT));
             // the auction: its list's root, its rows, a pet's panel, the bid dialog
             ScrollRoot("Pack/QG/shoplist");
-            Sprites(Carries<AuctionShop>(PrefabLoader.getPrefab("Pack/QG/AuctionChild", LoadType.GAMEOBJECT)));
+            AuctionShop auction = Carries<AuctionShop>(PrefabLoader.getPrefab("Pack/QG/AuctionChild", LoadType.GAMEOBJECT));
+            Sprites(auction);
+            // its type names (pet, book) and time bands (its Start fills them from the strings)
+            auction.TypeName = new string[2];
+            auction.TimeState = new string[3];
             Sprites(Carries<ShowPetAndBook>(PrefabLoader.getPrefab("Pack/QG/Shop_Pet", LoadType.GAMEOBJECT)));
-            Buttons(Carries<AuctionBuy>(PrefabLoader.getPrefab("Pack/QG/buy", LoadType.GAMEOBJECT)));
+            AuctionBuy bid = Carries<AuctionBuy>(PrefabLoader.getPrefab("Pack/QG/buy", LoadType.GAMEOBJECT));
+            Buttons(bid);
+            // the bid typed in the field is the number the dialog reads
+            bid.inputText.Content = bid.Num;
             // the pets' and books' icons in the lists
             Sprites(Carries<TALVENOPetView>(TALVENO.YEObject("TALVENOPetView")));
             Sprites(Carries<TALVENOBookView>(TALVENO.YEObject("TALVENOBookView")));

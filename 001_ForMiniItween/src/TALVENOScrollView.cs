@@ -279,6 +279,11 @@ public class TALVENOScrollView : RedUILisener
 	public void UpdataParentPosition(Vector3 v3)
 	{
 		go_ScrollParent.transform.position = v3;
+		// A list of items added with AddScrollItem has no cell delegate: its items move with the parent.
+		if(csDelegate == null)
+		{
+			return;
+		}
 		int beginIndex = GetBeginIndex();
 		int endIndex= beginIndex + (I_Hang+1)*I_Lie;
 		if(beginIndex < 0)
