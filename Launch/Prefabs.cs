@@ -197,6 +197,44 @@ namespace Launch
             ScrollRoot("Pack/QG/lotterparent");
             Sprites(Carries<FriendPoint>(PrefabLoader.getPrefab("Pack/QG/FriendPoint", LoadType.GAMEOBJECT)));
             Label(PrefabLoader.getPrefab("Pack/QG/FriendPoint12", LoadType.GAMEOBJECT), "CountText12");
+            // the stone egg's menu item is found by its name (ResetPos) and counts down its free draw
+            GameObject stoneEgg = (GameObject)PrefabLoader.getPrefab("Pack/QG/Stone", LoadType.GAMEOBJECT);
+            stoneEgg.name = "pbStone";
+            Sprites(Carries<LotterTime>(stoneEgg));
+            // an egg's entry with its draw button (its pictures are FBX sprites)
+            LotterBtnIndex entry = Carries<LotterBtnIndex>(PrefabLoader.getPrefab("Pack/QG/lotterMessage", LoadType.GAMEOBJECT));
+            Sprites(entry);
+            foreach (GameObject go in new[] { entry.ItemObj, entry.background, entry.StartBtn })
+            {
+                if (go.GetComponent<SQYFBXSprite>() == null)
+                {
+                    go.AddComponent<SQYFBXSprite>();
+                }
+            }
+            // the stage a drawn pet is shown on
+            Sprites(Carries<ShowOne>(PrefabLoader.getCommonPrefab("Pack/RalsalixResources/OneCharacterShow_NewEgg_nl", LoadType.GAMEOBJECT)));
+            // the slot machine that shows a draw (and the daily slot's): its own camera, the
+            // machine's look per egg, each wheel's delays
+            SlotMachine(Carries<SlotMachine>(PrefabLoader.getPrefab("Pack/SlotMachine", LoadType.GAMEOBJECT)));
+            SlotMachine(Carries<SlotMachine>("DailySlot/pbSlotMachineDaily"));
+        }
+
+        private static void SlotMachine(SlotMachine machine)
+        {
+            Sprites(machine);
+            if (machine.camera == null)
+            {
+                machine.camera = Inspector.Child(machine.gameObject, "camera").AddComponent<Camera>();
+                machine.textures = new Texture2D[4];
+                machine.textures_JP = new Texture2D[4];
+                machine.tex_backgrounds = new Texture2D[0];
+                machine.rotateDelay = new float[machine.go_Wheel.Length];
+                machine.rotateEndDelay = new float[machine.go_Wheel.Length];
+                machine.curve = new AnimationCurve();
+                Drawn(machine.go_Appearence, machine.go_White);
+                machine.go_Appearence.renderer.sharedMaterial = new Material(Shader.Find("Unlit/Texture"));
+                machine.go_White.renderer.sharedMaterial = new Material(Shader.Find("Unlit/Texture"));
+            }
         }
 
         /// <summary>

@@ -1,0 +1,141 @@
+using System.Collections.Generic;
+using Xunit;
+
+/// <summary>
+/// The shops, purchases and lottery (Part 3, Part 4) played from the main menu by the player's
+/// taps, as Launch/taps/shops.txt plays them: each job through its screen's own handlers, then
+/// what the player sees and the server's record agree.
+/// </summary>
+public class ShopTapsTests
+{
+    private static PlayerController Pc
+    {
+        get { return onApplicationLaunched.playerController; }
+    }
+
+    private static int Pets()
+    {
+        return onApplicationLaunched.petController.ownedPetsArray.Count;
+    }
+
+    /// <summary>Gems on both sides, as a purchase would have left them.</summary>
+    private static void GiveGems(TapSession session, int stone)
+    {
+        session.Me.Stone = stone;
+        Pc.ur_stone = stone;
+    }
+
+    private static void Agree(TapSession session)
+    {
+        Assert.Equal(session.Me.Stone, Pc.ur_stone);
+        Assert.Equal(session.Me.Coin, Pc.ur_coin);
+        Assert.Equal(session.Me.Pets.Count, onApplicationLaunched.petController.ownedPetsArray.Count);
+    }
+
+    [Fact]
+    public void GemShopShowsItsOffersAndTheStorePurchasesStayUnpaid()
+    {
+        using (TapSession session = new TapSession())
+        {
+            List<string> lines = session.Play("SQYUIController OnBtnPartWithIndex 2");
+            Assert.Contains(lines, l => l.StartsWith("screens: Part 3") && l.Contains("QQShopBuyStoneCells"));
+            int stone = Pc.ur_stone;
+            // no store on this device: the offer's tap says so
+            lines = session.Play("QQShopBuyStoneView onShopCoin 2");
+            Assert.Contains(lines, l => l.StartsWith("alert: "));
+            session.Play("TALVENOAlertView OnBtnOk");
+            // the store's callbacks with an order each: the server refuses them unpaid
+            session.Play(
+                "QQShopBuyStoneView GoogleServicePurchaseDataCallback order-2[SPLIT]{\"orderId\":\"order-2\",\"productId\":\"wizard_gem_499\",\"purchaseToken\":\"t\"}",
+                "QQShopBuyStoneView GoogleServicePurchaseDataCallback order-3[SPLIT]{\"orderId\":\"order-3\",\"productId\":\"wizard_gem_999\",\"purchaseToken\":\"t\"}");
+            Assert.Equal(stone, Pc.ur_stone);
+            Agree(session);
+        }
+    }
+
+    [Fact]
+    public void UseStoneShopSellsCoinsAndEggsForGems()
+    {
+        using (TapSession session = new TapSession())
+        {
+            int pets = Pets();
+            session.Play("SQYUIController OnBtnPartWithIndex 2", "SQYUIController OnBtnBack", "QQShopMenuView onBtnShopMenu 1");
+            int coin = Pc.ur_coin;
+            int stone = Pc.ur_stone;
+            ShopInfo pouch = onApplicationLaunched.shopController.getShopItemData(1);
+            ShopInfo egg = onApplicationLaunched.shopController.getShopItemData(2);
+            session.Play("QQShopUseStoneView onShopCoin 1", "TALVENOAlertView OnBtnOk", "TALVENOAlertView OnBtnOk");
+            Assert.Equal(coin + pouch.count, Pc.ur_coin);
+            // two eggs: the count dialog's plus, then OK
+            session.Play("QQShopUseStoneView onShopCoin 2", "QQShopAlertView OnBtnAdd", "QQShopAlertView OnBtnOk", "TALVENOAlertView OnBtnOk");
+            Assert.Equal(stone - pouch.price - 2 * egg.price, Pc.ur_stone);
+            Assert.Equal(pets + 2, Pets());
+            Agree(session);
+        }
+    }
+
+    [Fact]
+    public void VipInfoAndVipShopOpenFromTheShopMenu()
+    {
+        using (TapSession session = new TapSession())
+        {
+            session.Play("SQYUIController OnBtnPartWithIndex 2", "SQYUIController OnBtnBack");
+            List<string> lines = session.Play("QQShopMenuView onBtnShopMenu 4");
+            Assert.Contains(lines, l => l.StartsWith("screens: ") && l.Contains("XQVipInfoView"));
+            lines = session.Play("SQYUIController OnBtnBack", "QQShopMenuView onBtnShopMenu 5");
+            Assert.NotNull(VIPShop.me);
+            Assert.Contains(lines, l => l.StartsWith("screens: ") && l.Contains("part2"));
+            Agree(session);
+        }
+    }
+
+    [Fact]
+    public void MerchantListsRefreshesAndSellsItsItems()
+    {
+        using (TapSession session = new TapSession())
+        {
+            GiveGems(session, 500);
+            session.Play("SQYUIController OnBtnPartWithIndex 2", "SQYUIController OnBtnBack", "QQShopMenuView onBtnShopMenu 3");
+            Assert.NotNull(Merchant.me);
+            int pets = Pets();
+            session.Play("OnBtnIndex onBtnRefresh");
+            Assert.True(Pc.ur_stone < 500);
+            session.Play("OnBtnIndex OnBtnClickIndex 1", "TALVENOAlertView OnBtnOk", "TALVENOAlertView OnBtnOk",
+                "OnBtnIndex OnBtnClickIndex 2", "TALVENOAlertView OnBtnOk", "TALVENOAlertView OnBtnOk");
+            Assert.True(Pets() > pets);
+            Agree(session);
+        }
+    }
+
+    [Fact]
+    public void AuctionListsItsLotsAndTakesABidInCoins()
+    {
+        using (TapSession session = new TapSession())
+        {
+            session.Play("SQYUIController OnBtnPartWithIndex 2", "SQYUIController OnBtnBack", "QQShopMenuView onBtnShopMenu 2");
+            List<string> lines = session.Play("cell ShowAuctionShop 0", "ShowPetAndBook HiddenAndShowBuy");
+            Assert.Contains(lines, l => l.StartsWith("screens: ") && l.Contains("buy"));
+            int coin = Pc.ur_coin;
+            // the first bid is the floor and a step (4000 + 400 for the coin lot)
+            session.Play("type 4400", "AuctionBuy onButtonClick 0", "TALVENOAlertView OnBtnOk");
+            Assert.Equal(coin - 4400, Pc.ur_coin);
+            string list = session.Server.Handle("{\"type\":" + (int)RequestType.GET_AUCTION_LIST + ",\"param\":{\"ur_id\":" + Pc.ur_id + "}}");
+            Assert.Contains("\"price\":4400", list);
+            Agree(session);
+        }
+    }
+
+    [Fact]
+    public void LotteryDrawsTheStoneEggsPetsFromTheTables()
+    {
+        using (TapSession session = new TapSession())
+        {
+            GiveGems(session, 1000);
+            int pets = Pets();
+            session.Play("SQYUIController OnBtnPartWithIndex 3", "TALVENOPart4Controller OnClickIndex 2", "LotterBtnIndex onBtnDwon");
+            Assert.Equal(1000 - GameUtils.getEggLottery(), Pc.ur_stone);
+            Assert.Equal(pets + 1, Pets());
+            Agree(session);
+        }
+    }
+}
