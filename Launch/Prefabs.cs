@@ -211,6 +211,31 @@ namespace Launch
                     go.AddComponent<SQYFBXSprite>();
                 }
             }
+            // the Taobao code's panel (Part6Index9, the options' row 8 when the login's tbflag is
+            // set): [0] with its send button second, [1] the code typed
+            GameObject code = (GameObject)PrefabLoader.getPrefab("Pack/QG/reward", LoadType.GAMEOBJECT);
+            if (code.transform.childCount == 0)
+            {
+                GameObject buttons = Inspector.Child(code, "buttons");
+                Inspector.Child(buttons, "bg");
+                Inspector.Fill(Inspector.Child(buttons, "btn_Send").AddComponent<MDSQYButton>());
+                Inspector.Child(code, "lab_Code").AddComponent<MDSQYText>();
+            }
+            // back on Part 1 (from a shop, or after the limited-time bundle): the team on show has
+            // its camera, and its player names are text meshes
+            ShowFamily family = Carries<ShowFamilyController>(PrefabLoader.getCommonPrefab("Pack/RalsalixResources/Family02", LoadType.GAMEOBJECT)).showFamily;
+            if (family.MyCamear == null)
+            {
+                family.MyCamear = Inspector.Child(family.gameObject, "MyCamear").AddComponent<Camera>();
+                family.gameObject.AddComponent<Camera>();
+            }
+            foreach (GameObject id in family.USERIDOBJ)
+            {
+                Text(id);
+            }
+            // the reward window's pet and book cells (a dragon-soul exchange's pet)
+            Sprites(Carries<TALVENOMsRewardView>(TALVENO.YENotLanguageObj("TALVENOMsRewardView_Pet")));
+            Sprites(Carries<TALVENOMsRewardView>(TALVENO.YENotLanguageObj("TALVENOMsRewardView_book")));
             // the stage a drawn pet is shown on
             Sprites(Carries<ShowOne>(PrefabLoader.getCommonPrefab("Pack/RalsalixResources/OneCharacterShow_NewEgg_nl", LoadType.GAMEOBJECT)));
             // the slot machine that shows a draw (and the daily slot's): its own camera, the

@@ -50,6 +50,17 @@ namespace GameServer
         public string PushToken;
     }
 
+    /// <summary>A limited-time bundle on sale (the client's Bundle).</summary>
+    public class LimitedBundleDto
+    {
+        public string message;
+        public string item_banner;
+        public string new_price;
+        public string old_price;
+        public string sTime;
+        public string eTime;
+    }
+
     public class MonthlyBundleDto
     {
         public string rewarded;
@@ -663,13 +674,31 @@ namespace GameServer
         }
 
         /// <summary>
-        /// LIMITED_TIME_EVENT {ur_id}: the bundles on sale now; the stand-in sells none, so the
-        /// login chain goes on to the month card.
+        /// LIMITED_TIME_EVENT {ur_id}: the bundles of the limitedtime table on sale now, each for
+        /// its days from the player's first day (local times, as the client reads them); none
+        /// lets the login chain go on to the month card.
         /// </summary>
         [Handles(LIMITED_TIME_EVENT)]
         private Reply LimitedTimeEvent(Call call, Player player)
         {
-            return Ok(new object[0]);
+            List<LimitedBundleDto> bundles = new List<LimitedBundleDto>();
+            DateTime start = DateTimeOffset.FromUnixTimeSeconds(player.Created).LocalDateTime;
+            foreach (JsonObject row in Tables.ReadLines(Tables.Folder, "limitedtime"))
+            {
+                DateTime end = start.AddDays(Tables.Int(row, "days"));
+                if (call.Now < player.Created + (long)(end - start).TotalSeconds)
+                {
+                    LimitedBundleDto bundle = new LimitedBundleDto();
+                    bundle.message = Tables.Str(row, "message");
+                    bundle.item_banner = Tables.Str(row, "item_banner");
+                    bundle.new_price = Tables.Str(row, "new_price");
+                    bundle.old_price = Tables.Str(row, "old_price");
+                    bundle.sTime = start.ToString("yyyy-MM-dd HH:mm:ss", System.Globalization.CultureInfo.InvariantCulture);
+                    bundle.eTime = end.ToString("yyyy-MM-dd HH:mm:ss", System.Globalization.CultureInfo.InvariantCulture);
+                    bundles.Add(bundle);
+                }
+            }
+            return Ok(bundles.ToArray());
         }
 
         /// <summary>

@@ -168,6 +168,11 @@ namespace GameServer
         /// (--start-teams: more than the starter teams opens the extended ones, as EXTEND_TEAM_COUNT does).
         /// </summary>
         public int StartLevel = 1;
+
+        /// <summary>
+        /// The login's tbflag (Program's --taobao): 1 shows the Taobao code entry in the options.
+        /// </summary>
+        public int TaobaoFlag;
         public int StartTeams = STARTER_TEAM_COUNT;
 
         /// <summary>
@@ -333,6 +338,7 @@ namespace GameServer
             data.maxcost = LevelValue(player.Level, BASE_MAX_COST, "overload", "maxcost", "cost");
             data.expValue = LevelValue(player.Level, 0, "exp");
             data.now = call.Now;
+            data.tbflag = TaobaoFlag;
             data.con_fl = player.FinishedFloor;
             data.te = player.AutoBattles;
             data.lim_fl = new int[0];

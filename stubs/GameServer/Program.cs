@@ -24,6 +24,7 @@ namespace GameServer
             int minVersion = 0;
             int startLevel = 1;
             int startTeams = 0;
+            int taobao = 0;
             for (int i = 0; i + 1 < args.Length; i += 2)
             {
                 if (args[i] == "--port")
@@ -50,9 +51,13 @@ namespace GameServer
                 {
                     startTeams = int.Parse(args[i + 1]);
                 }
+                else if (args[i] == "--taobao")
+                {
+                    taobao = int.Parse(args[i + 1]);
+                }
                 else
                 {
-                    Console.Error.WriteLine("usage: GameServer [--port N] [--data DIR] [--players N] [--min-version N] [--start-level N] [--start-teams N]");
+                    Console.Error.WriteLine("usage: GameServer [--port N] [--data DIR] [--players N] [--min-version N] [--start-level N] [--start-teams N] [--taobao 0|1]");
                     return 2;
                 }
             }
@@ -68,6 +73,7 @@ namespace GameServer
                     + "\",\"ur_name\":\"Player " + i + "\",\"ur_sex\":" + (i % 2) + ",\"ur_icon\":" + i + ",\"pet_num\":0}}");
             }
             server.StartLevel = startLevel;
+            server.TaobaoFlag = taobao;
             server.StartTeams = Math.Max(startTeams, server.StartTeams);
             server.Start();
             Console.WriteLine("game server stand-in on " + server.Url + " (tables: " + data + ")");

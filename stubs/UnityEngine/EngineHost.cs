@@ -24,7 +24,7 @@ namespace UnityEngine
         // it: the host gives it what the prefab file would hold.
         public static event System.Action<GameObject> PlaceholderMade;
 
-        // One frame: pending Start, Update, coroutines, Invoke, LateUpdate, end-of-frame coroutines,
+        // One frame: pending Start, Update, coroutines, Invoke, LateUpdate, OnGUI, end-of-frame coroutines,
         // the destroys that are due, then a requested scene load.
         public static void Frame(float deltaTime)
         {
@@ -36,6 +36,7 @@ namespace UnityEngine
             Coroutine.RunDue(false);
             MonoBehaviour.RunInvokes();
             MonoBehaviour.RunUpdates("LateUpdate");
+            MonoBehaviour.RunUpdates("OnGUI");
             atEndOfFrame = true;
             Coroutine.RunDue(true);
             Object.RunPendingDestroys(false);

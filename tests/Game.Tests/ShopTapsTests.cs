@@ -138,4 +138,45 @@ public class ShopTapsTests
             Agree(session);
         }
     }
+
+    [Fact]
+    public void DragonSoulShopExchangesSoulsForPets()
+    {
+        using (TapSession session = new TapSession())
+        {
+            session.Server.Shop(session.Me).DragonSouls = 1000;
+            int pets = Pets();
+            session.Play("SQYUIController OnBtnPartWithIndex 3", "TALVENOPart4Controller OnClickIndex 4");
+            TALVENODraggonSoulView view = (TALVENODraggonSoulView)UnityEngine.Object.FindObjectOfType(typeof(TALVENODraggonSoulView));
+            Assert.True(view.items.Count > 1);
+            int cost = view.items[0].DragonSoulCount + view.items[1].DragonSoulCount;
+            session.Play("TALVENODraggonSoulView OnBtnBuy 0", "TALVENODraggonSoulView OnBtnBuy 1");
+            Assert.Equal(pets + 2, Pets());
+            Assert.Equal(1000 - cost, session.Server.Shop(session.Me).DragonSouls);
+            Assert.Equal(session.Server.Shop(session.Me).DragonSouls, DragonSoulManager.getInstance().curDragonSoul);
+            Agree(session);
+        }
+    }
+
+    [Fact]
+    public void LimitedTimeBundleOpensAfterTheDailyRewardAndItsPurchaseStaysUnpaid()
+    {
+        using (TapSession session = new TapSession())
+        {
+            // the login's notices: the announcement, the aims, the daily reward, then the sale
+            List<string> lines = session.Play("Announcement OnBtnOk", "AimInfoUI OnBtnOk", "TALVENODailyRewardView OnBtnOk");
+            Assert.Contains(lines, l => l.StartsWith("screens: ") && l.Contains("TALVENOLimitedTimeEventView"));
+            Bundle bundle = onApplicationLaunched.shopController.mLimitedTimeBundle;
+            Assert.Equal("7.99", bundle.new_price);
+            Assert.Equal("9.99", bundle.old_price);
+            int stone = Pc.ur_stone;
+            lines = session.Play("TALVENOLimitedTimeEventView OnBtnOk");
+            Assert.Contains(lines, l => l.StartsWith("screens: ") && l.Contains("LimitedTimeConfirmDialog"));
+            // the store's callback for the discounted product: a limited-time purchase, refused unpaid
+            session.Play("LimitedTimeConfirmDialog OnBtnOk",
+                "QQShopBuyStoneView GoogleServicePurchaseDataCallback order-9[SPLIT]{\"orderId\":\"order-9\",\"productId\":\"wizard_gem_999_20off\",\"purchaseToken\":\"t\"}");
+            Assert.Equal(stone, Pc.ur_stone);
+            Agree(session);
+        }
+    }
 }
