@@ -233,6 +233,17 @@ namespace Launch
             {
                 Text(id);
             }
+            // stamina: the bar's "+" dialog, one cell per potion (three kinds), and recovered with gems
+            TALVENOUsePowerBottleView bottles = Carries<TALVENOUsePowerBottleView>(PrefabLoader.getPrefab("Pack/TALVENOResources/TALVENOUsePowerPowerView", LoadType.GAMEOBJECT));
+            Buttons(bottles);
+            System.Collections.Generic.List<TALVENOUsePowerCell> cells = (System.Collections.Generic.List<TALVENOUsePowerCell>)typeof(TALVENOUsePowerBottleView)
+                .GetField("list_UseCells", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).GetValue(bottles);
+            while (cells.Count > 3)
+            {
+                cells[3].gameObject.SetActive(false);
+                cells.RemoveAt(3);
+            }
+            Buttons(Carries<TALVENORecoverPowerView>(PrefabLoader.getPrefab("Pack/TALVENOResources/TALVENORecoverPowerView", LoadType.GAMEOBJECT)));
             // the reward window's pet and book cells (a dragon-soul exchange's pet)
             Sprites(Carries<TALVENOMsRewardView>(TALVENO.YENotLanguageObj("TALVENOMsRewardView_Pet")));
             Sprites(Carries<TALVENOMsRewardView>(TALVENO.YENotLanguageObj("TALVENOMsRewardView_book")));

@@ -179,4 +179,28 @@ public class ShopTapsTests
             Agree(session);
         }
     }
+
+    [Fact]
+    public void StaminaPotionsAreBoughtAndUsedAndTheRestRecoveredForGems()
+    {
+        using (TapSession session = new TapSession())
+        {
+            GiveGems(session, 500);
+            // a potion bought in the use-stone shop (its count dialog, then OK)
+            session.Play("SQYUIController OnBtnPartWithIndex 2", "SQYUIController OnBtnBack", "QQShopMenuView onBtnShopMenu 1",
+                "QQShopUseStoneView onShopCoin 4", "QQShopAlertView OnBtnOk", "TALVENOAlertView OnBtnOk");
+            Assert.Equal(1, Pc.ur_battery1);
+            // spent stamina: the potion from the bar's "+", then the rest for gems
+            session.Me.Power = 1;
+            Pc.ur_power = 1;
+            session.Play("TALVENOTopInfoController OnBtnAddPower", "TALVENOUsePowerCell OnBtnUse", "TALVENOAlertView OnBtnOk");
+            Assert.Equal(0, Pc.ur_battery1);
+            Assert.True(Pc.ur_power > 1);
+            session.Play("TALVENOUsePowerBottleView OnBtnRecoverFull", "TALVENORecoverPowerView OnBtnOk", "TALVENOAlertView OnBtnOk");
+            Assert.Equal(Pc.maxpower, Pc.ur_power);
+            Assert.Equal(session.Me.Power, Pc.ur_power);
+            Assert.Equal(session.Me.Batteries[0], Pc.ur_battery1);
+            Agree(session);
+        }
+    }
 }
