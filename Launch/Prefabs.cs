@@ -141,6 +141,8 @@ namespace Launch
             Sprites(Carries<QQShopMenuView>(PrefabLoader.getPrefab("Pack/XQ/XQShopMenu", LoadType.GAMEOBJECT)));
             Sprites(Carries<QQShopBuyStoneView>(PrefabLoader.getPrefab("Pack/XQ/XQShopBuyView", LoadType.GAMEOBJECT)));
             Sprites(Carries<QQShopBuyStoneCells>(PrefabLoader.getPrefab("Pack/XQ/QQShopBuyStoneCells", LoadType.GAMEOBJECT)));
+            // the skill-book shop's list
+            Sprites(Carries<TALVENOBuyBookShopView>(TALVENO.YEObject("TALVENOBuyBookShopView")));
             // the use-stone shop, its dialogs (the dialog with a title, the count dialog)
             Sprites(Carries<QQShopUseStoneView>(PrefabLoader.getPrefab("Pack/XQ/XQShopUseView", LoadType.GAMEOBJECT)));
             Buttons(Carries<TALVENOAlertView>(TALVENO.YELocalObject("TALVENOAlertViewWithTitle")));

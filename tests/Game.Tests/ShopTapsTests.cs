@@ -29,7 +29,8 @@ public class ShopTapsTests
     {
         Assert.Equal(session.Me.Stone, Pc.ur_stone);
         Assert.Equal(session.Me.Coin, Pc.ur_coin);
-        Assert.Equal(session.Me.Pets.Count, onApplicationLaunched.petController.ownedPetsArray.Count);
+        // the server keeps skill books with the pets
+        Assert.Equal(session.Me.Pets.Count, Pets() + onApplicationLaunched.petController.ownedSkillBookArray.Count);
     }
 
     [Fact]
@@ -200,6 +201,24 @@ public class ShopTapsTests
             Assert.Equal(Pc.maxpower, Pc.ur_power);
             Assert.Equal(session.Me.Power, Pc.ur_power);
             Assert.Equal(session.Me.Batteries[0], Pc.ur_battery1);
+            Agree(session);
+        }
+    }
+
+    [Fact]
+    public void SkillBookShopSellsItsBooksForGems()
+    {
+        using (TapSession session = new TapSession())
+        {
+            GiveGems(session, 500);
+            int books = onApplicationLaunched.petController.ownedSkillBookArray.Count;
+            session.Play("SQYUIController OnBtnPartWithIndex 2", "TALVENOShopBuyNavigationView OnBtnNavigation 1");
+            // a book of the list: its description, buy, one of it
+            session.Play("cell TALVENOBuyBookShopView 0", "TALVENOSkillDescriptionView OnBtnOperat", "VipBuyBook OnBtnBuyMessage 0", "TALVENOAlertView OnBtnOk");
+            Assert.Equal(books + 1, onApplicationLaunched.petController.ownedSkillBookArray.Count);
+            session.Play("cell TALVENOBuyBookShopView 1", "TALVENOSkillDescriptionView OnBtnOperat", "VipBuyBook OnBtnBuyMessage 0", "TALVENOAlertView OnBtnOk");
+            Assert.Equal(books + 2, onApplicationLaunched.petController.ownedSkillBookArray.Count);
+            Assert.True(Pc.ur_stone < 500);
             Agree(session);
         }
     }
