@@ -246,6 +246,16 @@ namespace Launch
                 cells.RemoveAt(3);
             }
             Buttons(Carries<TALVENORecoverPowerView>(PrefabLoader.getPrefab("Pack/TALVENOResources/TALVENORecoverPowerView", LoadType.GAMEOBJECT)));
+            // the arena's honour shop (the arena's prefabs load by name, as Pvp.cs gives them)
+            foreach (System.Type arena in new[] { typeof(PVPSystem), typeof(PVPPrimary), typeof(PVPShop), typeof(PVPShopItem), typeof(PVPShopBuyOne), typeof(PVPShopBuyArray) })
+            {
+                GameObject prefab = GalbelixLoadPrefab.GetPrefab(arena.Name);
+                if (prefab.GetComponent(arena) == null)
+                {
+                    Inspector.Fill(prefab.AddComponent(arena));
+                }
+                Sprites(prefab.transform);
+            }
             // the reward window's pet and book cells (a dragon-soul exchange's pet)
             Sprites(Carries<TALVENOMsRewardView>(TALVENO.YENotLanguageObj("TALVENOMsRewardView_Pet")));
             Sprites(Carries<TALVENOMsRewardView>(TALVENO.YENotLanguageObj("TALVENOMsRewardView_book")));

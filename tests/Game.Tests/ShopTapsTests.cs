@@ -222,4 +222,27 @@ public class ShopTapsTests
             Agree(session);
         }
     }
+
+    [Fact]
+    public void PvpShopSellsItsPetsForHonour()
+    {
+        // the arena asks for level 20 and the extended team
+        using (TapSession session = new TapSession(server => { server.StartLevel = 20; server.StartTeams = 4; }))
+        {
+            System.Reflection.MethodInfo pvp = typeof(GameServer.Server).GetMethod("Pvp", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic);
+            GameServer.PvpRecord record = (GameServer.PvpRecord)pvp.Invoke(session.Server, new object[] { session.Me, System.DateTimeOffset.UtcNow.ToUnixTimeSeconds() });
+            record.Honor = 100000;
+            int pets = Pets();
+            session.Play("TALVENOPart1Controller OnBtnMainView 2", "PVPSystem OnClickShop");
+            List<int> items = PVPDataManager.Instance.shopInfo.items;
+            Assert.True(items.Count > 1);
+            // each of the first two: its buy dialog, then buy
+            session.Play("PVPShop OnBuyClick 0", "PVPShopBuyOne ClickedBuy 1");
+            session.Play("PVPShop OnBuyClick 1", "PVPShopBuyOne ClickedBuy 1");
+            Assert.Equal(pets + 2, Pets());
+            int price = PVPSaveInformation.Instance.GetShopItem(items[0]).price + PVPSaveInformation.Instance.GetShopItem(items[1]).price;
+            Assert.Equal(100000 - price, record.Honor);
+            Agree(session);
+        }
+    }
 }
