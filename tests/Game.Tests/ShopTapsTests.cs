@@ -127,15 +127,29 @@ public class ShopTapsTests
     }
 
     [Fact]
-    public void LotteryDrawsTheStoneEggsPetsFromTheTables()
+    public void LotteryDrawsEachEggOfTheMenuItsPetsFromTheTables()
     {
         using (TapSession session = new TapSession())
         {
             GiveGems(session, 1000);
+            session.Me.FriendPoints = 1000;
+            Pc.ur_fvalue = 1000;
             int pets = Pets();
-            session.Play("SQYUIController OnBtnPartWithIndex 3", "TALVENOPart4Controller OnClickIndex 2", "LotterBtnIndex onBtnDwon");
-            Assert.Equal(1000 - GameUtils.getEggLottery(), Pc.ur_stone);
-            Assert.Equal(pets + 1, Pets());
+            // the menu: friend egg, stone egg, twelve stone eggs (twelve friend eggs would wait for
+            // the twelve-egg machine to be played out); each entry, its draw button, then back
+            session.Play("SQYUIController OnBtnPartWithIndex 3");
+            foreach (int egg in new[] { 0, 2, 3 })
+            {
+                session.Play("TALVENOPart4Controller OnClickIndex " + egg, "LotterBtnIndex onBtnDwon", "SQYUIController OnBtnBack");
+            }
+            Assert.Equal(pets + 1 + 1 + 12, Pets());
+            Assert.Equal(1000 - GameUtils.getEggLottery() - GameUtils.getSuperEggLottery(), Pc.ur_stone);
+            Assert.Equal(1000 - GameUtils.getFpLottery(), Pc.ur_fvalue);
+            Assert.Equal(session.Me.FriendPoints, Pc.ur_fvalue);
+            foreach (Pet pet in onApplicationLaunched.petController.ownedPetsArray)
+            {
+                Assert.NotNull(onApplicationLaunched.petController.getPetDataFromNum(pet.number));
+            }
             Agree(session);
         }
     }

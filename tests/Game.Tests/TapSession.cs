@@ -18,6 +18,8 @@ public class TapSession : IDisposable
 
     public readonly GameServer.Server Server;
     private readonly StringWriter output = new StringWriter();
+    // the host's lines come from the request threads too
+    private readonly TextWriter synced;
     private readonly TextWriter console = Console.Out;
     private readonly TextWriter errors = Console.Error;
     private int read;
@@ -42,8 +44,9 @@ public class TapSession : IDisposable
         }
         Server.Start();
         Environment.SetEnvironmentVariable(HttpThread.SERVER_URL_VARIABLE, Server.Url);
-        Console.SetOut(output);
-        Console.SetError(output);
+        synced = TextWriter.Synchronized(output);
+        Console.SetOut(synced);
+        Console.SetError(synced);
         GameBoot.Clear();
         EngineHost.SceneLoadRequested += Launch.Scenes.Create;
         Launch.Scenes.Create("Menu");
@@ -87,7 +90,10 @@ public class TapSession : IDisposable
         Stopwatch clock = Stopwatch.StartNew();
         while (!done())
         {
-            Assert.True(clock.ElapsedMilliseconds < TIMEOUT_MS, "timed out:\n" + string.Join("\n", Lines()));
+            if (clock.ElapsedMilliseconds >= TIMEOUT_MS)
+            {
+                Assert.Fail("timed out:\n" + string.Join("\n", Lines()));
+            }
             Step();
         }
     }
@@ -103,7 +109,11 @@ public class TapSession : IDisposable
     /// </summary>
     private List<string> Lines()
     {
-        string all = output.ToString();
+        string all;
+        lock (synced)
+        {
+            all = output.ToString();
+        }
         List<string> lines = new List<string>(all.Substring(read).Split('\n'));
         read = all.Length;
         return lines;
