@@ -259,4 +259,25 @@ public class ShopTapsTests
             Agree(session);
         }
     }
+
+    [Fact]
+    public void DailyFreeSlotDrawsOnceADay()
+    {
+        using (TapSession session = new TapSession())
+        {
+            int pets = Pets();
+            int stone = Pc.ur_stone;
+            // the login's notices; the daily reward puts the daily slot on the home screen
+            List<string> lines = session.Play("Announcement OnBtnOk", "AimInfoUI OnBtnOk");
+            Assert.Contains(lines, l => l.StartsWith("screens: ") && l.Contains("pblotterytest"));
+            stone = Pc.ur_stone;
+            // its draw (LotterBtnIndex's daily egg): free, on the daily slot machine
+            lines = session.Play("TALVENOPart4Controller ShowMenuToLotterWindow 1");
+            Assert.Contains(lines, l => l.StartsWith("screens: ") && l.Contains("pbSlotMachineDaily"));
+            Assert.Equal(pets + 1, Pets());
+            Assert.Equal(stone, Pc.ur_stone);
+            Assert.True(session.Server.Shop(session.Me).FreeDrawTime > 0);
+            Agree(session);
+        }
+    }
 }
