@@ -223,12 +223,12 @@ public class AccountTaskJobsTests : IDisposable
         Assert.Null(again.data);
         Assert.Equal(player.Coin, Pc.ur_coin);
 
-        // no month card: the offer is shown and nothing is given; no bundle on sale
+        // no month card: the offer is shown and nothing is given; the limitedtime table's bundle on sale
         MonthlyRewardResponse month = Exchange<MonthlyRewardResponse>(EventReceiver.DUNGEONS, RequestType.MONTHLY_REWARD, new CommonParam(Pc.ur_id));
         Assert.Equal("false", month.data[0].rewarded);
         Assert.Equal(player.Stone, Pc.ur_stone);
         LimitedTimeResponse sale = Exchange<LimitedTimeResponse>(EventReceiver.DUNGEONS, RequestType.LIMITED_TIME_EVENT, new CommonParam(Pc.ur_id));
-        Assert.Empty(sale.data);
+        Assert.Single(sale.data);
     }
 
     [Fact]

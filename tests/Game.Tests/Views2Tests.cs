@@ -60,8 +60,9 @@ public class Views2Tests : IClassFixture<PlayerFixture>
     {
         ShopMenuResponse menu = new ShopMenuResponse();
         menu.data = new ShopMenuData();
-        // VIP 2; tier 1: a pet for 30 gems and a book for 40; tier 2 bought already; tier 3 too high
-        menu.data.p = new int[] { 2, 1, 2, 30, 0, 1, 3001, 40, 0, 2, 5, 50, 1, 3, 2, 60, 0 };
+        // VIP 2 (the shop menu's bar and flags); tier 1: a pet for 30 gems and a book for 40;
+        // tier 2 bought already; tier 3 too high
+        menu.data.p = new int[] { 2, 2, 6, 1, 1, 1, 1, 2, 30, 0, 1, 3001, 40, 0, 2, 5, 50, 1, 3, 2, 60, 0 };
         VipShopController shop = VipShopController.getInstance();
         shop.fullfillVipShopItem(menu);
 
