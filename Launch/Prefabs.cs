@@ -259,12 +259,32 @@ namespace Launch
             // the reward window's pet and book cells (a dragon-soul exchange's pet)
             Sprites(Carries<TALVENOMsRewardView>(TALVENO.YENotLanguageObj("TALVENOMsRewardView_Pet")));
             Sprites(Carries<TALVENOMsRewardView>(TALVENO.YENotLanguageObj("TALVENOMsRewardView_book")));
-            // the stage a drawn pet is shown on
-            Sprites(Carries<ShowOne>(PrefabLoader.getCommonPrefab("Pack/RalsalixResources/OneCharacterShow_NewEgg_nl", LoadType.GAMEOBJECT)));
+            // the stages a drawn pet (and a shop's pet) is shown on
+            Stage(Carries<ShowOne>(PrefabLoader.getCommonPrefab("Pack/RalsalixResources/OneCharacterShow_NewEgg_nl", LoadType.GAMEOBJECT)));
+            Stage(Carries<ShowOne>(PrefabLoader.getCommonPrefab("Pack/RalsalixResources/OneCharacterShow_nl", LoadType.GAMEOBJECT)));
             // the slot machine that shows a draw (and the daily slot's): its own camera, the
-            // machine's look per egg, each wheel's delays
+            // machine's look per egg, its wheels and their delays
             SlotMachine(Carries<SlotMachine>(PrefabLoader.getPrefab("Pack/SlotMachine", LoadType.GAMEOBJECT)));
             SlotMachine(Carries<SlotMachine>("DailySlot/pbSlotMachineDaily"));
+        }
+
+        /// <summary>
+        /// A pet's stage: its camera, and its eggs that hatch with an animation.
+        /// </summary>
+        private static void Stage(ShowOne stage)
+        {
+            Sprites(stage);
+            if (stage.C_Camera == null)
+            {
+                stage.C_Camera = Inspector.Child(stage.gameObject, "C_Camera").AddComponent<Camera>();
+            }
+            foreach (GameObject egg in stage.EggObj)
+            {
+                if (egg.GetComponent<OneAminPlay>() == null)
+                {
+                    Inspector.Fill(egg.AddComponent<OneAminPlay>());
+                }
+            }
         }
 
         private static void SlotMachine(SlotMachine machine)
@@ -276,8 +296,11 @@ namespace Launch
                 machine.textures = new Texture2D[4];
                 machine.textures_JP = new Texture2D[4];
                 machine.tex_backgrounds = new Texture2D[0];
-                machine.rotateDelay = new float[machine.go_Wheel.Length];
-                machine.rotateEndDelay = new float[machine.go_Wheel.Length];
+                // three wheels of each size
+                machine.go_Wheel = new[] { machine.go_Wheel[0], machine.go_Wheel[1], machine.go_Wheel[2] };
+                machine.go_SmallWheel = new[] { machine.go_SmallWheel[0], machine.go_SmallWheel[1], machine.go_SmallWheel[2] };
+                machine.rotateDelay = new float[3];
+                machine.rotateEndDelay = new float[3];
                 machine.curve = new AnimationCurve();
                 Drawn(machine.go_Appearence, machine.go_White);
                 machine.go_Appearence.renderer.sharedMaterial = new Material(Shader.Find("Unlit/Texture"));
