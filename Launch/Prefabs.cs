@@ -173,6 +173,7 @@ namespace Launch
             // the pets' and books' icons in the lists
             Sprites(Carries<TALVENOPetView>(TALVENO.YEObject("TALVENOPetView")));
             Sprites(Carries<TALVENOBookView>(TALVENO.YEObject("TALVENOBookView")));
+            // the merchant's row (its fields' labels moved to the places its code reads)
             MysticalMerchant row = Carries<MysticalMerchant>(PrefabLoader.getPrefab("Pack/QG/MysticalMerchant", LoadType.GAMEOBJECT));
             if (row.transform.Find("info") == null)
             {
