@@ -57,7 +57,7 @@ namespace UnityEngine
             Input.pressed = key;
         }
 
-        // Destroys every object and clears time, coroutines, invokes and the PlayerPrefs cache (for tests).
+        // Destroys every object and clears time, coroutines, invokes, the PlayerPrefs cache and the keyboard (for tests).
         public static void Reset()
         {
             Object.RunPendingDestroys(true);
@@ -68,6 +68,7 @@ namespace UnityEngine
             Application.Clear();
             PlayerPrefs.ClearCache();
             Time.Clear();
+            TouchScreenKeyboard.Clear();
         }
 
         internal static void RaiseSceneLoad(string levelName)
