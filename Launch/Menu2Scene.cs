@@ -41,6 +41,10 @@ namespace Launch
             // account: the platform account binding's answers (HandleThirdPartyAccount.instance,
             // Part6Index1)
             Root<HandleThirdPartyAccount>("HandleThirdPartyAccount");
+
+            // the store's purchase logic (BuyStone.Instance): the gem shop's store callbacks hand
+            // their orders to it
+            Root<BuyStone>("BuyStone");
         }
     }
 }

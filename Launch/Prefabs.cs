@@ -306,6 +306,248 @@ namespace Launch
         /// </summary>
         private static void Shops()
         {
+            // Part 3: the shop's menu, the gem offers and their cells (sprites are SmoothMoves sprites)
+            Sprites(Carries<QQShopMenuView>(PrefabLoader.getPrefab("Pack/XQ/XQShopMenu", LoadType.GAMEOBJECT)));
+            Sprites(Carries<QQShopBuyStoneView>(PrefabLoader.getPrefab("Pack/XQ/XQShopBuyView", LoadType.GAMEOBJECT)));
+            Sprites(Carries<QQShopBuyStoneCells>(PrefabLoader.getPrefab("Pack/XQ/QQShopBuyStoneCells", LoadType.GAMEOBJECT)));
+            // the skill-book shop's list
+            Sprites(Carries<TALVENOBuyBookShopView>(TALVENO.YEObject("TALVENOBuyBookShopView")));
+            // the use-stone shop, its dialogs (the dialog with a title, the count dialog)
+            Sprites(Carries<QQShopUseStoneView>(PrefabLoader.getPrefab("Pack/XQ/XQShopUseView", LoadType.GAMEOBJECT)));
+            Buttons(Carries<TALVENOAlertView>(TALVENO.YELocalObject("TALVENOAlertViewWithTitle")));
+            Buttons(Carries<QQShopAlertView>(PrefabLoader.getPrefab("Pack/XQ/QQShopAlertViewTitle", LoadType.GAMEOBJECT)));
+            Buttons(Carries<QQShopAlertView>(PrefabLoader.getPrefab("Pack/XQ/QQShopAlertViewEnergy", LoadType.GAMEOBJECT)));
+            Sprites(Carries<TALVENOPetViewTemp>(TALVENO.YEObject("TALVENOPetViewTemp")));
+            // VIP info, the VIP shop (its list's root and the shop's screen)
+            Sprites(Carries<QQVipInfoView>(PrefabLoader.getPrefab("Pack/XQ/XQVipInfoView", LoadType.GAMEOBJECT)));
+            ScrollRoot("Pack/QG/part2");
+            Sprites(Carries<VIPShop>(PrefabLoader.getPrefab("Pack/QG/VipShopScene", LoadType.GAMEOBJECT)));
+            // the mystical merchant: its list's root, the notice with the refresh button, and a
+            // row: [0] count, price, -, name labels; [1] the buy button with its label; [3] the
+            // place of the pet's or book's icon
+            ScrollRoot("Pack/QG/part3Item");
+            Carries<OnBtnIndex>(PrefabLoader.getPrefab("Pack/QG/mysticalHelp", LoadType.GAMEOBJECT));
+            // the auction: its list's root, its rows, a pet's panel, the bid dialog
+            ScrollRoot("Pack/QG/shoplist");
+            AuctionShop auction = Carries<AuctionShop>(PrefabLoader.getPrefab("Pack/QG/AuctionChild", LoadType.GAMEOBJECT));
+            Sprites(auction);
+            // its type names (pet, book) and time bands (its Start fills them from the strings)
+            auction.TypeName = new string[2];
+            auction.TimeState = new string[3];
+            Sprites(Carries<ShowPetAndBook>(PrefabLoader.getPrefab("Pack/QG/Shop_Pet", LoadType.GAMEOBJECT)));
+            AuctionBuy bid = Carries<AuctionBuy>(PrefabLoader.getPrefab("Pack/QG/buy", LoadType.GAMEOBJECT));
+            Buttons(bid);
+            // the bid typed in the field is the number the dialog reads
+            bid.inputText.Content = bid.Num;
+            // the pets' and books' icons in the lists
+            Sprites(Carries<TALVENOPetView>(TALVENO.YEObject("TALVENOPetView")));
+            Sprites(Carries<TALVENOBookView>(TALVENO.YEObject("TALVENOBookView")));
+            // the merchant's row (its fields' labels moved to the places its code reads)
+            MysticalMerchant row = Carries<MysticalMerchant>(PrefabLoader.getPrefab("Pack/QG/MysticalMerchant", LoadType.GAMEOBJECT));
+            if (row.transform.Find("info") == null)
+            {
+                row.gameObject.AddComponent<OnBtnIndex>();
+                row.Price_font.transform.SetParent(null);
+                row.Btn_font.transform.SetParent(null);
+                row.temp.transform.SetParent(null);
+                GameObject labels = Inspector.Child(row.gameObject, "info");
+                Inspector.Child(labels, "count").AddComponent<MDSQYText>();
+                row.Price_font.transform.SetParent(labels.transform);
+                Inspector.Child(labels, "icon");
+                Inspector.Child(labels, "name").AddComponent<MDSQYText>();
+                TALVENOButton buy = Inspector.Child(row.gameObject, "Button").AddComponent<TALVENOButton>();
+                buy.go_Receive = row.gameObject;
+                buy.str_Send = "OnBtnClickIndex";
+                buy.b_SendValue = true;
+                row.Btn_font.name = "font";
+                row.Btn_font.transform.SetParent(buy.transform);
+                Inspector.Child(row.gameObject, "bg");
+                row.temp.transform.SetParent(row.transform);
+            }
+
+            // Part 4: the lottery's menu, a scroll list as the first child of its root, and its items
+            ScrollRoot("Pack/QG/lotterparent");
+            Sprites(Carries<FriendPoint>(PrefabLoader.getPrefab("Pack/QG/FriendPoint", LoadType.GAMEOBJECT)));
+            Label(PrefabLoader.getPrefab("Pack/QG/FriendPoint12", LoadType.GAMEOBJECT), "CountText12");
+            // the stone egg's menu item is found by its name (ResetPos) and counts down its free draw
+            GameObject stoneEgg = (GameObject)PrefabLoader.getPrefab("Pack/QG/Stone", LoadType.GAMEOBJECT);
+            stoneEgg.name = "pbStone";
+            Sprites(Carries<LotterTime>(stoneEgg));
+            // an egg's entry with its draw button (its pictures are FBX sprites)
+            LotterBtnIndex entry = Carries<LotterBtnIndex>(PrefabLoader.getPrefab("Pack/QG/lotterMessage", LoadType.GAMEOBJECT));
+            Sprites(entry);
+            foreach (GameObject go in new[] { entry.ItemObj, entry.background, entry.StartBtn })
+            {
+                if (go.GetComponent<SQYFBXSprite>() == null)
+                {
+                    go.AddComponent<SQYFBXSprite>();
+                }
+            }
+            // the Taobao code's panel (Part6Index9, the options' row 8 when the login's tbflag is
+            // set): [0] with its send button second, [1] the code typed
+            GameObject code = (GameObject)PrefabLoader.getPrefab("Pack/QG/reward", LoadType.GAMEOBJECT);
+            if (code.transform.childCount == 0)
+            {
+                GameObject buttons = Inspector.Child(code, "buttons");
+                Inspector.Child(buttons, "bg");
+                Inspector.Fill(Inspector.Child(buttons, "btn_Send").AddComponent<MDSQYButton>());
+                Inspector.Child(code, "lab_Code").AddComponent<MDSQYText>();
+            }
+            // back on Part 1 (from a shop, or after the limited-time bundle): the team on show has
+            // its camera, and its player names are text meshes
+            ShowFamily family = Carries<ShowFamilyController>(PrefabLoader.getCommonPrefab("Pack/RalsalixResources/Family02", LoadType.GAMEOBJECT)).showFamily;
+            if (family.MyCamear == null)
+            {
+                family.MyCamear = Inspector.Child(family.gameObject, "MyCamear").AddComponent<Camera>();
+                family.gameObject.AddComponent<Camera>();
+            }
+            foreach (GameObject id in family.USERIDOBJ)
+            {
+                Text(id);
+            }
+            // stamina: the bar's "+" dialog, one cell per potion (three kinds), and recovered with gems
+            TALVENOUsePowerBottleView bottles = Carries<TALVENOUsePowerBottleView>(PrefabLoader.getPrefab("Pack/TALVENOResources/TALVENOUsePowerPowerView", LoadType.GAMEOBJECT));
+            Buttons(bottles);
+            System.Collections.Generic.List<TALVENOUsePowerCell> cells = (System.Collections.Generic.List<TALVENOUsePowerCell>)typeof(TALVENOUsePowerBottleView)
+                .GetField("list_UseCells", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).GetValue(bottles);
+            while (cells.Count > 3)
+            {
+                cells[3].gameObject.SetActive(false);
+                cells.RemoveAt(3);
+            }
+            Buttons(Carries<TALVENORecoverPowerView>(PrefabLoader.getPrefab("Pack/TALVENOResources/TALVENORecoverPowerView", LoadType.GAMEOBJECT)));
+            // the arena's honour shop (the arena's prefabs load by name, as Pvp.cs gives them)
+            foreach (System.Type arena in new[] { typeof(PVPSystem), typeof(PVPPrimary), typeof(PVPShop), typeof(PVPShopItem), typeof(PVPShopBuyOne), typeof(PVPShopBuyArray) })
+            {
+                GameObject prefab = GalbelixLoadPrefab.GetPrefab(arena.Name);
+                if (prefab.GetComponent(arena) == null)
+                {
+                    Inspector.Fill(prefab.AddComponent(arena));
+                }
+                Sprites(prefab.transform);
+            }
+            // the reward window's pet and book cells (a dragon-soul exchange's pet)
+            Sprites(Carries<TALVENOMsRewardView>(TALVENO.YENotLanguageObj("TALVENOMsRewardView_Pet")));
+            Sprites(Carries<TALVENOMsRewardView>(TALVENO.YENotLanguageObj("TALVENOMsRewardView_book")));
+            // the stages a drawn pet (and a shop's pet) is shown on
+            Stage(Carries<ShowOne>(PrefabLoader.getCommonPrefab("Pack/RalsalixResources/OneCharacterShow_NewEgg_nl", LoadType.GAMEOBJECT)));
+            Stage(Carries<ShowOne>(PrefabLoader.getCommonPrefab("Pack/RalsalixResources/OneCharacterShow_nl", LoadType.GAMEOBJECT)));
+            // the slot machine that shows a draw (and the daily slot's): its own camera, the
+            // machine's look per egg, its wheels and their delays
+            SlotMachine(Carries<SlotMachine>(PrefabLoader.getPrefab("Pack/SlotMachine", LoadType.GAMEOBJECT)));
+            SlotMachine(Carries<SlotMachine>("DailySlot/pbSlotMachineDaily"));
+        }
+
+        /// <summary>
+        /// A pet's stage: its camera, and its eggs that hatch with an animation.
+        /// </summary>
+        private static void Stage(ShowOne stage)
+        {
+            Sprites(stage);
+            if (stage.C_Camera == null)
+            {
+                stage.C_Camera = Inspector.Child(stage.gameObject, "C_Camera").AddComponent<Camera>();
+            }
+            foreach (GameObject egg in stage.EggObj)
+            {
+                if (egg.GetComponent<OneAminPlay>() == null)
+                {
+                    Inspector.Fill(egg.AddComponent<OneAminPlay>());
+                }
+            }
+        }
+
+        private static void SlotMachine(SlotMachine machine)
+        {
+            Sprites(machine);
+            if (machine.camera == null)
+            {
+                machine.camera = Inspector.Child(machine.gameObject, "camera").AddComponent<Camera>();
+                machine.textures = new Texture2D[4];
+                machine.textures_JP = new Texture2D[4];
+                machine.tex_backgrounds = new Texture2D[0];
+                // three wheels of each size
+                machine.go_Wheel = new[] { machine.go_Wheel[0], machine.go_Wheel[1], machine.go_Wheel[2] };
+                machine.go_SmallWheel = new[] { machine.go_SmallWheel[0], machine.go_SmallWheel[1], machine.go_SmallWheel[2] };
+                machine.rotateDelay = new float[3];
+                machine.rotateEndDelay = new float[3];
+                machine.curve = new AnimationCurve();
+                Drawn(machine.go_Appearence, machine.go_White);
+                machine.go_Appearence.renderer.sharedMaterial = new Material(Shader.Find("Unlit/Texture"));
+                machine.go_White.renderer.sharedMaterial = new Material(Shader.Find("Unlit/Texture"));
+            }
+        }
+
+        /// <summary>
+        /// A dialog's buttons send their taps to the dialog (btn_ok OnBtnOk, the others OnBtnCancel).
+        /// </summary>
+        private static void Buttons(Component alert)
+        {
+            Sprites(alert);
+            foreach (MDSQYButton button in alert.GetComponentsInChildren<MDSQYButton>())
+            {
+                if (button.go_Receive == null)
+                {
+                    button.go_Receive = alert.gameObject;
+                    button.str_Send = button.name == "btn_ok" ? "OnBtnOk" : "OnBtnCancel";
+                    Inspector.Fill(button);
+                }
+            }
+        }
+
+        /// <summary>
+        /// A list screen's root: its first child carries the scroll list.
+        /// </summary>
+        private static TALVENOScrollView ScrollRoot(string path)
+        {
+            GameObject root = (GameObject)PrefabLoader.getPrefab(path, LoadType.GAMEOBJECT);
+            if (root.transform.childCount == 0)
+            {
+                Inspector.Fill(Inspector.Child(root, "ScrollView").AddComponent<TALVENOScrollView>());
+            }
+            TALVENOScrollView list = root.transform.GetChild(0).GetComponent<TALVENOScrollView>();
+            Sprites(list);
+            return list;
+        }
+
+        /// <summary>
+        /// A child label of that name on the prefab.
+        /// </summary>
+        private static MDSQYText Label(Object prefab, string name)
+        {
+            GameObject go = (GameObject)prefab;
+            Transform child = go.transform.Find(name);
+            if (child == null)
+            {
+                child = Inspector.Child(go, name).transform;
+            }
+            return child.GetComponent<MDSQYText>() != null ? child.GetComponent<MDSQYText>() : child.gameObject.AddComponent<MDSQYText>();
+        }
+
+        /// <summary>
+        /// Each TALVENOSprite in the prefab draws through the SmoothMoves sprite beside it; each
+        /// scroll list's bar is drawn.
+        /// </summary>
+        private static void Sprites(Component prefab)
+        {
+            foreach (TALVENOSprite sprite in prefab.gameObject.GetComponentsInChildren<TALVENOSprite>(true))
+            {
+                if (sprite.GetComponent<SmoothMoves.Sprite>() == null)
+                {
+                    sprite.gameObject.AddComponent<SmoothMoves.Sprite>();
+                }
+            }
+            foreach (Component part in prefab.gameObject.GetComponentsInChildren<Component>(true))
+            {
+                if (part is BanProcessBar || part is EzSpriteText || part is SXImage || part is SXSprite)
+                {
+                    Drawn(part.gameObject);
+                    if (part.renderer.sharedMaterial == null)
+                    {
+                        part.renderer.sharedMaterial = new Material(Shader.Find("Unlit/Transparent"));
+                    }
+                }
+            }
         }
 
         /// <summary>

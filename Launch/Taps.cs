@@ -10,7 +10,8 @@ namespace Launch
     /// The input device's stand-in (--taps FILE): the player's taps, one a line, played in order.
     /// "TARGET METHOD [ARG]" sends METHOD to the first active object that carries the game component
     /// TARGET, as that screen's button sends it (SendMessage); ARG is an int when it parses as one,
-    /// else the child object of that name when the target has one, else text. "type TEXT" types TEXT
+    /// else the child object of that name when the target has one, else text. "cell TARGET N" taps
+    /// cell N of the scroll list whose taps go to TARGET. "type TEXT" types TEXT
     /// on the keyboard on show (a text field on show is tapped to open it); "key NAME" presses a key
     /// for one frame (Escape is the phone's back key); "row TARGET [LIST] N" taps row N of the list
     /// on show under TARGET (its child object LIST, else the one under it nearest the screen's

@@ -28,6 +28,7 @@ namespace GameServer
             int startHelp = 0;
             int applies = 0;
             string cdn = null;
+            int taobao = 0;
             for (int i = 0; i + 1 < args.Length; i += 2)
             {
                 if (args[i] == "--port")
@@ -66,9 +67,13 @@ namespace GameServer
                 {
                     cdn = args[i + 1];
                 }
+                else if (args[i] == "--taobao")
+                {
+                    taobao = int.Parse(args[i + 1]);
+                }
                 else
                 {
-                    Console.Error.WriteLine("usage: GameServer [--port N] [--data DIR] [--players N] [--min-version N] [--start-level N] [--start-teams N] [--start-help 0|1] [--applies N] [--cdn URL]");
+                    Console.Error.WriteLine("usage: GameServer [--port N] [--data DIR] [--players N] [--min-version N] [--start-level N] [--start-teams N] [--start-help 0|1] [--applies N] [--cdn URL] [--taobao 0|1]");
                     return 2;
                 }
             }
@@ -86,6 +91,7 @@ namespace GameServer
             }
             server.StartLevel = startLevel;
             server.StartHelp = startHelp;
+            server.TaobaoFlag = taobao;
             server.StartTeams = Math.Max(startTeams, server.StartTeams);
             server.Applies = applies;
             server.Start();

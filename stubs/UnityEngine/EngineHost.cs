@@ -63,7 +63,7 @@ namespace UnityEngine
             Input.mouse = screenPoint;
         }
 
-        // Destroys every object and clears time, coroutines, invokes and the PlayerPrefs cache (for tests).
+        // Destroys every object and clears time, coroutines, invokes, the PlayerPrefs cache and the keyboard (for tests).
         public static void Reset()
         {
             Object.RunPendingDestroys(true);
@@ -75,6 +75,7 @@ namespace UnityEngine
             PlayerPrefs.ClearCache();
             Time.Clear();
             Input.mouse = Vector3.zero;
+            TouchScreenKeyboard.Clear();
         }
 
         internal static void RaiseSceneLoad(string levelName)
