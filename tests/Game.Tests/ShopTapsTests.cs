@@ -182,8 +182,8 @@ public class ShopTapsTests
             List<string> lines = session.Play("Announcement OnBtnOk", "AimInfoUI OnBtnOk", "TALVENODailyRewardView OnBtnOk");
             Assert.Contains(lines, l => l.StartsWith("screens: ") && l.Contains("TALVENOLimitedTimeEventView"));
             Bundle bundle = onApplicationLaunched.shopController.mLimitedTimeBundle;
-            Assert.Equal("7.99", bundle.new_price);
-            Assert.Equal("9.99", bundle.old_price);
+            Assert.Equal("0.99", bundle.new_price);
+            Assert.Equal("4.99", bundle.old_price);
             int stone = Pc.ur_stone;
             lines = session.Play("TALVENOLimitedTimeEventView OnBtnOk");
             Assert.Contains(lines, l => l.StartsWith("screens: ") && l.Contains("LimitedTimeConfirmDialog"));
