@@ -38,6 +38,14 @@ namespace Launch
             part4.AnimationObj = new GameObject[5];
             Child<TALVENOPart5Controller>(ui, "Part_5").uiCtrl = ui;
             Child<TALVENOPart6Controller>(ui, "Part_6").uiCtrl = ui;
+            // the Parts' lists have drawn scroll bars (TALVENOScrollView.CalculateMaxOffset)
+            foreach (TALVENOScrollView list in ui.gameObject.GetComponentsInChildren<TALVENOScrollView>(true))
+            {
+                if (list.processBar != null && list.processBar.GetComponent<MeshRenderer>() == null)
+                {
+                    list.processBar.gameObject.AddComponent<MeshRenderer>();
+                }
+            }
         }
     }
 }

@@ -144,6 +144,10 @@ namespace Launch
         /// </summary>
         private static void Social()
         {
+            // the main menu's first screens (home, buy gems) are made again on the way back from
+            // a fight: their lists' scroll bars are drawn
+            ScrollBars((GameObject)TALVENO.YEObject("TALVENOMainView"));
+            ScrollBars((GameObject)PrefabLoader.getPrefab("Pack/XQ/XQShopBuyView", LoadType.GAMEOBJECT));
             // Part 5 (TALVENOPart5Controller.responesEnd): the friend screen, its mail list and the
             // mail bar over it (on the tool bar Go_Delete)
             GameObject friends = (GameObject)PrefabLoader.getPrefab("Pack/quavedex/FriendView/Panel_Friends", LoadType.GAMEOBJECT);
@@ -164,8 +168,14 @@ namespace Launch
             DrawnParts(Carries<FriendItemCtrl>(PrefabLoader.getPrefab("Pack/quavedex/FriendView/FriendItem", LoadType.GAMEOBJECT)).gameObject);
             Carries<AddFriendItemCtrl>(PrefabLoader.getPrefab("Pack/quavedex/FriendView/AddFriendItem", LoadType.GAMEOBJECT));
             Carries<MailItemCtrl>(PrefabLoader.getCommonPrefab("Pack/robin/MailItem", LoadType.GAMEOBJECT));
-            // the arena (Part 1's PVP button): the pets of the teams it shows are drawn
+            // the arena (Part 1's PVP button): the pets of the teams it shows are drawn; its lists
+            // (friends to challenge, ranking, reports) and their rows
             DrawnParts((GameObject)TALVENO.YEObject("TALVENOPetView"));
+            foreach (string list in new[] { "PVPContest", "PVPRank", "PVPInformation", "PVPRankDetail", "PVPDescribe" })
+            {
+                ScrollBars(GalbelixLoadPrefab.GetPrefab(list));
+            }
+            Carries<RankItemBase>(GalbelixLoadPrefab.GetPrefab("PVPContestItem"));
         }
 
         /// <summary>

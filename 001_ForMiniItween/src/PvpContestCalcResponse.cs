@@ -1,16 +1,10 @@
 /// <summary>
-/// PVP_CONTEST_CALC: a friend match result was booked.
+/// PVP_CONTEST_CALC: a friend match result was booked; the menu shows it as a ranked result
+/// (TALVENOPart1Controller.ShowPVPCalc).
 /// </summary>
-public class PvpContestCalcResponse : Response
+public class PvpContestCalcResponse : PvpCalcInfoResponse
 {
-    public PVPNetData data;
-
     public PvpContestCalcResponse()
     {
-    }
-
-    public override void handleResponse()
-    {
-        PVPDataManager.Instance.Receive(this, data);
     }
 }

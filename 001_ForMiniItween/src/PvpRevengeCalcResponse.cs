@@ -1,16 +1,10 @@
 /// <summary>
-/// PVP_REVENGE_CALC: a revenge match result was booked.
+/// PVP_REVENGE_CALC: a revenge match result was booked; the menu shows it as a ranked result
+/// (TALVENOPart1Controller.ShowPVPCalc).
 /// </summary>
-public class PvpRevengeCalcResponse : Response
+public class PvpRevengeCalcResponse : PvpCalcInfoResponse
 {
-    public PVPNetData data;
-
     public PvpRevengeCalcResponse()
     {
-    }
-
-    public override void handleResponse()
-    {
-        PVPDataManager.Instance.Receive(this, data);
     }
 }

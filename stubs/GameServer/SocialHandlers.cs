@@ -314,6 +314,15 @@ namespace GameServer
             return Math.Max(PVP_MIN_SCORE, Math.Min(PVP_MAX_SCORE, score));
         }
 
+        /// <summary>
+        /// A player's arena record, if the player has been in the arena.
+        /// </summary>
+        public PvpRecord PvpOf(int id)
+        {
+            PvpRecord record;
+            return pvp.TryGetValue(id, out record) ? record : null;
+        }
+
         private PvpRecord Pvp(Player player, long now)
         {
             PvpRecord record;

@@ -86,4 +86,84 @@ public class SocialTapsTests
     {
         return UnityEngine.Object.FindObjectsOfType(typeof(TALVENOFriendMenuViewCell)).Cast<TALVENOFriendMenuViewCell>().Single(c => c.menuIndex == 2);
     }
+
+    /// <summary>
+    /// Level 20 with the extended team opens the arena.
+    /// </summary>
+    private static TapSession Arena()
+    {
+        return new TapSession(server =>
+        {
+            server.StartLevel = 20;
+            server.StartTeams = 5;
+        });
+    }
+
+    /// <summary>
+    /// The arena entered and its guided first fight fought.
+    /// </summary>
+    private static void TheGuidedFight(TapSession s)
+    {
+        s.Play("TALVENOPart1Controller OnBtnMainView 2", "PVPPrimary OnClicked 1", "PVPReady OnClicked 12", "fight", "PVPCalcView OnBtnClick 3");
+        Assert.Equal(1, s.Server.PvpOf(s.Me.Id).Fights);
+    }
+
+    private static GameServer.Player Other(TapSession s, string name)
+    {
+        return s.Server.State.Players.Values.First(p => p.Name == name);
+    }
+
+    [Fact]
+    public void FriendContestAndRevengeAreFoughtInGameAndScored()
+    {
+        using (TapSession s = Arena())
+        {
+            // two friends (as the friend screen's acceptance makes them)
+            foreach (string name in new[] { "Player 1", "Player 2" })
+            {
+                Other(s, name).Friends.Add(s.Me.Id);
+                s.Me.Friends.Add(Other(s, name).Id);
+            }
+            TheGuidedFight(s);
+
+            // a contest with one of the two friends listed, fought to its end in "Game"
+            int coin = s.Me.Coin;
+            int points = s.Me.FriendPoints;
+            s.Play("PVPPrimary OnClicked 5");
+            Assert.Equal(2, PVPDataManager.Instance.contestInfo.friend.Count);
+            List<string> lines = s.Play("row PVPContest list 0", "TeamDetailInfo Clicked 1", "PVPReady OnClicked 12", "fight");
+            Assert.Contains("scene Game", lines);
+            Assert.NotNull(UnityEngine.Object.FindObjectOfType(typeof(PVPCalcView)));
+            PVPCalcData calc = PVPDataManager.Instance.calcInfo;
+            Assert.Equal(EPVPBattleType.Friend, calc.type);
+            Assert.Equal(coin - GameServer.Server.CONTEST_COIN, s.Me.Coin);
+            Assert.Equal(s.Me.Coin, onApplicationLaunched.playerController.ur_coin);
+            Assert.Equal(points + (calc.win ? GameServer.Server.CONTEST_WIN_POINTS : 0), s.Me.FriendPoints);
+            s.Play("PVPCalcView OnBtnClick 3");
+
+            // the third player attacks and wins (the two friends are far above in score, so the
+            // player is the one found); the report's revenge fought to its end
+            foreach (string name in new[] { "Player 1", "Player 2" })
+            {
+                s.Server.Handle("{\"type\":" + GameServer.Server.PVP_BASE_INFO + ",\"param\":{\"ur_id\":" + Other(s, name).Id + ",\"values\":[1,100,1]}}");
+                s.Server.PvpOf(Other(s, name).Id).Score = 1000;
+            }
+            int attacker = Other(s, "Player 3").Id;
+            System.Text.Json.Nodes.JsonNode found = System.Text.Json.Nodes.JsonNode.Parse(s.Server.Handle("{\"type\":" + GameServer.Server.PVP_SEARCH_INFO
+                + ",\"param\":{\"ur_id\":" + attacker + ",\"values\":[1]}}"))["data"]["search"];
+            Assert.Equal(s.Me.Id, (int)found["otherID"]);
+            int attack = (int)found["GUID"];
+            s.Server.Handle("{\"type\":" + GameServer.Server.PVP_CALC_INFO + ",\"param\":{\"ur_id\":" + attacker + ",\"values\":[" + s.Me.Id + "," + attack + ",1]}}");
+            lines = s.Play("PVPPrimary OnClicked 4", "PVPInfoItem ClickRevenge", "PVPReady OnClicked 12", "fight");
+            Assert.Contains("scene Game", lines);
+            calc = PVPDataManager.Instance.calcInfo;
+            Assert.Equal(EPVPBattleType.Revenge, calc.type);
+            GameServer.PvpReportDto report = s.Server.PvpOf(s.Me.Id).Reports.Single(r => r.GUID == attack);
+            PVPInformationItemData shown = PVPSaveInformation.Instance.information.Single(i => i.GUID == attack);
+            Assert.Equal((int)shown.state, report.state);
+            Assert.Equal(calc.win, shown.state == EPVPInfoItemState.RevengeWin);
+            Assert.Equal(s.Server.PvpOf(s.Me.Id).Score, PVPDataManager.Instance.baseInfo.score);
+            s.Play("PVPCalcView OnBtnClick 3");
+        }
+    }
 }
