@@ -108,6 +108,26 @@ public class SocialTapsTests
         Assert.Equal(1, s.Server.PvpOf(s.Me.Id).Fights);
     }
 
+    /// <summary>
+    /// Another player searches the arena and wins against the player found, the player on this
+    /// device (the others are placed far above in score); the fight's id.
+    /// </summary>
+    private static int Attack(TapSession s, string name)
+    {
+        GameServer.Player attacker = Other(s, name);
+        foreach (GameServer.Player other in s.Server.State.Players.Values.Where(p => p.Id != s.Me.Id))
+        {
+            s.Server.Handle("{\"type\":" + GameServer.Server.PVP_BASE_INFO + ",\"param\":{\"ur_id\":" + other.Id + ",\"values\":[1,100,1]}}");
+            s.Server.PvpOf(other.Id).Score = other == attacker ? s.Server.PvpOf(s.Me.Id).Score : 100000;
+        }
+        System.Text.Json.Nodes.JsonNode found = System.Text.Json.Nodes.JsonNode.Parse(s.Server.Handle("{\"type\":" + GameServer.Server.PVP_SEARCH_INFO
+            + ",\"param\":{\"ur_id\":" + attacker.Id + ",\"values\":[1]}}"))["data"]["search"];
+        Assert.Equal(s.Me.Id, (int)found["otherID"]);
+        s.Server.Handle("{\"type\":" + GameServer.Server.PVP_CALC_INFO + ",\"param\":{\"ur_id\":" + attacker.Id + ",\"values\":["
+            + s.Me.Id + "," + (int)found["GUID"] + ",1]}}");
+        return (int)found["GUID"];
+    }
+
     private static GameServer.Player Other(TapSession s, string name)
     {
         return s.Server.State.Players.Values.First(p => p.Name == name);
@@ -141,19 +161,8 @@ public class SocialTapsTests
             Assert.Equal(points + (calc.win ? GameServer.Server.CONTEST_WIN_POINTS : 0), s.Me.FriendPoints);
             s.Play("PVPCalcView OnBtnClick 3");
 
-            // the third player attacks and wins (the two friends are far above in score, so the
-            // player is the one found); the report's revenge fought to its end
-            foreach (string name in new[] { "Player 1", "Player 2" })
-            {
-                s.Server.Handle("{\"type\":" + GameServer.Server.PVP_BASE_INFO + ",\"param\":{\"ur_id\":" + Other(s, name).Id + ",\"values\":[1,100,1]}}");
-                s.Server.PvpOf(Other(s, name).Id).Score = 1000;
-            }
-            int attacker = Other(s, "Player 3").Id;
-            System.Text.Json.Nodes.JsonNode found = System.Text.Json.Nodes.JsonNode.Parse(s.Server.Handle("{\"type\":" + GameServer.Server.PVP_SEARCH_INFO
-                + ",\"param\":{\"ur_id\":" + attacker + ",\"values\":[1]}}"))["data"]["search"];
-            Assert.Equal(s.Me.Id, (int)found["otherID"]);
-            int attack = (int)found["GUID"];
-            s.Server.Handle("{\"type\":" + GameServer.Server.PVP_CALC_INFO + ",\"param\":{\"ur_id\":" + attacker + ",\"values\":[" + s.Me.Id + "," + attack + ",1]}}");
+            // the third player attacks and wins; the report's revenge fought to its end
+            int attack = Attack(s, "Player 3");
             lines = s.Play("PVPPrimary OnClicked 4", "PVPInfoItem ClickRevenge", "PVPReady OnClicked 12", "fight");
             Assert.Contains("scene Game", lines);
             calc = PVPDataManager.Instance.calcInfo;
@@ -165,5 +174,54 @@ public class SocialTapsTests
             Assert.Equal(s.Server.PvpOf(s.Me.Id).Score, PVPDataManager.Instance.baseInfo.score);
             s.Play("PVPCalcView OnBtnClick 3");
         }
+    }
+
+    [Fact]
+    public void ArenaFightRankHistoryAndHonour()
+    {
+        using (TapSession s = Arena())
+        {
+            // a fight the server scores after the guided one
+            TheGuidedFight(s);
+            List<string> lines = s.Play("PVPPrimary OnClicked 1", "PVPReady OnClicked 12", "fight");
+            Assert.Contains("scene Game", lines);
+            GameServer.PvpRecord record = s.Server.PvpOf(s.Me.Id);
+            Assert.Equal(2, record.Fights);
+            PVPBaseInfo standing = PVPDataManager.Instance.baseInfo;
+            Assert.Equal(record.Score, standing.score);
+            Assert.Equal(record.Wins, standing.winCount);
+            Assert.Equal(record.Honor, standing.honor);
+
+            // two players attack and win
+            Attack(s, "Player 2");
+            Attack(s, "Player 3");
+
+            // the ranking: the player's own place above, the best in rows
+            s.Play("PVPCalcView OnBtnClick 3", "PVPPrimary OnClicked 2");
+            PVPRankInfo ranking = PVPDataManager.Instance.rankInfo;
+            Assert.Equal(s.Me.Id, ranking.list[0].player.playerID);
+            PVPRankItem[] rows = Shown<PVPRankItem>();
+            Assert.True(rows.Length >= 2);
+            Assert.Equal(ranking.list.Count - 1, rows.Length);
+            Assert.Contains(rows, r => r.nameLabel.text == "Player 2");
+
+            // the history: the defences lost
+            s.Play("SQYUIController OnBtnBack", "PVPPrimary OnClicked 4");
+            Assert.Equal(record.Reports.Count, PVPSaveInformation.Instance.information.Count);
+            Assert.Equal(record.Reports.Count, Shown<PVPInfoItem>().Length);
+            Assert.Equal(2, record.Reports.Count(r => r.state == (int)EPVPInfoItemState.DefendLose));
+
+            // the honour levels, one row each
+            s.Play("SQYUIController OnBtnBack", "PVPPrimary OnClicked 6");
+            Assert.Equal(PVPDataManager.levelInfo.Count, Shown<PVPLevelItem>().Length);
+        }
+    }
+
+    /// <summary>
+    /// The rows of a kind on show (a list parks the rows it does not show out of sight).
+    /// </summary>
+    private static T[] Shown<T>() where T : UnityEngine.Component
+    {
+        return UnityEngine.Object.FindObjectsOfType(typeof(T)).Cast<T>().Where(r => r.gameObject.activeInHierarchy && r.transform.position.x < 50).ToArray();
     }
 }
