@@ -168,6 +168,28 @@ namespace Launch
             DrawnParts(Carries<FriendItemCtrl>(PrefabLoader.getPrefab("Pack/quavedex/FriendView/FriendItem", LoadType.GAMEOBJECT)).gameObject);
             Carries<AddFriendItemCtrl>(PrefabLoader.getPrefab("Pack/quavedex/FriendView/AddFriendItem", LoadType.GAMEOBJECT));
             Carries<MailItemCtrl>(PrefabLoader.getCommonPrefab("Pack/robin/MailItem", LoadType.GAMEOBJECT));
+            // Part 6's menus (a list, then a row: its title and its icon) and its "summon comrade"
+            // panel (Part6Index6.SendToUs): a title, a text, two buttons (send: onBtnClick 1,
+            // back: 2) and the code typed; made here unless Part 6's prefabs are made already
+            Part6Menu((GameObject)PrefabLoader.getPrefab("Pack/QG/part", LoadType.GAMEOBJECT),
+                (GameObject)PrefabLoader.getPrefab("Pack/QG/Item", LoadType.GAMEOBJECT));
+            GameObject comrade = (GameObject)PrefabLoader.getPrefab("Pack/QG/mail", LoadType.GAMEOBJECT);
+            if (comrade.transform.childCount == 0)
+            {
+                Carries<MDSQYText>(Inspector.Child(comrade, "Font"));
+                Carries<MDSQYText>(Inspector.Child(comrade, "content"));
+                Inspector.Child(comrade, "back");
+                for (int i = 1; i <= 2; i++)
+                {
+                    GameObject button = Inspector.Child(comrade, "btn" + i);
+                    Carries<MDSQYText>(Inspector.Child(button, "Font"));
+                    MDSQYButton tap = Carries<MDSQYButton>(Inspector.Child(button, "button"));
+                    tap.str_Send = "onBtnClick";
+                    tap.value = i;
+                    tap.b_SendValue = true;
+                }
+                Carries<MDSQYText>(Inspector.Child(comrade, "code"));
+            }
             // the arena (Part 1's PVP button): the pets of the teams it shows are drawn; its lists
             // (friends to challenge, ranking, reports) and their rows
             DrawnParts((GameObject)TALVENO.YEObject("TALVENOPetView"));
@@ -189,6 +211,26 @@ namespace Launch
                 {
                     part.gameObject.AddComponent<MeshRenderer>().sharedMaterial = new Material(Shader.Find("Unlit/Transparent"));
                 }
+            }
+        }
+
+        /// <summary>
+        /// A Part 6 menu: the list (its first child), which does not scroll; a row: the title (first child) and the icon
+        /// (the first child of the second).
+        /// </summary>
+        private static void Part6Menu(GameObject part, GameObject item)
+        {
+            if (part.transform.childCount == 0)
+            {
+                // it holds its rows itself (no delegate): it does not scroll
+                TALVENOScrollView list = Carries<TALVENOScrollView>(Inspector.Child(part, "list"));
+                list.b_MoveEnable = false;
+                ScrollBars(list.gameObject);
+            }
+            if (item.transform.childCount == 0)
+            {
+                Carries<MDSQYText>(Inspector.Child(item, "Font"));
+                Carries<SQYFBXSprite>(Inspector.Child(Inspector.Child(item, "Icon"), "Mesh"));
             }
         }
 

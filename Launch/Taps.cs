@@ -207,9 +207,16 @@ namespace Launch
         {
             System.Type type = typeof(InstanceOnce).Assembly.GetType(target);
             Component c = type != null ? UnityEngine.Object.FindObjectOfType(type) as Component : null;
-            Transform child = c == null ? null : c.transform.Find(list) != null ? c.transform.Find(list) : Find(c.transform, list);
-            TALVENOScrollView view = child != null ? child.GetComponent<TALVENOScrollView>() : null;
-            if (view == null || !view.gameObject.activeInHierarchy || n >= (view.csDelegate != null ? view.csDelegate.NumberOfScrollCells() : view.GetScrollListCount()))
+            // of the lists of that name, TARGET's own, else the one on screen
+            TALVENOScrollView view = null;
+            foreach (TALVENOScrollView shown in c != null ? c.gameObject.GetComponentsInChildren<TALVENOScrollView>() : new TALVENOScrollView[0])
+            {
+                if (shown.name == list && (view == null || Rank(shown, c) > Rank(view, c)))
+                {
+                    view = shown;
+                }
+            }
+            if (view == null || n >= (view.csDelegate != null ? view.csDelegate.NumberOfScrollCells() : view.GetScrollListCount()))
             {
                 return false;
             }
@@ -226,6 +233,13 @@ namespace Launch
                 view.OnRedMouseUp(screen);
             });
             return true;
+        }
+
+        private static int Rank(TALVENOScrollView view, Component target)
+        {
+            Vector3 p = Camera.mainCamera.WorldToScreenPoint(view.transform.position);
+            bool onScreen = p.x >= 0 && p.x < Screen.width && p.y >= 0 && p.y <= Screen.height;
+            return (view.transform.parent == target.transform ? 2 : 0) + (onScreen ? 1 : 0);
         }
 
         private static Transform Find(Transform parent, string name)
