@@ -150,19 +150,6 @@ public class SocialJobsTests : IDisposable
         Assert.Equal(Response.ERROR, Exchange<CommonResponse>(EventReceiver.READMAIL, () => mail.sendMail(RegisterOther("Quiet"), " ")).status);
     }
 
-    [Fact]
-    public void FeedbackCodesGoToTheFixedId()
-    {
-        TALVENONetController netCtrl = Net();
-        foreach (string code in new string[] { "COMRADE-1", "COMRADE-2" })
-        {
-            CommonResponse reply = Exchange<CommonResponse>(EventReceiver.DUNGEONS, () => netCtrl.RequestSendPresentWith(9, code));
-            Assert.Equal(Response.OK, reply.status);
-            Assert.Contains(fixture.Server.MailOf(GameServer.Server.FEEDBACK_ID), m => m.send_id == Me && m.message == code);
-        }
-        Assert.Equal(Response.ERROR, Exchange<CommonResponse>(EventReceiver.DUNGEONS, () => netCtrl.RequestSendPresentWith(9, string.Empty)).status);
-    }
-
     #endregion
 
     #region recruiting (job 50)

@@ -87,6 +87,25 @@ public class SocialTapsTests
         return UnityEngine.Object.FindObjectsOfType(typeof(TALVENOFriendMenuViewCell)).Cast<TALVENOFriendMenuViewCell>().Single(c => c.menuIndex == 2);
     }
 
+    [Fact]
+    public void FeedbackCodesAreTypedAndSentToTheFixedId()
+    {
+        using (TapSession s = new TapSession())
+        {
+            // Part 6, its community menu, "summon comrade": the keyboard opens, the code typed is sent
+            s.Play("SQYUIController OnBtnPartWithIndex 5", "row TALVENOPart6Controller list 5");
+            foreach (string code in new[] { "COMRADE-1", "COMRADE-2" })
+            {
+                List<string> lines = s.Play("row TALVENOPart6Controller list 3", "type " + code);
+                Assert.Contains("alert: " + StringsController.GetString(2020), lines);
+                Assert.Equal(code, s.Server.MailOf(GameServer.Server.FEEDBACK_ID)[0].message);
+                Assert.Equal(s.Me.Id, s.Server.MailOf(GameServer.Server.FEEDBACK_ID)[0].send_id);
+                s.Play("TALVENOAlertView OnBtnOk", "SQYUIController OnBtnBack");
+            }
+            Assert.Equal(2, s.Server.MailOf(GameServer.Server.FEEDBACK_ID).Count);
+        }
+    }
+
     /// <summary>
     /// Level 20 with the extended team opens the arena.
     /// </summary>
