@@ -190,6 +190,9 @@ namespace Launch
                 }
                 Carries<MDSQYText>(Inspector.Child(comrade, "code"));
             }
+            // the ranking (Part 1's ranking button): its list and rows
+            ScrollBars(GalbelixLoadPrefab.GetPrefab("RankManager"));
+            Carries<RankItemBase>(GalbelixLoadPrefab.GetPrefab("RankItem"));
             // the arena (Part 1's PVP button): the pets of the teams it shows are drawn; its lists
             // (friends to challenge, ranking, reports) and their rows
             DrawnParts((GameObject)TALVENO.YEObject("TALVENOPetView"));

@@ -25,10 +25,15 @@ public class RankItemBase : TALVENOScrollViewCell
     }
 
     /// <summary>
-    /// Fills the row; rank below 1 shows no place.
+    /// Fills the row; rank below 1 takes the row's own place (UIRankBase passes 0), and a place
+    /// below 1 shows none.
     /// </summary>
     public virtual void InitItem(RankItemBaseData _data, int rank)
     {
+        if (rank < 1 && _data != null)
+        {
+            rank = _data.ranking;
+        }
         if (rankLabel != null)
         {
             rankLabel.text = rank >= 1 ? rank.ToString() : string.Empty;

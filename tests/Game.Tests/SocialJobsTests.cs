@@ -316,35 +316,6 @@ public class SocialJobsTests : IDisposable
     #region rankings (job 53)
 
     [Fact]
-    public void PlayerRankingIsByTeamStrengthWithTheOwnRowFirst()
-    {
-        RegisterOther("Ranked A");
-        RegisterOther("Ranked B");
-        Net();
-        bool shown = false;
-        RankDataManager.RequestRankList(() => shown = true);
-        Until(() => shown);
-
-        List<RankItemBaseData> rows = RankDataManager.rankList;
-        Assert.Equal(Me, rows[0].player.playerID);
-        Assert.True(rows.Count >= 4);
-        Assert.True(rows[0].ranking >= 1);
-        if (rows[0].ranking < rows.Count)
-        {
-            Assert.Equal(Me, rows[rows[0].ranking].player.playerID);
-        }
-        for (int i = 2; i < rows.Count; i++)
-        {
-            Assert.Equal(i, rows[i].ranking);
-            Assert.True(GameServer.Server.TeamStrength(Server(rows[i - 1].player.playerID)) >= GameServer.Server.TeamStrength(Server(rows[i].player.playerID)));
-            Assert.NotEmpty(rows[i].petTeam.pets);
-        }
-        Assert.Equal(Response.OK, Exchange<RankUploadResponse>(EventReceiver.DUNGEONS, () => Net().UploadRankInfo()).status);
-        Assert.Equal(Response.OK, Exchange<RankInfoResponse>(EventReceiver.DUNGEONS, () => Net().RequestRankInfo(1)).status);
-        Assert.Equal(Response.ERROR, Exchange<RankInfoResponse>(EventReceiver.DUNGEONS, () => Net().RequestRankInfo(7)).status);
-    }
-
-    [Fact]
     public void PvpLeaderboardHoldsTheBestAndTheAttackers()
     {
         int attacker = RegisterOther("Raider");

@@ -106,6 +106,36 @@ public class SocialTapsTests
         }
     }
 
+    [Fact]
+    public void RankingShowsEachPlaceAndATeam()
+    {
+        using (TapSession s = new TapSession())
+        {
+            s.Play("TALVENOPart1Controller OnBtnMainView 12");
+            s.Until(() => RankDataManager.rankList.Count > 0);
+            List<RankItemBaseData> ranking = RankDataManager.rankList;
+            Assert.Equal(s.Me.Id, ranking[0].player.playerID);
+            RankManager screen = (RankManager)UnityEngine.Object.FindObjectOfType(typeof(RankManager));
+            Assert.Equal(ranking[0].ranking.ToString(), screen.ownRank.text);
+            // the best, each row with its place and name
+            RankItemBase[] rows = Shown<RankItemBase>().OrderBy(r => r.Index).ToArray();
+            Assert.True(rows.Length > TapSession.PLAYERS);
+            Assert.Equal(ranking.Count - 1, rows.Length);
+            for (int i = 0; i < rows.Length; i++)
+            {
+                Assert.Equal(ranking[i + 1].ranking.ToString(), rows[i].rankLabel.text);
+                Assert.Equal(ranking[i + 1].player.name, rows[i].nameLabel.text);
+                Assert.Equal(s.Server.State.ById(ranking[i + 1].player.playerID).Name, rows[i].nameLabel.text);
+            }
+            Assert.Equal(Enumerable.Range(1, rows.Length), rows.Select(r => int.Parse(r.rankLabel.text)));
+
+            // a row tapped shows that player's team
+            s.Play("row RankManager list 1");
+            Assert.NotNull(FriendTeamView._fdteam);
+            Assert.True(FriendTeamView._fdteam.GetComponentsInChildren<TALVENOPetView>().Length >= ranking[2].petTeam.pets.Length);
+        }
+    }
+
     /// <summary>
     /// Level 20 with the extended team opens the arena.
     /// </summary>
