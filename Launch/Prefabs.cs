@@ -193,6 +193,17 @@ namespace Launch
             // the ranking (Part 1's ranking button): its list and rows
             ScrollBars(GalbelixLoadPrefab.GetPrefab("RankManager"));
             Carries<RankItemBase>(GalbelixLoadPrefab.GetPrefab("RankItem"));
+            // recruiting and the Kakao friends (Part 1's buttons): their lists
+            foreach (string view in new[] { "RecruitSystem", "RecruitInfo", "RecruitDetail", "RecruitInviteInfo", "RecruitRewardDetail" })
+            {
+                ScrollBars(GalbelixLoadPrefab.GetPrefab(view));
+            }
+            // the invitations: a list of rows it holds itself (no delegate), which does not scroll
+            GalbelixLoadPrefab.GetPrefab("RecruitInviteInfo").GetComponent<RecruitInviteInfo>().list.b_MoveEnable = false;
+            foreach (string view in new[] { "KKFriendListView", "KKRankFriendView", "KKInviteFriendView" })
+            {
+                ScrollBars((GameObject)TALVENO.YEObject(view));
+            }
             // the arena (Part 1's PVP button): the pets of the teams it shows are drawn; its lists
             // (friends to challenge, ranking, reports) and their rows
             DrawnParts((GameObject)TALVENO.YEObject("TALVENOPetView"));

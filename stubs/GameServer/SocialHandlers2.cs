@@ -1014,6 +1014,15 @@ namespace GameServer
         /// <summary>
         /// Turns the refusal of gifts on or off; data [1] while refused.
         /// </summary>
+        /// <summary>
+        /// A player's Kakao record, if the player has one.
+        /// </summary>
+        public KakaoRecord KakaoOf(int id)
+        {
+            KakaoRecord record;
+            return kakao.TryGetValue(id, out record) ? record : null;
+        }
+
         [Handles(KAKAO_ACCEPT_GIFT_SWITCH)]
         private Reply KakaoSwitch(Call call, Player player)
         {

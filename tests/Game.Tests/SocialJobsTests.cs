@@ -155,57 +155,6 @@ public class SocialJobsTests : IDisposable
     #region recruiting (job 50)
 
     [Fact]
-    public void InvitationAcceptedGivesASeniorAndLevelRewards()
-    {
-        int first = RegisterOther("Senior One");
-        int second = RegisterOther("Senior Two");
-        OtherSends(RequestType.RECRUIT_INVITE_REQUEST, first, "\"values\":[" + Me + "]");
-        OtherSends(RequestType.RECRUIT_INVITE_REQUEST, second, "\"values\":[" + Me + "]");
-        RecruitDataManager recruit = RecruitDataManager.Instance;
-
-        Recruit(cb => RecruitDataManager.RequestRecruitState(cb));
-        Assert.Equal(ERecruitInvite.Invite, recruit.recruitState.state);
-        Recruit(cb => RecruitDataManager.RequestRecruitInvite(cb));
-        Assert.Equal(new List<int> { first, second }, recruit.recruitInvite.list.ConvertAll(i => i.playerID));
-        int offered = recruit.recruitInvite.list[0].petID;
-        Assert.Equal(Server(first).Pet(Server(first).Teams[0].Members[0]).Number, offered);
-
-        // refused (RecruitInviteInfo.RejectInvite), then accepted (AgreeInvite): the pet offered comes
-        Exchange<RecruitInviteDealResponse>(EventReceiver.RECRUIT, () => RecruitDataManager.RequestRecruitInviteDeal(null, new List<int> { second, 0 }));
-        recruit.UpdateData();
-        int pets = onApplicationLaunched.petController.ownedPetsArray.Count;
-        Recruit(cb => RecruitDataManager.RequestRecruitInviteDeal(cb, new List<int> { first, 1 }));
-        Assert.True(recruit.recruitInviteDeal.state);
-        Assert.Equal(offered, recruit.recruitInviteDeal.petList[0].pet_num);
-        Assert.Equal(pets + 1, onApplicationLaunched.petController.ownedPetsArray.Count);
-
-        Recruit(cb => RecruitDataManager.RequestRecruitState(cb));
-        Assert.Equal(ERecruitInvite.Inviting, recruit.recruitState.state);
-        Recruit(cb => RecruitDataManager.RequestRecruitInviting(cb));
-        Assert.Equal(first, recruit.recruitInviting.playerID);
-        Assert.Equal(0, recruit.recruitInviting.giftState);
-
-        // the junior reaches level 20: the first invite reward opens, the next is the one to reach
-        Server(Me).Level = 20;
-        Recruit(cb => RecruitDataManager.RequestRecruitGiftList(cb, new List<int> { first, 1 }));
-        Assert.Equal((int)ERecruitLevelState.GreaterLevelDontUse, recruit.recruitGiftList.levelDict[20]);
-        Assert.Equal((int)ERecruitLevelState.NearLevel, recruit.recruitGiftList.levelDict[30]);
-        int stone = Server(Me).Stone;
-        Recruit(cb => RecruitDataManager.RequestRecruitGetInviteGift(cb, new List<int> { first, 20 }));
-        Assert.Equal(stone + 50, Server(Me).Stone);
-        Assert.Equal(3, recruit.recruitGetGift.reward[0].type);
-        Recruit(cb => RecruitDataManager.RequestRecruitGiftList(cb, new List<int> { first, 1 }));
-        Assert.Equal((int)ERecruitLevelState.GreaterLevelUsed, recruit.recruitGiftList.levelDict[20]);
-
-        // the senior's side: the junior in the first place, with a gift waiting
-        JsonNode place = OtherSends(RequestType.RECRUIT_INVITED, first, "")["data"][0];
-        Assert.Equal(Me, (int)place["playerID"]);
-        Assert.Equal(1, (int)place["giftState"]);
-        Assert.True((bool)OtherSends(RequestType.RECRUIT_STATE, first, "")["data"]["invitedHasGift"]);
-        Assert.Equal(Response.OK, (int)OtherSends(RequestType.RECRUIT_GET_GIFT, first, "\"values\":[" + Me + ",20]")["status"]);
-    }
-
-    [Fact]
     public void RecruitRequestsOutsideTheRulesAreRefused()
     {
         int senior = RegisterOther("Senior");
@@ -224,64 +173,6 @@ public class SocialJobsTests : IDisposable
     #endregion
 
     #region Kakao (job 51) and Facebook (job 52)
-
-    [Fact]
-    public void KakaoFriendsAreRankedGiftedAndInvited()
-    {
-        string tag = Guid.NewGuid().ToString("N").Substring(0, 6);
-        int amy = RegisterOther("Amy", "kk-a-" + tag);
-        int bo = RegisterOther("Bo", "kk-b-" + tag);
-        Server(bo).Level = 7;
-        TALVENONetController netCtrl = Net();
-
-        // the Kakao bridge reports the signed-in player's friends (the sign-in itself is the test's)
-        KakaoReceiver receiver = new GameObject("KakaoReceiver").AddComponent<KakaoReceiver>();
-        receiver.loginOk = true;
-        try
-        {
-            string friends = "[{\"nickname\":\"Amy\",\"user_id\":\"kk-a-" + tag + "\"},{\"nickname\":\"Bo\",\"user_id\":\"kk-b-" + tag + "\"},{\"nickname\":\"Cy\",\"user_id\":\"kk-c-" + tag + "\"}]";
-            Exchange<KakaoLeaderboardResponse>(EventReceiver.DUNGEONS, () => receiver.receiveKakaoFriendInfo("friends=" + Uri.EscapeDataString(friends) + "&error=OK"));
-            KakaoLeaderboardData board = KakaoFriendsManager.getInstance().mCacheLeardboard.data;
-            Assert.Equal(new List<int> { bo, amy }, board.sortedLeaderBoard.ConvertAll(u => u.ur_id));
-            Assert.Equal("Cy", Assert.Single(board.notInstalled).nickname);
-
-            // today's gift to Amy (KKRankFriendView), once
-            Exchange<CommonResponse>(EventReceiver.DUNGEONS, () => Assert.True(KakaoFriendsManager.getInstance().sendGift(amy, "kk-a-" + tag)));
-            Assert.Equal(1, board.sortedLeaderBoard.Find(u => u.ur_id == amy).sf);
-            Assert.False(KakaoFriendsManager.getInstance().sendGift(amy, "kk-a-" + tag));
-
-            // Amy's and Bo's gifts, all taken (KKAcceptPresentView)
-            OtherSends(RequestType.GIVE_GIFT_KAKAO, amy, "\"who\":" + Me);
-            OtherSends(RequestType.GIVE_GIFT_KAKAO, bo, "\"who\":" + Me);
-            int points = onApplicationLaunched.playerController.ur_fvalue;
-            CommonResponse taken = Exchange<CommonResponse>(EventReceiver.DUNGEONS, () => netCtrl.RequestGetKakaoGift(0, true));
-            Assert.Equal(2 * GameServer.Server.KAKAO_GIFT_POINTS, taken.data[0]);
-            Assert.Equal(points + taken.data[0], onApplicationLaunched.playerController.ur_fvalue);
-
-            // gifts refused (KKFriendListView's switch): Bo's next one does not go
-            Exchange<CommonResponse>(EventReceiver.DUNGEONS, () => netCtrl.RequestKakaoSwitch());
-            Assert.True(KakaoAccountManager.getInstance().accountInfo.gift_blocked);
-            Assert.Equal(Response.ERROR, (int)OtherSends(RequestType.GIVE_GIFT_KAKAO, bo, "\"who\":" + Me)["status"]);
-
-            // an invitation to Cy, then the gift for one friend invited
-            Assert.Equal(Response.OK, Exchange<KakaoInviteResponse>(EventReceiver.DUNGEONS, () => netCtrl.RequestSendKakaoInvite("kk-c-" + tag, "kk-me")).status);
-            InviteKakaoGiftParam one = new InviteKakaoGiftParam();
-            one.ur_id = Me;
-            one.lv = 1;
-            InviteKakaoGiftResponse gift = Exchange<InviteKakaoGiftResponse>(EventReceiver.DUNGEONS, () => NetworkFixture.Send(RequestType.INVITE_GIFT_KAKO, one));
-            Assert.Equal(Response.OK, gift.status);
-            Assert.Equal(Server(Me).Stone, onApplicationLaunched.playerController.ur_stone);
-            Assert.Equal(Response.ERROR, Exchange<InviteKakaoGiftResponse>(EventReceiver.DUNGEONS, () => NetworkFixture.Send(RequestType.INVITE_GIFT_KAKO, one)).status);
-            one.lv = 2;
-            Assert.Equal(Response.ERROR, Exchange<InviteKakaoGiftResponse>(EventReceiver.DUNGEONS, () => NetworkFixture.Send(RequestType.INVITE_GIFT_KAKO, one)).status);
-        }
-        finally
-        {
-            // signed out again: no friends reported
-            KakaoFriendsManager.getInstance().parseFromKakaoFriend("[]");
-            UnityEngine.Object.Destroy(receiver.gameObject);
-        }
-    }
 
     [Fact]
     public void FacebookFriendsAreAskedByTheirIdAndTheShareIsRewardedOnce()

@@ -136,6 +136,53 @@ public class SocialTapsTests
         }
     }
 
+    [Fact]
+    public void KakaoScreensGoAsFarAsSignedOutLetsThem()
+    {
+        using (TapSession s = new TapSession())
+        {
+            // the Kakao friends: not signed in, no friends to rank or invite; the gift switch
+            // is the player's own and goes both ways
+            s.Play("TALVENOPart1Controller OnBtnMainView 17");
+            foreach (bool blocked in new[] { true, false })
+            {
+                s.Play("KKFriendListView OnBtnOffOf");
+                Assert.Equal(blocked, s.Server.KakaoOf(s.Me.Id).Blocked);
+                Assert.Equal(blocked, KakaoAccountManager.getInstance().accountInfo.gift_blocked);
+            }
+            s.Play("KKFriendListView OnBtnLevelRank", "KKFriendListView OnBtnInviteFriend");
+            Assert.NotNull(UnityEngine.Object.FindObjectOfType(typeof(KKRankFriendView)));
+            Assert.NotNull(UnityEngine.Object.FindObjectOfType(typeof(KKInviteFriendView)));
+        }
+    }
+
+    [Fact]
+    public void RecruitInvitationsAreShownAndOneAccepted()
+    {
+        using (TapSession s = new TapSession())
+        {
+            foreach (string name in new[] { "Player 1", "Player 2" })
+            {
+                s.Server.Handle("{\"type\":" + GameServer.Server.RECRUIT_INVITE_REQUEST + ",\"param\":{\"ur_id\":" + Other(s, name).Id + ",\"values\":[" + s.Me.Id + "]}}");
+            }
+            // the recruiting screen: both invitations listed; the first accepted
+            s.Play("TALVENOPart1Controller OnBtnMainView 11");
+            s.Until(() => RecruitDataManager.Instance.recruitInvite != null);
+            s.Play();
+            List<RecruitInviteData> invitations = RecruitDataManager.Instance.recruitInvite.list;
+            Assert.Equal(new[] { Other(s, "Player 1").Id, Other(s, "Player 2").Id }, invitations.Select(i => i.playerID).OrderBy(i => i));
+            Assert.Equal(2, Shown<RecruitInviteInfoItem>().Length);
+            int pets = s.Me.Pets.Count;
+            s.Play("row RecruitInviteInfo list 0", "RecruitInviteDeal ButtonClick 0");
+            // the server has the senior (the state it tells), the gift pet is on both sides
+            System.Text.Json.Nodes.JsonNode state = System.Text.Json.Nodes.JsonNode.Parse(s.Server.Handle("{\"type\":" + GameServer.Server.RECRUIT_STATE
+                + ",\"param\":{\"ur_id\":" + s.Me.Id + "}}"))["data"];
+            Assert.Equal((int)ERecruitInvite.Inviting, (int)state["state"]);
+            Assert.Equal(pets + 1, s.Me.Pets.Count);
+            Assert.Equal(s.Me.Pets.Count, onApplicationLaunched.petController.ownedPetsArray.Count);
+        }
+    }
+
     /// <summary>
     /// Level 20 with the extended team opens the arena.
     /// </summary>
