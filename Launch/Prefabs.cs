@@ -198,6 +198,14 @@ namespace Launch
             {
                 ScrollBars(GalbelixLoadPrefab.GetPrefab(view));
             }
+            // the places of the recruit grid are tapped (their colliders)
+            foreach (RecruitPlayerGridInfo place in GalbelixLoadPrefab.GetPrefab("RecruitInfo").GetComponentsInChildren<RecruitPlayerGridInfo>(true))
+            {
+                if (place.GetComponent<Collider>() == null)
+                {
+                    place.gameObject.AddComponent<BoxCollider>();
+                }
+            }
             // the invitations: a list of rows it holds itself (no delegate), which does not scroll
             GalbelixLoadPrefab.GetPrefab("RecruitInviteInfo").GetComponent<RecruitInviteInfo>().list.b_MoveEnable = false;
             foreach (string view in new[] { "KKFriendListView", "KKRankFriendView", "KKInviteFriendView" })
