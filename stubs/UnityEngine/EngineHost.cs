@@ -57,7 +57,7 @@ namespace UnityEngine
             Input.pressed = key;
         }
 
-        // Destroys every object and clears time, coroutines, invokes and the PlayerPrefs cache (for tests).
+        // Destroys every object and clears time, coroutines, invokes, the keyboard and the PlayerPrefs cache (for tests).
         public static void Reset()
         {
             Object.RunPendingDestroys(true);
@@ -67,6 +67,7 @@ namespace UnityEngine
             Resources.ClearCache();
             Application.Clear();
             PlayerPrefs.ClearCache();
+            TouchScreenKeyboard.Clear();
             Time.Clear();
         }
 

@@ -24,6 +24,12 @@ namespace UnityEngine
             return shown;
         }
 
+        // No keyboard on show (a new run in the same process).
+        internal static void Clear()
+        {
+            shown = null;
+        }
+
         internal static bool TypeOnShown(string text)
         {
             if (shown == null || !shown.active || shown.done)
