@@ -153,6 +153,9 @@ public class SocialTapsTests
             s.Play("KKFriendListView OnBtnLevelRank", "KKFriendListView OnBtnInviteFriend");
             Assert.NotNull(UnityEngine.Object.FindObjectOfType(typeof(KKRankFriendView)));
             Assert.NotNull(UnityEngine.Object.FindObjectOfType(typeof(KKInviteFriendView)));
+            // the gifts received: none while signed out
+            s.Play("KKFriendListView OnBtnGoReceive");
+            Assert.NotNull(UnityEngine.Object.FindObjectOfType(typeof(KKAcceptPresentView)));
         }
     }
 
