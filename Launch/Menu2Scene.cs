@@ -45,6 +45,15 @@ namespace Launch
             // the store's purchase logic (BuyStone.Instance): the gem shop's store callbacks hand
             // their orders to it
             Root<BuyStone>("BuyStone");
+
+            // the Parts' lists have drawn scroll bars (TALVENOScrollView.CalculateMaxOffset)
+            foreach (TALVENOScrollView list in ui.gameObject.GetComponentsInChildren<TALVENOScrollView>(true))
+            {
+                if (list.processBar != null && list.processBar.GetComponent<MeshRenderer>() == null)
+                {
+                    list.processBar.gameObject.AddComponent<MeshRenderer>();
+                }
+            }
         }
     }
 }

@@ -555,6 +555,10 @@ namespace Launch
         /// </summary>
         private static void Social()
         {
+            // the main menu's first screens (home, buy gems) are made again on the way back from
+            // a fight: their lists' scroll bars are drawn
+            ScrollBars((GameObject)TALVENO.YEObject("TALVENOMainView"));
+            ScrollBars((GameObject)PrefabLoader.getPrefab("Pack/XQ/XQShopBuyView", LoadType.GAMEOBJECT));
             // Part 5 (TALVENOPart5Controller.responesEnd): the friend screen, its mail list and the
             // mail bar over it (on the tool bar Go_Delete)
             GameObject friends = (GameObject)PrefabLoader.getPrefab("Pack/quavedex/FriendView/Panel_Friends", LoadType.GAMEOBJECT);
@@ -575,8 +579,58 @@ namespace Launch
             DrawnParts(Carries<FriendItemCtrl>(PrefabLoader.getPrefab("Pack/quavedex/FriendView/FriendItem", LoadType.GAMEOBJECT)).gameObject);
             Carries<AddFriendItemCtrl>(PrefabLoader.getPrefab("Pack/quavedex/FriendView/AddFriendItem", LoadType.GAMEOBJECT));
             Carries<MailItemCtrl>(PrefabLoader.getCommonPrefab("Pack/robin/MailItem", LoadType.GAMEOBJECT));
-            // the arena (Part 1's PVP button): the pets of the teams it shows are drawn
+            // Part 6's menus (a list, then a row: its title and its icon) and its "summon comrade"
+            // panel (Part6Index6.SendToUs): a title, a text, two buttons (send: onBtnClick 1,
+            // back: 2) and the code typed; made here unless Part 6's prefabs are made already
+            Part6Menu((GameObject)PrefabLoader.getPrefab("Pack/QG/part", LoadType.GAMEOBJECT),
+                (GameObject)PrefabLoader.getPrefab("Pack/QG/Item", LoadType.GAMEOBJECT));
+            GameObject comrade = (GameObject)PrefabLoader.getPrefab("Pack/QG/mail", LoadType.GAMEOBJECT);
+            if (comrade.transform.childCount == 0)
+            {
+                Carries<MDSQYText>(Inspector.Child(comrade, "Font"));
+                Carries<MDSQYText>(Inspector.Child(comrade, "content"));
+                Inspector.Child(comrade, "back");
+                for (int i = 1; i <= 2; i++)
+                {
+                    GameObject button = Inspector.Child(comrade, "btn" + i);
+                    Carries<MDSQYText>(Inspector.Child(button, "Font"));
+                    MDSQYButton tap = Carries<MDSQYButton>(Inspector.Child(button, "button"));
+                    tap.str_Send = "onBtnClick";
+                    tap.value = i;
+                    tap.b_SendValue = true;
+                }
+                Carries<MDSQYText>(Inspector.Child(comrade, "code"));
+            }
+            // the ranking (Part 1's ranking button): its list and rows
+            ScrollBars(GalbelixLoadPrefab.GetPrefab("RankManager"));
+            Carries<RankItemBase>(GalbelixLoadPrefab.GetPrefab("RankItem"));
+            // recruiting and the Kakao friends (Part 1's buttons): their lists
+            foreach (string view in new[] { "RecruitSystem", "RecruitInfo", "RecruitDetail", "RecruitInviteInfo", "RecruitRewardDetail" })
+            {
+                ScrollBars(GalbelixLoadPrefab.GetPrefab(view));
+            }
+            // the places of the recruit grid are tapped (their colliders)
+            foreach (RecruitPlayerGridInfo place in GalbelixLoadPrefab.GetPrefab("RecruitInfo").GetComponentsInChildren<RecruitPlayerGridInfo>(true))
+            {
+                if (place.GetComponent<Collider>() == null)
+                {
+                    place.gameObject.AddComponent<BoxCollider>();
+                }
+            }
+            // the invitations: a list of rows it holds itself (no delegate), which does not scroll
+            GalbelixLoadPrefab.GetPrefab("RecruitInviteInfo").GetComponent<RecruitInviteInfo>().list.b_MoveEnable = false;
+            foreach (string view in new[] { "KKFriendListView", "KKRankFriendView", "KKInviteFriendView" })
+            {
+                ScrollBars((GameObject)TALVENO.YEObject(view));
+            }
+            // the arena (Part 1's PVP button): the pets of the teams it shows are drawn; its lists
+            // (friends to challenge, ranking, reports) and their rows
             DrawnParts((GameObject)TALVENO.YEObject("TALVENOPetView"));
+            foreach (string list in new[] { "PVPContest", "PVPRank", "PVPInformation", "PVPRankDetail", "PVPDescribe" })
+            {
+                ScrollBars(GalbelixLoadPrefab.GetPrefab(list));
+            }
+            Carries<RankItemBase>(GalbelixLoadPrefab.GetPrefab("PVPContestItem"));
         }
 
         /// <summary>
@@ -590,6 +644,26 @@ namespace Launch
                 {
                     part.gameObject.AddComponent<MeshRenderer>().sharedMaterial = new Material(Shader.Find("Unlit/Transparent"));
                 }
+            }
+        }
+
+        /// <summary>
+        /// A Part 6 menu: the list (its first child), which does not scroll; a row: the title (first child) and the icon
+        /// (the first child of the second).
+        /// </summary>
+        private static void Part6Menu(GameObject part, GameObject item)
+        {
+            if (part.transform.childCount == 0)
+            {
+                // it holds its rows itself (no delegate): it does not scroll
+                TALVENOScrollView list = Carries<TALVENOScrollView>(Inspector.Child(part, "list"));
+                list.b_MoveEnable = false;
+                ScrollBars(list.gameObject);
+            }
+            if (item.transform.childCount == 0)
+            {
+                Carries<MDSQYText>(Inspector.Child(item, "Font"));
+                Carries<SQYFBXSprite>(Inspector.Child(Inspector.Child(item, "Icon"), "Mesh"));
             }
         }
 

@@ -263,9 +263,16 @@ namespace Launch
             Component c = type != null ? UnityEngine.Object.FindObjectOfType(type) as Component : null;
             if (c != null && listName != null)
             {
-                Transform child = Find(c.transform, listName);
-                TALVENOScrollView named = child != null ? child.GetComponent<TALVENOScrollView>() : null;
-                return named != null && named.gameObject.activeInHierarchy ? named : null;
+                // of the lists of that name, TARGET's own, else the one on screen
+                TALVENOScrollView named = null;
+                foreach (TALVENOScrollView shown in c.GetComponentsInChildren<TALVENOScrollView>())
+                {
+                    if (shown.name == listName && (named == null || Rank(shown, c) > Rank(named, c)))
+                    {
+                        named = shown;
+                    }
+                }
+                return named;
             }
             // of the lists under it, the one on the screen nearest its middle (the others slid out)
             TALVENOScrollView list = null;
@@ -293,6 +300,13 @@ namespace Launch
                 }
             }
             return null;
+        }
+
+        private static int Rank(TALVENOScrollView view, Component target)
+        {
+            Vector3 p = Camera.mainCamera.WorldToScreenPoint(view.transform.position);
+            bool onScreen = p.x >= 0 && p.x < Screen.width && p.y >= 0 && p.y <= Screen.height;
+            return (view.transform.parent == target.transform ? 2 : 0) + (onScreen ? 1 : 0);
         }
 
         private static Transform Find(Transform parent, string name)

@@ -73,9 +73,9 @@ namespace UnityEngine
             Resources.ClearCache();
             Application.Clear();
             PlayerPrefs.ClearCache();
+            TouchScreenKeyboard.Clear();
             Time.Clear();
             Input.mouse = Vector3.zero;
-            TouchScreenKeyboard.Clear();
         }
 
         internal static void RaiseSceneLoad(string levelName)
