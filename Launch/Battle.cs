@@ -90,8 +90,9 @@ namespace Launch
             }
             if (BanAutoBattleManager.InUse())
             {
-                // not once the match is decided (the last move's result still plays)
-                if (!manager.b_HasWin && manager.myPetManager.list_OurPetsIndex.Count > 0 && manager.myPetManager.list_EnemyPetsIndex.Count > 0)
+                // not once the match is decided: the battle has reported its end (MatchEnd) while
+                // the last move's result still plays
+                if (!Decided(manager) && manager.myPetManager.list_OurPetsIndex.Count > 0 && manager.myPetManager.list_EnemyPetsIndex.Count > 0)
                 {
                     Tap(() => manager.SetState(Manager.State.Connecting));
                 }
@@ -109,6 +110,21 @@ namespace Launch
             }
             Console.WriteLine("player: taps AUTO");
             Tap(() => BanAutoBattleManager.Instance.Show());
+        }
+
+        /// <summary>
+        /// The battle has been won or lost (TechBattle's phase), whatever the board still shows.
+        /// </summary>
+        private static bool Decided(Manager manager)
+        {
+            TechBattle battle = manager.myPvpManager != null ? manager.myPvpManager.techBattle : null;
+            if (battle == null)
+            {
+                return manager.b_HasWin;
+            }
+            object phase = typeof(TechBattle).GetField("_battlephase", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(battle);
+            return (TechBattleInitData.BATTLE_PHASE)phase == TechBattleInitData.BATTLE_PHASE.BATTLE_PHASE_WIN
+                || (TechBattleInitData.BATTLE_PHASE)phase == TechBattleInitData.BATTLE_PHASE.BATTLE_PHASE_LOSE;
         }
 
         /// <summary>
