@@ -101,7 +101,19 @@ namespace Launch
             if (sprite.atlas == null)
             {
                 sprite.atlas = Inspector.Child(sprite.gameObject, "atlas").AddComponent<UIAtlas>();
-                sprite.atlas.texture = new Texture();
+                sprite.atlas.texture = new Drawing(64, 64);
+            }
+        }
+
+        /// <summary>
+        /// An atlas's picture: only its size is read.
+        /// </summary>
+        private class Drawing : Texture
+        {
+            public Drawing(int w, int h)
+            {
+                width = w;
+                height = h;
             }
         }
 

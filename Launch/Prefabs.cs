@@ -129,6 +129,8 @@ namespace Launch
             }
             // the team's own camera, whose viewport the field of view allows for
             Carries<Camera>(family.gameObject);
+            // the buy-gems view the home screen makes at once: its list's scroll bar is drawn
+            DungeonScreens((GameObject)PrefabLoader.getPrefab("Pack/XQ/XQShopBuyView", LoadType.GAMEOBJECT));
         }
 
         /// <summary>

@@ -24,22 +24,41 @@ public class DungeonTapsTests
     }
 
     [Fact]
-    public void TheConfirmationsOwnOkEntersTheFloorAndTheFightIsPlayedToItsEnd()
+    public void TheConfirmationsOwnOkEntersTheFloorAndTheFightsResultReachesBothSides()
     {
-        using (TapSession session = new TapSession())
+        using (TapSession session = new TapSession(server => server.StartLevel = 20))
         {
             session.Play(ToConfirmation(0));
-            // the floor row shows its cost and waves; the confirmation shows the helper's skill
-            TALVENOFightConfirmation confirmation = UnityEngine.Object.FindObjectOfType(typeof(TALVENOFightConfirmation)) as TALVENOFightConfirmation;
-            Assert.NotNull(confirmation);
             Assert.Equal(101, TALVENODataManager.getInstance().mSubDungonesID);
             int power = session.Me.Power;
+            int coin = session.Me.Coin;
+            int pets = session.Me.Pets.Count;
 
             session.Play("TALVENOFightConfirmation OnBtnOK");
             session.Until(() => EmptyLoad.str_LoadedLevelName == "Game");
-            // GET_BATTLE_INFO took the floor's power, and the client shows what the server holds
+            // GET_BATTLE_INFO took the floor's power
             Assert.Equal(power - 3, session.Me.Power);
-            Assert.Equal(session.Me.Power, onApplicationLaunched.playerController.ur_power);
+            // the auto battle to the match's end, its result screens tapped through, and back in
+            // the menu the win screen (WIN_BATTLE) or the loss (DEATH)
+            session.Until(() => EmptyLoad.str_LoadedLevelName == "Menu2_" && TALVENOPart1Controller.part1Instance != null
+                && onApplicationLaunched.networkEngine.httpEngine.pending == 0);
+            session.Play();
+            if (UnityEngine.Object.FindObjectOfType(typeof(TALVENOFightWin)) != null)
+            {
+                // won once: the coins of the floor's monsters (10 + 20 + 80 + 30 + 10) and the
+                // boss's egg, on the server as on the win screen's player
+                Assert.Equal(coin + 150, session.Me.Coin);
+                Assert.Equal(pets + 1, session.Me.Pets.Count);
+                Assert.Equal(101, session.Me.FinishedFloor);
+            }
+            else
+            {
+                // lost: nothing gained, nothing paid
+                Assert.Equal(coin, session.Me.Coin);
+                Assert.Equal(pets, session.Me.Pets.Count);
+            }
+            Assert.Equal(session.Me.Coin, onApplicationLaunched.playerController.ur_coin);
+            Assert.Equal(session.Me.Pets.Count, onApplicationLaunched.petController.ownedPetsArray.Count);
         }
     }
 
