@@ -142,6 +142,17 @@ namespace Launch
             // code reads besides
             EngineHost.PlaceholderMade -= DungeonScreens;
             EngineHost.PlaceholderMade += DungeonScreens;
+            // the dialog with a title (the confirmation's quick win): a standard dialog whose
+            // buttons send their taps to it
+            TALVENOAlertView titled = Carries<TALVENOAlertView>(TALVENO.YELocalObject("TALVENOAlertViewWithTitle"));
+            foreach (MDSQYButton button in titled.GetComponentsInChildren<MDSQYButton>())
+            {
+                if (button.go_Receive == null)
+                {
+                    button.go_Receive = titled.gameObject;
+                    button.str_Send = button.name == "btn_ok" ? "OnBtnOk" : "OnBtnCancel";
+                }
+            }
         }
 
         /// <summary>

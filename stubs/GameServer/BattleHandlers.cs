@@ -117,6 +117,7 @@ namespace GameServer
         public const int NOT_ENOUGH_POWER = 9005;
         public const int NOT_ENOUGH_STONE = 9006;
         public const int NO_OPEN_BATTLE = 9007;
+        public const int NOT_CLEARED = 9008;
 
         // the client's prices (GameUtils): revive and quick win, in gems
         public const int REVIVE_PRICE = 10;
@@ -336,6 +337,11 @@ namespace GameServer
             if (quick && player.Stone < QUICK_WIN_FEE)
             {
                 return Error(NOT_ENOUGH_STONE);
+            }
+            // as the client offers it: only on a floor already cleared (up to the last one won)
+            if (quick && floorId > player.FinishedFloor)
+            {
+                return Error(NOT_CLEARED);
             }
             openBattles.Remove(player.Id);
 

@@ -171,6 +171,11 @@ namespace GameServer
         public int StartTeams = STARTER_TEAM_COUNT;
 
         /// <summary>
+        /// The last floor a new player has already cleared (Program's --start-floor; 0: none).
+        /// </summary>
+        public int StartFloor = 0;
+
+        /// <summary>
         /// A new player for a device (and platform account): starter pets (the chosen first pet and
         /// the next pets of the table) and two teams led by the first pet.
         /// </summary>
@@ -205,6 +210,7 @@ namespace GameServer
             player.PetBox = START_PET_BOX;
             player.Created = call.Now;
             player.Level = StartLevel;
+            player.FinishedFloor = StartFloor;
             player.Power = MaxPower(player.Level);
             player.PowerTime = call.Now;
             foreach (int number in StarterPets(Tables.Int(call.Param, "pet_num")))

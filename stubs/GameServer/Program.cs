@@ -10,7 +10,7 @@ namespace GameServer
         public const int DEFAULT_PORT = 8800;
 
         /// <summary>
-        /// GameServer [--port N] [--data DIR] [--players N] [--min-version N] [--start-level N] [--start-teams N]. DIR is the game's AssetText
+        /// GameServer [--port N] [--data DIR] [--players N] [--min-version N] [--start-level N] [--start-teams N] [--start-floor N]. DIR is the game's AssetText
         /// folder; by default the one of this repository, found from the working folder upwards. N other players
         /// register first (through the registration request), so a newcomer finds helpers and PVP
         /// opponents. A client older than --min-version is told to update (Server.MinVersion). Players who
@@ -23,6 +23,7 @@ namespace GameServer
             int players = 0;
             int minVersion = 0;
             int startLevel = 1;
+            int startFloor = 0;
             int startTeams = 0;
             for (int i = 0; i + 1 < args.Length; i += 2)
             {
@@ -42,6 +43,10 @@ namespace GameServer
                 {
                     minVersion = int.Parse(args[i + 1]);
                 }
+                else if (args[i] == "--start-floor")
+                {
+                    startFloor = int.Parse(args[i + 1]);
+                }
                 else if (args[i] == "--start-level")
                 {
                     startLevel = int.Parse(args[i + 1]);
@@ -52,7 +57,7 @@ namespace GameServer
                 }
                 else
                 {
-                    Console.Error.WriteLine("usage: GameServer [--port N] [--data DIR] [--players N] [--min-version N] [--start-level N] [--start-teams N]");
+                    Console.Error.WriteLine("usage: GameServer [--port N] [--data DIR] [--players N] [--min-version N] [--start-level N] [--start-teams N] [--start-floor N]");
                     return 2;
                 }
             }
@@ -68,6 +73,7 @@ namespace GameServer
                     + "\",\"ur_name\":\"Player " + i + "\",\"ur_sex\":" + (i % 2) + ",\"ur_icon\":" + i + ",\"pet_num\":0}}");
             }
             server.StartLevel = startLevel;
+            server.StartFloor = startFloor;
             server.StartTeams = Math.Max(startTeams, server.StartTeams);
             server.Start();
             Console.WriteLine("game server stand-in on " + server.Url + " (tables: " + data + ")");

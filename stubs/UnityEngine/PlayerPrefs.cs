@@ -17,6 +17,12 @@ namespace UnityEngine
 
         private static Store store;
 
+        // any float is kept, as Unity keeps it (infinity and NaN as named values)
+        private static readonly JsonSerializerOptions FORMAT = new JsonSerializerOptions
+        {
+            NumberHandling = System.Text.Json.Serialization.JsonNumberHandling.AllowNamedFloatingPointLiterals
+        };
+
         private static string FilePath
         {
             get { return EngineHost.DataPath == null ? null : Path.Combine(EngineHost.DataPath, "PlayerPrefs.json"); }
@@ -29,7 +35,7 @@ namespace UnityEngine
                 if (store == null)
                 {
                     string file = FilePath;
-                    store = file != null && File.Exists(file) ? JsonSerializer.Deserialize<Store>(File.ReadAllText(file)) : new Store();
+                    store = file != null && File.Exists(file) ? JsonSerializer.Deserialize<Store>(File.ReadAllText(file), FORMAT) : new Store();
                 }
                 return store;
             }
@@ -90,7 +96,7 @@ namespace UnityEngine
             if (file != null)
             {
                 Directory.CreateDirectory(EngineHost.DataPath);
-                File.WriteAllText(file, JsonSerializer.Serialize(Prefs));
+                File.WriteAllText(file, JsonSerializer.Serialize(Prefs, FORMAT));
             }
         }
 

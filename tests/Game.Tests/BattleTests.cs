@@ -669,6 +669,9 @@ public class BattleServerTests
         int stone = player.Stone;
         Call(3, "{\"floorid\":101}");
         Assert.Equal(stone - GameUtils.getRevive(), (int)Call(41, "{}")["data"][0]["ur_stone"]);
+        // only a cleared floor is won at once, as the client offers it
+        Assert.Equal(1, (int)Call(48, "{\"floorid\":101}")["status"]);
+        player.FinishedFloor = 101;
         Assert.Equal(0, (int)Call(48, "{\"floorid\":101}")["status"]);
         Assert.Equal(stone - GameUtils.getRevive() - GameUtils.getQuickWinFee(), player.Stone);
         // No battle under way: nothing to revive.

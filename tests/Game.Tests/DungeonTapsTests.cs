@@ -23,9 +23,13 @@ public class DungeonTapsTests
         };
     }
 
+    private const int SEED = 1;
+
     [Fact]
     public void TheConfirmationsOwnOkEntersTheFloorAndTheFightsResultReachesBothSides()
     {
+        // the same picks each run: the register screen's first pet, the auto battle's moves
+        UnityEngine.Random.seed = SEED;
         using (TapSession session = new TapSession(server => server.StartLevel = 20))
         {
             session.Play(ToConfirmation(0));
@@ -40,8 +44,8 @@ public class DungeonTapsTests
             Assert.Equal(power - 3, session.Me.Power);
             // the auto battle to the match's end, its result screens tapped through, and back in
             // the menu the win screen (WIN_BATTLE) or the loss (DEATH)
-            session.Until(() => EmptyLoad.str_LoadedLevelName == "Menu2_" && TALVENOPart1Controller.part1Instance != null
-                && onApplicationLaunched.networkEngine.httpEngine.pending == 0);
+            session.Until(() => EmptyLoad.str_LoadedLevelName == "Menu2_" && onApplicationLaunched.networkEngine.httpEngine.pending == 0
+                && (UnityEngine.Object.FindObjectOfType(typeof(TALVENOFightWin)) != null || UnityEngine.Object.FindObjectOfType(typeof(TALVENOAdventureFailVIew)) != null));
             session.Play();
             if (UnityEngine.Object.FindObjectOfType(typeof(TALVENOFightWin)) != null)
             {
@@ -91,6 +95,29 @@ public class DungeonTapsTests
             Assert.Equal(new[] { "First Stair, Cost: 5, Waves: 2" }, Floors());
             session.Play("SQYUIController OnBtnBack", "SQYUIController OnBtnAdventure", "row TALVENOAdventureYXPView 0");
             Assert.Equal(new[] { "Hall Gate, Cost: 5, Waves: 2" }, Floors());
+        }
+    }
+
+    [Fact]
+    public void AClearedFloorIsWonAtOnceForItsFeeThroughTheConfirmationsQuickWin()
+    {
+        // a player who has cleared floor 101 already
+        using (TapSession session = new TapSession(server => server.StartFloor = 101))
+        {
+            session.Play(ToConfirmation(0));
+            int stone = session.Me.Stone;
+            int coin = session.Me.Coin;
+            List<string> lines = session.Play("TALVENOFightConfirmation OnBtnQuick");
+            Assert.Contains("alert: You have " + stone + " gems. Win this floor at once for " + GameUtils.getQuickWinFee() + " gems?", lines);
+            // OK on the dialog: GET_BATTLE_INFO, then QUICK_WIN, with no fight; the win screen
+            session.Play("TALVENOAlertView OnBtnOk");
+            session.Until(() => UnityEngine.Object.FindObjectOfType(typeof(TALVENOFightWin)) != null
+                && onApplicationLaunched.networkEngine.httpEngine.pending == 0);
+            Assert.Equal("Menu2_", EmptyLoad.str_LoadedLevelName);
+            Assert.Equal(stone - GameUtils.getQuickWinFee(), session.Me.Stone);
+            Assert.Equal(coin + 150, session.Me.Coin);
+            Assert.Equal(session.Me.Stone, onApplicationLaunched.playerController.ur_stone);
+            Assert.Equal(session.Me.Coin, onApplicationLaunched.playerController.ur_coin);
         }
     }
 }
