@@ -142,6 +142,12 @@ namespace Launch
             // code reads besides
             EngineHost.PlaceholderMade -= DungeonScreens;
             EngineHost.PlaceholderMade += DungeonScreens;
+            // the stage a held helper's pet is shown on (ShowOne.soInstance)
+            ShowOne stage = Carries<ShowOne>(PrefabLoader.getCommonPrefab("Pack/RalsalixResources/OneCharacterShow_nl", LoadType.GAMEOBJECT));
+            if (stage.C_Camera == null)
+            {
+                stage.C_Camera = Inspector.Child(stage.gameObject, "C_Camera").AddComponent<Camera>();
+            }
             // the dialog with a title (the confirmation's quick win): a standard dialog whose
             // buttons send their taps to it
             TALVENOAlertView titled = Carries<TALVENOAlertView>(TALVENO.YELocalObject("TALVENOAlertViewWithTitle"));

@@ -185,7 +185,8 @@ namespace Launch
         {
             if (held != null)
             {
-                held.OnRedMouseMove(Input.mousePosition);
+                TALVENOScrollView pressed = held;
+                Battle.Tap(() => pressed.OnRedMouseMove(Input.mousePosition));
                 if (Time.time - heldSince < TALVENOScrollView.F_HoldDownTime + 0.05f)
                 {
                     return false;

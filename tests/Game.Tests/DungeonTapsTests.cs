@@ -120,4 +120,22 @@ public class DungeonTapsTests
             Assert.Equal(session.Me.Coin, onApplicationLaunched.playerController.ur_coin);
         }
     }
+
+    [Fact]
+    public void AHelperHeldShowsItsPet()
+    {
+        using (TapSession session = new TapSession())
+        {
+            string[] taps = ToConfirmation(0);
+            taps[taps.Length - 1] = "hold TALVENOHelperListView 0";
+            List<string> lines = session.Play(taps);
+            // the pet the first helper (another player, GET_ASSISTANT) lends, on its stage
+            Assert.Contains(lines, l => l.StartsWith("screens: ") && l.Contains("TALVENOPetInformation") && l.Contains("OneCharacterShow_nl"));
+            List<Player> helpers;
+            Assert.True(onApplicationLaunched.playerController.assistantCtrl.getAssistantList(out helpers));
+            GameServer.Player lender = session.Server.State.ById(helpers[0].id);
+            Assert.Equal(lender.Pets[0].Number, helpers[0].assisPet.petNum);
+            Assert.Equal(helpers[0].assisPet.petNum, ShowOne.soInstance.ShowCharacterID);
+        }
+    }
 }
