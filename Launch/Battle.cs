@@ -90,12 +90,6 @@ namespace Launch
             }
             if (BanAutoBattleManager.InUse())
             {
-                // not once the match is decided: the battle has reported its end (MatchEnd) while
-                // the last move's result still plays
-                if (!Decided(manager) && manager.myPetManager.list_OurPetsIndex.Count > 0 && manager.myPetManager.list_EnemyPetsIndex.Count > 0)
-                {
-                    Tap(() => manager.SetState(Manager.State.Connecting));
-                }
                 return;
             }
             if (!GamingUI.St_Self.IsAutoBattleEnable())

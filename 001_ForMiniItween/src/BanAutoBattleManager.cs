@@ -99,7 +99,7 @@ public class BanAutoBattleManager : MonoBehaviour
 	{
 		if(b_MoveOk && !b_ReadyToSendMessage)
 		{
-			if(Manager.State.Connecting == Manager.St_Self.GetState())
+			if(Manager.State.Input == Manager.St_Self.GetState())
 			{
 				if(Manager.St_Self.myPetManager.list_EnemyPetsIndex.Count > 0)
 				{

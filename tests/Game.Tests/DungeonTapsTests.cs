@@ -23,14 +23,17 @@ public class DungeonTapsTests
         };
     }
 
-    private const int SEED = 1;
-
     [Fact]
     public void TheConfirmationsOwnOkEntersTheFloorAndTheFightsResultReachesBothSides()
     {
-        // the same picks each run: the register screen's first pet, the auto battle's moves
-        UnityEngine.Random.seed = SEED;
-        using (TapSession session = new TapSession(server => server.StartLevel = 20))
+        // the other players lend pets at level 20: a helper strong enough to win floor 101
+        using (TapSession session = new TapSession(server =>
+        {
+            foreach (GameServer.Player other in server.State.Players.Values)
+            {
+                other.Pets.ForEach(p => p.Level = 20);
+            }
+        }))
         {
             session.Play(ToConfirmation(0));
             Assert.Equal(101, TALVENODataManager.getInstance().mSubDungonesID);
@@ -46,7 +49,9 @@ public class DungeonTapsTests
             // the menu the win screen (WIN_BATTLE) or the loss (DEATH)
             session.Until(() => EmptyLoad.str_LoadedLevelName == "Menu2_" && onApplicationLaunched.networkEngine.httpEngine.pending == 0
                 && (UnityEngine.Object.FindObjectOfType(typeof(TALVENOFightWin)) != null || UnityEngine.Object.FindObjectOfType(typeof(TALVENOAdventureFailVIew)) != null));
-            session.Play();
+            List<string> lines = session.Play();
+            // the decided match reported once
+            Assert.Single(lines.FindAll(l => l == "MatchEnd op=5"));
             if (UnityEngine.Object.FindObjectOfType(typeof(TALVENOFightWin)) != null)
             {
                 // won once: the coins of the floor's monsters (10 + 20 + 80 + 30 + 10) and the

@@ -87,7 +87,10 @@ public class TapSession : IDisposable
         Stopwatch clock = Stopwatch.StartNew();
         while (!done())
         {
-            Assert.True(clock.ElapsedMilliseconds < TIMEOUT_MS, "timed out:\n" + string.Join("\n", Lines()));
+            if (clock.ElapsedMilliseconds >= TIMEOUT_MS)
+            {
+                Assert.Fail("timed out:\n" + string.Join("\n", Lines()));
+            }
             Step();
         }
     }
