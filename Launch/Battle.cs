@@ -73,22 +73,19 @@ namespace Launch
         }
 
         /// <summary>
-        /// The auto button, once the board waits for the player's move and the game offers auto
-        /// battle (GamingUI.IsAutoBattleEnable): BanAutoBattleManager then makes the moves. It
-        /// makes one in the Connecting state, so at each turn the board waits for a move the
-        /// button hands it on (the game's sources hold no other step from Input to Connecting
-        /// while the auto battle is in use).
+        /// Said once: the game offers no auto battle.
         /// </summary>
         private static bool noAuto;
 
+        /// <summary>
+        /// The auto button, once the board waits for the player's move and the game offers auto
+        /// battle (GamingUI.IsAutoBattleEnable): BanAutoBattleManager then makes a move each time
+        /// the board waits for one.
+        /// </summary>
         internal static void Auto()
         {
             Manager manager = Manager.St_Self;
-            if (manager == null || GamingUI.St_Self == null || manager.GetState() != Manager.State.Input)
-            {
-                return;
-            }
-            if (BanAutoBattleManager.InUse())
+            if (manager == null || GamingUI.St_Self == null || manager.GetState() != Manager.State.Input || BanAutoBattleManager.InUse())
             {
                 return;
             }
@@ -104,21 +101,6 @@ namespace Launch
             }
             Console.WriteLine("player: taps AUTO");
             Tap(() => BanAutoBattleManager.Instance.Show());
-        }
-
-        /// <summary>
-        /// The battle has been won or lost (TechBattle's phase), whatever the board still shows.
-        /// </summary>
-        private static bool Decided(Manager manager)
-        {
-            TechBattle battle = manager.myPvpManager != null ? manager.myPvpManager.techBattle : null;
-            if (battle == null)
-            {
-                return manager.b_HasWin;
-            }
-            object phase = typeof(TechBattle).GetField("_battlephase", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(battle);
-            return (TechBattleInitData.BATTLE_PHASE)phase == TechBattleInitData.BATTLE_PHASE.BATTLE_PHASE_WIN
-                || (TechBattleInitData.BATTLE_PHASE)phase == TechBattleInitData.BATTLE_PHASE.BATTLE_PHASE_LOSE;
         }
 
         /// <summary>

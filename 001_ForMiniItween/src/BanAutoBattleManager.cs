@@ -4,7 +4,7 @@ using System.Collections.Generic;
 using System;
 
 /// <summary>
-/// Automatic battle mode. Once it is shown and the game is in Connecting with enemies present, it
+/// Automatic battle mode. Once it is shown and the board waits for a move (Input) with enemies present, it
 /// fires ready skills, rolls random gem counts and sends one attack.
 /// </summary>
 public class BanAutoBattleManager : MonoBehaviour 

@@ -986,8 +986,6 @@ public class TechBattle
 	public void onRevive()
 	{
 		ReviveTimes ++;
-		// The lost match goes on with the revived team.
-		_battlephase = TechBattleInitData.BATTLE_PHASE.BATTLE_PHASE_ONGOING;
 		// AttackTimeInRound is set to 20 after a revive. This value feeds bossViolentLeavingRound
 		// and the enemies' violent data.
 		AttackTimeInRound = 20;

@@ -3,13 +3,7 @@ namespace UnityEngine
 {
     public static class Random
     {
-        static System.Random generator = new System.Random();
-
-        // Starts the sequence anew from this seed (the same seed, the same numbers).
-        public static int seed
-        {
-            set { generator = new System.Random(value); }
-        }
+        static readonly System.Random generator = new System.Random();
 
         // A whole number from min up to but not including max; min when they are equal.
         public static int Range(int min, int max)
