@@ -73,28 +73,20 @@ namespace Launch
         }
 
         /// <summary>
-        /// The auto button, once the board waits for the player's move and the game offers auto
-        /// battle (GamingUI.IsAutoBattleEnable): BanAutoBattleManager then makes the moves. It
-        /// makes one in the Connecting state, so at each turn the board waits for a move the
-        /// button hands it on (the game's sources hold no other step from Input to Connecting
-        /// while the auto battle is in use).
+        /// Said once: the game offers no auto battle.
         /// </summary>
         private static bool noAuto;
 
+        /// <summary>
+        /// The auto button, once the board waits for the player's move and the game offers auto
+        /// battle (GamingUI.IsAutoBattleEnable): BanAutoBattleManager then makes a move each time
+        /// the board waits for one.
+        /// </summary>
         internal static void Auto()
         {
             Manager manager = Manager.St_Self;
-            if (manager == null || GamingUI.St_Self == null || manager.GetState() != Manager.State.Input)
+            if (manager == null || GamingUI.St_Self == null || manager.GetState() != Manager.State.Input || BanAutoBattleManager.InUse())
             {
-                return;
-            }
-            if (BanAutoBattleManager.InUse())
-            {
-                // not once the match is decided (the last move's result still plays)
-                if (!manager.b_HasWin && manager.myPetManager.list_OurPetsIndex.Count > 0 && manager.myPetManager.list_EnemyPetsIndex.Count > 0)
-                {
-                    Tap(() => manager.SetState(Manager.State.Connecting));
-                }
                 return;
             }
             if (!GamingUI.St_Self.IsAutoBattleEnable())

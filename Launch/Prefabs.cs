@@ -129,6 +129,8 @@ namespace Launch
             }
             // the team's own camera, whose viewport the field of view allows for
             Carries<Camera>(family.gameObject);
+            // the buy-gems view the home screen makes at once: its list's scroll bar is drawn
+            DungeonScreens((GameObject)PrefabLoader.getPrefab("Pack/XQ/XQShopBuyView", LoadType.GAMEOBJECT));
         }
 
         /// <summary>
@@ -140,6 +142,23 @@ namespace Launch
             // code reads besides
             EngineHost.PlaceholderMade -= DungeonScreens;
             EngineHost.PlaceholderMade += DungeonScreens;
+            // the stage a held helper's pet is shown on (ShowOne.soInstance)
+            ShowOne stage = Carries<ShowOne>(PrefabLoader.getCommonPrefab("Pack/RalsalixResources/OneCharacterShow_nl", LoadType.GAMEOBJECT));
+            if (stage.C_Camera == null)
+            {
+                stage.C_Camera = Inspector.Child(stage.gameObject, "C_Camera").AddComponent<Camera>();
+            }
+            // the dialog with a title (the confirmation's quick win): a standard dialog whose
+            // buttons send their taps to it
+            TALVENOAlertView titled = Carries<TALVENOAlertView>(TALVENO.YELocalObject("TALVENOAlertViewWithTitle"));
+            foreach (MDSQYButton button in titled.GetComponentsInChildren<MDSQYButton>())
+            {
+                if (button.go_Receive == null)
+                {
+                    button.go_Receive = titled.gameObject;
+                    button.str_Send = button.name == "btn_ok" ? "OnBtnOk" : "OnBtnCancel";
+                }
+            }
         }
 
         /// <summary>

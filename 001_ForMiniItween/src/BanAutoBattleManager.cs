@@ -4,7 +4,7 @@ using System.Collections.Generic;
 using System;
 
 /// <summary>
-/// Automatic battle mode. Once it is shown and the game is in Connecting with enemies present, it
+/// Automatic battle mode. Once it is shown and the board waits for a move (Input) with enemies present, it
 /// fires ready skills, rolls random gem counts and sends one attack.
 /// </summary>
 public class BanAutoBattleManager : MonoBehaviour 
@@ -99,7 +99,7 @@ public class BanAutoBattleManager : MonoBehaviour
 	{
 		if(b_MoveOk && !b_ReadyToSendMessage)
 		{
-			if(Manager.State.Connecting == Manager.St_Self.GetState())
+			if(Manager.State.Input == Manager.St_Self.GetState())
 			{
 				if(Manager.St_Self.myPetManager.list_EnemyPetsIndex.Count > 0)
 				{

@@ -192,6 +192,11 @@ namespace GameServer
         public List<int[]> StartPets = new List<int[]>();
 
         /// <summary>
+        /// The last floor a new player has already cleared (Program's --start-floor; 0: none).
+        /// </summary>
+        public int StartFloor = 0;
+
+        /// <summary>
         /// A new player for a device (and platform account): starter pets (the chosen first pet and
         /// the next pets of the table) and two teams led by the first pet.
         /// </summary>
@@ -227,6 +232,7 @@ namespace GameServer
             player.Created = call.Now;
             player.Level = StartLevel;
             player.Help = StartHelp;
+            player.FinishedFloor = StartFloor;
             player.Power = MaxPower(player.Level);
             player.PowerTime = call.Now;
             foreach (int number in StarterPets(Tables.Int(call.Param, "pet_num")))

@@ -10,7 +10,7 @@ namespace GameServer
         public const int DEFAULT_PORT = 8800;
 
         /// <summary>
-        /// GameServer [--port N] [--data DIR] [--players N] [--min-version N] [--start-level N] [--start-teams N] [--cdn URL]. DIR is the game's AssetText
+        /// GameServer [--port N] [--data DIR] [--players N] [--min-version N] [--start-level N] [--start-teams N] [--start-help 0|1] [--applies N] [--cdn URL] [--taobao 0|1] [--start-floor N]. DIR is the game's AssetText
         /// folder; by default the one of this repository, found from the working folder upwards. N other players
         /// register first (through the registration request), so a newcomer finds helpers and PVP
         /// opponents. A client older than --min-version is told to update (Server.MinVersion). Players who
@@ -24,6 +24,7 @@ namespace GameServer
             int players = 0;
             int minVersion = 0;
             int startLevel = 1;
+            int startFloor = 0;
             int startTeams = 0;
             int startHelp = 0;
             int applies = 0;
@@ -46,6 +47,10 @@ namespace GameServer
                 else if (args[i] == "--min-version")
                 {
                     minVersion = int.Parse(args[i + 1]);
+                }
+                else if (args[i] == "--start-floor")
+                {
+                    startFloor = int.Parse(args[i + 1]);
                 }
                 else if (args[i] == "--start-level")
                 {
@@ -73,7 +78,7 @@ namespace GameServer
                 }
                 else
                 {
-                    Console.Error.WriteLine("usage: GameServer [--port N] [--data DIR] [--players N] [--min-version N] [--start-level N] [--start-teams N] [--start-help 0|1] [--applies N] [--cdn URL] [--taobao 0|1]");
+                    Console.Error.WriteLine("usage: GameServer [--port N] [--data DIR] [--players N] [--min-version N] [--start-level N] [--start-teams N] [--start-help 0|1] [--applies N] [--cdn URL] [--taobao 0|1] [--start-floor N]");
                     return 2;
                 }
             }
@@ -92,6 +97,7 @@ namespace GameServer
             server.StartLevel = startLevel;
             server.StartHelp = startHelp;
             server.TaobaoFlag = taobao;
+            server.StartFloor = startFloor;
             server.StartTeams = Math.Max(startTeams, server.StartTeams);
             server.Applies = applies;
             server.Start();

@@ -24,22 +24,50 @@ public class DungeonTapsTests
     }
 
     [Fact]
-    public void TheConfirmationsOwnOkEntersTheFloorAndTheFightIsPlayedToItsEnd()
+    public void TheConfirmationsOwnOkEntersTheFloorAndTheFightsResultReachesBothSides()
     {
-        using (TapSession session = new TapSession())
+        // the other players lend pets at level 20: a helper strong enough to win floor 101
+        using (TapSession session = new TapSession(server =>
+        {
+            foreach (GameServer.Player other in server.State.Players.Values)
+            {
+                other.Pets.ForEach(p => p.Level = 20);
+            }
+        }))
         {
             session.Play(ToConfirmation(0));
-            // the floor row shows its cost and waves; the confirmation shows the helper's skill
-            TALVENOFightConfirmation confirmation = UnityEngine.Object.FindObjectOfType(typeof(TALVENOFightConfirmation)) as TALVENOFightConfirmation;
-            Assert.NotNull(confirmation);
             Assert.Equal(101, TALVENODataManager.getInstance().mSubDungonesID);
             int power = session.Me.Power;
+            int coin = session.Me.Coin;
+            int pets = session.Me.Pets.Count;
 
             session.Play("TALVENOFightConfirmation OnBtnOK");
             session.Until(() => EmptyLoad.str_LoadedLevelName == "Game");
-            // GET_BATTLE_INFO took the floor's power, and the client shows what the server holds
+            // GET_BATTLE_INFO took the floor's power
             Assert.Equal(power - 3, session.Me.Power);
-            Assert.Equal(session.Me.Power, onApplicationLaunched.playerController.ur_power);
+            // the auto battle to the match's end, its result screens tapped through, and back in
+            // the menu the win screen (WIN_BATTLE) or the loss (DEATH)
+            session.Until(() => EmptyLoad.str_LoadedLevelName == "Menu2_" && onApplicationLaunched.networkEngine.httpEngine.pending == 0
+                && (UnityEngine.Object.FindObjectOfType(typeof(TALVENOFightWin)) != null || UnityEngine.Object.FindObjectOfType(typeof(TALVENOAdventureFailVIew)) != null));
+            List<string> lines = session.Play();
+            // the decided match reported once
+            Assert.Single(lines.FindAll(l => l == "MatchEnd op=5"));
+            if (UnityEngine.Object.FindObjectOfType(typeof(TALVENOFightWin)) != null)
+            {
+                // won once: the coins of the floor's monsters (10 + 20 + 80 + 30 + 10) and the
+                // boss's egg, on the server as on the win screen's player
+                Assert.Equal(coin + 150, session.Me.Coin);
+                Assert.Equal(pets + 1, session.Me.Pets.Count);
+                Assert.Equal(101, session.Me.FinishedFloor);
+            }
+            else
+            {
+                // lost: nothing gained, nothing paid
+                Assert.Equal(coin, session.Me.Coin);
+                Assert.Equal(pets, session.Me.Pets.Count);
+            }
+            Assert.Equal(session.Me.Coin, onApplicationLaunched.playerController.ur_coin);
+            Assert.Equal(session.Me.Pets.Count, onApplicationLaunched.petController.ownedPetsArray.Count);
         }
     }
 
@@ -72,6 +100,47 @@ public class DungeonTapsTests
             Assert.Equal(new[] { "First Stair, Cost: 5, Waves: 2" }, Floors());
             session.Play("SQYUIController OnBtnBack", "SQYUIController OnBtnAdventure", "row TALVENOAdventureYXPView 0");
             Assert.Equal(new[] { "Hall Gate, Cost: 5, Waves: 2" }, Floors());
+        }
+    }
+
+    [Fact]
+    public void AClearedFloorIsWonAtOnceForItsFeeThroughTheConfirmationsQuickWin()
+    {
+        // a player who has cleared floor 101 already
+        using (TapSession session = new TapSession(server => server.StartFloor = 101))
+        {
+            session.Play(ToConfirmation(0));
+            int stone = session.Me.Stone;
+            int coin = session.Me.Coin;
+            List<string> lines = session.Play("TALVENOFightConfirmation OnBtnQuick");
+            Assert.Contains("alert: You have " + stone + " gems. Win this floor at once for " + GameUtils.getQuickWinFee() + " gems?", lines);
+            // OK on the dialog: GET_BATTLE_INFO, then QUICK_WIN, with no fight; the win screen
+            session.Play("TALVENOAlertView OnBtnOk");
+            session.Until(() => UnityEngine.Object.FindObjectOfType(typeof(TALVENOFightWin)) != null
+                && onApplicationLaunched.networkEngine.httpEngine.pending == 0);
+            Assert.Equal("Menu2_", EmptyLoad.str_LoadedLevelName);
+            Assert.Equal(stone - GameUtils.getQuickWinFee(), session.Me.Stone);
+            Assert.Equal(coin + 150, session.Me.Coin);
+            Assert.Equal(session.Me.Stone, onApplicationLaunched.playerController.ur_stone);
+            Assert.Equal(session.Me.Coin, onApplicationLaunched.playerController.ur_coin);
+        }
+    }
+
+    [Fact]
+    public void AHelperHeldShowsItsPet()
+    {
+        using (TapSession session = new TapSession())
+        {
+            string[] taps = ToConfirmation(0);
+            taps[taps.Length - 1] = "hold TALVENOHelperListView 0";
+            List<string> lines = session.Play(taps);
+            // the pet the first helper (another player, GET_ASSISTANT) lends, on its stage
+            Assert.Contains(lines, l => l.StartsWith("screens: ") && l.Contains("TALVENOPetInformation") && l.Contains("OneCharacterShow_nl"));
+            List<Player> helpers;
+            Assert.True(onApplicationLaunched.playerController.assistantCtrl.getAssistantList(out helpers));
+            GameServer.Player lender = session.Server.State.ById(helpers[0].id);
+            Assert.Equal(lender.Pets[0].Number, helpers[0].assisPet.petNum);
+            Assert.Equal(helpers[0].assisPet.petNum, ShowOne.soInstance.ShowCharacterID);
         }
     }
 }
