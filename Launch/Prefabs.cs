@@ -22,16 +22,7 @@ namespace Launch
             Carries<LoginUI>(ABConstant.ALLEN_PATH_PRE + "/Login_UI");
             // the standard dialog (ShowNetworkError: the login screen's error and version alerts): its
             // buttons have titles and send their taps to the dialog
-            TALVENOAlertView alert = Carries<TALVENOAlertView>(TALVENO.YELocalObject("TALVENOBaseAlertView"));
-            foreach (MDSQYButton button in alert.GetComponentsInChildren<MDSQYButton>())
-            {
-                if (button.go_Receive == null)
-                {
-                    button.go_Receive = alert.gameObject;
-                    button.str_Send = button.name == "btn_ok" ? "OnBtnOk" : "OnBtnCancel";
-                    Inspector.Fill(button);
-                }
-            }
+            Dialog(Carries<TALVENOAlertView>(TALVENO.YELocalObject("TALVENOBaseAlertView")));
 
             // the register screen (Menu.showServerFullorRegister): name, sex, head and first pet; the
             // pictures the markers are placed on are drawn objects
@@ -150,15 +141,7 @@ namespace Launch
             }
             // the dialog with a title (the confirmation's quick win): a standard dialog whose
             // buttons send their taps to it
-            TALVENOAlertView titled = Carries<TALVENOAlertView>(TALVENO.YELocalObject("TALVENOAlertViewWithTitle"));
-            foreach (MDSQYButton button in titled.GetComponentsInChildren<MDSQYButton>())
-            {
-                if (button.go_Receive == null)
-                {
-                    button.go_Receive = titled.gameObject;
-                    button.str_Send = button.name == "btn_ok" ? "OnBtnOk" : "OnBtnCancel";
-                }
-            }
+            Dialog(Carries<TALVENOAlertView>(TALVENO.YELocalObject("TALVENOAlertViewWithTitle")));
         }
 
         /// <summary>
@@ -181,13 +164,7 @@ namespace Launch
                     }
                 }
             }
-            foreach (TALVENOScrollView list in placeholder.GetComponentsInChildren<TALVENOScrollView>(true))
-            {
-                if (list.processBar != null)
-                {
-                    Drawn(list.processBar.gameObject);
-                }
-            }
+            ScrollBars(placeholder);
         }
 
         /// <summary>
@@ -210,24 +187,9 @@ namespace Launch
                 }
             }
             TALVENOScrollView menu = Carries<TALVENOMenuViewController>(TALVENO.YENotLanguageObj("TALVENOMenuViewController")).menuList;
-            List(menu);
+            ScrollBars(menu.gameObject);
             // a column of cells
             menu.I_Lie = 1;
-            // the buy-gems view under the main menu (Part 3's, made at login): its list's scroll bar
-            // is drawn (TALVENOScrollView.CalculateMaxOffset), as every scroll list's in the pet screens
-            List(Carries<QQShopBuyStoneView>(PrefabLoader.getPrefab("Pack/XQ/XQShopBuyView", LoadType.GAMEOBJECT)).buyStoneList);
-            // back on Part 1 from Part 2: the main menu's team on show writes the player's id on
-            // its text meshes (ShowFamily.UserIDShow) and places its cameras after the team (NewTeam)
-            ShowFamily family = Carries<ShowFamilyController>(PrefabLoader.getCommonPrefab("Pack/RalsalixResources/Family02", LoadType.GAMEOBJECT)).showFamily;
-            foreach (GameObject id in family.USERIDOBJ)
-            {
-                Text(id);
-            }
-            if (family.MyCamear == null)
-            {
-                family.MyCamear = Carries<Camera>(Inspector.Child(family.gameObject, "MyCamear"));
-            }
-            Carries<Camera>(family.gameObject);
 
             // the pet box (TALVENOPetBoxController) and its cells: a pet, a skill book, the empty
             // one and the extend one, whose labels and pictures are drawn
@@ -307,17 +269,6 @@ namespace Launch
                 }
             }
             return view;
-        }
-
-        /// <summary>
-        /// A scroll list whose scroll bar is drawn.
-        /// </summary>
-        private static void List(TALVENOScrollView list)
-        {
-            if (list.processBar != null)
-            {
-                Drawn(list.processBar.gameObject);
-            }
         }
 
         /// <summary>
@@ -412,18 +363,6 @@ namespace Launch
                 Inspector.Fill(Inspector.Child(buttons, "btn_Send").AddComponent<MDSQYButton>());
                 Inspector.Child(code, "lab_Code").AddComponent<MDSQYText>();
             }
-            // back on Part 1 (from a shop, or after the limited-time bundle): the team on show has
-            // its camera, and its player names are text meshes
-            ShowFamily family = Carries<ShowFamilyController>(PrefabLoader.getCommonPrefab("Pack/RalsalixResources/Family02", LoadType.GAMEOBJECT)).showFamily;
-            if (family.MyCamear == null)
-            {
-                family.MyCamear = Inspector.Child(family.gameObject, "MyCamear").AddComponent<Camera>();
-                family.gameObject.AddComponent<Camera>();
-            }
-            foreach (GameObject id in family.USERIDOBJ)
-            {
-                Text(id);
-            }
             // stamina: the bar's "+" dialog, one cell per potion (three kinds), and recovered with gems
             TALVENOUsePowerBottleView bottles = Carries<TALVENOUsePowerBottleView>(PrefabLoader.getPrefab("Pack/TALVENOResources/TALVENOUsePowerPowerView", LoadType.GAMEOBJECT));
             Buttons(bottles);
@@ -503,15 +442,7 @@ namespace Launch
         private static void Buttons(Component alert)
         {
             Sprites(alert);
-            foreach (MDSQYButton button in alert.GetComponentsInChildren<MDSQYButton>())
-            {
-                if (button.go_Receive == null)
-                {
-                    button.go_Receive = alert.gameObject;
-                    button.str_Send = button.name == "btn_ok" ? "OnBtnOk" : "OnBtnCancel";
-                    Inspector.Fill(button);
-                }
-            }
+            Dialog(alert);
         }
 
         /// <summary>
@@ -574,10 +505,9 @@ namespace Launch
         /// </summary>
         private static void Social()
         {
-            // the main menu's first screens (home, buy gems) are made again on the way back from
-            // a fight: their lists' scroll bars are drawn
+            // the main menu's home screen is made again on the way back from a fight: its lists'
+            // scroll bars are drawn
             ScrollBars((GameObject)TALVENO.YEObject("TALVENOMainView"));
-            ScrollBars((GameObject)PrefabLoader.getPrefab("Pack/XQ/XQShopBuyView", LoadType.GAMEOBJECT));
             // Part 5 (TALVENOPart5Controller.responesEnd): the friend screen, its mail list and the
             // mail bar over it (on the tool bar Go_Delete)
             GameObject friends = (GameObject)PrefabLoader.getPrefab("Pack/quavedex/FriendView/Panel_Friends", LoadType.GAMEOBJECT);
@@ -689,7 +619,7 @@ namespace Launch
         /// <summary>
         /// A dialog's buttons send their taps to it.
         /// </summary>
-        private static void Dialog(TALVENOAlertView alert)
+        private static void Dialog(Component alert)
         {
             foreach (MDSQYButton button in alert.gameObject.GetComponentsInChildren<MDSQYButton>(true))
             {
@@ -697,6 +627,7 @@ namespace Launch
                 {
                     button.go_Receive = alert.gameObject;
                     button.str_Send = button.name == "btn_ok" ? "OnBtnOk" : "OnBtnCancel";
+                    Inspector.Fill(button);
                 }
             }
         }
@@ -729,22 +660,6 @@ namespace Launch
         /// </summary>
         private static void Tasks()
         {
-            // the team on show of the home screen, where each popup and reward view returns
-            // (ShowFamily.UserIDShow: the id texts are text meshes)
-            ShowFamily family = Carries<ShowFamilyController>(PrefabLoader.getCommonPrefab("Pack/RalsalixResources/Family02", LoadType.GAMEOBJECT)).showFamily;
-            foreach (GameObject id in family.USERIDOBJ)
-            {
-                Text(id);
-            }
-            // its cameras are set to the team's size (ShowFamily.NewTeam, CameraFOVCalculate)
-            if (family.MyCamear == null)
-            {
-                family.MyCamear = Inspector.Child(family.gameObject, "MyCamear").AddComponent<Camera>();
-            }
-            Carries<Camera>(family.gameObject);
-            // the buy-gems view made with the main menu: its list's scroll bar is drawn
-            ScrollBars(Carries<QQShopBuyStoneView>(PrefabLoader.getPrefab("Pack/XQ/XQShopBuyView", LoadType.GAMEOBJECT)).gameObject);
-
             // the day mission (OnBtnMainView 15): its list's scroll bar is drawn
             ScrollBars(Carries<DayMissionManager>(GalbelixLoadPrefab.GetPrefab("DayMissionManager")).gameObject);
             // the new-level rewards (OnBtnMainView 20): the list and its rows, each row's prizes
@@ -771,22 +686,11 @@ namespace Launch
             {
                 Carries<TALVENOSprite>(day);
             }
-            Sprites(signIn.gameObject);
+            Sprites(signIn);
             // a prize in the reward window (RewardWindow.ShowReward): its icons are sprites
             foreach (string name in new string[] { "TALVENOMsRewardView", "TALVENOMsRewardView_Pet", "TALVENOMsRewardView_book" })
             {
-                Sprites(Carries<TALVENOMsRewardView>(TALVENO.YENotLanguageObj(name)).gameObject);
-            }
-        }
-
-        /// <summary>
-        /// Each TALVENOSprite under the object is drawn by a sprite.
-        /// </summary>
-        private static void Sprites(GameObject go)
-        {
-            foreach (TALVENOSprite sprite in go.GetComponentsInChildren<TALVENOSprite>(true))
-            {
-                Carries<SmoothMoves.Sprite>(sprite.gameObject);
+                Sprites(Carries<TALVENOMsRewardView>(TALVENO.YENotLanguageObj(name)));
             }
         }
 
