@@ -55,8 +55,9 @@ public class DungeonTapsTests
             if (UnityEngine.Object.FindObjectOfType(typeof(TALVENOFightWin)) != null)
             {
                 // won once: the coins of the floor's monsters (10 + 20 + 80 + 30 + 10) and the
-                // boss's egg, on the server as on the win screen's player
-                Assert.Equal(coin + 150, session.Me.Coin);
+                // boss's egg, in the win's reply as on the server (a daily task's reward for the
+                // floor may follow), and the player has what the server has
+                Assert.Contains(lines, l => l.Contains("\"gainCoin\":150,"));
                 Assert.Equal(pets + 1, session.Me.Pets.Count);
                 Assert.Equal(101, session.Me.FinishedFloor);
             }
@@ -111,16 +112,17 @@ public class DungeonTapsTests
         {
             session.Play(ToConfirmation(0));
             int stone = session.Me.Stone;
-            int coin = session.Me.Coin;
             List<string> lines = session.Play("TALVENOFightConfirmation OnBtnQuick");
             Assert.Contains("alert: You have " + stone + " gems. Win this floor at once for " + GameUtils.getQuickWinFee() + " gems?", lines);
             // OK on the dialog: GET_BATTLE_INFO, then QUICK_WIN, with no fight; the win screen
-            session.Play("TALVENOAlertView OnBtnOk");
+            lines = session.Play("TALVENOAlertView OnBtnOk");
             session.Until(() => UnityEngine.Object.FindObjectOfType(typeof(TALVENOFightWin)) != null
                 && onApplicationLaunched.networkEngine.httpEngine.pending == 0);
             Assert.Equal("Menu2_", EmptyLoad.str_LoadedLevelName);
+            lines.AddRange(session.Play());
             Assert.Equal(stone - GameUtils.getQuickWinFee(), session.Me.Stone);
-            Assert.Equal(coin + 150, session.Me.Coin);
+            // the floor's coins (a daily task's reward for the floor may follow)
+            Assert.Contains(lines, l => l.Contains("\"gainCoin\":150,"));
             Assert.Equal(session.Me.Stone, onApplicationLaunched.playerController.ur_stone);
             Assert.Equal(session.Me.Coin, onApplicationLaunched.playerController.ur_coin);
         }

@@ -280,4 +280,22 @@ public class ShopTapsTests
             Agree(session);
         }
     }
+
+    [Fact]
+    public void TaobaoCodesTypedInTheOptionsAreRefused()
+    {
+        // the login's flag shows the code entry on the options' row 7 (case 8)
+        using (TapSession session = new TapSession(server => server.TaobaoFlag = 1))
+        {
+            int stone = Pc.ur_stone;
+            foreach (string code in new[] { "12345678", "87654321" })
+            {
+                List<string> lines = session.Play("SQYUIController OnBtnPartWithIndex 5", "TALVENOPart6Controller OnClickIndex 7", "type " + code);
+                Assert.Contains("alert: " + StringsController.GetString(2017), lines);
+                session.Play("TALVENOAlertView OnBtnOk", "TALVENOPart6Controller OnBack", "SQYUIController OnBtnPartWithIndex 0");
+            }
+            Assert.Equal(stone, Pc.ur_stone);
+            Agree(session);
+        }
+    }
 }
