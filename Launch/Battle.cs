@@ -110,12 +110,18 @@ namespace Launch
 
         /// <summary>
         /// The result screens: "Yes" on the tips of a win (back to the menu) or a loss, and on a
-        /// loss "No" on the revive offer, then "Yes" on the alert that asks to give up.
+        /// loss, unless taps are still queued (the taps file chooses: "BanFailedView ButtonMessage
+        /// Yes" revives, "... No" then "BanAlertView ButtonMessage Yes" gives up), "No" on the
+        /// revive offer, then "Yes" on the alert that asks to give up.
         /// </summary>
         internal static void Results()
         {
             Tap("Yes", Shown<BanTipsView>(BanWinController._Instance));
             Tap("Yes", Shown<BanTipsView>(BanFailedController._Instance));
+            if (!Launch.Taps.Done)
+            {
+                return;
+            }
             Tap("No", Shown<BanFailedView>(BanFailedController._Instance));
             Tap("Yes", Shown<BanAlertView>(BanFailedController._Instance));
         }

@@ -159,6 +159,17 @@ namespace Launch
                     button.str_Send = button.name == "btn_ok" ? "OnBtnOk" : "OnBtnCancel";
                 }
             }
+            // the loss screens' buttons (the revive offer and its give-up alert): ButtonMessage with
+            // the button tapped, by its name
+            BanFailedController failed = Carries<BanFailedController>(PrefabLoader.getPrefab("Pack/BanFailedController", LoadType.GAMEOBJECT));
+            foreach (GameObject view in new[] { failed.prefab_FailedView, failed.prefab_AlertView })
+            {
+                if (view.transform.Find("Yes") == null)
+                {
+                    Inspector.Child(view, "Yes");
+                    Inspector.Child(view, "No");
+                }
+            }
         }
 
         /// <summary>

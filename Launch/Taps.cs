@@ -127,7 +127,8 @@ namespace Launch
                 waited = 0;
                 quiet = 0;
             }
-            else if (++waited > WAIT_FRAMES)
+            // (a battle in "Game" is waited out: its result screens come when the match is decided)
+            else if (++waited > WAIT_FRAMES && EmptyLoad.str_LoadedLevelName != "Game")
             {
                 Stopped = "tap \"" + line + "\": " + (words[0] == "type" ? "no text field" : words[0]) + " never on show";
                 Console.WriteLine("taps stopped: " + Stopped);
@@ -167,6 +168,13 @@ namespace Launch
             System.Type type = typeof(InstanceOnce).Assembly.GetType(target);
             Component c = type != null ? UnityEngine.Object.FindObjectOfType(type) as Component : null;
             if (c == null)
+            {
+                return false;
+            }
+            // a view of a battle screen's stack (the result screens) is on show once it has slid in
+            // to the middle
+            BanViewConroller stack = c.transform.parent != null ? c.transform.parent.GetComponent<BanViewConroller>() : null;
+            if (stack != null && (stack.InMove || Vector3.Distance(c.transform.position, stack.v3_TwoPos) > 0.01f))
             {
                 return false;
             }

@@ -143,4 +143,37 @@ public class DungeonTapsTests
             Assert.Equal(helpers[0].assisPet.petNum, ShowOne.soInstance.ShowCharacterID);
         }
     }
+
+    [Fact]
+    public void ALostFightIsRevivedForGemsOnTheFailedScreenThenGivenUp()
+    {
+        // a level 5 player (a revive costs gems from level 5) on floor 101 made ten waves long:
+        // more than the starter team outlasts
+        using (TapSession session = new TapSession(server =>
+        {
+            server.StartLevel = 5;
+            server.Tables.Floors[0]["waves"] = 10;
+        }))
+        {
+            // at level 5 the first tap on the floor opens the helpers
+            session.Play("TALVENOPart1Controller OnBtnMainView 4", "row TALVENODungeonsListView 0", "row TALVENOSubDungeonsListView 0",
+                "row TALVENOHelperListView 0", "TALVENOFightConfirmation OnBtnOK");
+            int stone = session.Me.Stone;
+            // the loss: Yes on the failed screen's revive offer (REVIVE), the fight goes on
+            List<string> lines = session.Play("BanFailedView ButtonMessage Yes");
+            Assert.Single(lines.FindAll(l => l == "MatchEnd op=5"));
+            Assert.Equal(stone - GameUtils.getRevive(), session.Me.Stone);
+            Assert.Equal(session.Me.Stone, onApplicationLaunched.playerController.ur_stone);
+            Assert.Equal("Game", EmptyLoad.str_LoadedLevelName);
+            // lost again: No on the offer, Yes on the alert that asks to give up (DEATH), the
+            // loss screen in the menu; no more gems taken
+            session.Play("BanFailedView ButtonMessage No", "BanAlertView ButtonMessage Yes");
+            session.Until(() => EmptyLoad.str_LoadedLevelName == "Menu2_" && onApplicationLaunched.networkEngine.httpEngine.pending == 0
+                && UnityEngine.Object.FindObjectOfType(typeof(TALVENOAdventureFailVIew)) != null);
+            lines = session.Play();
+            Assert.Single(lines.FindAll(l => l == "MatchEnd op=5"));
+            Assert.Equal(stone - GameUtils.getRevive(), session.Me.Stone);
+            Assert.Equal(session.Me.Stone, onApplicationLaunched.playerController.ur_stone);
+        }
+    }
 }
