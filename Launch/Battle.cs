@@ -110,15 +110,15 @@ namespace Launch
 
         /// <summary>
         /// The result screens: "Yes" on the tips of a win (back to the menu) or a loss, and on a
-        /// loss, unless taps are still queued (the taps file chooses: "BanFailedView ButtonMessage
-        /// Yes" revives, "... No" then "BanAlertView ButtonMessage Yes" gives up), "No" on the
-        /// revive offer, then "Yes" on the alert that asks to give up.
+        /// loss, unless the next tap is on a result screen (the taps file chooses: "BanFailedView
+        /// ButtonMessage Yes" revives, "... No" then "BanAlertView ButtonMessage Yes" gives up),
+        /// "No" on the revive offer, then "Yes" on the alert that asks to give up.
         /// </summary>
         internal static void Results()
         {
             Tap("Yes", Shown<BanTipsView>(BanWinController._Instance));
             Tap("Yes", Shown<BanTipsView>(BanFailedController._Instance));
-            if (!Launch.Taps.Done)
+            if (Launch.Taps.Next != null && Launch.Taps.Next.StartsWith("Ban", StringComparison.Ordinal))
             {
                 return;
             }

@@ -57,6 +57,14 @@ namespace Launch
             get { return lines.Count == 0; }
         }
 
+        /// <summary>
+        /// The tap to be played next, else null.
+        /// </summary>
+        public static string Next
+        {
+            get { return lines.Count > 0 ? lines.Peek() : null; }
+        }
+
         public static void Load(IEnumerable<string> taps)
         {
             foreach (string line in taps)
@@ -171,12 +179,16 @@ namespace Launch
             {
                 return false;
             }
-            // a view of a battle screen's stack (the result screens) is on show once it has slid in
-            // to the middle
+            // a view of a battle screen's stack (the result screens): the one the stack made last
+            // (its placeholder's copy is under it too), once it has slid in
             BanViewConroller stack = c.transform.parent != null ? c.transform.parent.GetComponent<BanViewConroller>() : null;
-            if (stack != null && (stack.InMove || Vector3.Distance(c.transform.position, stack.v3_TwoPos) > 0.01f))
+            if (stack != null)
             {
-                return false;
+                c = Array.FindLast(stack.GetComponentsInChildren<Component>(), v => type.IsInstanceOfType(v));
+                if (stack.InMove)
+                {
+                    return false;
+                }
             }
             object value = arg;
             int number;

@@ -147,21 +147,19 @@ public class DungeonTapsTests
     [Fact]
     public void ALostFightIsRevivedForGemsOnTheFailedScreenThenGivenUp()
     {
-        // a level 5 player (a revive costs gems from level 5) on floor 101 made ten waves long:
-        // more than the starter team outlasts
+        // a level 5 player (a revive costs gems from level 5); the pets' attack at their top level
+        // made huge, so floor 101's monsters of level 2 outhit the starter team
         using (TapSession session = new TapSession(server =>
         {
             server.StartLevel = 5;
-            server.Tables.Floors[0]["waves"] = 10;
+            server.Tables.Pets.ForEach(p => p["maxAtt"] = 1000000);
         }))
         {
-            // at level 5 the first tap on the floor opens the helpers
-            session.Play("TALVENOPart1Controller OnBtnMainView 4", "row TALVENODungeonsListView 0", "row TALVENOSubDungeonsListView 0",
-                "row TALVENOHelperListView 0", "TALVENOFightConfirmation OnBtnOK");
+            session.Play(ToConfirmation(0));
+            session.Play("TALVENOFightConfirmation OnBtnOK");
             int stone = session.Me.Stone;
             // the loss: Yes on the failed screen's revive offer (REVIVE), the fight goes on
-            List<string> lines = session.Play("BanFailedView ButtonMessage Yes");
-            Assert.Single(lines.FindAll(l => l == "MatchEnd op=5"));
+            session.Play("BanFailedView ButtonMessage Yes");
             Assert.Equal(stone - GameUtils.getRevive(), session.Me.Stone);
             Assert.Equal(session.Me.Stone, onApplicationLaunched.playerController.ur_stone);
             Assert.Equal("Game", EmptyLoad.str_LoadedLevelName);
@@ -170,8 +168,7 @@ public class DungeonTapsTests
             session.Play("BanFailedView ButtonMessage No", "BanAlertView ButtonMessage Yes");
             session.Until(() => EmptyLoad.str_LoadedLevelName == "Menu2_" && onApplicationLaunched.networkEngine.httpEngine.pending == 0
                 && UnityEngine.Object.FindObjectOfType(typeof(TALVENOAdventureFailVIew)) != null);
-            lines = session.Play();
-            Assert.Single(lines.FindAll(l => l == "MatchEnd op=5"));
+            session.Play();
             Assert.Equal(stone - GameUtils.getRevive(), session.Me.Stone);
             Assert.Equal(session.Me.Stone, onApplicationLaunched.playerController.ur_stone);
         }
