@@ -91,6 +91,8 @@ namespace Launch
             Carries<UILabel>(combo.prefab_label);
             Cut(Carries<UISprite>(combo.prefab_sprite));
             Carries<BanSpriteForNGUI>(combo.prefab_sprite);
+            // the mask the pause fades in over the battle (GamingUI.ParseFunc): drawn
+            Carries<MeshRenderer>(manager.go_MaskAll);
         }
 
         /// <summary>

@@ -170,6 +170,24 @@ namespace Launch
                     Inspector.Child(view, "No");
                 }
             }
+            // the pause (GamingUI.ParseFunc, BanOptionController.Instance): its UI camera, the pause
+            // view with text-mesh labels and its buttons Blue (options), Red (quit), Green (continue),
+            // and the quit alert with its Yes and No
+            BanOptionController options = Carries<BanOptionController>(PrefabLoader.getPrefab("Pack/BanOptionController", LoadType.GAMEOBJECT));
+            Carries<Camera>(Carries<RedUICamera>(options.gameObject).gameObject);
+            BanPauseView pause = Carries<BanPauseView>(options.prefab_PauseView);
+            if (pause.transform.Find("Green") == null)
+            {
+                Text(pause.prefab_Text);
+                Inspector.Child(pause.gameObject, "Blue");
+                Inspector.Child(pause.gameObject, "Red");
+                Inspector.Child(pause.gameObject, "Green");
+                BanAlertView quit = Carries<BanAlertView>(options.prefab_AlertView);
+                Text(quit.prefab_TitleText);
+                Text(quit.prefab_ContentText);
+                Inspector.Child(quit.gameObject, "Yes");
+                Inspector.Child(quit.gameObject, "No");
+            }
         }
 
         /// <summary>

@@ -173,4 +173,26 @@ public class DungeonTapsTests
             Assert.Equal(session.Me.Stone, onApplicationLaunched.playerController.ur_stone);
         }
     }
+
+    [Fact]
+    public void TheBattleIsPausedAndContinued()
+    {
+        using (TapSession session = new TapSession())
+        {
+            session.Play(ToConfirmation(0));
+            session.Play("TALVENOFightConfirmation OnBtnOK");
+            session.Until(() => EmptyLoad.str_LoadedLevelName == "Game" && Manager.St_Self != null);
+            // the pause button, taken while the board waits for a move (the auto battle moves
+            // meanwhile): the pause view, the battle waits (Menu)
+            for (int i = 0; i < 20 && Manager.St_Self.GetState() != Manager.State.Menu; i++)
+            {
+                session.Play("GamingUI ParseFunc");
+            }
+            Assert.Equal(Manager.State.Menu, Manager.St_Self.GetState());
+            Assert.NotNull(UnityEngine.Object.FindObjectOfType(typeof(BanPauseView)));
+            // continue (Green): the board waits for a move again
+            session.Play("BanPauseView ButtonMesssage Green");
+            session.Until(() => Manager.St_Self.GetState() != Manager.State.Menu);
+        }
+    }
 }
