@@ -175,7 +175,7 @@ public class DungeonTapsTests
     }
 
     [Fact]
-    public void TheBattleIsPausedAndContinued()
+    public void TheBattleIsPausedItsOptionsTakenAndContinued()
     {
         using (TapSession session = new TapSession())
         {
@@ -189,9 +189,12 @@ public class DungeonTapsTests
                 session.Play("GamingUI ParseFunc");
             }
             Assert.Equal(Manager.State.Menu, Manager.St_Self.GetState());
-            Assert.NotNull(UnityEngine.Object.FindObjectOfType(typeof(BanPauseView)));
-            // continue (Green): the board waits for a move again
-            session.Play("BanPauseView ButtonMesssage Green");
+            // the options (Blue): the fast battle taken, closed; then continue (Green): the board
+            // waits for a move again
+            bool fast = BanGameData.b_BattleAddSpeedEnable;
+            session.Play("BanPauseView ButtonMesssage Blue", "BanOptionView ButtonMesssage " + (fast ? "SpeedNormal" : "SpeedAdd"));
+            Assert.Equal(!fast, BanGameData.b_BattleAddSpeedEnable);
+            session.Play("BanOptionView ButtonMesssage Close", "BanPauseView ButtonMesssage Green");
             session.Until(() => Manager.St_Self.GetState() != Manager.State.Menu);
         }
     }
