@@ -142,6 +142,35 @@ namespace Launch
             // the dialog with a title (the confirmation's quick win): a standard dialog whose
             // buttons send their taps to it
             Dialog(Carries<TALVENOAlertView>(TALVENO.YELocalObject("TALVENOAlertViewWithTitle")));
+            // the loss screens' buttons (the revive offer and its give-up alert): ButtonMessage with
+            // the button tapped, by its name
+            BanFailedController failed = Carries<BanFailedController>(PrefabLoader.getPrefab("Pack/BanFailedController", LoadType.GAMEOBJECT));
+            foreach (GameObject view in new[] { failed.prefab_FailedView, failed.prefab_AlertView })
+            {
+                if (view.transform.Find("Yes") == null)
+                {
+                    Inspector.Child(view, "Yes");
+                    Inspector.Child(view, "No");
+                }
+            }
+            // the pause (GamingUI.ParseFunc, BanOptionController.Instance): its UI camera, the pause
+            // view with text-mesh labels and its buttons Blue (options), Red (quit), Green (continue),
+            // and the quit alert with its Yes and No
+            BanOptionController options = Carries<BanOptionController>(PrefabLoader.getPrefab("Pack/BanOptionController", LoadType.GAMEOBJECT));
+            Carries<Camera>(Carries<RedUICamera>(options.gameObject).gameObject);
+            BanPauseView pause = Carries<BanPauseView>(options.prefab_PauseView);
+            if (pause.transform.Find("Green") == null)
+            {
+                Text(pause.prefab_Text);
+                Inspector.Child(pause.gameObject, "Blue");
+                Inspector.Child(pause.gameObject, "Red");
+                Inspector.Child(pause.gameObject, "Green");
+                BanAlertView quit = Carries<BanAlertView>(options.prefab_AlertView);
+                Text(quit.prefab_TitleText);
+                Text(quit.prefab_ContentText);
+                Inspector.Child(quit.gameObject, "Yes");
+                Inspector.Child(quit.gameObject, "No");
+            }
         }
 
         /// <summary>

@@ -57,6 +57,14 @@ namespace Launch
             get { return lines.Count == 0; }
         }
 
+        /// <summary>
+        /// The tap to be played next, else null.
+        /// </summary>
+        public static string Next
+        {
+            get { return lines.Count > 0 ? lines.Peek() : null; }
+        }
+
         public static void Load(IEnumerable<string> taps)
         {
             foreach (string line in taps)
@@ -127,7 +135,8 @@ namespace Launch
                 waited = 0;
                 quiet = 0;
             }
-            else if (++waited > WAIT_FRAMES)
+            // (a battle in "Game" is waited out: its result screens come when the match is decided)
+            else if (++waited > WAIT_FRAMES && EmptyLoad.str_LoadedLevelName != "Game")
             {
                 Stopped = "tap \"" + line + "\": " + (words[0] == "type" ? "no text field" : words[0]) + " never on show";
                 Console.WriteLine("taps stopped: " + Stopped);
@@ -169,6 +178,17 @@ namespace Launch
             if (c == null)
             {
                 return false;
+            }
+            // a view of a battle screen's stack (the result screens): the one the stack made last
+            // (its placeholder's copy is under it too), once it has slid in
+            BanViewConroller stack = c.transform.parent != null ? c.transform.parent.GetComponent<BanViewConroller>() : null;
+            if (stack != null)
+            {
+                c = Array.FindLast(stack.GetComponentsInChildren<Component>(), v => type.IsInstanceOfType(v));
+                if (stack.InMove)
+                {
+                    return false;
+                }
             }
             object value = arg;
             int number;

@@ -145,4 +145,59 @@ public class DungeonTapsTests
             Assert.Equal(helpers[0].assisPet.petNum, ShowOne.soInstance.ShowCharacterID);
         }
     }
+
+    [Fact]
+    public void ALostFightIsRevivedForGemsOnTheFailedScreenThenGivenUp()
+    {
+        // a level 5 player (a revive costs gems from level 5); the pets' attack at their top level
+        // made huge, so floor 101's monsters of level 2 outhit the starter team
+        using (TapSession session = new TapSession(server =>
+        {
+            server.StartLevel = 5;
+            server.Tables.Pets.ForEach(p => p["maxAtt"] = 1000000);
+        }))
+        {
+            session.Play(ToConfirmation(0));
+            session.Play("TALVENOFightConfirmation OnBtnOK");
+            int stone = session.Me.Stone;
+            // the loss: Yes on the failed screen's revive offer (REVIVE), the fight goes on
+            session.Play("BanFailedView ButtonMessage Yes");
+            Assert.Equal(stone - GameUtils.getRevive(), session.Me.Stone);
+            Assert.Equal(session.Me.Stone, onApplicationLaunched.playerController.ur_stone);
+            Assert.Equal("Game", EmptyLoad.str_LoadedLevelName);
+            // lost again: No on the offer, Yes on the alert that asks to give up (DEATH), the
+            // loss screen in the menu; no more gems taken
+            session.Play("BanFailedView ButtonMessage No", "BanAlertView ButtonMessage Yes");
+            session.Until(() => EmptyLoad.str_LoadedLevelName == "Menu2_" && onApplicationLaunched.networkEngine.httpEngine.pending == 0
+                && UnityEngine.Object.FindObjectOfType(typeof(TALVENOAdventureFailVIew)) != null);
+            session.Play();
+            Assert.Equal(stone - GameUtils.getRevive(), session.Me.Stone);
+            Assert.Equal(session.Me.Stone, onApplicationLaunched.playerController.ur_stone);
+        }
+    }
+
+    [Fact]
+    public void TheBattleIsPausedItsOptionsTakenAndContinued()
+    {
+        using (TapSession session = new TapSession())
+        {
+            session.Play(ToConfirmation(0));
+            session.Play("TALVENOFightConfirmation OnBtnOK");
+            session.Until(() => EmptyLoad.str_LoadedLevelName == "Game" && Manager.St_Self != null);
+            // the pause button, taken while the board waits for a move (the auto battle moves
+            // meanwhile): the pause view, the battle waits (Menu)
+            for (int i = 0; i < 20 && Manager.St_Self.GetState() != Manager.State.Menu; i++)
+            {
+                session.Play("GamingUI ParseFunc");
+            }
+            Assert.Equal(Manager.State.Menu, Manager.St_Self.GetState());
+            // the options (Blue): the fast battle taken, closed; then continue (Green): the board
+            // waits for a move again
+            bool fast = BanGameData.b_BattleAddSpeedEnable;
+            session.Play("BanPauseView ButtonMesssage Blue", "BanOptionView ButtonMesssage " + (fast ? "SpeedNormal" : "SpeedAdd"));
+            Assert.Equal(!fast, BanGameData.b_BattleAddSpeedEnable);
+            session.Play("BanOptionView ButtonMesssage Close", "BanPauseView ButtonMesssage Green");
+            session.Until(() => Manager.St_Self.GetState() != Manager.State.Menu);
+        }
+    }
 }
