@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Linq;
 using Xunit;
 
 /// <summary>
@@ -224,6 +225,28 @@ public class TaskTapsTests
             int afterAddUp = Pc.ur_stone;
             s.Play("TALVENODailyRewardView OnBtnOk", "TALVENOLimitedTimeEventView OnBtnOk", "TALVENOMonthlyRewardEventView OnBtnOk");
             Assert.Equal(afterAddUp + GameServer.Server.MONTH_CARD_GEMS, Pc.ur_stone);
+            Agree(s);
+        }
+    }
+
+    [Fact]
+    public void AFloorWonAdvancesTheDayAndStoryTasksAndTheTierIsClaimed()
+    {
+        // the other players lend pets at level 20: a helper strong enough to win floor 101
+        using (TapSession s = new TapSession(server => server.State.Players.Values.ToList().ForEach(o => o.Pets.ForEach(p => p.Level = 20))))
+        {
+            s.Play("TALVENOPart1Controller OnBtnMainView 4", "row TALVENODungeonsListView 0", "row TALVENOSubDungeonsListView 0",
+                "row TALVENOSubDungeonsListView 0", "row TALVENOHelperListView 0", "TALVENOFightConfirmation OnBtnOK", "fight");
+            s.Until(() => onApplicationLaunched.networkEngine.httpEngine.pending == 0
+                && UnityEngine.Object.FindObjectOfType(typeof(TALVENOFightWin)) != null);
+            s.Play();
+            // the day's "clear a floor" task counted; its score passed the first tier, which the
+            // client claimed (GETTASKREWARD); the story task's first step is half of task 1
+            Assert.Equal(1, s.Me.TaskProgress[1]);
+            Assert.Equal(s.Server.TaskScore(s.Me), onApplicationLaunched.taskController.totalScore);
+            Assert.True(TaskRewardController.getInstance().taskRewardList.Exists(t => t.gottenBefore && t.score <= onApplicationLaunched.taskController.totalScore));
+            Assert.Equal(50, s.Server.MainTaskProgress(s.Me, 1));
+            Assert.Equal(50, onApplicationLaunched.mainTaskController.todayMainTaskList[1].totalProgress);
             Agree(s);
         }
     }
