@@ -16,7 +16,7 @@ namespace Launch
     /// for one frame (Escape is the phone's back key); "row TARGET [LIST] N" taps row N of the list
     /// on show under TARGET (its child object LIST, else the one under it nearest the screen's
     /// middle, else the list whose taps go to a TARGET), a press and release where the row is drawn; "hold TARGET [LIST] N" holds
-    /// the finger on it; "fight" waits for the battle in "Game" to end (the arena's and the
+    /// the finger on it; "hand METHOD" sends METHOD to the object the tutorial's hand is on; "fight" waits for the battle in "Game" to end (the arena's and the
     /// contest's played with the auto battle) and the menu to be back. Empty lines and lines
     /// starting with # are skipped.
     /// A tap is played once its target is on show and the replies to the previous tap are in; after it
@@ -113,6 +113,9 @@ namespace Launch
                 case "fight":
                     played = Fight();
                     break;
+                case "hand":
+                    played = Hand(words[1]);
+                    break;
                 case "key":
                     played = true;
                     EngineHost.PressKey((KeyCode)Enum.Parse(typeof(KeyCode), words[1]));
@@ -181,6 +184,20 @@ namespace Launch
                 value = Find(c.transform, arg).gameObject;
             }
             Battle.Tap(() => c.gameObject.SendMessage(method, value, SendMessageOptions.RequireReceiver));
+            return true;
+        }
+
+        /// <summary>
+        /// "hand METHOD": a tap where the tutorial's hand points, METHOD sent to the object it is on.
+        /// </summary>
+        private static bool Hand(string method)
+        {
+            GameObject on = BanHelpTool.Active() ? BanHelpTool.Instance.Target : null;
+            if (on == null || !on.activeInHierarchy)
+            {
+                return false;
+            }
+            Battle.Tap(() => on.SendMessage(method, SendMessageOptions.RequireReceiver));
             return true;
         }
 

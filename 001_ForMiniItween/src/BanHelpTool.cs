@@ -51,6 +51,13 @@ public class BanHelpTool : MonoBehaviour
 
 	GameObject target;
 	bool bFollow;
+	/// <summary>
+	/// The object the pointer is on.
+	/// </summary>
+	public GameObject Target
+	{
+		get { return target; }
+	}
 
 	public void DefaultParam()
 	{
