@@ -250,4 +250,28 @@ public class TaskTapsTests
             Agree(s);
         }
     }
+
+    [Fact]
+    public void TheTutorialIsTappedWhereTheHandPointsToItsFirstFight()
+    {
+        using (TapSession s = new TapSession(server => server.StartHelp = 0))
+        {
+            // the dungeons, the hand's city, the hand's floor, a helper: each tap moves the guide on
+            s.Play("TALVENOPart1Controller OnBtnMainView 4", "hand OnBtnHelp");
+            Assert.Equal(TALVENO_HELP_STATE.HS_DungonsUINew11, TALVENOHelpManager.self.helpIndex);
+            s.Play("hand OnBtnHelp");
+            Assert.Equal(TALVENO_HELP_STATE.HS_Helper1, TALVENOHelpManager.self.helpIndex);
+            s.Play("row TALVENOHelperListView 0");
+            Assert.Equal(TALVENO_HELP_STATE.HS_HelperConfirm, TALVENOHelpManager.self.helpIndex);
+            int power = Pc.ur_power;
+            // the confirmation's OK: the guide's own fight on the first floor (UserGuide.HeroTrial,
+            // the server not asked), the floor's power paid
+            s.Play("TALVENOFightConfirmation OnBtnOK");
+            s.Until(() => EmptyLoad.str_LoadedLevelName == "Game");
+            Assert.Equal(101, TALVENODataManager.getInstance().mSubDungonesID);
+            Assert.Equal(power - 3, Pc.ur_power);
+            Assert.Equal((int)TALVENO_HELP_STATE.HS_HelperConfirm, UserGuide.getInstance(false).data.curStep);
+            Assert.Equal(0, s.Me.Help);
+        }
+    }
 }
