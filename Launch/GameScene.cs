@@ -124,13 +124,7 @@ namespace Launch
         /// </summary>
         private static T Carries<T>(GameObject prefab) where T : Component
         {
-            T c = prefab.GetComponent<T>();
-            if (c == null)
-            {
-                c = prefab.AddComponent<T>();
-                Inspector.Fill(c);
-            }
-            return c;
+            return Prefabs.Carries<T>(prefab);
         }
     }
 }

@@ -844,7 +844,7 @@ namespace Launch
         /// <summary>
         /// The component on the prefab (once: the stand-in keeps a loaded prefab until it is unloaded).
         /// </summary>
-        private static T Carries<T>(Object asset) where T : Component
+        internal static T Carries<T>(Object asset) where T : Component
         {
             GameObject prefab = (GameObject)asset;
             T c = prefab.GetComponent<T>();

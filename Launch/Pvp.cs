@@ -128,13 +128,7 @@ namespace Launch
 
         private static T Carries<T>(GameObject prefab) where T : Component
         {
-            T c = prefab.GetComponent<T>();
-            if (c == null)
-            {
-                c = prefab.AddComponent<T>();
-                Inspector.Fill(c);
-            }
-            return c;
+            return Launch.Prefabs.Carries<T>(prefab);
         }
 
         /// <summary>
