@@ -171,6 +171,8 @@ namespace Launch
                 Inspector.Child(quit.gameObject, "Yes");
                 Inspector.Child(quit.gameObject, "No");
             }
+            // the red-headed dialog back on the floors after a win (the share prompt, tag 60)
+            Dialog(Carries<TALVENOAlertView>(TALVENO.YENotLanguageObj("TALVENORedHeaderAlertView")));
         }
 
         /// <summary>

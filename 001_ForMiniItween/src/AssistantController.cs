@@ -6,8 +6,9 @@ using UnityEngine;
 /// <summary>
 /// The helpers the player can take into a dungeon (GET_ASSISTANT: friends first, then other
 /// players), each as a Player with the pet it lends. A helper taken into a battle is not offered
-/// again until the list is renewed (every 13 hours, DragonTimer); the ones used are kept in the
-/// account folder, so that a restart does not offer them again.
+/// again until the list is renewed (every 13 hours, DragonTimer, or when the server offers no
+/// other); the ones used are kept in the account folder, so that a restart does not offer them
+/// again.
 /// </summary>
 public class AssistantController
 {
@@ -107,7 +108,7 @@ public class AssistantController
 
     /// <summary>
     /// GET_ASSISTANT: the new list replaces the old one. A helper on the player's friend list is a
-    /// friend (BattleHelper.FRIEND), any other a stranger.
+    /// friend (BattleHelper.FRIEND), any other a stranger. A list of used helpers only renews them.
     /// </summary>
     public void http_OnReceive(AssitantResponse response)
     {
@@ -149,6 +150,11 @@ public class AssistantController
             helpers.Clear();
             helpers.AddRange(received);
             hasReceived = true;
+            // none on offer but the used ones (the server has no others): the list is renewed now
+            if (received.TrueForAll(p => usedIds.Contains(p.id)))
+            {
+                usedIds.Clear();
+            }
         }
     }
 

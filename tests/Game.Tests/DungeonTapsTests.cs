@@ -200,4 +200,67 @@ public class DungeonTapsTests
             session.Until(() => Manager.St_Self.GetState() != Manager.State.Menu);
         }
     }
+
+    [Fact]
+    public void AFourthFightInARowStartsWithTheHelpersRenewedOnceEachIsUsed()
+    {
+        // the three other players lend pets at level 20, strong enough to win floor 101
+        using (TapSession session = new TapSession(server =>
+        {
+            foreach (GameServer.Player other in server.State.Players.Values)
+            {
+                other.Pets.ForEach(p => p.Level = 20);
+            }
+        }))
+        {
+            session.Play("TALVENOPart1Controller OnBtnMainView 4", "row TALVENODungeonsListView 0", "row TALVENOSubDungeonsListView 0");
+            List<int> taken = new List<int>();
+            for (int fight = 1; fight <= 4; fight++)
+            {
+                // the 4th: every helper used, the floor's first tap asks for the helpers anew, the
+                // second opens them renewed
+                if (fight == 4)
+                {
+                    session.Play("row TALVENOSubDungeonsListView 0");
+                }
+                session.Play("row TALVENOSubDungeonsListView 0", "row TALVENOHelperListView 0", "TALVENOFightConfirmation OnBtnOK");
+                taken.Add(TALVENODataManager.getInstance().curFriendHelper.id);
+                session.Until(() => EmptyLoad.str_LoadedLevelName == "Game");
+                if (fight < 4)
+                {
+                    // won: the win screen's steps tapped through, then No to the helper's
+                    // friendship and to the share prompt
+                    session.Until(() => EmptyLoad.str_LoadedLevelName == "Menu2_" && onApplicationLaunched.networkEngine.httpEngine.pending == 0
+                        && UnityEngine.Object.FindObjectOfType(typeof(TALVENOFightWin)) != null);
+                    for (int i = 0; i < 10 && UnityEngine.Object.FindObjectOfType(typeof(TALVENOAddFriendView)) == null; i++)
+                    {
+                        session.Play("TALVENOFightWin OnBtnClose");
+                    }
+                    session.Play("TALVENOAddFriendView OnBtnCancel", "TALVENOAlertView OnBtnCancel");
+                }
+            }
+            // each helper once, then the first again; the floor's power taken on both sides
+            Assert.Equal(3, new HashSet<int>(taken.GetRange(0, 3)).Count);
+            Assert.Equal(taken[0], taken[3]);
+            Assert.Equal(session.Me.Power, onApplicationLaunched.playerController.ur_power);
+        }
+    }
+
+    [Fact]
+    public void ALostFightIsRevivedFreeBelowLevelFive()
+    {
+        // a level 1 player; the monsters outhit the starter team as above
+        using (TapSession session = new TapSession(server => server.Tables.Pets.ForEach(p => p["maxAtt"] = 1000000)))
+        {
+            session.Play(ToConfirmation(0));
+            session.Play("TALVENOFightConfirmation OnBtnOK");
+            int stone = session.Me.Stone;
+            // the loss: Yes on the failed screen revives at once (no REVIVE sent), no gems taken
+            session.Play("BanFailedView ButtonMessage Yes");
+            Assert.Null(BanFailedController.Instance.GetCurView());
+            Assert.Equal("Game", EmptyLoad.str_LoadedLevelName);
+            Assert.Equal(stone, session.Me.Stone);
+            Assert.Equal(stone, onApplicationLaunched.playerController.ur_stone);
+        }
+    }
 }
