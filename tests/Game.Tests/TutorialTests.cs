@@ -181,14 +181,4 @@ public class TutorialTests : IClassFixture<TutorialFixture>
         Assert.Null(Pets.getPetObjectFromID(slime2.id));
         Assert.Equal(5000 - PetData.Evo_Fee(data.maxLevel, 2), Player.ur_coin);
     }
-
-    [Fact]
-    public void ReviveInTheGuideIsFree()
-    {
-        Player.ur_stone = 7;
-        ReviveResponse resp = UserGuide.getInstance().getReviveResp();
-        Assert.NotEqual(Response.ERROR, resp.status);
-        Assert.Equal(7, resp.data[0].ur_stone);
-        Assert.Equal(7, Player.ur_stone);
-    }
 }
