@@ -86,7 +86,7 @@ namespace Launch
             }
             if (UnityEngine.Object.FindObjectOfType(typeof(ServerListCtrl)) == null)
             {
-                return true;
+                return serverTapped;
             }
             if (serverTapped)
             {

@@ -79,17 +79,26 @@ namespace Launch
                 frame++;
                 System.Threading.Thread.Sleep((int)(dt * 1000));
             }
-            // the player is closed (only InstanceOnce listens)
-            if (InstanceOnce.St_Self != null)
-            {
-                InstanceOnce.St_Self.gameObject.SendMessage("OnApplicationQuit", SendMessageOptions.DontRequireReceiver);
-            }
+            End();
             Console.WriteLine("stop after " + frame + " frames, " + clock.Elapsed.TotalSeconds.ToString("0.0") + " s");
             if (newDevice)
             {
                 Directory.Delete(data, true);
             }
             return 0;
+        }
+
+        /// <summary>
+        /// The player is closed (only InstanceOnce listens): on a phone the app goes to the
+        /// background first (OnApplicationPause), then it is ended.
+        /// </summary>
+        public static void End()
+        {
+            if (InstanceOnce.St_Self != null)
+            {
+                InstanceOnce.St_Self.gameObject.SendMessage("OnApplicationPause", true, SendMessageOptions.DontRequireReceiver);
+                InstanceOnce.St_Self.gameObject.SendMessage("OnApplicationQuit", SendMessageOptions.DontRequireReceiver);
+            }
         }
 
         /// <summary>

@@ -96,7 +96,8 @@ namespace Launch
         {
             HttpThread http = onApplicationLaunched.networkEngine != null ? onApplicationLaunched.networkEngine.httpEngine : null;
             quiet = http != null && http.pending > 0 ? 0 : quiet + 1;
-            if (lines.Count == 0 || quiet < QUIET_FRAMES || !onApplicationLaunched.hasLoggedIn)
+            // (before login only an alert is tapped: the offer to resume a fight)
+            if (lines.Count == 0 || quiet < QUIET_FRAMES || !onApplicationLaunched.hasLoggedIn && alert == "")
             {
                 return;
             }

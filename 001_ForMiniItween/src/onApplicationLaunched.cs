@@ -50,6 +50,9 @@ public class onApplicationLaunched
     public static void InitializeQuick()
     {
         eventCenter = EventCenter.getInstance();
+        // the activities' keeper (kept across scenes) is made here, on the main thread: the login's
+        // EXCESS_LIST reply fills it on the request thread, where no object may be made
+        UnityEngine.Object.DontDestroyOnLoad(ExcessDataManager.Instance.gameObject);
         if (networkEngine == null)
         {
             networkEngine = new NetworkEngine();

@@ -33,7 +33,8 @@ namespace GameServer
         public const int START_PET_BOX = 30;
         public const int STARTER_PET_COUNT = 3;
         public const int STARTER_TEAM_COUNT = 2;
-        public const int POWER_REGEN_SECONDS = 300;
+        // one point each ten minutes, as the client counts it (DragonTimer.TENMINUTE_EVENT)
+        public const int POWER_REGEN_SECONDS = 600;
         public const int FRIEND_POINTS_PER_HELP = 10;
         public const int FRIEND_POINTS_MAX = 10000;
         public const int MAIN_TASK_DAYS = 7;

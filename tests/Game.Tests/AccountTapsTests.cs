@@ -172,4 +172,27 @@ public class AccountTapsTests
             }
         }
     }
+
+    [Fact]
+    public void StaminaComesBackOnTheClientsTickAndTheServerCountsTheSame()
+    {
+        using (TapSession s = new TapSession())
+        {
+            PlayerController pc = onApplicationLaunched.playerController;
+            int full = pc.levelController.getCurrentPower(pc.ur_level);
+            // the player left two points short, a second before the next point: the next start
+            // counts down that second (DragonTimer) and the bar shows the point
+            s.Me.Power = full - 2;
+            s.Me.PowerTime = System.DateTimeOffset.UtcNow.ToUnixTimeSeconds() - DragonTimer.TENMINUTE_EVENT + 2;
+            s.Restart();
+            Assert.Equal(full - 2, onApplicationLaunched.playerController.ur_power);
+            s.Until(() => onApplicationLaunched.playerController.ur_power == full - 1);
+            // a floor paid (a known player: its first tap on the floor opens the helpers): both sides count the point the same
+            s.Play("TALVENOPart1Controller OnBtnMainView 4", "row TALVENODungeonsListView 0", "row TALVENOSubDungeonsListView 0",
+                "row TALVENOHelperListView 0", "TALVENOFightConfirmation OnBtnOK");
+            s.Until(() => EmptyLoad.str_LoadedLevelName == "Game");
+            Assert.Equal(s.Me.Power, onApplicationLaunched.playerController.ur_power);
+            Assert.True(s.Me.Power < full - 1);
+        }
+    }
 }

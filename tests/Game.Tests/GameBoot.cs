@@ -44,11 +44,13 @@ public static class GameBoot
     /// A new process's game, before its first scene: nothing running, no object, every static as
     /// initialized, an empty data folder.
     /// </summary>
-    public static void Clear()
+    /// <param name="sameDevice">the data folder of the game that ran before is kept (the app started again)</param>
+    public static void Clear(bool sameDevice = false)
     {
-        Stop();
+        string device = dataFolder;
+        Stop(sameDevice);
         EngineHost.ResourcesPath = Path.Combine(Root, "001_ForMiniItween/Resources");
-        dataFolder = Path.Combine(Path.GetTempPath(), "game-tests-" + Guid.NewGuid().ToString("N"));
+        dataFolder = sameDevice ? device : Path.Combine(Path.GetTempPath(), "game-tests-" + Guid.NewGuid().ToString("N"));
         Directory.CreateDirectory(dataFolder);
         EngineHost.DataPath = dataFolder;
         running = true;
@@ -74,7 +76,7 @@ public static class GameBoot
     /// Ends the game that runs (if any) and leaves nothing of it: no thread, no object, no static,
     /// no data folder.
     /// </summary>
-    public static void Stop()
+    public static void Stop(bool keepData = false)
     {
         if (running)
         {
@@ -82,7 +84,7 @@ public static class GameBoot
         }
         EngineHost.Reset();
         ResetStatics();
-        if (dataFolder != null && Directory.Exists(dataFolder))
+        if (!keepData && dataFolder != null && Directory.Exists(dataFolder))
         {
             Directory.Delete(dataFolder, true);
         }

@@ -60,6 +60,19 @@ public class TapSession : IDisposable
     }
 
     /// <summary>
+    /// The app ended as a phone ends it (Launch.Program.End: to the background, then quit) and
+    /// started again on the same device and server, until logged in or an alert shows before
+    /// (the offer to resume a fight).
+    /// </summary>
+    public void Restart()
+    {
+        Launch.Program.End();
+        GameBoot.Clear(true);
+        Launch.Scenes.Create("Menu");
+        Until(() => onApplicationLaunched.hasLoggedIn || UnityEngine.Object.FindObjectOfType(typeof(TALVENOAlertView)) != null);
+    }
+
+    /// <summary>
     /// The server's record of the player on this device.
     /// </summary>
     public GameServer.Player Me
