@@ -721,6 +721,36 @@ namespace Launch
             {
                 Sprites(Carries<TALVENOMsRewardView>(TALVENO.YENotLanguageObj(name)));
             }
+            // the tutorial's hand targets (TALVENOHelpManager finds them by name): the main view's
+            // dungeons button, the win screen's close
+            GuideButton(Carries<TALVENOMainView>(TALVENO.YEObject("TALVENOMainView")), "GT_CommonDungeon", "ButtonOnClick", TALVENOMainView.BTN_Dungones);
+            GuideButton(Carries<TALVENOFightWin>(TALVENO.YEObject("TALVENOFightWin")), "GT_FightWin", "OnBtnClose", -1);
+            // and Part 2's menu cells of the team, feeding and evolution
+            foreach (GameObject go in Carries<TALVENOMenuCells>(TALVENO.YEObject("TALVENOMenuCells")).goList)
+            {
+                TALVENOMenuCellController cell = go.GetComponent<TALVENOMenuCellController>();
+                switch (cell.mMenuType)
+                {
+                    case TALVENOMenuCellController.MENU_TYPE.MT_PET_TEAM: cell.name = "GT_WillToTeam"; break;
+                    case TALVENOMenuCellController.MENU_TYPE.MT_MERGE: cell.name = "GT_WillMerge"; break;
+                    case TALVENOMenuCellController.MENU_TYPE.MT_EVOLUTION: cell.name = "GT_WillEvolution"; break;
+                }
+            }
+        }
+
+        /// <summary>
+        /// A button child of that name sending the message to the view (with the value unless -1).
+        /// </summary>
+        private static void GuideButton(Component view, string name, string message, int value)
+        {
+            if (view.transform.Find(name) == null)
+            {
+                TALVENOButton button = Carries<TALVENOButton>(Inspector.Child(view.gameObject, name));
+                button.go_Receive = view.gameObject;
+                button.str_Send = message;
+                button.value = value;
+                button.b_SendValue = value >= 0;
+            }
         }
 
         /// <summary>

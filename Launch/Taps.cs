@@ -208,7 +208,8 @@ namespace Launch
         }
 
         /// <summary>
-        /// "hand METHOD": a tap where the tutorial's hand points, METHOD sent to the object it is on.
+        /// "hand METHOD": a tap where the tutorial's hand points, METHOD sent to the object it is on
+        /// ("hand tap": the button there pressed and let go).
         /// </summary>
         private static bool Hand(string method)
         {
@@ -216,6 +217,13 @@ namespace Launch
             if (on == null || !on.activeInHierarchy)
             {
                 return false;
+            }
+            RedUILisener button = on.GetComponent<RedUILisener>();
+            if (method == "tap" && button != null)
+            {
+                // a button under the hand: pressed and let go
+                Battle.Tap(() => { button.OnRedMouseDown(Vector3.zero); button.OnRedMouseUp(Vector3.zero); });
+                return true;
             }
             Battle.Tap(() => on.SendMessage(method, SendMessageOptions.RequireReceiver));
             return true;

@@ -141,16 +141,10 @@ public class UserGuide
     public bool getAssistantList(out List<Player> list)
     {
         list = new List<Player>();
-        int[] offered = { RegisterController.SELECT_HEAD3, RegisterController.SELECT_HEAD4, RegisterController.SELECT_HEAD5 };
-        foreach (int entry in offered)
+        foreach (PetData pet in starters())
         {
-            int number;
-            PetData pet = null;
-            if (int.TryParse(StringsController.GetString(entry), out number) && number != data.basicPetNum)
-            {
-                pet = onApplicationLaunched.petController.getPetDataFromNum(number);
-            }
-            if (pet == null)
+            int number = pet.number;
+            if (number == data.basicPetNum)
             {
                 continue;
             }
@@ -168,6 +162,23 @@ public class UserGuide
             list.Add(helper);
         }
         return list.Count > 0;
+    }
+
+    /// <summary>
+    /// The starter pets the register screen offers (the string entries RegisterController.SELECT_HEAD3..5).
+    /// </summary>
+    private static List<PetData> starters()
+    {
+        List<PetData> pets = new List<PetData>();
+        foreach (int entry in new int[] { RegisterController.SELECT_HEAD3, RegisterController.SELECT_HEAD4, RegisterController.SELECT_HEAD5 })
+        {
+            int number;
+            if (int.TryParse(StringsController.GetString(entry), out number) && onApplicationLaunched.petController.getPetDataFromNum(number) != null)
+            {
+                pets.Add(onApplicationLaunched.petController.getPetDataFromNum(number));
+            }
+        }
+        return pets;
     }
 
     /// <summary>
@@ -192,15 +203,16 @@ public class UserGuide
     }
 
     /// <summary>
-    /// The monsters of a floor, as the game server deals them: wave w (1..waves) has min(w + 1, 3)
-    /// monsters, taken from the petData table in turn from the floor's place in the floor table;
-    /// their level is that place plus the wave, their stats the pet's at that level. The last
+    /// The monsters of a guide fight, an easy one: wave w (1..waves) has min(w + 1, 3) monsters,
+    /// the starter pets in turn from the floor's place in the floor table, at the starter level
+    /// (the server's floors take the whole petData table, at the place plus the wave; a new
+    /// player's team could lose there). The last
     /// monster of the last wave is the boss and drops its egg. Each gives coins (price x level) and
     /// exp (feedExp x level).
     /// </summary>
     private static Monster[][] trialWaves(SubDungeons floor)
     {
-        List<PetData> table = new List<PetData>(onApplicationLaunched.petController.petDataArray.Values);
+        List<PetData> table = starters();
         int place = onApplicationLaunched.dungeonsController.getFloorPlace(floor.floorid);
         Monster[][] fl = new Monster[floor.waves][];
         int next = place;
@@ -214,7 +226,7 @@ public class UserGuide
                 next++;
                 Monster m = new Monster();
                 m.num = pet.number;
-                m.lev = place + w;
+                m.lev = STARTER_LEVEL;
                 m.hp = pet.getPrivoteHp(m.lev);
                 m.attack = pet.getPrivotAttack(m.lev);
                 m.speed = pet.getSpeed(m.lev);

@@ -251,13 +251,21 @@ public class TaskTapsTests
         }
     }
 
+    /// <summary>
+    /// The object the tutorial's hand is on.
+    /// </summary>
+    private static string Hand()
+    {
+        return BanHelpTool.Active() && BanHelpTool.Instance.Target != null ? BanHelpTool.Instance.Target.name : null;
+    }
+
     [Fact]
-    public void TheTutorialIsTappedWhereTheHandPointsToItsFirstFight()
+    public void TheTutorialIsTappedWhereTheHandPointsToItsEnd()
     {
         using (TapSession s = new TapSession(server => server.StartHelp = 0))
         {
             // the dungeons, the hand's city, the hand's floor, a helper: each tap moves the guide on
-            s.Play("TALVENOPart1Controller OnBtnMainView 4", "hand OnBtnHelp");
+            s.Play("hand tap", "hand OnBtnHelp");
             Assert.Equal(TALVENO_HELP_STATE.HS_DungonsUINew11, TALVENOHelpManager.self.helpIndex);
             s.Play("hand OnBtnHelp");
             Assert.Equal(TALVENO_HELP_STATE.HS_Helper1, TALVENOHelpManager.self.helpIndex);
@@ -270,7 +278,22 @@ public class TaskTapsTests
             s.Until(() => EmptyLoad.str_LoadedLevelName == "Game");
             Assert.Equal(101, TALVENODataManager.getInstance().mSubDungonesID);
             Assert.Equal(power - 3, Pc.ur_power);
-            Assert.Equal((int)TALVENO_HELP_STATE.HS_HelperConfirm, UserGuide.getInstance(false).data.curStep);
+            // won; the win screen's level-up and close where the hand points, then Part 2
+            s.Play("fight");
+            s.Until(() => Hand() == "GT_FightWin");
+            // the win screen is tapped on (its level-up, its new pet) until it closes
+            for (int i = 0; i < 10 && Hand() == "GT_FightWin"; i++)
+            {
+                s.Play("hand tap");
+            }
+            System.IO.File.AppendAllText("/tmp/t3steps.txt", "STEP " + TALVENOHelpManager.self.helpIndex + " hand " + Hand() + "\n");
+            s.Play("SQYUIController OnBtnPartWithIndex 1");
+            System.IO.File.AppendAllText("/tmp/t3steps.txt", "STEP " + TALVENOHelpManager.self.helpIndex + " hand " + Hand() + "\n");
+            s.Until(() => Hand() != null);
+            System.IO.File.AppendAllText("/tmp/t3steps.txt", "STEP " + TALVENOHelpManager.self.helpIndex + " hand " + Hand() + "\n");
+            s.Play("row TALVENOMenuViewController 0");
+            s.Until(() => Hand() != null);
+            System.IO.File.AppendAllText("/tmp/t3steps.txt", "STEP " + TALVENOHelpManager.self.helpIndex + " hand " + Hand() + "\n");
             Assert.Equal(0, s.Me.Help);
         }
     }
