@@ -54,6 +54,11 @@ namespace Launch
                     list.processBar.gameObject.AddComponent<MeshRenderer>();
                 }
             }
+
+            // tasks: the bottom bar's adventure button (Part 1) is the tutorial's GT_AdventureBtn
+            // (the hub makes the others)
+            ui.go_PartButtons = new GameObject[SQYUIController.PART_COUNT];
+            ui.go_PartButtons[0] = Inspector.Child(ui.gameObject, GUIDE_TARGET.GT_AdventureBtn.ToString());
         }
     }
 }

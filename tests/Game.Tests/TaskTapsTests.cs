@@ -294,6 +294,17 @@ public class TaskTapsTests
             s.Play("row TALVENOMenuViewController 0");
             s.Until(() => Hand() != null);
             System.IO.File.AppendAllText("/tmp/t3steps.txt", "STEP " + TALVENOHelpManager.self.helpIndex + " hand " + Hand() + "\n");
+            s.Play("TALVENOPetTeamEController OnBtnSelectPet 1");
+            System.IO.File.AppendAllText("/tmp/t3steps.txt", "STEP " + TALVENOHelpManager.self.helpIndex + " hand " + Hand() + "\n");
+            s.Play("TALVENOPetTeamEController OnBtnChange");
+            s.Until(() => Hand() != null);
+            System.IO.File.AppendAllText("/tmp/t3steps.txt", "STEP " + TALVENOHelpManager.self.helpIndex + " hand " + Hand() + " " + BanHelpTool.Instance.Target.transform.parent.name + "\n");
+            s.Play("row TALVENOPetBoxController 4");
+            s.Until(() => Hand() != null);
+            System.IO.File.AppendAllText("/tmp/t3steps.txt", "STEP " + TALVENOHelpManager.self.helpIndex + " hand " + Hand() + "\n");
+            s.Play("SQYUIController OnBtnPartWithIndex 0");
+            s.Until(() => Hand() != null);
+            System.IO.File.AppendAllText("/tmp/t3steps.txt", "STEP " + TALVENOHelpManager.self.helpIndex + " hand " + Hand() + "\n");
             Assert.Equal(0, s.Me.Help);
         }
     }
