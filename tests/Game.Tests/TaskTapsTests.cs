@@ -260,11 +260,12 @@ public class TaskTapsTests
     }
 
     [Fact]
-    public void TheTutorialIsTappedWhereTheHandPointsToItsEnd()
+    public void TheTutorialIsTappedWhereTheHandPointsThroughItsFirstFightAndTheTeam()
     {
         using (TapSession s = new TapSession(server => server.StartHelp = 0))
         {
-            // the dungeons, the hand's city, the hand's floor, a helper: each tap moves the guide on
+            // the main view's dungeons button, the hand's city, the hand's floor, a helper: each
+            // tap moves the guide on
             s.Play("hand tap", "hand OnBtnHelp");
             Assert.Equal(TALVENO_HELP_STATE.HS_DungonsUINew11, TALVENOHelpManager.self.helpIndex);
             s.Play("hand OnBtnHelp");
@@ -272,39 +273,42 @@ public class TaskTapsTests
             s.Play("row TALVENOHelperListView 0");
             Assert.Equal(TALVENO_HELP_STATE.HS_HelperConfirm, TALVENOHelpManager.self.helpIndex);
             int power = Pc.ur_power;
-            // the confirmation's OK: the guide's own fight on the first floor (UserGuide.HeroTrial,
-            // the server not asked), the floor's power paid
+            int pets = onApplicationLaunched.petController.ownedPetsArray.Count;
+            // the confirmation's OK: the guide's own easy fight on the first floor
+            // (UserGuide.HeroTrial, the server not asked), the floor's power paid
             s.Play("TALVENOFightConfirmation OnBtnOK");
             s.Until(() => EmptyLoad.str_LoadedLevelName == "Game");
             Assert.Equal(101, TALVENODataManager.getInstance().mSubDungonesID);
             Assert.Equal(power - 3, Pc.ur_power);
-            // won; the win screen's level-up and close where the hand points, then Part 2
+            // won: the boss's egg hatched; the win screen is tapped where the hand points (its
+            // level-up, its new pet) until it closes; the hand goes on to Part 2's button
             s.Play("fight");
             s.Until(() => Hand() == "GT_FightWin");
-            // the win screen is tapped on (its level-up, its new pet) until it closes
+            Assert.Equal(pets + 1, onApplicationLaunched.petController.ownedPetsArray.Count);
             for (int i = 0; i < 10 && Hand() == "GT_FightWin"; i++)
             {
                 s.Play("hand tap");
             }
-            System.IO.File.AppendAllText("/tmp/t3steps.txt", "STEP " + TALVENOHelpManager.self.helpIndex + " hand " + Hand() + "\n");
+            Assert.Equal(TALVENO_HELP_STATE.HS_WillToPart2, TALVENOHelpManager.self.helpIndex);
+            Assert.Equal("PartButton2", Hand());
+            // Part 2's team cell, the team's second place, its change: the pet box
             s.Play("SQYUIController OnBtnPartWithIndex 1");
-            System.IO.File.AppendAllText("/tmp/t3steps.txt", "STEP " + TALVENOHelpManager.self.helpIndex + " hand " + Hand() + "\n");
-            s.Until(() => Hand() != null);
-            System.IO.File.AppendAllText("/tmp/t3steps.txt", "STEP " + TALVENOHelpManager.self.helpIndex + " hand " + Hand() + "\n");
+            s.Until(() => Hand() == "GT_WillToTeam");
             s.Play("row TALVENOMenuViewController 0");
-            s.Until(() => Hand() != null);
-            System.IO.File.AppendAllText("/tmp/t3steps.txt", "STEP " + TALVENOHelpManager.self.helpIndex + " hand " + Hand() + "\n");
-            s.Play("TALVENOPetTeamEController OnBtnSelectPet 1");
-            System.IO.File.AppendAllText("/tmp/t3steps.txt", "STEP " + TALVENOHelpManager.self.helpIndex + " hand " + Hand() + "\n");
-            s.Play("TALVENOPetTeamEController OnBtnChange");
-            s.Until(() => Hand() != null);
-            System.IO.File.AppendAllText("/tmp/t3steps.txt", "STEP " + TALVENOHelpManager.self.helpIndex + " hand " + Hand() + " " + BanHelpTool.Instance.Target.transform.parent.name + "\n");
-            s.Play("row TALVENOPetBoxController 4");
-            s.Until(() => Hand() != null);
-            System.IO.File.AppendAllText("/tmp/t3steps.txt", "STEP " + TALVENOHelpManager.self.helpIndex + " hand " + Hand() + "\n");
+            Assert.Equal(TALVENO_HELP_STATE.HS_InTeam, TALVENOHelpManager.self.helpIndex);
+            s.Play("TALVENOPetTeamEController OnBtnSelectPet 1", "TALVENOPetTeamEController OnBtnChange");
+            Assert.Equal(TALVENO_HELP_STATE.HS_PetBox_SelectPet, TALVENOHelpManager.self.helpIndex);
+            // the hand's pet (the box's second) is in the team already (the stand-in's new player
+            // has three): the pet out of the team goes in; the hand goes to the adventure button,
+            // then to the main view's dungeons
+            TALVENOPetBoxController box = (TALVENOPetBoxController)UnityEngine.Object.FindObjectOfType(typeof(TALVENOPetBoxController));
+            TALVENOPetView free = System.Array.Find(box.GetComponentsInChildren<TALVENOPetView>(), v => v.blackState == 0);
+            s.Play("row TALVENOPetBoxController " + free.index);
+            Assert.Equal(TALVENO_HELP_STATE.HS_WillToPart1, TALVENOHelpManager.self.helpIndex);
             s.Play("SQYUIController OnBtnPartWithIndex 0");
-            s.Until(() => Hand() != null);
-            System.IO.File.AppendAllText("/tmp/t3steps.txt", "STEP " + TALVENOHelpManager.self.helpIndex + " hand " + Hand() + "\n");
+            s.Until(() => Hand() == "GT_CommonDungeon");
+            Assert.Equal(TALVENO_HELP_STATE.HS_Part1Main2, TALVENOHelpManager.self.helpIndex);
+            Assert.Equal((int)TALVENO_HELP_STATE.HS_Part1Main2, UserGuide.getInstance(false).data.curStep);
             Assert.Equal(0, s.Me.Help);
         }
     }
