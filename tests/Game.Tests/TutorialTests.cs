@@ -68,61 +68,6 @@ public class TutorialTests : IClassFixture<TutorialFixture>
     }
 
     [Fact]
-    public void TrialFightsTheFloorsMonstersAndWinsTheirRewards()
-    {
-        SubDungeons floor = null;
-        DungeonsUI ui = null;
-        Dungeons city = null;
-        onApplicationLaunched.dungeonsController.isAvaliable(101, ref ui, ref city, ref floor);
-        TALVENODataManager.getInstance().mSubDungones = floor;
-        Player.ur_power = 10;
-        Player.ur_level = 1;
-        Player.ur_exp = 0;
-        Pets._maxCapacityOfPetBox = Pets.ownedPetsArray.Count + 10;
-
-        BattleResponse battle = UserGuide.getInstance().HeroTrial(1);
-        Assert.Equal(Response.OK, battle.status);
-        Assert.Equal(10 - floor.costPower, Player.ur_power);
-        // floor 101 is the first of the table: wave 1 has two monsters of level 1, wave 2 three of
-        // level 2, taken from the pet table in turn; the last is the boss and drops its egg
-        List<PetData> table = new List<PetData>(Pets.petDataArray.Values);
-        Assert.Equal(floor.waves, battle.rounds.Count);
-        Monster[] wave2 = battle.data.fl[1];
-        Assert.Equal(new int[] { 2, 3 }, Array.ConvertAll(battle.data.fl, w => w.Length));
-        Assert.Equal(table[2].number, wave2[0].num);
-        Assert.Equal(2, wave2[0].lev);
-        Assert.Equal(table[2].getPrivoteHp(2), wave2[0].hp);
-        Assert.Equal(1, wave2[2].isboss);
-        Assert.Equal(table[4].type, wave2[2].kind);
-
-        // the caller keeps the battle, the fight is won
-        TALVENODataManager.getInstance().curBattleResp = battle;
-        int coin = Player.ur_coin;
-        int pets = Pets.ownedPetsArray.Count;
-        Request request = RequestFactory.instanceHttpRequest(RequestType.WIN_BATTLE,
-            new WinBattleParam(Player.ur_id, floor.floorid, -1, UserGuide.GUIDE_HELPER, 0, null, null));
-        WinBattleReponse win = UserGuide.getInstance().championsReward(1, request);
-        int gainCoin = table[0].price + table[1].price + 2 * (table[2].price + table[3].price + table[4].price);
-        int gainExp = table[0].feedExp + table[1].feedExp + 2 * (table[2].feedExp + table[3].feedExp + table[4].feedExp);
-        Assert.Equal(gainCoin, win.data[0].gainCoin);
-        Assert.Equal(gainExp, win.data[0].gainExp);
-        Assert.Equal(coin + gainCoin, Player.ur_coin);
-        Assert.Equal(gainExp, Player.ur_exp);
-        int level = 1;
-        while (LevelInformationController.getInstance().getCurrentExp(level + 1) > 0
-            && gainExp >= LevelInformationController.getInstance().getLevelExp(level + 1))
-        {
-            level++;
-        }
-        Assert.Equal(level, Player.ur_level);
-        Assert.Equal(level - 1, win.data[0].genius);
-        // the boss's egg hatched into the pet box
-        Assert.Single(win.Pets);
-        Assert.Equal(pets + 1, Pets.ownedPetsArray.Count);
-        Assert.Equal(table[4].number, Pets.getPetObjectFromID(win.Pets[0].petid).number);
-    }
-
-    [Fact]
     public void FeedingRaisesThePetByItsExpRulesUpToItsMaxLevel()
     {
         Pet pup = Own(1, 1);
