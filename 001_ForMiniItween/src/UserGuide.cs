@@ -205,10 +205,9 @@ public class UserGuide
     /// <summary>
     /// The monsters of a guide fight, an easy one: wave w (1..waves) has min(w + 1, 3) monsters,
     /// the starter pets in turn from the floor's place in the floor table, at the starter level
-    /// (the server's floors take the whole petData table, at the place plus the wave; a new
-    /// player's team could lose there). The last
-    /// monster of the last wave is the boss and drops its egg. Each gives coins (price x level) and
-    /// exp (feedExp x level).
+    /// (the server's floors take the whole petData table, at the place plus the wave, where a new
+    /// player's team could lose). The last monster of the last wave is the boss and drops its egg.
+    /// Each gives coins (price x level) and exp (feedExp x level).
     /// </summary>
     private static Monster[][] trialWaves(SubDungeons floor)
     {
