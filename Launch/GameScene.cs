@@ -93,6 +93,31 @@ namespace Launch
             Carries<BanSpriteForNGUI>(combo.prefab_sprite);
             // the mask the pause fades in over the battle (GamingUI.ParseFunc): drawn
             Carries<MeshRenderer>(manager.go_MaskAll);
+            // the effects a pet's state shows (PBMStateView: stun, rage …) are prefabs of their own that
+            // scale to the pet; they hold no particles or models
+            stateView.prefab_StunFX = Effect("prefab_StunFX");
+            stateView.prefab_WineHazeFX = Effect("prefab_WineHazeFX");
+            stateView.prefab_FrozenDeepFX = Effect("prefab_FrozenDeepFX");
+            stateView.prefab_BramblesFX = Effect("prefab_BramblesFX");
+            stateView.prefab_BlindFX = Effect("prefab_BlindFX");
+            stateView.prefab_CrippleFX = Effect("prefab_CrippleFX");
+            stateView.prefab_RageFX = Effect("prefab_RageFX");
+            stateView.prefab_SuperFireFX = Effect("prefab_SuperFireFX");
+        }
+
+        /// <summary>
+        /// An effect prefab that scales to the pet it is shown on (FXAutoScale), with no particles or models.
+        /// </summary>
+        private static GameObject Effect(string name)
+        {
+            GameObject fx = Inspector.Asset(name);
+            if (fx.GetComponent<FXAutoScale>() == null)
+            {
+                FXAutoScale scale = fx.AddComponent<FXAutoScale>();
+                scale.MyPartInput = new ParticleInput[0];
+                scale.MyModeInput = new ModelInput[0];
+            }
+            return fx;
         }
 
         /// <summary>

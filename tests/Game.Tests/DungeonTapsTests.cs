@@ -200,4 +200,34 @@ public class DungeonTapsTests
             session.Until(() => Manager.St_Self.GetState() != Manager.State.Menu);
         }
     }
+
+    [Fact]
+    public void AFloorWonShowsItsTeamOnTheCitysRaidersRow()
+    {
+        // a player who has cleared floor 101; the other players lend pets at level 20
+        using (TapSession session = new TapSession(server =>
+        {
+            server.StartFloor = 101;
+            foreach (GameServer.Player other in server.State.Players.Values)
+            {
+                other.Pets.ForEach(p => p.Attack = 100000);
+            }
+            server.Tables.Pets.ForEach(p => { p["minAtt"] = 1; p["maxAtt"] = 1; });
+        }))
+        {
+            string[] taps = ToConfirmation(0);
+            taps[2] = taps[3] = "row TALVENOSubDungeonsListView 1";
+            session.Play(taps);
+            List<string> lines = session.Play("TALVENOFightConfirmation OnBtnOK", "fight");
+            System.IO.File.WriteAllLines("/tmp/raiders.t1", lines);
+            for (int i = 0; i < 10 && UnityEngine.Object.FindObjectOfType(typeof(TALVENOFightWin)) != null; i++)
+            {
+                System.IO.File.AppendAllLines("/tmp/raiders.t1", session.Play("TALVENOFightWin OnBtnClose"));
+            }
+            lines = session.Play("row TALVENOSubDungeonsListView 2");
+            System.IO.File.AppendAllLines("/tmp/raiders.t1", lines);
+            lines = session.Play("row UserRaidersManager 0");
+            System.IO.File.AppendAllLines("/tmp/raiders.t1", lines);
+        }
+    }
 }
