@@ -142,6 +142,8 @@ namespace Launch
             // the dialog with a title (the confirmation's quick win): a standard dialog whose
             // buttons send their taps to it
             Dialog(Carries<TALVENOAlertView>(TALVENO.YELocalObject("TALVENOAlertViewWithTitle")));
+            // the share prompt back from a won fight (red header)
+            Dialog(Carries<TALVENOAlertView>(TALVENO.YENotLanguageObj("TALVENORedHeaderAlertView")));
             // the loss screens' buttons (the revive offer and its give-up alert): ButtonMessage with
             // the button tapped, by its name
             BanFailedController failed = Carries<BanFailedController>(PrefabLoader.getPrefab("Pack/BanFailedController", LoadType.GAMEOBJECT));

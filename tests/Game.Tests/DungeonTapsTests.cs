@@ -204,30 +204,51 @@ public class DungeonTapsTests
     [Fact]
     public void AFloorWonShowsItsTeamOnTheCitysRaidersRow()
     {
-        // a player who has cleared floor 101; the other players lend pets at level 20
+        // a player who has cleared floor 101; the pets' attack made 1 at every level (floor 102's
+        // monsters hit for little), the other players lend pets of huge attack: the helper wins
         using (TapSession session = new TapSession(server =>
         {
             server.StartFloor = 101;
+            server.Tables.Pets.ForEach(p => { p["minAtt"] = 1; p["maxAtt"] = 1; });
             foreach (GameServer.Player other in server.State.Players.Values)
             {
                 other.Pets.ForEach(p => p.Attack = 100000);
             }
-            server.Tables.Pets.ForEach(p => { p["minAtt"] = 1; p["maxAtt"] = 1; });
         }))
         {
             string[] taps = ToConfirmation(0);
             taps[2] = taps[3] = "row TALVENOSubDungeonsListView 1";
             session.Play(taps);
-            List<string> lines = session.Play("TALVENOFightConfirmation OnBtnOK", "fight");
-            System.IO.File.WriteAllLines("/tmp/raiders.t1", lines);
-            for (int i = 0; i < 10 && UnityEngine.Object.FindObjectOfType(typeof(TALVENOFightWin)) != null; i++)
+            session.Play("TALVENOFightConfirmation OnBtnOK", "fight");
+            // the win screen tapped through to the offer to befriend the helper, declined: the floors
+            for (int i = 0; i < 20 && UnityEngine.Object.FindObjectOfType(typeof(TALVENOAddFriendView)) == null; i++)
             {
-                System.IO.File.AppendAllLines("/tmp/raiders.t1", session.Play("TALVENOFightWin OnBtnClose"));
+                session.Play("TALVENOFightWin OnBtnClose");
             }
-            lines = session.Play("row TALVENOSubDungeonsListView 2");
-            System.IO.File.AppendAllLines("/tmp/raiders.t1", lines);
-            lines = session.Play("row UserRaidersManager 0");
-            System.IO.File.AppendAllLines("/tmp/raiders.t1", lines);
+            session.Play("TALVENOAddFriendView OnBtnCancel", "TALVENOAlertView OnBtnCancel");
+            Assert.Equal(102, session.Me.FinishedFloor);
+            // the raiders row after the two floors: the teams that won the city's last floor
+            // (CHANLLEGE_TEAM 102): the player's, first, of most power, of fewest rounds and latest
+            session.Play("row TALVENOSubDungeonsListView 2");
+            List<string> rows = new List<string>();
+            foreach (UserRaidersItem row in UserRaidersManager.Instance.scroll.GetComponentsInChildren<UserRaidersItem>())
+            {
+                rows.Add(row._name.text + ", " + row._round.text);
+            }
+            ChallengeTeam teams = null;
+            Assert.True(ChallengeTeamController.getInstance().getChallengeTeam(102, ref teams));
+            string rounds = ", Rounds: " + teams.FinishedTeam[0].player_battle_round;
+            string me = session.Me.Name;
+            Assert.Equal(new[] { "First clear: " + me + rounds, "Power: " + me + rounds, "Fewest rounds: " + me + rounds, "Latest: " + me + rounds }, rows);
+            // the first row tapped: the team that won, as the server has the player's team
+            session.Play("row UserRaidersManager 0");
+            List<int> shown = new List<int>();
+            foreach (UnityEngine.Transform place in FriendTeamView._fdteam.petPos)
+            {
+                System.Array.ForEach(place.GetComponentsInChildren<TALVENOPetView>(), v => shown.Add(v.IconID));
+            }
+            List<int> team = new List<int>(System.Array.FindAll(session.Me.Teams[0].Members, id => id != 0)).ConvertAll(id => session.Me.Pet(id).Number);
+            Assert.Equal(team, shown);
         }
     }
 }

@@ -7,7 +7,7 @@ using Xunit;
 
 /// <summary>
 /// The reward inbox and the gifts between friends (RewardView), the activities (ExcessDataManager),
-/// the bulletin, notices and world messages, the raiders (ChallengeTeamController) and the adventure
+/// the bulletin, notices and world messages and the adventure
 /// tables (TALVENOPart6Controller) through the game's own senders and EventCenter against the
 /// stand-in server; and the rules the server keeps for them.
 /// </summary>
@@ -193,64 +193,6 @@ public class EventJobsTests : IDisposable
         {
             server.State.WorldMessages.Clear();
         }
-    }
-
-    /// <summary>
-    /// Enters a floor with the first team and wins it in so many rounds.
-    /// </summary>
-    private static void WinFloor(int floor, int rounds)
-    {
-        PetTeam team = onApplicationLaunched.petController.myTeams[0];
-        List<int> ids = new List<int>();
-        List<int> numbers = new List<int>();
-        for (int i = 0; i < Consts.TEAM_MEMBER_COUNT + 1; i++)
-        {
-            Pet member = team.getMember(i);
-            if (member != null)
-            {
-                ids.Add(member.id);
-                numbers.Add(member.number);
-            }
-        }
-        Assert.Equal(Response.OK, Exchange<BattleResponse>(EventReceiver.DUNGEONS, () => NetworkFixture.Send(RequestType.GET_BATTLE_INFO, new BattleRequestParam(Pc.ur_id, floor, ids.ToArray(), numbers.ToArray()))).status);
-        StatictisParam stats = new StatictisParam();
-        stats.isWin = 1;
-        stats.floorid = floor;
-        stats.rounds = rounds;
-        stats.pets = ids.ToArray();
-        Assert.Equal(Response.OK, Exchange<WinBattleReponse>(EventReceiver.DUNGEONS, () => NetworkFixture.Send(RequestType.WIN_BATTLE, new WinBattleParam(Pc.ur_id, floor, -1, 0, 0, null, stats))).status);
-    }
-
-    [Fact]
-    public void RaidersShowTheTeamsThatClearedTheFloor()
-    {
-        GameServer.Player player = ServerPlayer();
-        player.Power = 100;
-        WinFloor(101, 9);
-        WinFloor(101, 4);
-        ChallengeTeamController raiders = ChallengeTeamController.getInstance();
-        ChallengeTeam teams = null;
-        GetFinishedSubDunTeamResponse reply = Exchange<GetFinishedSubDunTeamResponse>(EventReceiver.DUNGEONS, () => Assert.False(raiders.getChallengeTeam(101, ref teams)));
-        Assert.Equal(Response.OK, reply.status);
-        Assert.True(raiders.getChallengeTeam(101, ref teams));
-        List<PlayerData> rows = teams.FinishedTeam;
-        Assert.Equal(5, rows.Count);
-        Assert.Equal(9, rows[PlayerData.TYPE_FIRST].player_battle_round);
-        Assert.Equal(4, rows[PlayerData.TYPE_ROUND].player_battle_round);
-        Assert.Equal(4, rows[3].player_battle_round);
-        Assert.Equal(9, rows[4].player_battle_round);
-        Assert.All(rows, r => Assert.Equal(player.Id, r.player_id));
-        int members = Array.FindAll(player.Teams[0].Members, id => id != 0).Length;
-        Assert.Equal(members, rows[0].Team.Count);
-        Assert.Equal(player.Pet(player.Teams[0].Members[0]).Number, rows[0].Team[0].pet.number);
-        Assert.Equal(1, rows[0].Team[0].isCap);
-
-        // a floor nobody cleared: three empty places and no latest
-        ChallengeTeam none = null;
-        Exchange<GetFinishedSubDunTeamResponse>(EventReceiver.DUNGEONS, () => raiders.getChallengeTeam(201, ref none));
-        Assert.True(raiders.getChallengeTeam(201, ref none));
-        Assert.Equal(3, none.FinishedTeam.Count);
-        Assert.All(none.FinishedTeam, r => Assert.Equal(0, r.player_id));
     }
 
     [Fact]
