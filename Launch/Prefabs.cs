@@ -144,6 +144,31 @@ namespace Launch
             Dialog(Carries<TALVENOAlertView>(TALVENO.YELocalObject("TALVENOAlertViewWithTitle")));
             // the share prompt back from a won fight (red header)
             Dialog(Carries<TALVENOAlertView>(TALVENO.YENotLanguageObj("TALVENORedHeaderAlertView")));
+            // a city's adventure page (its row after the raiders, AdventureInfo): the titles' text,
+            // the boss card (its texts under its first child, the portrait's place its second) and
+            // a loot row (name, rarity, description under its first child; under its second the
+            // icon's place and its animation)
+            GameObject title = (GameObject)PrefabLoader.getPrefab("Pack/QG/LootTitle", LoadType.GAMEOBJECT);
+            if (title.transform.childCount == 0)
+            {
+                Carries<MDSQYText>(Inspector.Child(title, "text"));
+                GameObject boss = (GameObject)PrefabLoader.getPrefab("Pack/QG/BossAward", LoadType.GAMEOBJECT);
+                GameObject texts = Inspector.Child(boss, "texts");
+                for (int i = 0; i < 8; i++)
+                {
+                    Carries<MDSQYText>(Inspector.Child(texts, "text" + i));
+                }
+                Inspector.Child(boss, "portrait");
+                GameObject loot = (GameObject)PrefabLoader.getPrefab("Pack/QG/BossChildAward", LoadType.GAMEOBJECT);
+                texts = Inspector.Child(loot, "texts");
+                foreach (string name in new[] { "name", "rarity", "description" })
+                {
+                    Carries<MDSQYText>(Inspector.Child(texts, name));
+                }
+                GameObject icon = Inspector.Child(loot, "icon");
+                Inspector.Child(icon, "view");
+                Carries<TALVENOSprite>(Inspector.Child(icon, "anim"));
+            }
             // the loss screens' buttons (the revive offer and its give-up alert): ButtonMessage with
             // the button tapped, by its name
             BanFailedController failed = Carries<BanFailedController>(PrefabLoader.getPrefab("Pack/BanFailedController", LoadType.GAMEOBJECT));

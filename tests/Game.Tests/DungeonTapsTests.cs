@@ -251,4 +251,50 @@ public class DungeonTapsTests
             Assert.Equal(team, shown);
         }
     }
+
+    /// <summary>
+    /// The texts of the adventure page on show: its titles, boss card and loot rows.
+    /// </summary>
+    private static List<string> Page()
+    {
+        List<string> texts = new List<string>();
+        foreach (TALVENOScrollView list in UnityEngine.Object.FindObjectsOfType(typeof(TALVENOScrollView)))
+        {
+            if (list.transform.parent != null && list.transform.parent.name.StartsWith("part2"))
+            {
+                System.Array.ForEach(list.GetComponentsInChildren<MDSQYText>(), t => texts.Add(t.text));
+            }
+        }
+        return texts;
+    }
+
+    [Fact]
+    public void ACitysAdventurePagesShowItsBossesAndLootFromTheTables()
+    {
+        string folder = System.IO.Path.Combine(GameBoot.Root, GameServer.Tables.DEFAULT_RELATIVE_FOLDER);
+        List<System.Text.Json.Nodes.JsonObject> bosses = GameServer.Tables.ReadLines(folder, "AdventureBoss").FindAll(b => GameServer.Tables.Int(b, "cityId") == 1);
+        System.Text.Json.Nodes.JsonObject timed = GameServer.Tables.ReadLines(folder, "AdventureCommon").Find(b => GameServer.Tables.Int(b, "cityId") == 3);
+        using (TapSession session = new TapSession())
+        {
+            // the first city's adventure row, after its floors and its raiders: its first boss, then
+            // the next through the rank button
+            session.Play("TALVENOPart1Controller OnBtnMainView 4", "row TALVENODungeonsListView 0");
+            session.Play("row TALVENOSubDungeonsListView " + (onApplicationLaunched.dungeonsController.getCommSubDungoneList(1).Count + 1));
+            foreach (System.Text.Json.Nodes.JsonObject boss in bosses)
+            {
+                List<string> page = Page();
+                foreach (string field in new[] { "cityName", "floorName", "BossName", "introduce", "itemName1", "itemDescription1" })
+                {
+                    Assert.Contains(GameServer.Tables.Str(boss, field), page);
+                }
+                session.Play("SQYUIController OnBtnRank");
+            }
+            // the timed city's adventure row: its page from the timed table
+            session.Play("SQYUIController OnBtnBack", "SQYUIController OnBtnBack", "SQYUIController OnBtnBack",
+                "TALVENOPart1Controller OnBtnMainView 6", "row TALVENODungeonsTimeListView 0");
+            session.Play("row TALVENOSubDungeonsListView " + (onApplicationLaunched.dungeonsController.getCommSubDungoneList(3).Count + 1));
+            Assert.Contains(GameServer.Tables.Str(timed, "floorName"), Page());
+            Assert.Contains(GameServer.Tables.Str(timed, "itemName1"), Page());
+        }
+    }
 }

@@ -7,8 +7,7 @@ using Xunit;
 
 /// <summary>
 /// The reward inbox and the gifts between friends (RewardView), the activities (ExcessDataManager),
-/// the bulletin, notices and world messages and the adventure
-/// tables (TALVENOPart6Controller) through the game's own senders and EventCenter against the
+/// the bulletin, notices and world messages through the game's own senders and EventCenter against the
 /// stand-in server; and the rules the server keeps for them.
 /// </summary>
 public class EventJobsTests : IDisposable
@@ -192,40 +191,6 @@ public class EventJobsTests : IDisposable
         finally
         {
             server.State.WorldMessages.Clear();
-        }
-    }
-
-    [Fact]
-    public void AdventurePagesLoadTheBossAndEventTables()
-    {
-        GameObject part1 = null;
-        if (TALVENOPart1Controller.part1Instance == null)
-        {
-            part1 = new GameObject("Part_1");
-            part1.AddComponent<TALVENOPart1Controller>();
-        }
-        GameObject part6 = new GameObject("Part_6");
-        try
-        {
-            TALVENOPart6Controller controller = part6.AddComponent<TALVENOPart6Controller>();
-            List<JsonObject> bosses = GameServer.Tables.ReadLines(fixture.TablesFolder, "AdventureBoss");
-            List<JsonObject> common = GameServer.Tables.ReadLines(fixture.TablesFolder, "AdventureCommon");
-            Assert.Equal(bosses.Count, controller.AdventureBossList.Count);
-            Assert.Equal(common.Count, controller.AdventureCommonList.Count);
-            for (int i = 0; i < bosses.Count; i++)
-            {
-                Assert.Equal(GameServer.Tables.Str(bosses[i], "floorName"), controller.AdventureBossList[i].floorName);
-                Assert.Equal(GameServer.Tables.Str(bosses[i], "itemName1"), controller.AdventureBossList[i].itemName1);
-            }
-            Assert.Equal(GameServer.Tables.Int(common[common.Count - 1], "floorID"), controller.AdventureCommonList[common.Count - 1].floorID);
-        }
-        finally
-        {
-            UnityEngine.Object.Destroy(part6);
-            if (part1 != null)
-            {
-                UnityEngine.Object.Destroy(part1);
-            }
         }
     }
 }
