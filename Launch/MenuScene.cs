@@ -26,6 +26,9 @@ namespace Launch
             camera.transform.position = new Vector3(0f, 0f, -50f);
             camera.orthographic = true;
             camera.orthographicSize = 4.8f;
+            // the activities' keeper (ExcessDataManager.Instance, kept on load), made here on the main
+            // thread: the login's EXCESS_LIST reply reaches it on the reply thread (EventCenter)
+            Object.DontDestroyOnLoad(ExcessDataManager.Instance);
         }
     }
 }

@@ -62,7 +62,7 @@ public class ExcessDataManager : MonoBehaviour
     void Awake()
     {
         httpResponseDelegate = new NotifyHttpResponseDelegate(http_OnReceive);
-        onApplicationLaunched.eventCenter.registerEvent(DelegateType.HTTP_DELEGATE, EventReceiver.EXCESS, httpResponseDelegate);
+        EventCenter.getInstance().registerEvent(DelegateType.HTTP_DELEGATE, EventReceiver.EXCESS, httpResponseDelegate);
     }
 
     void OnDestroy()

@@ -63,6 +63,8 @@ public static class GameBoot
         Clear();
         GameObject instanceOnce = new GameObject("InstanceOnce");
         instanceOnce.AddComponent<InstanceOnce>();
+        // the activities' keeper, on the main thread as the first scene makes it (Launch's Menu)
+        UnityEngine.Object.DontDestroyOnLoad(ExcessDataManager.Instance);
         for (int i = 0; i < FRAMES_TO_LOAD && onApplicationLaunched.petController == null; i++)
         {
             EngineHost.Frame(0.02f);
