@@ -204,12 +204,13 @@ public class DungeonTapsTests
     [Fact]
     public void AFloorWonShowsItsTeamOnTheCitysRaidersRow()
     {
-        // a player who has cleared floor 101; the pets' attack made 1 at every level (floor 102's
-        // monsters hit for little), the other players lend pets of huge attack: the helper wins
+        // a player who has cleared floor 101; the pets' attack and hp made 1 at every level (floor
+        // 102's monsters hit for little and fall at a hit), the other players lend pets of huge
+        // attack: the helper wins
         using (TapSession session = new TapSession(server =>
         {
             server.StartFloor = 101;
-            server.Tables.Pets.ForEach(p => { p["minAtt"] = 1; p["maxAtt"] = 1; });
+            server.Tables.Pets.ForEach(p => { p["minAtt"] = 1; p["maxAtt"] = 1; p["minHP"] = 1; p["maxHP"] = 1; });
             foreach (GameServer.Player other in server.State.Players.Values)
             {
                 other.Pets.ForEach(p => p.Attack = 100000);
@@ -230,6 +231,7 @@ public class DungeonTapsTests
             // the raiders row after the two floors: the teams that won the city's last floor
             // (CHANLLEGE_TEAM 102): the player's, first, of most power, of fewest rounds and latest
             session.Play("row TALVENOSubDungeonsListView 2");
+            session.Until(() => UserRaidersManager.Instance.scroll.GetComponentsInChildren<UserRaidersItem>().Length == 4);
             List<string> rows = new List<string>();
             foreach (UserRaidersItem row in UserRaidersManager.Instance.scroll.GetComponentsInChildren<UserRaidersItem>())
             {
