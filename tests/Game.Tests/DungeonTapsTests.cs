@@ -263,4 +263,103 @@ public class DungeonTapsTests
             Assert.Equal(stone, onApplicationLaunched.playerController.ur_stone);
         }
     }
+
+    [Fact]
+    public void AFloorWonShowsItsTeamOnTheCitysRaidersRow()
+    {
+        // a player who has cleared floor 101; the pets' attack and hp made 1 at every level (floor
+        // 102's monsters hit for little and fall at a hit), the other players lend pets of huge
+        // attack: the helper wins
+        using (TapSession session = new TapSession(server =>
+        {
+            server.StartFloor = 101;
+            server.Tables.Pets.ForEach(p => { p["minAtt"] = 1; p["maxAtt"] = 1; p["minHP"] = 1; p["maxHP"] = 1; });
+            foreach (GameServer.Player other in server.State.Players.Values)
+            {
+                other.Pets.ForEach(p => p.Attack = 100000);
+            }
+        }))
+        {
+            string[] taps = ToConfirmation(0);
+            taps[2] = taps[3] = "row TALVENOSubDungeonsListView 1";
+            session.Play(taps);
+            session.Play("TALVENOFightConfirmation OnBtnOK", "fight");
+            // the win screen tapped through to the offer to befriend the helper, declined: the floors
+            for (int i = 0; i < 20 && UnityEngine.Object.FindObjectOfType(typeof(TALVENOAddFriendView)) == null; i++)
+            {
+                session.Play("TALVENOFightWin OnBtnClose");
+            }
+            session.Play("TALVENOAddFriendView OnBtnCancel", "TALVENOAlertView OnBtnCancel");
+            Assert.Equal(102, session.Me.FinishedFloor);
+            // the raiders row after the two floors: the teams that won the city's last floor
+            // (CHANLLEGE_TEAM 102): the player's, first, of most power, of fewest rounds and latest
+            session.Play("row TALVENOSubDungeonsListView 2");
+            session.Until(() => UserRaidersManager.Instance.scroll.GetComponentsInChildren<UserRaidersItem>().Length == 4);
+            List<string> rows = new List<string>();
+            foreach (UserRaidersItem row in UserRaidersManager.Instance.scroll.GetComponentsInChildren<UserRaidersItem>())
+            {
+                rows.Add(row._name.text + ", " + row._round.text);
+            }
+            ChallengeTeam teams = null;
+            Assert.True(ChallengeTeamController.getInstance().getChallengeTeam(102, ref teams));
+            string rounds = ", Rounds: " + teams.FinishedTeam[0].player_battle_round;
+            string me = session.Me.Name;
+            Assert.Equal(new[] { "First clear: " + me + rounds, "Power: " + me + rounds, "Fewest rounds: " + me + rounds, "Latest: " + me + rounds }, rows);
+            // the first row tapped: the team that won, as the server has the player's team
+            session.Play("row UserRaidersManager 0");
+            List<int> shown = new List<int>();
+            foreach (UnityEngine.Transform place in FriendTeamView._fdteam.petPos)
+            {
+                System.Array.ForEach(place.GetComponentsInChildren<TALVENOPetView>(), v => shown.Add(v.IconID));
+            }
+            List<int> team = new List<int>(System.Array.FindAll(session.Me.Teams[0].Members, id => id != 0)).ConvertAll(id => session.Me.Pet(id).Number);
+            Assert.Equal(team, shown);
+        }
+    }
+
+    /// <summary>
+    /// The texts of the adventure page on show: its titles, boss card and loot rows.
+    /// </summary>
+    private static List<string> Page()
+    {
+        List<string> texts = new List<string>();
+        foreach (TALVENOScrollView list in UnityEngine.Object.FindObjectsOfType(typeof(TALVENOScrollView)))
+        {
+            if (list.transform.parent != null && list.transform.parent.name.StartsWith("part2"))
+            {
+                System.Array.ForEach(list.GetComponentsInChildren<MDSQYText>(), t => texts.Add(t.text));
+            }
+        }
+        return texts;
+    }
+
+    [Fact]
+    public void ACitysAdventurePagesShowItsBossesAndLootFromTheTables()
+    {
+        string folder = System.IO.Path.Combine(GameBoot.Root, GameServer.Tables.DEFAULT_RELATIVE_FOLDER);
+        List<System.Text.Json.Nodes.JsonObject> bosses = GameServer.Tables.ReadLines(folder, "AdventureBoss").FindAll(b => GameServer.Tables.Int(b, "cityId") == 1);
+        System.Text.Json.Nodes.JsonObject timed = GameServer.Tables.ReadLines(folder, "AdventureCommon").Find(b => GameServer.Tables.Int(b, "cityId") == 3);
+        using (TapSession session = new TapSession())
+        {
+            // the first city's adventure row, after its floors and its raiders: its first boss, then
+            // the next through the rank button
+            session.Play("TALVENOPart1Controller OnBtnMainView 4", "row TALVENODungeonsListView 0");
+            session.Play("row TALVENOSubDungeonsListView " + (onApplicationLaunched.dungeonsController.getCommSubDungoneList(1).Count + 1));
+            foreach (System.Text.Json.Nodes.JsonObject boss in bosses)
+            {
+                List<string> page = Page();
+                foreach (string field in new[] { "cityName", "floorName", "BossName", "introduce", "itemName1", "itemDescription1" })
+                {
+                    Assert.Contains(GameServer.Tables.Str(boss, field), page);
+                }
+                session.Play("SQYUIController OnBtnRank");
+            }
+            // the timed city's adventure row: its page from the timed table
+            session.Play("SQYUIController OnBtnBack", "SQYUIController OnBtnBack", "SQYUIController OnBtnBack",
+                "TALVENOPart1Controller OnBtnMainView 6", "row TALVENODungeonsTimeListView 0");
+            session.Play("row TALVENOSubDungeonsListView " + (onApplicationLaunched.dungeonsController.getCommSubDungoneList(3).Count + 1));
+            Assert.Contains(GameServer.Tables.Str(timed, "floorName"), Page());
+            Assert.Contains(GameServer.Tables.Str(timed, "itemName1"), Page());
+        }
+    }
 }
