@@ -204,12 +204,14 @@ public class DungeonTapsTests
     [Fact]
     public void AFourthFightInARowStartsWithTheHelpersRenewedOnceEachIsUsed()
     {
-        // the three other players lend pets at level 20, strong enough to win floor 101
+        // the pets' attack and hp made 1 at every level (floor 101's monsters hit for little and
+        // fall at a hit), the three other players lend pets of huge attack: each fight is won
         using (TapSession session = new TapSession(server =>
         {
+            server.Tables.Pets.ForEach(p => { p["minAtt"] = 1; p["maxAtt"] = 1; p["minHP"] = 1; p["maxHP"] = 1; });
             foreach (GameServer.Player other in server.State.Players.Values)
             {
-                other.Pets.ForEach(p => p.Level = 20);
+                other.Pets.ForEach(p => p.Attack = 100000);
             }
         }))
         {

@@ -232,8 +232,13 @@ public class TaskTapsTests
     [Fact]
     public void AFloorWonAdvancesTheDayAndStoryTasksAndTheTierIsClaimed()
     {
-        // the other players lend pets at level 20: a helper strong enough to win floor 101
-        using (TapSession s = new TapSession(server => server.State.Players.Values.ToList().ForEach(o => o.Pets.ForEach(p => p.Level = 20))))
+        // the pets' attack and hp made 1 (floor 101's monsters fall at a hit), the other players
+        // lend pets of huge attack: the floor is won
+        using (TapSession s = new TapSession(server =>
+        {
+            server.Tables.Pets.ForEach(p => { p["minAtt"] = 1; p["maxAtt"] = 1; p["minHP"] = 1; p["maxHP"] = 1; });
+            server.State.Players.Values.ToList().ForEach(o => o.Pets.ForEach(p => p.Attack = 100000));
+        }))
         {
             s.Play("TALVENOPart1Controller OnBtnMainView 4", "row TALVENODungeonsListView 0", "row TALVENOSubDungeonsListView 0",
                 "row TALVENOSubDungeonsListView 0", "row TALVENOHelperListView 0", "TALVENOFightConfirmation OnBtnOK", "fight");
