@@ -24,8 +24,6 @@ public class UserGuide
 
     // level of the pets the guide's helpers lend: a starter pet's level
     private const int STARTER_LEVEL = 1;
-    // the most monsters of a wave
-    private const int MAX_MONSTERS_PER_WAVE = 3;
     // gift points each new player level gives
     private const int GIFT_POINTS_PER_LEVEL = 1;
     // a plain feeding: the food's exp as it is (1.5 and 2 are the great successes)
@@ -203,8 +201,8 @@ public class UserGuide
     }
 
     /// <summary>
-    /// The monsters of a guide fight, an easy one: wave w (1..waves) has min(w + 1, 3) monsters,
-    /// the starter pets in turn from the floor's place in the floor table, at the starter level
+    /// The monsters of a guide fight, an easy one (a team of starters always wins it): one monster
+    /// a wave, the starter pets in turn from the floor's place in the floor table, at the starter level
     /// (the server's floors take the whole petData table, at the place plus the wave, where a new
     /// player's team could lose). The last monster of the last wave is the boss and drops its egg.
     /// Each gives coins (price x level) and exp (feedExp x level).
@@ -217,7 +215,7 @@ public class UserGuide
         int next = place;
         for (int w = 1; w <= floor.waves; w++)
         {
-            int count = Math.Min(w + 1, MAX_MONSTERS_PER_WAVE);
+            int count = 1;
             fl[w - 1] = new Monster[count];
             for (int i = 0; i < count; i++)
             {
