@@ -171,9 +171,10 @@ public class UserGuide
         foreach (int entry in new int[] { RegisterController.SELECT_HEAD3, RegisterController.SELECT_HEAD4, RegisterController.SELECT_HEAD5 })
         {
             int number;
-            if (int.TryParse(StringsController.GetString(entry), out number) && onApplicationLaunched.petController.getPetDataFromNum(number) != null)
+            PetData pet = int.TryParse(StringsController.GetString(entry), out number) ? onApplicationLaunched.petController.getPetDataFromNum(number) : null;
+            if (pet != null)
             {
-                pets.Add(onApplicationLaunched.petController.getPetDataFromNum(number));
+                pets.Add(pet);
             }
         }
         return pets;
@@ -212,30 +213,23 @@ public class UserGuide
         List<PetData> table = starters();
         int place = onApplicationLaunched.dungeonsController.getFloorPlace(floor.floorid);
         Monster[][] fl = new Monster[floor.waves][];
-        int next = place;
         for (int w = 1; w <= floor.waves; w++)
         {
-            int count = 1;
-            fl[w - 1] = new Monster[count];
-            for (int i = 0; i < count; i++)
+            PetData pet = table[(place + w - 1) % table.Count];
+            Monster m = new Monster();
+            m.num = pet.number;
+            m.lev = STARTER_LEVEL;
+            m.hp = pet.getPrivoteHp(m.lev);
+            m.attack = pet.getPrivotAttack(m.lev);
+            m.speed = pet.getSpeed(m.lev);
+            m.coin = pet.price * m.lev;
+            m.baseExp = pet.feedExp * m.lev;
+            if (w == floor.waves)
             {
-                PetData pet = table[next % table.Count];
-                next++;
-                Monster m = new Monster();
-                m.num = pet.number;
-                m.lev = STARTER_LEVEL;
-                m.hp = pet.getPrivoteHp(m.lev);
-                m.attack = pet.getPrivotAttack(m.lev);
-                m.speed = pet.getSpeed(m.lev);
-                m.coin = pet.price * m.lev;
-                m.baseExp = pet.feedExp * m.lev;
-                if (w == floor.waves && i == count - 1)
-                {
-                    m.isboss = NonFixationGameParam.ISBOSS;
-                    m.egg = 1;
-                }
-                fl[w - 1][i] = m;
+                m.isboss = NonFixationGameParam.ISBOSS;
+                m.egg = 1;
             }
+            fl[w - 1] = new Monster[] { m };
         }
         return fl;
     }
