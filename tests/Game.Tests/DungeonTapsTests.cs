@@ -206,14 +206,7 @@ public class DungeonTapsTests
     {
         // the pets' attack and hp made 1 at every level (floor 101's monsters hit for little and
         // fall at a hit), the three other players lend pets of huge attack: each fight is won
-        using (TapSession session = new TapSession(server =>
-        {
-            server.Tables.Pets.ForEach(p => { p["minAtt"] = 1; p["maxAtt"] = 1; p["minHP"] = 1; p["maxHP"] = 1; });
-            foreach (GameServer.Player other in server.State.Players.Values)
-            {
-                other.Pets.ForEach(p => p.Attack = 100000);
-            }
-        }))
+        using (TapSession session = new TapSession(TapSession.MonstersFallAtAHit))
         {
             session.Play("TALVENOPart1Controller OnBtnMainView 4", "row TALVENODungeonsListView 0", "row TALVENOSubDungeonsListView 0");
             List<int> taken = new List<int>();
@@ -275,11 +268,7 @@ public class DungeonTapsTests
         using (TapSession session = new TapSession(server =>
         {
             server.StartFloor = 101;
-            server.Tables.Pets.ForEach(p => { p["minAtt"] = 1; p["maxAtt"] = 1; p["minHP"] = 1; p["maxHP"] = 1; });
-            foreach (GameServer.Player other in server.State.Players.Values)
-            {
-                other.Pets.ForEach(p => p.Attack = 100000);
-            }
+            TapSession.MonstersFallAtAHit(server);
         }))
         {
             string[] taps = ToConfirmation(0);

@@ -73,6 +73,19 @@ public class TapSession : IDisposable
     }
 
     /// <summary>
+    /// A server option: every pet's attack and hp 1 at every level (a floor's monsters hit for
+    /// little and fall at a hit), the other players' pets of huge attack: a fight with their help is won.
+    /// </summary>
+    public static void MonstersFallAtAHit(GameServer.Server server)
+    {
+        server.Tables.Pets.ForEach(p => { p["minAtt"] = 1; p["maxAtt"] = 1; p["minHP"] = 1; p["maxHP"] = 1; });
+        foreach (GameServer.Player other in server.State.Players.Values)
+        {
+            other.Pets.ForEach(p => p.Attack = 100000);
+        }
+    }
+
+    /// <summary>
     /// The server's record of the player on this device.
     /// </summary>
     public GameServer.Player Me

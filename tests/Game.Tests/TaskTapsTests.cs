@@ -234,11 +234,7 @@ public class TaskTapsTests
     {
         // the pets' attack and hp made 1 (floor 101's monsters fall at a hit), the other players
         // lend pets of huge attack: the floor is won
-        using (TapSession s = new TapSession(server =>
-        {
-            server.Tables.Pets.ForEach(p => { p["minAtt"] = 1; p["maxAtt"] = 1; p["minHP"] = 1; p["maxHP"] = 1; });
-            server.State.Players.Values.ToList().ForEach(o => o.Pets.ForEach(p => p.Attack = 100000));
-        }))
+        using (TapSession s = new TapSession(TapSession.MonstersFallAtAHit))
         {
             s.Play("TALVENOPart1Controller OnBtnMainView 4", "row TALVENODungeonsListView 0", "row TALVENOSubDungeonsListView 0",
                 "row TALVENOSubDungeonsListView 0", "row TALVENOHelperListView 0", "TALVENOFightConfirmation OnBtnOK", "fight");
