@@ -284,7 +284,6 @@ public class UserGuide
         info.petid = petid;
         info.num = number;
         info.level = Math.Min(level, data.maxLevel);
-        info.type = data.type;
         info.hp = data.getPrivoteHp(info.level);
         info.attack = data.getPrivotAttack(info.level);
         info.recover = data.getPriovteRecovery(info.level);

@@ -365,7 +365,6 @@ namespace GameServer
                         info.petid = pet.Id;
                         info.num = pet.Number;
                         info.level = pet.Level;
-                        info.type = Tables.Int(row, "type");
                         info.hp = pet.Hp;
                         info.attack = pet.Attack;
                         info.recover = pet.Recover;
