@@ -624,9 +624,9 @@ public class BattleServerTests
     {
         GameServer.Player player = server.State.ById(uid);
         int before = player.Power;
-        JsonObject reply = Call(3, "{\"floorid\":102}");
+        JsonObject reply = Call(3, "{\"floorid\":501}");
         Assert.Equal(0, (int)reply["status"]);
-        Assert.Equal(before - 4, player.Power);          // floor 102 costs 4
+        Assert.Equal(before - 4, player.Power);          // floor 501 costs 4
         Assert.Equal(player.Power, (int)reply["data"]["power"]);
         Assert.Equal(3, reply["data"]["fl"].AsArray().Count); // 3 waves
         JsonArray last = reply["data"]["fl"][2].AsArray();
@@ -684,14 +684,14 @@ public class BattleServerTests
         GameServer.Player player = server.State.ById(uid);
         player.Power = 1;
         player.PowerTime = DateTimeOffset.UtcNow.ToUnixTimeSeconds();
-        Assert.Equal(1, (int)Call(3, "{\"floorid\":102}")["status"]);
+        Assert.Equal(1, (int)Call(3, "{\"floorid\":501}")["status"]);
         int stone = player.Stone;
         JsonObject rec = Call(12, "{}");
         Assert.True((int)rec["data"]["power"] >= 4);
         Assert.Equal(stone - GameServer.Server.RECOVER_POWER_PRICE, player.Stone);
-        Assert.Equal(0, (int)Call(3, "{\"floorid\":102}")["status"]);
+        Assert.Equal(0, (int)Call(3, "{\"floorid\":501}")["status"]);
         Assert.Equal(0, (int)Call(42, "{}")["status"]); // give up
-        Assert.Equal(1, (int)Call(39, "{\"floorid\":102}")["status"]);
+        Assert.Equal(1, (int)Call(39, "{\"floorid\":501}")["status"]);
     }
 
     [Fact]

@@ -43,7 +43,7 @@ public class DataTablesTests : IClassFixture<TablesFixture>
         Assert.Equal("Ember Pup", pup.name);
         Assert.Equal(2, pup.evoToNumber);
         Assert.Equal(3, onApplicationLaunched.petController.getPetDataFromNum(pup.evoToNumber).evoToNumber);
-        Assert.Equal(new[] { 5, 5, 0, 0, 0 }, new[] { pup.evoMaterial_1, pup.evoMaterial_2, pup.evoMaterial_3, pup.evoMaterial_4, pup.evoMaterial_5 });
+        Assert.Equal(new[] { 4, 0, 0, 0, 0 }, new[] { pup.evoMaterial_1, pup.evoMaterial_2, pup.evoMaterial_3, pup.evoMaterial_4, pup.evoMaterial_5 });
     }
 
     [Fact]
@@ -64,22 +64,22 @@ public class DataTablesTests : IClassFixture<TablesFixture>
     public void EvolutionNeedsMaxLevelAndEveryMaterial()
     {
         PetDataController pc = onApplicationLaunched.petController;
-        Pet pup = pc.generatePetFromNum(9001, 1);
+        Pet hound = pc.generatePetFromNum(9001, 2);
         List<PetData> materials;
         List<Pet> found;
-        Assert.Equal((int)EVOSTATUS.EVOSTATUS_BASIC, PetData.evolutionStatus(pup, out materials, out found));
+        Assert.Equal((int)EVOSTATUS.EVOSTATUS_BASIC, PetData.evolutionStatus(hound, out materials, out found));
 
-        pup.level = pup.maxLevel;
-        pc.AddPet(pup);
+        hound.level = hound.maxLevel;
+        pc.AddPet(hound);
         Pet slime = pc.generatePetFromNum(9002, 5);
         pc.AddPet(slime);
-        Assert.Equal((int)EVOSTATUS.EVOSTATUS_MATERIAL, PetData.evolutionStatus(pup, out materials, out found) & (int)EVOSTATUS.EVOSTATUS_MATERIAL);
+        Assert.Equal((int)EVOSTATUS.EVOSTATUS_MATERIAL, PetData.evolutionStatus(hound, out materials, out found) & (int)EVOSTATUS.EVOSTATUS_MATERIAL);
         Assert.Equal(2, materials.Count);
         Assert.Single(found);
 
-        Pet slime2 = pc.generatePetFromNum(9003, 5);
-        pc.AddPet(slime2);
-        int status = PetData.evolutionStatus(pup, out materials, out found);
+        Pet turtle = pc.generatePetFromNum(9003, 4);
+        pc.AddPet(turtle);
+        int status = PetData.evolutionStatus(hound, out materials, out found);
         Assert.Equal((int)EVOSTATUS.EVOSTATUS_OK, status & (int)EVOSTATUS.EVOSTATUS_OK);
         Assert.Equal(new[] { 9002, 9003 }, found.ConvertAll(p => p.id).ToArray());
     }

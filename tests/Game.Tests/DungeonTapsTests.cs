@@ -262,18 +262,11 @@ public class DungeonTapsTests
     [Fact]
     public void AFloorWonShowsItsTeamOnTheCitysRaidersRow()
     {
-        // a player who has cleared floor 101; the pets' attack and hp made 1 at every level (floor
-        // 102's monsters hit for little and fall at a hit), the other players lend pets of huge
-        // attack: the helper wins
-        using (TapSession session = new TapSession(server =>
+        // the pets' attack and hp made 1 at every level (floor 101's monsters hit for little and
+        // fall at a hit), the other players lend pets of huge attack: the helper wins
+        using (TapSession session = new TapSession(TapSession.MonstersFallAtAHit))
         {
-            server.StartFloor = 101;
-            TapSession.MonstersFallAtAHit(server);
-        }))
-        {
-            string[] taps = ToConfirmation(0);
-            taps[2] = taps[3] = "row TALVENOSubDungeonsListView 1";
-            session.Play(taps);
+            session.Play(ToConfirmation(0));
             session.Play("TALVENOFightConfirmation OnBtnOK", "fight");
             // the win screen tapped through to the offer to befriend the helper, declined: the floors
             for (int i = 0; i < 20 && UnityEngine.Object.FindObjectOfType(typeof(TALVENOAddFriendView)) == null; i++)
@@ -281,10 +274,10 @@ public class DungeonTapsTests
                 session.Play("TALVENOFightWin OnBtnClose");
             }
             session.Play("TALVENOAddFriendView OnBtnCancel", "TALVENOAlertView OnBtnCancel");
-            Assert.Equal(102, session.Me.FinishedFloor);
-            // the raiders row after the two floors: the teams that won the city's last floor
-            // (CHANLLEGE_TEAM 102): the player's, first, of most power, of fewest rounds and latest
-            session.Play("row TALVENOSubDungeonsListView 2");
+            Assert.Equal(101, session.Me.FinishedFloor);
+            // the raiders row after the city's one floor: the teams that won its last floor
+            // (CHANLLEGE_TEAM 101): the player's, first, of most power, of fewest rounds and latest
+            session.Play("row TALVENOSubDungeonsListView 1");
             session.Until(() => UserRaidersManager.Instance.scroll.GetComponentsInChildren<UserRaidersItem>().Length == 4);
             List<string> rows = new List<string>();
             foreach (UserRaidersItem row in UserRaidersManager.Instance.scroll.GetComponentsInChildren<UserRaidersItem>())
@@ -292,7 +285,7 @@ public class DungeonTapsTests
                 rows.Add(row._name.text + ", " + row._round.text);
             }
             ChallengeTeam teams = null;
-            Assert.True(ChallengeTeamController.getInstance().getChallengeTeam(102, ref teams));
+            Assert.True(ChallengeTeamController.getInstance().getChallengeTeam(101, ref teams));
             string rounds = ", Rounds: " + teams.FinishedTeam[0].player_battle_round;
             string me = session.Me.Name;
             Assert.Equal(new[] { "First clear: " + me + rounds, "Power: " + me + rounds, "Fewest rounds: " + me + rounds, "Latest: " + me + rounds }, rows);

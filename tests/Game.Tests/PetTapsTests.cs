@@ -158,7 +158,7 @@ public class PetTapsTests
     {
         using (TapSession s = new TapSession(server => server.StartPets.AddRange(new[]
         {
-            new[] { 1, 10 }, new[] { 1, 10 }, new[] { 5, 1 }, new[] { 5, 1 }, new[] { 5, 1 }, new[] { 5, 1 },
+            new[] { 1, 10 }, new[] { 1, 10 }, new[] { 4, 1 }, new[] { 4, 1 },
         })))
         {
             int[] evolving = { s.Me.Pets[3].Id, s.Me.Pets[4].Id };

@@ -71,16 +71,16 @@ public class TutorialTests : IClassFixture<TutorialFixture>
     public void FeedingRaisesThePetByItsExpRulesUpToItsMaxLevel()
     {
         Pet pup = Own(1, 1);
-        Pet slime1 = Own(5, 2);
+        Pet food = Own(1, 2);
         Pet slime2 = Own(5, 5);
         Pet slime3 = Own(5, 5);
         PetData data = Pets.getPetDataFromNum(1);
         Player.ur_coin = 5000;
 
-        // one slime of level 2: its exp opens the levels whose start it reaches
-        Request request = Pets.getPrepareUpgrade(pup.id, new int[] { slime1.id }, 1);
+        // one pup of level 2: its exp opens the levels whose start it reaches
+        Request request = Pets.getPrepareUpgrade(pup.id, new int[] { food.id }, 1);
         PetUpgradeResponse resp = UserGuide.getInstance().getUpgradeResp(pup.number, request);
-        int exp = Pets.getPetDataFromNum(5).feedExp * 2;
+        int exp = data.feedExp * 2;
         int level = 1;
         while (data.getPrivotExp(level + 1) <= exp)
         {
@@ -89,7 +89,7 @@ public class TutorialTests : IClassFixture<TutorialFixture>
         Assert.Equal(exp, resp.data[0].expValue);
         Assert.Equal(level, pup.level);
         Assert.Equal(exp, pup.totalExp);
-        Assert.Null(Pets.getPetObjectFromID(slime1.id));
+        Assert.Null(Pets.getPetObjectFromID(food.id));
         Assert.Equal(5000 - PetData.EAT_COST_PER_LEVEL * 1, Player.ur_coin);
         // a plain feeding: the merge view's first label
         Assert.Equal(0, Mathf.FloorToInt(resp.data[0].flag * 2.0f - 0.2f) - 1);
@@ -107,23 +107,21 @@ public class TutorialTests : IClassFixture<TutorialFixture>
         PetData data = Pets.getPetDataFromNum(1);
         Pet pup = Own(1, data.maxLevel);
         pup.additionalAtt = 2;
-        Pet slime1 = Own(5, 1);
-        Pet slime2 = Own(5, 1);
+        Pet turtle = Own(4, 1);
         Player.ur_coin = 5000;
         List<PetData> materials;
         List<Pet> found;
         Assert.Equal((int)EVOSTATUS.EVOSTATUS_OK, PetData.evolutionStatus(pup, out materials, out found));
 
         Request request = RequestFactory.instanceHttpRequest(RequestType.PET_EVOLUTION,
-            new PetEvolutionParam(Player.ur_id, pup.id, new int[] { slime1.id, slime2.id }));
+            new PetEvolutionParam(Player.ur_id, pup.id, new int[] { turtle.id }));
         PetEvolutionResponse resp = UserGuide.getInstance().getEvoResp(pup.number, request);
 
         Pet evolved = Pets.getPetObjectFromID(resp.data[0].ur_petid);
         Assert.Equal(data.evoToNumber, evolved.number);
         Assert.Equal(2, evolved.additionalAtt);
         Assert.Null(Pets.getPetObjectFromID(pup.id));
-        Assert.Null(Pets.getPetObjectFromID(slime1.id));
-        Assert.Null(Pets.getPetObjectFromID(slime2.id));
-        Assert.Equal(5000 - PetData.Evo_Fee(data.maxLevel, 2), Player.ur_coin);
+        Assert.Null(Pets.getPetObjectFromID(turtle.id));
+        Assert.Equal(5000 - PetData.Evo_Fee(data.maxLevel, 1), Player.ur_coin);
     }
 }
