@@ -33,7 +33,7 @@ namespace Launch
             {
                 servers = true;
                 StringBuilder list = new StringBuilder();
-                foreach (PartitionServer s in onApplicationLaunched.partitionServer.serverList)
+                foreach (PartitionServer s in onApplicationLaunched.partitionServer.serverList.ToArray())
                 {
                     list.Append(list.Length > 0 ? ", " : "").Append(s.name).Append(" (").Append(s.url).Append(")");
                 }
