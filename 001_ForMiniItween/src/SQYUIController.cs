@@ -462,6 +462,26 @@ public class SQYUIController : MonoBehaviour
     }
 
     /// <summary>
+    /// The top bar's XQ button: the talent screen (made once, then shown again) in place of the
+    /// bottom bar. In the tutorial the hand goes on to a gift.
+    /// </summary>
+    public void OnBtnXQ()
+    {
+        if (TALVENOTalentController.talentCtrl == null)
+        {
+            GameObject talent = (GameObject)Instantiate(TALVENO.YEObject("TALVENOTalentController"));
+            talent.transform.parent = transform;
+        }
+        TALVENOTalentController.talentCtrl.gameObject.SetActive(true);
+        SetBottomActive(false);
+        if (TALVENOHelpManager.self.helpIndex == TALVENO_HELP_STATE.HS_Talent_Start)
+        {
+            TALVENOHelpManager.self.helpIndex = TALVENO_HELP_STATE.HS_Talent_Talent;
+            TALVENOHelpManager.self.showTargetWithKey(GUIDE_TARGET.GT_Talent_Talent, false, 0.5f);
+        }
+    }
+
+    /// <summary>
     /// A button of the top bar, handed to the bar (TALVENOTopInfoController opens what it asks for).
     /// </summary>
     public void ReceiveTapButton(TAP_BTN btn)

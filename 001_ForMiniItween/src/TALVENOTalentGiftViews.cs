@@ -84,6 +84,11 @@ public class TALVENOTalentGiftViews : MonoBehaviour
 
 	void OnBtnGift(int giftId)
 	{
+		if (TALVENOHelpManager.self.helpIndex == TALVENO_HELP_STATE.HS_Talent_Talent)
+		{
+			TALVENOHelpManager.self.helpIndex = TALVENO_HELP_STATE.HS_Talent_TalentConfirm;
+			TALVENOHelpManager.self.showTargetWithKey(GUIDE_TARGET.GT_Talent_TalentConfirm, false);
+		}
 		if (TALVENOTalentInfoView.talentInifoView != null)
 		{
 			TALVENOTalentInfoView.talentInifoView.showGift(giftId);

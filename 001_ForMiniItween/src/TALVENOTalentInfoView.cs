@@ -127,6 +127,18 @@ public class TALVENOTalentInfoView : MonoBehaviour
 		}
 		bWaitReply = true;
 		TALVENONetController.netCtrlInstance.RegisterRespondMethod(ResponseStudyGift);
+		if (TALVENOHelpManager.self.needShowHelp())
+		{
+			// the guide's learn asks no server (UserGuide answers), then the guide goes on
+			BanHelpTool.Instance.Destroy();
+			ResponseStudyGift(UserGuide.getInstance().getGiftResp(gCtrl.getPrepareUpgradeGift(mGiftId)));
+			if (TALVENOHelpManager.self.helpIndex == TALVENO_HELP_STATE.HS_Talent_TalentConfirm)
+			{
+				TALVENOTalentController.talentCtrl.OnBtnBack();
+				TALVENOPart1Controller.part1Instance.startXQHelp(1);
+			}
+			return;
+		}
 		TALVENONetController.netCtrlInstance.RequestStudyGift(mGiftId);
 		Conntecting.ShowView(2036);
 	}

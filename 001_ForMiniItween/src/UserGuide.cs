@@ -9,7 +9,7 @@ using UnityEngine;
 /// REGISTER_WITH_THIRDPARTY_ACCOUNT for a signed-in Google player; EventCenter logs in on
 /// success), and the tutorial step is kept in the account folder. Reaching the second tutorial
 /// (step 300 and up) tells the server the first is done (FINISHED_USERGUIDE), as does skipping it.
-/// The first tutorial's helpers, fights, feeding, evolution and revive ask no server: the replies
+/// The first tutorial's helpers, fights, feeding, evolution, gift and revive ask no server: the replies
 /// are built here from the player's pets and the tables, applied to the controllers as EventCenter
 /// applies a server's reply, and handed to the screen that waits for it.
 /// </summary>
@@ -346,6 +346,18 @@ public class UserGuide
         resp.data = new Evolution[] { evo };
         resp.act = request.Act;
         pets.Evolution_OnResponse(request, resp);
+        return resp;
+    }
+
+    /// <summary>
+    /// UPGRADE_GIFT of the guide (GiftController.getPrepareUpgradeGift): the gift of the request
+    /// rises a level for one of the points the guide's fights gave.
+    /// </summary>
+    public CommonResponse getGiftResp(Request request)
+    {
+        CommonResponse resp = new CommonResponse();
+        resp.act = request.Act;
+        onApplicationLaunched.playerController.giftController.loadFromNetwork(request, resp);
         return resp;
     }
 

@@ -260,8 +260,21 @@ public class TaskTapsTests
         return BanHelpTool.Active() && BanHelpTool.Instance.Target != null ? BanHelpTool.Instance.Target.name : null;
     }
 
+    /// <summary>
+    /// Frames until the tutorial's hand is on that object.
+    /// </summary>
+    private static void HandOn(TapSession s, string name)
+    {
+        List<string> lines = new List<string>();
+        for (int i = 0; i < 300 && Hand() != name; i++)
+        {
+            lines.AddRange(s.Play());
+        }
+        Assert.True(Hand() == name, Hand() + " " + TALVENOHelpManager.self.helpIndex + "\n" + string.Join("\n", lines));
+    }
+
     [Fact]
-    public void TheTutorialIsTappedWhereTheHandPointsThroughItsFirstFightAndTheTeam()
+    public void TheTutorialIsTappedWhereTheHandPointsToItsEnd()
     {
         using (TapSession s = new TapSession(server => server.StartHelp = 0))
         {
@@ -311,6 +324,109 @@ public class TaskTapsTests
             Assert.Equal(TALVENO_HELP_STATE.HS_Part1Main2, TALVENOHelpManager.self.helpIndex);
             Assert.Equal((int)TALVENO_HELP_STATE.HS_Part1Main2, UserGuide.getInstance(false).data.curStep);
             Assert.Equal(0, s.Me.Help);
+            // the second fight: the dungeons, city 2 (opened by the first fight's floor), its floor,
+            // a helper, OK
+            s.Play("hand tap", "hand OnBtnHelp", "hand OnBtnHelp", "row TALVENOHelperListView 0", "TALVENOFightConfirmation OnBtnOK");
+            s.Until(() => EmptyLoad.str_LoadedLevelName == "Game");
+            Assert.Equal(201, TALVENODataManager.getInstance().mSubDungonesID);
+            // won: the guide's words, the hand on the win screen (tapped until it closes), then on
+            // Part 2's button, then on its feeding cell: the pet box
+            s.Play("fight");
+            HandOn(s, "GT_FightWin");
+            Assert.Equal(TALVENO_HELP_STATE.HS_WillMerge, TALVENOHelpManager.self.helpIndex);
+            for (int i = 0; i < 10 && Hand() == "GT_FightWin"; i++)
+            {
+                s.Play("hand tap");
+            }
+            Assert.Equal("PartButton2", Hand());
+            s.Play("SQYUIController OnBtnPartWithIndex 1");
+            HandOn(s, "GT_WillMerge");
+            s.Play("row TALVENOMenuViewController 1");
+            HandOn(s, "ps_PetIcon");
+            // the pet to feed (the hand's is the box's first, which may be the starter Slime, a
+            // material the box won't feed: the first pet that is no material), its popup's select,
+            // the hand's add-material, a material, the box's OK, the feeding's OK
+            System.Collections.ArrayList owned = onApplicationLaunched.petController.ownedPetsArray;
+            int fed = Enumerable.Range(0, owned.Count).First(i => onApplicationLaunched.petController.getPetDataFromNum(((Pet)owned[i]).number).evoToNumber > 0);
+            s.Play("row TALVENOPetBoxController " + fed);
+            HandOn(s, "GT_SelectPet");
+            s.Play("hand tap");
+            HandOn(s, "GT_WillAddMerge");
+            s.Play("hand tap");
+            HandOn(s, "ps_PetIcon");
+            // the hand's material may be in a team: the material pet of the second fight's egg
+            int material = Enumerable.Range(0, owned.Count).First(i => ((Pet)owned[i]).type == 7 && !((Pet)owned[i]).isInTeam);
+            s.Play("row TALVENOPetBoxController " + material);
+            HandOn(s, "GT_PetBoxOKBtn");
+            s.Play("hand tap");
+            HandOn(s, "GT_MergeOKBtn");
+            pets = onApplicationLaunched.petController.ownedPetsArray.Count;
+            s.Play("hand tap");
+            // fed (UserGuide's reply, the server not asked): the material eaten; the hand on Part
+            // 2's button for the evolution
+            HandOn(s, "PartButton2");
+            Assert.Equal(TALVENO_HELP_STATE.HS_WillEvolution, TALVENOHelpManager.self.helpIndex);
+            Assert.Equal(pets - 1, onApplicationLaunched.petController.ownedPetsArray.Count);
+            // the evolution: Part 2's evolution cell, the fed pet (at its top level now), its
+            // popup's select, the evolution's OK (UserGuide's reply); the hand back on Part 2's button
+            s.Play("SQYUIController OnBtnPartWithIndex 1");
+            HandOn(s, "GT_WillEvolution");
+            s.Play("row TALVENOMenuViewController 2");
+            HandOn(s, "ps_PetIcon");
+            int evolves = ((Pet)owned[fed]).id;
+            s.Play("row TALVENOPetBoxController " + fed);
+            HandOn(s, "GT_SelectPet");
+            s.Play("hand tap");
+            HandOn(s, "GT_EvoOKBtn");
+            s.Play("hand tap");
+            HandOn(s, "PartButton2");
+            Assert.Equal(TALVENO_HELP_STATE.HS_EvolutionEnd, TALVENOHelpManager.self.helpIndex);
+            Assert.Null(onApplicationLaunched.petController.getPetObjectFromID(evolves));
+            // the team's rank: Part 2's team cell, the guide's words; then the third fight
+            s.Play("SQYUIController OnBtnPartWithIndex 1");
+            HandOn(s, "GT_WillToTeam");
+            s.Play("row TALVENOMenuViewController 0");
+            HandOn(s, "GT_AdventureBtn");
+            Assert.Equal(TALVENO_HELP_STATE.HS_TryDungeons, TALVENOHelpManager.self.helpIndex);
+            s.Play("SQYUIController OnBtnPartWithIndex 0");
+            HandOn(s, "GT_CommonDungeon");
+            s.Play("hand tap", "hand OnBtnHelp", "hand OnBtnHelp", "row TALVENOHelperListView 0", "TALVENOFightConfirmation OnBtnOK");
+            s.Until(() => EmptyLoad.str_LoadedLevelName == "Game");
+            Assert.Equal(501, TALVENODataManager.getInstance().mSubDungonesID);
+            s.Play("fight");
+            HandOn(s, "GT_FightWin");
+            for (int i = 0; i < 10 && Hand() == "GT_FightWin"; i++)
+            {
+                s.Play("hand tap");
+            }
+            // the talents: the hand on the top bar's XQ button, then on a gift and on its learn
+            // (UserGuide's reply, a point the guide's fights gave); the egg: Part 4, the stone egg,
+            // its draw (a real one, for gems), the machine's lever: the tutorial's end, told to the
+            // server, whose pets the client takes
+            HandOn(s, "XQButton");
+            Assert.Equal(TALVENO_HELP_STATE.HS_Talent_Start, TALVENOHelpManager.self.helpIndex);
+            s.Play("SQYUIController OnBtnXQ");
+            HandOn(s, "GT_Talent_Talent");
+            int points = Pc.totalGiftPoint;
+            s.Play("hand tap");
+            HandOn(s, "GT_Talent_TalentConfirm");
+            s.Play("hand tap");
+            HandOn(s, "PartButton4");
+            Assert.Equal(points - 1, Pc.totalGiftPoint);
+            Assert.Equal(1, Pc.giftController.getGift(TALVENOTalentInfoView.FIRST_GIFT).level);
+            s.Play("SQYUIController OnBtnPartWithIndex 3");
+            s.Until(() => TALVENOHelpManager.self.helpIndex == TALVENO_HELP_STATE.HS_GetEgg_Start2);
+            s.Play("TALVENOPart4Controller OnClickIndex 2");
+            s.Until(() => TALVENOHelpManager.self.helpIndex == TALVENO_HELP_STATE.HS_GetEgg_ConfirmBegin);
+            s.Play("LotterBtnIndex onBtnDwon");
+            s.Until(() => TALVENOHelpManager.self.helpIndex == TALVENO_HELP_STATE.HS_GetEgg_Lottery);
+            s.Play("SlotMachine StartRotate");
+            Assert.Equal(TALVENO_HELP_STATE.H2S_Lottery_End, TALVENOHelpManager.self.helpIndex);
+            s.Until(() => s.Me.Help == 1);
+            s.Until(() => onApplicationLaunched.petController.ownedPetsArray.Count == s.Me.Pets.Count);
+            Assert.Equal(s.Me.Pets.Select(p => p.Id).OrderBy(id => id),
+                onApplicationLaunched.petController.ownedPetsArray.Cast<Pet>().Select(p => p.id).OrderBy(id => id));
+            Assert.Equal(s.Me.Stone, Pc.ur_stone);
         }
     }
 }
