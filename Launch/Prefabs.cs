@@ -760,12 +760,15 @@ namespace Launch
             GuideButton(Carries<TALVENOPetBoxController>(TALVENO.YEObject("TALVENOPetBoxController")), "GT_PetBoxOKBtn", "OnBtnSellOk", -1);
             GuideButton(Carries<TALVENOPetOperatView>(TALVENO.YEObject("TALVENOPetOperatView")), "GT_SelectPet", "OnBtnAddPreference", -1);
             GuideButton(Carries<TALVENOEvolutionController>(TALVENO.YEObject("TALVENOEvolutionController")), "GT_EvoOKBtn", "OnBtnOk", -1);
-            // the talent screen (SQYUIController.OnBtnXQ): its gifts with the guide's first gift, its
-            // card with the guide's learn, its points bar
+            // the talent screen (SQYUIController.OnBtnXQ), once: its gifts with the guide's first gift,
+            // its card with the guide's learn, its points bar
             GameObject talent = Carries<TALVENOTalentController>(TALVENO.YEObject("TALVENOTalentController")).gameObject;
-            GuideButton(Carries<TALVENOTalentGiftViews>(Inspector.Child(talent, "Gifts")), "GT_Talent_Talent", "OnBtnGift", TALVENOTalentInfoView.FIRST_GIFT);
-            GuideButton(Carries<TALVENOTalentInfoView>(Inspector.Child(talent, "Card")), "GT_Talent_TalentConfirm", "OnBtnLearn", -1);
-            Carries<SQYTF_BottomCtrl>(Inspector.Child(talent, "Bottom"));
+            if (talent.transform.Find("Card") == null)
+            {
+                GuideButton(Carries<TALVENOTalentGiftViews>(Inspector.Child(talent, "Gifts")), "GT_Talent_Talent", "OnBtnGift", TALVENOTalentInfoView.FIRST_GIFT);
+                GuideButton(Carries<TALVENOTalentInfoView>(Inspector.Child(talent, "Card")), "GT_Talent_TalentConfirm", "OnBtnLearn", -1);
+                Carries<SQYTF_BottomCtrl>(Inspector.Child(talent, "Bottom"));
+            }
             // and Part 2's menu cells of the team, feeding and evolution
             foreach (GameObject go in Carries<TALVENOMenuCells>(TALVENO.YEObject("TALVENOMenuCells")).goList)
             {

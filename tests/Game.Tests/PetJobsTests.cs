@@ -139,40 +139,6 @@ public class PetJobsTests : IClassFixture<NetworkFixture>
         Player.Stone = Math.Max(Player.Stone, stone);
     }
 
-    // job 33
-    [Fact]
-    public void TalentsAreLearnedPointByPointAndResetForGems()
-    {
-        // the points a level-up would have given, on both sides as the login carries them
-        Player.GiftPoints = 4;
-        Player.Gifts = "";
-        Pc.totalGiftPoint = 4;
-        Afford(0, 10);
-        Pc.ur_stone = Player.Stone;
-        GiftController gifts = Pc.giftController;
-
-        for (int i = 0; i < 3; i++)
-        {
-            Ok<CommonResponse>(() => net.RequestStudyGift(1));
-        }
-        int errorCode = 0;
-        Assert.True(gifts.canLearnGift(2, ref errorCode));
-        Ok<CommonResponse>(() => net.RequestStudyGift(2));
-
-        Assert.Equal(3, gifts.getGift(1).level);
-        Assert.Equal(1, gifts.getGift(2).level);
-        Assert.Equal(0, Pc.totalGiftPoint);
-        Assert.Equal("1:3,2:1", Player.Gifts);
-
-        int stone = Pc.ur_stone;
-        RemoveGift reset = Ok<RemoveGift>(() => net.RequestRemoveGift());
-        Assert.Equal(new[] { 4, 5 }, reset.Result);
-        Assert.Equal(4, Pc.totalGiftPoint);
-        Assert.Equal(stone - 5, Pc.ur_stone);
-        Assert.False(gifts.checkIfLearn(1));
-        Assert.Equal(4, Player.GiftPoints);
-    }
-
     // rules and refusals
     [Fact]
     public void PetsInATeamAreNeitherSoldNorEaten()

@@ -372,4 +372,31 @@ public class PetTapsTests
             Agree(s);
         }
     }
+
+    // job 33
+    [Fact]
+    public void TalentsAreLearnedFromTheTopBarAndResetForGems()
+    {
+        using (TapSession s = new TapSession())
+        {
+            // the points a level-up would have given, as the next login carries them
+            s.Me.GiftPoints = 4;
+            s.Restart();
+            int stone = s.Me.Stone;
+            // the top bar's XQ button: the talent screen, whose card shows the first gift; three
+            // learns, then the second gift (open once the first is learned) and its learn
+            s.Play("SQYUIController OnBtnXQ", "TALVENOTalentInfoView OnBtnLearn", "TALVENOTalentInfoView OnBtnLearn",
+                "TALVENOTalentInfoView OnBtnLearn", "TALVENOTalentGiftViews OnBtnGift 2", "TALVENOTalentInfoView OnBtnLearn");
+            Assert.Equal("1:3,2:1", s.Me.Gifts);
+            Assert.Equal(1, Pc.giftController.getGift(2).level);
+            Assert.Equal(0, Pc.totalGiftPoint);
+            // the points bar's reset and its OK: the points back, for gems
+            s.Play("SQYTF_BottomCtrl OnBtnResetTalent", "TALVENOAlert_Reset OnBtnOk");
+            Assert.Equal(4, s.Me.GiftPoints);
+            Assert.Equal(4, Pc.totalGiftPoint);
+            Assert.False(Pc.giftController.checkIfLearn(1));
+            Assert.True(s.Me.Stone < stone);
+            Assert.Equal(s.Me.Stone, Pc.ur_stone);
+        }
+    }
 }
