@@ -3,7 +3,8 @@ using UnityEngine;
 /// <summary>
 /// The card of the gift chosen on the talent screen: its name, description and level out of its
 /// maximum, and the learn button. Learning costs one gift point and is sent (UPGRADE_GIFT) only
-/// when the player has a point and the gift can be raised now (GiftController.canLearnGift);
+/// when the player has a point and the gift can be raised now (GiftController.canLearnGift; in
+/// the first tutorial UserGuide answers it, and the guide's learn closes the screen);
 /// otherwise the card says why, with the server's own codes (4100 no point, 4102 top level, 4103
 /// not open yet). When the server agrees, GiftController has raised the gift and taken the point,
 /// and the gifts, the card, the points bar and the player bar are shown afresh. After a reset
