@@ -273,6 +273,30 @@ public class TaskTapsTests
         Assert.True(Hand() == name, Hand() + " " + TALVENOHelpManager.self.helpIndex + "\n" + string.Join("\n", lines));
     }
 
+    /// <summary>
+    /// The win screen tapped where the hand points (its level-up, its new pet) until it closes.
+    /// </summary>
+    private static void CloseWinScreen(TapSession s)
+    {
+        for (int i = 0; i < 10 && Hand() == "GT_FightWin"; i++)
+        {
+            s.Play("hand tap");
+        }
+    }
+
+    /// <summary>
+    /// A guide fight from the main view, where the hand points: the dungeons, its city and floor,
+    /// a helper, OK; the fight on that floor, won: the hand on the win screen.
+    /// </summary>
+    private static void GuideFight(TapSession s, int floor)
+    {
+        s.Play("hand tap", "hand OnBtnHelp", "hand OnBtnHelp", "row TALVENOHelperListView 0", "TALVENOFightConfirmation OnBtnOK");
+        s.Until(() => EmptyLoad.str_LoadedLevelName == "Game");
+        Assert.Equal(floor, TALVENODataManager.getInstance().mSubDungonesID);
+        s.Play("fight");
+        HandOn(s, "GT_FightWin");
+    }
+
     [Fact]
     public void TheTutorialIsTappedWhereTheHandPointsToItsEnd()
     {
@@ -299,10 +323,7 @@ public class TaskTapsTests
             s.Play("fight");
             s.Until(() => Hand() == "GT_FightWin");
             Assert.Equal(pets + 1, onApplicationLaunched.petController.ownedPetsArray.Count);
-            for (int i = 0; i < 10 && Hand() == "GT_FightWin"; i++)
-            {
-                s.Play("hand tap");
-            }
+            CloseWinScreen(s);
             Assert.Equal(TALVENO_HELP_STATE.HS_WillToPart2, TALVENOHelpManager.self.helpIndex);
             Assert.Equal("PartButton2", Hand());
             // Part 2's team cell, the team's second place, its change: the pet box
@@ -326,26 +347,19 @@ public class TaskTapsTests
             Assert.Equal(0, s.Me.Help);
             // the second fight: the dungeons, city 2 (opened by the first fight's floor), its floor,
             // a helper, OK
-            s.Play("hand tap", "hand OnBtnHelp", "hand OnBtnHelp", "row TALVENOHelperListView 0", "TALVENOFightConfirmation OnBtnOK");
-            s.Until(() => EmptyLoad.str_LoadedLevelName == "Game");
-            Assert.Equal(201, TALVENODataManager.getInstance().mSubDungonesID);
+            GuideFight(s, 201);
             // won: the guide's words, the hand on the win screen (tapped until it closes), then on
             // Part 2's button, then on its feeding cell: the pet box
-            s.Play("fight");
-            HandOn(s, "GT_FightWin");
             Assert.Equal(TALVENO_HELP_STATE.HS_WillMerge, TALVENOHelpManager.self.helpIndex);
-            for (int i = 0; i < 10 && Hand() == "GT_FightWin"; i++)
-            {
-                s.Play("hand tap");
-            }
+            CloseWinScreen(s);
             Assert.Equal("PartButton2", Hand());
             s.Play("SQYUIController OnBtnPartWithIndex 1");
             HandOn(s, "GT_WillMerge");
             s.Play("row TALVENOMenuViewController 1");
             HandOn(s, "ps_PetIcon");
-            // the pet to feed (the hand's is the box's first, which may be the starter Slime, a
-            // material the box won't feed: the first pet that is no material), its popup's select,
-            // the hand's add-material, a material, the box's OK, the feeding's OK
+            // the pet to feed (the hand's is the box's first, which may be a starter that never
+            // evolves: the first pet that evolves), its popup's select, the hand's add-material, a
+            // material, the box's OK, the feeding's OK
             System.Collections.ArrayList owned = onApplicationLaunched.petController.ownedPetsArray;
             int fed = Enumerable.Range(0, owned.Count).First(i => onApplicationLaunched.petController.getPetDataFromNum(((Pet)owned[i]).number).evoToNumber > 0);
             s.Play("row TALVENOPetBoxController " + fed);
@@ -390,15 +404,8 @@ public class TaskTapsTests
             Assert.Equal(TALVENO_HELP_STATE.HS_TryDungeons, TALVENOHelpManager.self.helpIndex);
             s.Play("SQYUIController OnBtnPartWithIndex 0");
             HandOn(s, "GT_CommonDungeon");
-            s.Play("hand tap", "hand OnBtnHelp", "hand OnBtnHelp", "row TALVENOHelperListView 0", "TALVENOFightConfirmation OnBtnOK");
-            s.Until(() => EmptyLoad.str_LoadedLevelName == "Game");
-            Assert.Equal(501, TALVENODataManager.getInstance().mSubDungonesID);
-            s.Play("fight");
-            HandOn(s, "GT_FightWin");
-            for (int i = 0; i < 10 && Hand() == "GT_FightWin"; i++)
-            {
-                s.Play("hand tap");
-            }
+            GuideFight(s, 501);
+            CloseWinScreen(s);
             // the talents: the hand on the top bar's XQ button, then on a gift and on its learn
             // (UserGuide's reply, a point the guide's fights gave); the egg: Part 4, the stone egg,
             // its draw (a real one, for gems), the machine's lever: the tutorial's end, told to the
