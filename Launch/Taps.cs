@@ -96,8 +96,8 @@ namespace Launch
         {
             HttpThread http = onApplicationLaunched.networkEngine != null ? onApplicationLaunched.networkEngine.httpEngine : null;
             quiet = http != null && http.pending > 0 ? 0 : quiet + 1;
-            // (before login only an alert is tapped: the offer to resume a fight)
-            if (lines.Count == 0 || quiet < QUIET_FRAMES || !onApplicationLaunched.hasLoggedIn && alert == "")
+            // (before login only an alert is tapped, the offer to resume a fight, and the fight resumed)
+            if (lines.Count == 0 || quiet < QUIET_FRAMES || !onApplicationLaunched.hasLoggedIn && alert == "" && EmptyLoad.str_LoadedLevelName != "Game")
             {
                 return;
             }

@@ -5,7 +5,7 @@ namespace Launch
 {
     /// <summary>
     /// Prints the steps of the start as the game's own state shows them: tables loaded, server list,
-    /// login with the replies that follow it, the main menu on show.
+    /// login with the replies that follow it, the main menu on show, a fight's floor and helper.
     /// </summary>
     public static class Watch
     {
@@ -13,12 +13,14 @@ namespace Launch
         private static bool servers;
         private static bool loggedIn;
         private static bool menuShown;
+        private static bool fightShown;
         private static string scene;
 
         public static void SceneLoaded(string name)
         {
             scene = name;
             menuShown = false;
+            fightShown = false;
         }
 
         public static void Frame()
@@ -60,6 +62,13 @@ namespace Launch
                     + onApplicationLaunched.taskController.todayTaskList.Count + " tasks today, "
                     + onApplicationLaunched.mainTaskController.todayMainTaskList.Count + " main tasks, "
                     + player.friendCtrl.FdList.Count + " friends");
+            }
+            TALVENODataManager fight = scene == "Game" && !fightShown && BanBattle.g_B_UseBall ? TALVENODataManager.getInstance() : null;
+            if (fight != null && fight.mSubDungones != null && fight.curFriendHelper != null)
+            {
+                // the floor and helper that the menu reports the result for
+                fightShown = true;
+                Console.WriteLine("fight: floor " + fight.mSubDungones.floorid + ", helper " + fight.curFriendHelper.id + " " + fight.curFriendHelper.name);
             }
             if (!menuShown && scene == "Menu2_" && SQYUIController.uiCtrlInstance != null
                 && SQYUIController.uiCtrlInstance.CurrentPartIndex == 0 && TALVENONetController.netCtrlInstance != null)

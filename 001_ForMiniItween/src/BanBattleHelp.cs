@@ -51,7 +51,7 @@ public class BanBattleHelp : MonoBehaviour
 
     public void CheckHelp()
     {
-        if (TALVENOPart1Controller.part1Instance.TUTORIAL_TEST_POINT)
+        if (TALVENOPart1Controller.part1Instance != null && TALVENOPart1Controller.part1Instance.TUTORIAL_TEST_POINT)
         {
             UnityEngine.Debug.LogError("PANGEA_EVENTS.DT_TUTORIAL_TEST_POINT4");
             GooglePlusAccountManager.doSendPangeaEvent(GooglePlusAccountManager.PANGEA_EVENTS.DT_TUTORIAL_TEST_POINT4, null, null);
@@ -72,7 +72,7 @@ public class BanBattleHelp : MonoBehaviour
                 }
             }
         }
-        if (TALVENOPart1Controller.part1Instance.TUTORIAL_TEST_POINT)
+        if (TALVENOPart1Controller.part1Instance != null && TALVENOPart1Controller.part1Instance.TUTORIAL_TEST_POINT)
         {
             UnityEngine.Debug.LogError("PANGEA_EVENTS.DT_TUTORIAL_TEST_POINT5");
             GooglePlusAccountManager.doSendPangeaEvent(GooglePlusAccountManager.PANGEA_EVENTS.DT_TUTORIAL_TEST_POINT5, null, null);

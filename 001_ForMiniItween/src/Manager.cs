@@ -1385,7 +1385,7 @@ public class Manager : MonoBehaviour
             case State.Input:                
                 Debug.LogError("State.Input");
 				Debug.LogError("load Adventure boss data");
-				if( TALVENOPart1Controller.part1Instance.TUTORIAL_TEST_POINT)
+				if (TALVENOPart1Controller.part1Instance != null && TALVENOPart1Controller.part1Instance.TUTORIAL_TEST_POINT)
 				{
 					GooglePlusAccountManager.doSendPangeaEvent( GooglePlusAccountManager.PANGEA_EVENTS.DT_TUTORIAL_TEST_POINT1);
 				}
@@ -1408,7 +1408,7 @@ public class Manager : MonoBehaviour
                 {
                     Debug.LogError("_myState not State.Input");
  			        Debug.LogError("load Adventure boss data");
-			        if( TALVENOPart1Controller.part1Instance.TUTORIAL_TEST_POINT)
+			        if (TALVENOPart1Controller.part1Instance != null && TALVENOPart1Controller.part1Instance.TUTORIAL_TEST_POINT)
 			        {
 				        GooglePlusAccountManager.doSendPangeaEvent( GooglePlusAccountManager.PANGEA_EVENTS.DT_TUTORIAL_TEST_POINT2);
 			        }
@@ -1443,7 +1443,7 @@ public class Manager : MonoBehaviour
                             }
                         }
 						Debug.LogError("load Adventure boss data");
-						if( TALVENOPart1Controller.part1Instance.TUTORIAL_TEST_POINT)
+						if (TALVENOPart1Controller.part1Instance != null && TALVENOPart1Controller.part1Instance.TUTORIAL_TEST_POINT)
 						{
 							GooglePlusAccountManager.doSendPangeaEvent( GooglePlusAccountManager.PANGEA_EVENTS.DT_TUTORIAL_TEST_POINT3);
 						}
@@ -1451,7 +1451,7 @@ public class Manager : MonoBehaviour
                         Debug.LogError("before check help");
                         if (myBanBattleHelp == null)
                         {
-							if( TALVENOPart1Controller.part1Instance.TUTORIAL_TEST_POINT)
+							if (TALVENOPart1Controller.part1Instance != null && TALVENOPart1Controller.part1Instance.TUTORIAL_TEST_POINT)
 							{
 								GooglePlusAccountManager.doSendPangeaEvent( GooglePlusAccountManager.PANGEA_EVENTS.DT_TUTORIAL_TEST_POINT9);
 							}
@@ -1461,7 +1461,7 @@ public class Manager : MonoBehaviour
                         }
 						else
 						{
-							if( TALVENOPart1Controller.part1Instance.TUTORIAL_TEST_POINT)
+							if (TALVENOPart1Controller.part1Instance != null && TALVENOPart1Controller.part1Instance.TUTORIAL_TEST_POINT)
 							{
 								GooglePlusAccountManager.doSendPangeaEvent( GooglePlusAccountManager.PANGEA_EVENTS.DT_TUTORIAL_TEST_POINT10);
 							}

@@ -630,6 +630,9 @@ public class Menu : MonoBehaviour, ShowNetWorkErrorDelegate, ReachabilityDelegat
           
           // after download all resources and data
           EmptyLoad.Load("Game", true);
+          // the player logs in under the fight (hasBattleInterrput keeps the login sent); this
+          // screen ends with the scene, so its LOGIN case does not go on to the menu
+          onApplicationLaunched.playerController.login();
           
           Resources.UnloadUnusedAssets();
           

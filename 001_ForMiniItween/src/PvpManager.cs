@@ -62,6 +62,9 @@ public class PvpManager : MonoBehaviour {
 			BattleData battleData = BattleDataController.loadBattleData ();
 
 			techBattle.reload (battleData, ref loop);
+			// the floor and helper that the result is reported for (willCompleteDungeons)
+			dm.mSubDungones = battleData.getSubDungeons();
+			dm.curFriendHelper = battleData.assistant;
 
 			Manager.St_Self.i_PriviousPearList = battleData.pearlList;
 			StageManager.defaultStageIndex = StageManager.getCityType (battleData);

@@ -137,6 +137,7 @@ public class onApplicationLaunched
                 data.maxTime = halt[1];
             }
             data.stage = StageManager.myStageData;
+            data.assistant = TALVENODataManager.getInstance().curFriendHelper;
             data.myOurPetInfomation = pvp.myOurPetInfomation;
             data.myEnemyPetInfomation = BanBattle.myEnemyPetInfomation;
             if (BanEnemyPos.Instance != null)

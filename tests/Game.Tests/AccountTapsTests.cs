@@ -7,7 +7,7 @@ using Xunit;
 /// <summary>
 /// Account, options and the rest, played as Launch/taps/account.txt plays them: the server list on
 /// the login screen, the resource download, binding and unbinding a platform account, the options,
-/// help, credits and links, and quitting by the back key.
+/// help, credits and links, quitting by the back key, and a fight resumed after the app was killed.
 /// </summary>
 public class AccountTapsTests
 {
@@ -170,6 +170,32 @@ public class AccountTapsTests
             {
                 EngineHost.QuitRequested -= heard;
             }
+        }
+    }
+
+    [Fact]
+    public void AFightLeftWhenTheAppWasKilledIsResumedOnOkAndReportedForItsFloorAndHelper()
+    {
+        using (TapSession s = new TapSession(TapSession.MonstersFallAtAHit))
+        {
+            s.Play("TALVENOPart1Controller OnBtnMainView 4", "row TALVENODungeonsListView 0", "row TALVENOSubDungeonsListView 0",
+                "row TALVENOSubDungeonsListView 0", "row TALVENOHelperListView 0", "TALVENOFightConfirmation OnBtnOK");
+            // killed at the fight's first move
+            s.Until(() => EmptyLoad.str_LoadedLevelName == "Game" && Manager.St_Self != null && Manager.St_Self.GetState() == Manager.State.Input);
+            Player helper = TALVENODataManager.getInstance().curFriendHelper;
+            int points = s.Me.FriendPoints;
+            s.Restart();
+            Assert.False(onApplicationLaunched.hasLoggedIn);
+            // OK: the saved board, the player logged in under it, the auto battle to the win, and
+            // the menu reports it for the floor and the helper (friend points)
+            List<string> lines = s.Play("TALVENOAlertView OnBtnOk", "fight");
+            Assert.Contains("fight: floor 101, helper " + helper.id + " " + helper.name, lines);
+            s.Until(() => UnityEngine.Object.FindObjectOfType(typeof(TALVENOFightWin)) != null && onApplicationLaunched.networkEngine.httpEngine.pending == 0);
+            Assert.Equal(101, s.Me.FinishedFloor);
+            Assert.True(s.Me.FriendPoints > points);
+            Assert.Equal(s.Me.Coin, onApplicationLaunched.playerController.ur_coin);
+            Assert.Equal(s.Me.Pets.Count, onApplicationLaunched.petController.ownedPetsArray.Count);
+            Assert.False(GameUtils.isBattleNeedRecovery());
         }
     }
 

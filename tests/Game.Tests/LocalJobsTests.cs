@@ -90,86 +90,11 @@ public class LocalJobsTests : IClassFixture<NetworkFixture>
 }
 
 /// <summary>
-/// An interrupted battle saved as onApplicationLaunched.SaveData saves it and resumed as the
-/// next start does (GameUtils.isBattleNeedRecovery, BattleDataController, TechBattle.reload);
-/// the options kept in PlayerPrefs; the crash flag sent at login.
+/// The options kept in PlayerPrefs; the crash flag sent at login.
 /// </summary>
 [Collection("engine")]
 public class LocalJobsBattleTests : IClassFixture<BattleFixture>
 {
-    private static List<BaseParameter> Drain(MessageLoop loop)
-    {
-        List<BaseParameter> list = new List<BaseParameter>();
-        for (BaseParameter bp = loop.Dequeue(); bp != null; bp = loop.Dequeue())
-        {
-            list.Add(bp);
-        }
-        return list;
-    }
-
-    [Fact]
-    public void AnInterruptedBattleIsSavedAndResumedWhereItStopped()
-    {
-        AccountManager.getInstance().finalCreateAccount("local");
-        PetTeam team = onApplicationLaunched.petController.myTeams[0];
-        team.setMember(0, BattleFixture.MakePet(951, 3, 30), false);
-        for (int i = 1; i < PetTeam.MAX_TEAM_COUNT; i++)
-        {
-            team.setMember(i, null, false);
-        }
-        team.generateTeamData();
-        BattleResponse resp = BattleFixture.Floor(
-            new Monster[] { BattleFixture.Monster(5, 300, 10, 0, 5) },
-            new Monster[] { BattleFixture.Monster(5, 300, 10, 0, 5) });
-        SubDungeons floor = new SubDungeons();
-        floor.floorid = 101;
-        floor.waves = 2;
-        UserGuide.getInstance(false).data.curStep = 300;
-        MessageLoop loop = new MessageLoop();
-        TechBattle battle = new TechBattle();
-        battle.Init(new PveTechBattleInitData(resp, floor, 1, BattleHelper.FRIEND, null, loop));
-        PvpManager manager = new GameObject("PvpManager").AddComponent<PvpManager>();
-        List<BaseParameter> first = Drain(loop);
-        manager.AttackButton(0f, 2f, 0f, 0f, 0f, 0f, 0, 3, 0, 0, 0, 0, 1);
-        first.AddRange(Drain(loop));
-        Assert.Null(first.Find(m => m is MatchEnd));
-        Assert.True(onApplicationLaunched.playerController.prefs.isBattleInterrupt);
-
-        // the game is left in the middle of the battle
-        BattleData snapshot = battle.getBattleDataCopy();
-        BattleDataController.saveBattleData(snapshot);
-        onApplicationLaunched.OnPause(true);
-
-        // the next start asks whether to resume, and resumes
-        Assert.True(GameUtils.isBattleNeedRecovery());
-        BattleData saved = BattleDataController.loadBattleData();
-        Assert.Equal(snapshot.curWave, saved.curWave);
-        Assert.Equal(snapshot.curRound, saved.curRound);
-        MessageLoop loop2 = new MessageLoop();
-        TechBattle resumed = new TechBattle();
-        resumed.reload(saved, ref loop2);
-        List<BaseParameter> all = Drain(loop2);
-        try
-        {
-            for (int move = 0; move < 20 && all.Find(m => m is MatchEnd) == null; move++)
-            {
-                manager.AttackButton(0f, 2f, 0f, 0f, 0f, 0f, 0, 3, 0, 0, 0, 0, 1);
-                all.AddRange(Drain(loop2));
-            }
-            MatchEnd end = (MatchEnd)all.Find(m => m is MatchEnd);
-            Assert.NotNull(end);
-            Assert.True(end.isWin);
-        }
-        finally
-        {
-            UnityEngine.Object.DestroyImmediate(manager.gameObject);
-            resumed.Destory();
-            battle.Destory();
-        }
-        // a finished battle is not offered again
-        Assert.False(GameUtils.isBattleNeedRecovery());
-    }
-
     [Fact]
     public void OptionsAreKeptInPlayerPrefsAndClamped()
     {
