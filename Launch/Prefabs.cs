@@ -27,6 +27,8 @@ namespace Launch
             // the register screen (Menu.showServerFullorRegister): name, sex, head and first pet; the
             // pictures the markers are placed on are drawn objects
             RegisterController register = Carries<RegisterController>(ABConstant.ALLEN_PATH_PRE + "/RegisterPanel");
+            // the name field shows what is typed in it: one label (ENTER_NAME reads sc_Input)
+            register.csInputArea.Content = register.sc_Input;
             Drawn(register.Go_Male, register.Go_Female, register.Go_Fire, register.Go_Ice, register.Go_Wood,
                 register.Select, register.BigSelect, register.Cover);
             Drawn(register.Go_Heads);

@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Globalization;
+using System.Reflection;
 using System.Text;
 using UnityEngine;
 
@@ -8,9 +9,10 @@ namespace Launch
 {
     /// <summary>
     /// The input device's stand-in (--taps FILE): the player's taps, one a line, played in order.
-    /// "TARGET METHOD [ARG]" sends METHOD to the first active object that carries the game component
-    /// TARGET, as that screen's button sends it (SendMessage); ARG is an int when it parses as one,
-    /// else the child object of that name when the target has one, else text. "cell TARGET N" taps
+    /// "TARGET METHOD [ARG]" sends METHOD to the first object on show that carries the game component
+    /// TARGET, as that screen's button sends it (SendMessage); ARG is text where the method takes
+    /// text, else an int when it parses as one, else the child object of that name when the target
+    /// has one, else text. "cell TARGET N" taps
     /// cell N of the scroll list whose taps go to TARGET. "type TEXT" types TEXT
     /// on the keyboard on show (a text field on show is tapped to open it); "key NAME" presses a key
     /// for one frame (Escape is the phone's back key); "row TARGET [LIST] N" taps row N of the list
@@ -38,6 +40,7 @@ namespace Launch
 
         private static readonly Queue<string> lines = new Queue<string>();
         private static int waited;
+        private static bool announced;
         private static int quiet;
         private static string screens = "";
         private static string alert = "";
@@ -86,6 +89,7 @@ namespace Launch
             Stopped = null;
             held = null;
             waited = 0;
+            announced = false;
             quiet = 0;
             fighting = false;
             screens = alert = bar = "";
@@ -96,15 +100,17 @@ namespace Launch
         {
             HttpThread http = onApplicationLaunched.networkEngine != null ? onApplicationLaunched.networkEngine.httpEngine : null;
             quiet = http != null && http.pending > 0 ? 0 : quiet + 1;
-            // (before login only an alert is tapped, the offer to resume a fight, and the fight resumed)
-            if (lines.Count == 0 || quiet < QUIET_FRAMES || !onApplicationLaunched.hasLoggedIn && alert == "" && EmptyLoad.str_LoadedLevelName != "Game")
+            // (before login, taps on the login and register screens and in a resumed fight; the menu's
+            // once logged in)
+            if (lines.Count == 0 || quiet < QUIET_FRAMES || !onApplicationLaunched.hasLoggedIn && EmptyLoad.str_LoadedLevelName == "Menu2_")
             {
                 return;
             }
             string line = lines.Peek();
             string[] words = line.Split(new[] { ' ' }, 3);
-            if (waited == 0)
+            if (!announced)
             {
+                announced = true;
                 Console.WriteLine("tap: " + line);
             }
             bool played;
@@ -136,11 +142,13 @@ namespace Launch
             if (played)
             {
                 lines.Dequeue();
+                announced = false;
                 waited = 0;
                 quiet = 0;
             }
             // (a battle in "Game" is waited out: its result screens come when the match is decided)
-            else if (++waited > WAIT_FRAMES && EmptyLoad.str_LoadedLevelName != "Game")
+            // (before login the target may come after a registration: no limit)
+            else if (onApplicationLaunched.hasLoggedIn && EmptyLoad.str_LoadedLevelName != "Game" && ++waited > WAIT_FRAMES)
             {
                 Stopped = "tap \"" + line + "\": " + (words[0] == "type" ? "no text field" : words[0]) + " never on show";
                 Console.WriteLine("taps stopped: " + Stopped);
@@ -178,7 +186,14 @@ namespace Launch
         private static bool Tap(string target, string method, string arg)
         {
             System.Type type = typeof(InstanceOnce).Assembly.GetType(target);
-            Component c = type != null ? UnityEngine.Object.FindObjectOfType(type) as Component : null;
+            Component c = null;
+            foreach (Component found in type != null ? UnityEngine.Object.FindObjectsOfType(type) : new UnityEngine.Object[0])
+            {
+                if (c == null && OnShow(found))
+                {
+                    c = found;
+                }
+            }
             if (c == null)
             {
                 return false;
@@ -194,18 +209,54 @@ namespace Launch
                     return false;
                 }
             }
+            // the argument as the method takes it: text stays text
             object value = arg;
             int number;
-            if (arg != null && int.TryParse(arg, NumberStyles.Integer, CultureInfo.InvariantCulture, out number))
+            bool text = TakesText(c, method);
+            if (arg != null && !text && int.TryParse(arg, NumberStyles.Integer, CultureInfo.InvariantCulture, out number))
             {
                 value = number;
             }
-            else if (arg != null && Find(c.transform, arg) != null)
+            else if (arg != null && !text && Find(c.transform, arg) != null)
             {
                 value = Find(c.transform, arg).gameObject;
             }
             Battle.Tap(() => c.gameObject.SendMessage(method, value, SendMessageOptions.RequireReceiver));
             return true;
+        }
+
+        /// <summary>
+        /// Not on show: shrunk to nothing (a dialog hidden and not destroyed), or a list's row moved
+        /// off the list (a row the list keeps for later).
+        /// </summary>
+        private static bool OnShow(Component c)
+        {
+            for (Transform t = c.transform; t != null; t = t.parent)
+            {
+                if (t.localScale.x == 0f || t.GetComponent<TALVENOScrollViewCell>() != null && !OnScreen(t.position))
+                {
+                    return false;
+                }
+            }
+            return true;
+        }
+
+        private static bool OnScreen(Vector3 position)
+        {
+            float x = Camera.mainCamera.WorldToScreenPoint(position).x;
+            return x >= 0f && x < Screen.width;
+        }
+
+        private static bool TakesText(Component target, string method)
+        {
+            foreach (MethodInfo m in target.GetType().GetMethods(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic))
+            {
+                if (m.Name == method && m.GetParameters().Length == 1 && m.GetParameters()[0].ParameterType == typeof(string))
+                {
+                    return true;
+                }
+            }
+            return false;
         }
 
         /// <summary>
@@ -436,7 +487,11 @@ namespace Launch
 
         private static string Alert()
         {
-            TALVENOAlertView view = UnityEngine.Object.FindObjectOfType(typeof(TALVENOAlertView)) as TALVENOAlertView;
+            TALVENOAlertView view = null;
+            foreach (TALVENOAlertView found in UnityEngine.Object.FindObjectsOfType(typeof(TALVENOAlertView)))
+            {
+                view = view == null && OnShow(found) ? found : view;
+            }
             Transform message = view != null ? view.transform.Find("lab_Message") : null;
             BanTextView text = message != null ? message.GetComponent<BanTextView>() : null;
             return text != null && text.targetString != null ? text.targetString : "";

@@ -174,6 +174,22 @@ public class AccountTapsTests
     }
 
     [Fact]
+    public void ARefusedNameIsTypedAgainOnTheRegisterScreenAndRegisters()
+    {
+        // the name typed first is refused (a sensitive word); the alert answered, another name
+        // typed in the field, ENTER_NAME tapped again
+        using (TapSession s = new TapSession(server =>
+        {
+            Launch.Player.Name = "Rudecat";
+            Launch.Taps.Load(new[] { "TALVENOAlertView OnBtnOk", "type Kind Cat", "RegisterController OnButtonClick 0" });
+        }))
+        {
+            Assert.Equal("Kind Cat", s.Me.Name);
+            Assert.Equal(s.Me.Name, onApplicationLaunched.playerController.ur_name);
+        }
+    }
+
+    [Fact]
     public void AFightLeftWhenTheAppWasKilledIsResumedOnOkAndReportedForItsFloorAndHelper()
     {
         using (TapSession s = new TapSession(TapSession.MonstersFallAtAHit))

@@ -107,14 +107,24 @@ public class DungeonTapsTests
     [Fact]
     public void AClearedFloorIsWonAtOnceForItsFeeThroughTheConfirmationsQuickWin()
     {
-        // a player who has cleared floor 101 already
-        using (TapSession session = new TapSession(server => server.StartFloor = 101))
+        // the floor won once (its monsters fall at a hit), its win screens tapped through, No to the
+        // helper's friendship and to the share prompt (hidden, not destroyed): the floor is cleared
+        using (TapSession session = new TapSession(TapSession.MonstersFallAtAHit))
         {
             session.Play(ToConfirmation(0));
+            // (the win screen's tap waits while the fight plays)
+            session.Play("TALVENOFightConfirmation OnBtnOK", "TALVENOFightWin OnBtnClose");
+            for (int i = 0; i < 20 && UnityEngine.Object.FindObjectOfType(typeof(TALVENOAddFriendView)) == null; i++)
+            {
+                session.Play("TALVENOFightWin OnBtnClose");
+            }
+            session.Play("TALVENOAddFriendView OnBtnCancel", "TALVENOAlertView OnBtnCancel", "row TALVENOSubDungeonsListView 0",
+                "row TALVENOHelperListView 0");
             int stone = session.Me.Stone;
             List<string> lines = session.Play("TALVENOFightConfirmation OnBtnQuick");
             Assert.Contains("alert: You have " + stone + " gems. Win this floor at once for " + GameUtils.getQuickWinFee() + " gems?", lines);
-            // OK on the dialog: GET_BATTLE_INFO, then QUICK_WIN, with no fight; the win screen
+            // OK on the dialog (not on the hidden prompt): GET_BATTLE_INFO, then QUICK_WIN, with no
+            // fight; the win screen
             lines = session.Play("TALVENOAlertView OnBtnOk");
             session.Until(() => UnityEngine.Object.FindObjectOfType(typeof(TALVENOFightWin)) != null
                 && onApplicationLaunched.networkEngine.httpEngine.pending == 0);

@@ -48,7 +48,9 @@ public class ShopTapsTests
             // the store's callbacks with an order each: the server refuses them unpaid
             session.Play(
                 "QQShopBuyStoneView GoogleServicePurchaseDataCallback order-2[SPLIT]{\"orderId\":\"order-2\",\"productId\":\"wizard_gem_499\",\"purchaseToken\":\"t\"}",
-                "QQShopBuyStoneView GoogleServicePurchaseDataCallback order-3[SPLIT]{\"orderId\":\"order-3\",\"productId\":\"wizard_gem_999\",\"purchaseToken\":\"t\"}");
+                "QQShopBuyStoneView GoogleServicePurchaseDataCallback order-3[SPLIT]{\"orderId\":\"order-3\",\"productId\":\"wizard_gem_999\",\"purchaseToken\":\"t\"}",
+                // a Tapjoy reward of 500 gems (its number passed as the text the callback takes)
+                "QQShopBuyStoneView onTajoyRewardCallback 500");
             Assert.Equal(stone, Pc.ur_stone);
             Agree(session);
         }

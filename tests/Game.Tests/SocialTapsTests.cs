@@ -17,8 +17,8 @@ public class SocialTapsTests
             List<string> lines = s.Play("SQYUIController OnBtnPartWithIndex 4",
                 "row FriendCtrl cs_menuList 1",
                 "AddFriendItemCtrl OnBtnAgree",
-                "AddFriendItemCtrl OnBtnAgree",
                 "AddFriendItemCtrl OnBtnRefuse",
+                "AddFriendItemCtrl OnBtnAgree",
                 "FriendCtrl onBack",
                 "row FriendCtrl cs_menuList 0");
             Assert.Equal(2, s.Me.Friends.Count);
