@@ -273,6 +273,11 @@ public class PetTapsTests
             s.Play(Cell(books[0]), "TALVENOStudyBookView OnBtnOk");
             s.Until(() => SQYUIController.CanTouch);
             int slots = Pets.getPetObjectFromID(pet).slot;
+            // with too few gems the locked slot is refused, and the refusal is what shows
+            s.Me.Stone = 0;
+            Assert.Contains("alert: " + StringsController.GetString(GameServer.Server.NOT_ENOUGH_STONE), s.Play("SQYUISkillController OnBtnStudyNewSkill 1"));
+            s.Play("TALVENOAlertView OnBtnOk");
+            s.Me.Stone = stone;
             // the locked slot bought; a second skill learned in it
             s.Play("SQYUISkillController OnBtnStudyNewSkill 1", "TALVENOAlertView OnBtnOk", "SQYUISkillController OnBtnStudyNewSkill 0");
             s.Play(Cell(books[2]), "TALVENOStudyBookView OnBtnOk");

@@ -9,7 +9,7 @@ namespace JsonFx.Json
 {
     /// <summary>
     /// Reads JSON text. Into a type: public fields and properties are set by name, members missing
-    /// from the text keep their defaults and names the type lacks are skipped. Without a type:
+    /// from the text or null in it keep their defaults and names the type lacks are skipped. Without a type:
     /// objects come back as Dictionary&lt;string, object&gt;, arrays as object[], whole numbers as
     /// int where they fit (else long, else double), other numbers as double.
     /// </summary>
@@ -19,7 +19,9 @@ namespace JsonFx.Json
         {
             DateParseHandling = DateParseHandling.None,
             ObjectCreationHandling = ObjectCreationHandling.Replace,
-            MissingMemberHandling = MissingMemberHandling.Ignore
+            MissingMemberHandling = MissingMemberHandling.Ignore,
+            // null leaves a member as it is: JsonFx reads null into an int as 0 (AllowNullValueTypes)
+            NullValueHandling = NullValueHandling.Ignore
         };
 
         public static T Deserialize<T>(string value)
