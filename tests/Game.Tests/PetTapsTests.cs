@@ -262,11 +262,12 @@ public class PetTapsTests
     {
         using (TapSession s = new TapSession(server => server.StartPets.AddRange(new[]
         {
-            new[] { 4, 1 }, new[] { 3001, 1 }, new[] { 3001, 1 }, new[] { 3003, 1 },
+            new[] { 4, 1 }, new[] { 3001, 1 }, new[] { 3001, 1 }, new[] { 3003, 1 }, new[] { 5, 1 },
         })))
         {
             int pet = s.Me.Pets[3].Id;
-            int[] books = s.Me.Pets.Skip(4).Select(p => p.Id).ToArray();
+            int[] books = s.Me.Pets.Skip(4).Take(3).Select(p => p.Id).ToArray();
+            int slime = s.Me.Pets[7].Id;
             int stone = s.Me.Stone;
             s.Play(PART2, SKILL);
             s.Play(Cell(pet), "SQYUISkillController OnBtnStudyNewSkill 0");
@@ -297,6 +298,10 @@ public class PetTapsTests
             Assert.Equal(slots + 1, s.Me.Pet(pet).Slots);
             Assert.All(books, id => Assert.Null(s.Me.Pet(id)));
             Assert.True(s.Me.Stone < stone);
+
+            // the slime's screen: its passive (at its top level) and after it its open slot and the locked one
+            s.Play(BACK, Cell(slime));
+            Assert.Equal(2, UnityEngine.Object.FindObjectsOfType(typeof(TALVENOCellsSkillNoLearned)).Length);
             Agree(s);
         }
     }
