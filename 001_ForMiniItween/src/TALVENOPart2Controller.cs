@@ -270,8 +270,8 @@ public partial class TALVENOPart2Controller : TALVENOPartBaseController
 
     /// <summary>
     /// Offers to extend the team only once, and only after guide step 300. The response handler is
-    /// registered at the moment the prompt is shown, and http_onReceieve removes itself after one
-    /// reply.
+    /// registered at the moment the prompt is shown; http_onReceieve removes itself after one
+    /// reply, and a cancel removes it.
     /// </summary>
     public void popUpExtendTeamWindow()
     {
@@ -303,6 +303,7 @@ public partial class TALVENOPart2Controller : TALVENOPartBaseController
         }
         else if (ab == MDAlertBehaviour.CLICK_CANCEL)
         {
+            TALVENONetController.netCtrlInstance.DeleteRespondEventMethod(new TALVENONetController.RespondEnd(this.http_onReceieve));
             alertView.hiddenView();
         }
         else if (ab == MDAlertBehaviour.VIEW_DID_HIDDEN)

@@ -317,13 +317,36 @@ namespace GameServer
             {
                 foreach (Team t in other.Teams)
                 {
-                    if (t != team && t.Type == team.Type && t.Score > team.Score)
+                    if (t != team && t.Type == team.Type && Strength(other, t) > team.Score)
                     {
                         rank++;
                     }
                 }
             }
             return rank;
+        }
+
+        /// <summary>
+        /// The gs the player's game last sent for the team, else (a player who never sent one, as
+        /// the seeded players) its members' by the game's weights of their hp, recovery, attack and
+        /// speed (Pet.getGs, without its skills).
+        /// </summary>
+        private static int Strength(Player player, Team team)
+        {
+            if (team.Score > 0)
+            {
+                return team.Score;
+            }
+            double gs = 0;
+            foreach (int id in team.Members)
+            {
+                OwnedPet pet = player.Pet(id);
+                if (pet != null)
+                {
+                    gs += pet.Hp * 0.07 + pet.Recover * 0.333 + pet.Attack * 0.333 + pet.Speed * 0.5;
+                }
+            }
+            return (int)gs;
         }
 
         [Handles(GET_YOUR_RANK)]

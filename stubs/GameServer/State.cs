@@ -27,7 +27,7 @@ namespace GameServer
         public int Id;
         public int Type;
         public int Rank;
-        // the team's strength (gs) last sent with ORGANIZE_INTO_TEAM or GET_YOUR_RANK; teams of a type are ranked by it
+        // the team's strength (gs) last sent with ORGANIZE_INTO_TEAM or GET_YOUR_RANK, 0 while none was; teams of a type are ranked by it (Server.Strength)
         public int Score;
         // ur_petid of leader and members, 0 for an empty slot
         public int[] Members = new int[5];

@@ -79,19 +79,28 @@ public class PetTapsTests
     [Fact]
     public void APetJoinsEachOfTwoTeamsAndTheRankIsFetched()
     {
+        // the other players' pets strong: their teams rank above the player's
         using (TapSession s = new TapSession(server =>
         {
             server.StartPets.AddRange(new[] { new[] { 4, 1 }, new[] { 5, 1 } });
-            server.StartTeams = 4;
+            foreach (GameServer.Player other in server.State.Players.Values)
+            {
+                other.Pets.ForEach(p => p.Attack = 100000);
+            }
         }))
         {
             int[] extra = s.Me.Pets.Skip(3).Select(p => p.Id).ToArray();
-            // slot 3 is empty: a tap opens the box on it, whose first cell is "none"; the rank
-            // button turns to the next team
-            List<string> lines = s.Play(PART2, TEAM, "TALVENOPetTeamEController OnBtnSelectPet 3", "row TALVENOPetBoxController 4",
+            // the offer to extend the teams declined; slot 3 is empty: a tap opens the box on it,
+            // whose first cell is "none"; the rank button turns to the next team
+            List<string> lines = s.Play(PART2, TEAM, "TALVENOAlertView OnBtnCancel", "TALVENOPetTeamEController OnBtnSelectPet 3", "row TALVENOPetBoxController 4",
                 "SQYUIController OnBtnRank", "TALVENOPetTeamEController OnBtnSelectPet 3", "row TALVENOPetBoxController 5",
-                "TALVENOPetTeamEController OnBtnFresh", BACK);
+                "TALVENOPetTeamEController OnBtnFresh");
             Assert.Contains(lines, l => l.Contains("TALVENOPetTeamView"));
+            // the rank shown is the server's: behind the other players' second teams
+            Assert.Null(UnityEngine.Object.FindObjectOfType(typeof(TALVENOAlertView)));
+            Assert.Equal(TapSession.PLAYERS + 1, ((TALVENOTeamCombatInfo)UnityEngine.Object.FindObjectOfType(typeof(TALVENOTeamCombatInfo))).rank);
+            Assert.Equal(TapSession.PLAYERS + 1, s.Me.Teams.Single(t => t.Type == 2).Rank);
+            s.Play(BACK);
 
             for (int i = 0; i < 2; i++)
             {
