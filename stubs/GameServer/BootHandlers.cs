@@ -270,6 +270,11 @@ namespace GameServer
                 }
                 GiveSystemReward(player, Tables.Int(gift, "coin"), Tables.Int(gift, "stone"), pets.ToArray());
             }
+            // and the operators' mail of the systemmail table in the mailbox
+            foreach (JsonObject mail in Tables.SystemMails)
+            {
+                DeliverSystemMail(player.Id, mail, call.Now);
+            }
             AppliedByOthers(player);
             UsrIdDto id = new UsrIdDto();
             id.ur_id = player.Id;

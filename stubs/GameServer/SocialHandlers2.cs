@@ -153,6 +153,20 @@ namespace GameServer
             Mailbox(to).Insert(0, mail);
         }
 
+        /// <summary>
+        /// A mail of the game's operators (a system mail: from no player), title and message from its row.
+        /// </summary>
+        private void DeliverSystemMail(int to, JsonObject row, long now)
+        {
+            MailDto mail = new MailDto();
+            mail.id = nextMailId++;
+            mail.system = 1;
+            mail.title = Tables.Str(row, "title");
+            mail.message = Tables.Str(row, "message");
+            mail.addtime = now;
+            Mailbox(to).Insert(0, mail);
+        }
+
         [Handles(RETRIEVE_MESSAGE_LIST)]
         private Reply MessageList(Call call, Player player)
         {

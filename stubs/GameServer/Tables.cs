@@ -13,7 +13,8 @@ namespace GameServer
     /// userlevel (player levels), task (daily tasks), text_MainTask (main-task steps), dungeous
     /// (dungeons: cityid, type), subdungeous (floors: floorid, waves, costPower), shop (shopId, stone)
     /// bulletin (the notice board: tc picture file, lty jump type, tl link) and systemreward (the
-    /// operators' gifts each new player finds in the inbox: coin, stone, pets) and limitedtime (the
+    /// operators' gifts each new player finds in the inbox: coin, stone, pets), systemmail (the
+    /// operators' mail in each new player's mailbox: title, message) and limitedtime (the
     /// bundles on sale each day between startHour and endHour: message, prices, banner).
     /// A missing file gives an empty table.
     /// </summary>
@@ -32,6 +33,7 @@ namespace GameServer
         public List<JsonObject> Shop = new List<JsonObject>();
         public List<JsonObject> Bulletins = new List<JsonObject>();
         public List<JsonObject> SystemRewards = new List<JsonObject>();
+        public List<JsonObject> SystemMails = new List<JsonObject>();
         public List<JsonObject> LimitedTimeBundles = new List<JsonObject>();
 
         public static Tables Load(string folder)
@@ -47,6 +49,7 @@ namespace GameServer
             tables.Shop = ReadLines(folder, "shop");
             tables.Bulletins = ReadLines(folder, "bulletin");
             tables.SystemRewards = ReadLines(folder, "systemreward");
+            tables.SystemMails = ReadLines(folder, "systemmail");
             tables.LimitedTimeBundles = ReadLines(folder, "limitedtime");
             return tables;
         }

@@ -51,10 +51,11 @@ public class SocialTapsTests
         // two players write to the new player
         using (TapSession s = new TapSession(server => server.Applies = 2))
         {
-            int[] writers = s.Server.MailOf(s.Me.Id).Select(m => m.send_id).ToArray();
+            int[] writers = s.Server.MailOf(s.Me.Id).Where(m => m.system == 0).Select(m => m.send_id).ToArray();
             Assert.Equal(2, writers.Length);
             s.Play("SQYUIController OnBtnPartWithIndex 4");
             Assert.Equal("2", MailBadge().lab_num.text);
+            Assert.Equal("1", MailBadge(3).lab_num.text);
 
             // the newest read: its text in the dialog, read on the server, one left unread
             List<string> lines = s.Play("row FriendCtrl cs_menuList 2", "row FriendCtrl scrView 0");
@@ -66,25 +67,32 @@ public class SocialTapsTests
             // the reply: empty, refused; written, it reaches the writer
             lines = s.Play("TALVENOAlertView OnBtnOk", "EditAlertView OnBtnOk");
             Assert.Contains(lines, l => l.StartsWith("alert: ") && l.Contains(StringsController.GetString((int)DialogLabel.MailLabel.NOTCONTENT)));
-            Assert.Empty(s.Server.MailOf(first.send_id));
+            Assert.Empty(s.Server.MailOf(first.send_id).Where(m => m.system == 0));
             s.Play("TALVENOAlertView OnBtnOk", "type Thank you!", "EditAlertView OnBtnOk", "TALVENOAlertView OnBtnOk");
-            GameServer.MailDto reply = s.Server.MailOf(first.send_id).Single();
+            GameServer.MailDto reply = s.Server.MailOf(first.send_id).Single(m => m.system == 0);
             Assert.Equal("Thank you!", reply.message);
             Assert.Equal(s.Me.Id, reply.send_id);
 
             // both deleted: the unread one on the server, the read one on the device, where it
             // stays deleted when the list comes again
             s.Play("DeleteInfo OnBtnDelete", "MailItemCtrl OnBtnDelete", "MailItemCtrl OnBtnDelete");
-            Assert.Equal(new[] { first.id }, s.Server.MailOf(s.Me.Id).Select(m => m.id));
+            Assert.Equal(new[] { first.id }, s.Server.MailOf(s.Me.Id).Where(m => m.system == 0).Select(m => m.id));
             s.Play("FriendCtrl onBack", "row FriendCtrl cs_menuList 2");
             Assert.Empty(onApplicationLaunched.mailController.getAllMail(0));
             Assert.Empty(UnityEngine.Object.FindObjectsOfType(typeof(MailItemCtrl)).Cast<MailItemCtrl>().Where(m => m.transform.position.x < 100));
+
+            // the operators' mail (system mail): its text in the dialog, read on the server
+            lines = s.Play("FriendCtrl onBack", "row FriendCtrl cs_menuList 3", "row FriendCtrl scrView 0");
+            GameServer.MailDto system = s.Server.MailOf(s.Me.Id).Single(m => m.system == 1);
+            Assert.Contains("alert: " + system.message, lines);
+            Assert.Equal(1, system.read_status);
+            s.Play("TALVENOAlertView OnBtnOk");
         }
     }
 
-    private static TALVENOFriendMenuViewCell MailBadge()
+    private static TALVENOFriendMenuViewCell MailBadge(int menu = 2)
     {
-        return UnityEngine.Object.FindObjectsOfType(typeof(TALVENOFriendMenuViewCell)).Cast<TALVENOFriendMenuViewCell>().Single(c => c.menuIndex == 2);
+        return UnityEngine.Object.FindObjectsOfType(typeof(TALVENOFriendMenuViewCell)).Cast<TALVENOFriendMenuViewCell>().Single(c => c.menuIndex == menu);
     }
 
     [Fact]
