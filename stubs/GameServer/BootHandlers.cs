@@ -388,6 +388,13 @@ namespace GameServer
             data.te = player.AutoBattles;
             data.lim_fl = new int[0];
             data.fname = new string[0];
+            // the festival table's first festival: its egg on Part 4's menu, with its title, subtitle and price
+            if (Tables.Festivals.Count > 0)
+            {
+                data.feast = 1;
+                JsonObject festival = Tables.Festivals[0];
+                data.fname = new string[] { Tables.Str(festival, "title"), Tables.Str(festival, "subtitle"), Tables.Int(festival, "stone").ToString() };
+            }
             data.free = FreeLottery(player, call.Now);
             Reply reply = Ok(new LoginDataDto[] { data });
             if (call.Type == LOGIN)

@@ -958,7 +958,8 @@ namespace GameServer
         /// "stone" one pet for EGG_LOTTERY gems, "egg12" twelve for eleven times that, "book"
         /// twelve skill books for SUPER_BOOK_LOTTERY gems, "friendShip" one pet of rarity up to 2
         /// for FP_LOTTERY friend points, "12FdEgg" twelve of those for eleven times that, "free"
-        /// one pet once every FREE_DRAW_SECONDS; "feast" only while a festival runs (none here).
+        /// one pet once every FREE_DRAW_SECONDS; "feast" one of the festival's pets for its price,
+        /// while the festival table has one.
         /// Each egg bought with gems adds DRAGON_SOULS_PER_EGG souls, told in a last entry {lh, ad}.
         /// </summary>
         [Handles(GAMBLING, GAMBLING12_FRIEND)]
@@ -1003,7 +1004,13 @@ namespace GameServer
                     }
                     break;
                 case "feast":
-                    return Error(NO_FESTIVAL);
+                    if (Tables.Festivals.Count == 0)
+                    {
+                        return Error(NO_FESTIVAL);
+                    }
+                    stone = Tables.Int(Tables.Festivals[0], "stone");
+                    pool = Tables.Pets.FindAll(row => Array.IndexOf(Ints(Tables.Festivals[0], "pets"), Tables.Int(row, "number")) >= 0);
+                    break;
                 default:
                     return Error(BAD_PARAMETER);
             }

@@ -14,8 +14,9 @@ namespace GameServer
     /// (dungeons: cityid, type), subdungeous (floors: floorid, waves, costPower), shop (shopId, stone)
     /// bulletin (the notice board: tc picture file, lty jump type, tl link) and systemreward (the
     /// operators' gifts each new player finds in the inbox: coin, stone, pets), systemmail (the
-    /// operators' mail in each new player's mailbox: title, message) and limitedtime (the
-    /// bundles on sale each day between startHour and endHour: message, prices, banner).
+    /// operators' mail in each new player's mailbox: title, message), limitedtime (the
+    /// bundles on sale each day between startHour and endHour: message, prices, banner) and
+    /// festival (the festival on, its egg: title, subtitle, stone its price, pets drawn).
     /// A missing file gives an empty table.
     /// </summary>
     public class Tables
@@ -35,6 +36,7 @@ namespace GameServer
         public List<JsonObject> SystemRewards = new List<JsonObject>();
         public List<JsonObject> SystemMails = new List<JsonObject>();
         public List<JsonObject> LimitedTimeBundles = new List<JsonObject>();
+        public List<JsonObject> Festivals = new List<JsonObject>();
 
         public static Tables Load(string folder)
         {
@@ -51,6 +53,7 @@ namespace GameServer
             tables.SystemRewards = ReadLines(folder, "systemreward");
             tables.SystemMails = ReadLines(folder, "systemmail");
             tables.LimitedTimeBundles = ReadLines(folder, "limitedtime");
+            tables.Festivals = ReadLines(folder, "festival");
             return tables;
         }
 

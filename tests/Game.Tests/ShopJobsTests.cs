@@ -156,14 +156,14 @@ public class ShopJobsTests : IDisposable
     }
 
     [Fact]
-    public void LotteryRefusesShortBalancesAndTheFestivalEggOutsideAFestival()
+    public void LotteryRefusesShortBalances()
     {
         GiveGems(GameUtils.getEggLottery() - 1);
         Me.FriendPoints = 0;
         int pets = Me.Pets.Count;
         Assert.Equal(4008, Draw("stone").errorCode);
         Assert.Equal(GameServer.Server.NOT_ENOUGH_FRIEND_POINTS, Draw("friendShip").errorCode);
-        Assert.Equal(GameServer.Server.NO_FESTIVAL, Draw("feast").errorCode);
+        Assert.Equal(4008, Draw("feast").errorCode);
         Assert.Equal(pets, Me.Pets.Count);
         Assert.Equal(GameUtils.getEggLottery() - 1, Me.Stone);
     }

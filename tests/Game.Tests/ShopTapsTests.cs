@@ -136,14 +136,15 @@ public class ShopTapsTests
             Pc.ur_fvalue = 1000;
             int pets = Pets();
             // the menu: friend egg, stone egg, twelve stone eggs (twelve friend eggs would wait for
-            // the twelve-egg machine to be played out); each entry, its draw button, then back
+            // the twelve-egg machine to be played out), the festival's egg; each entry, its draw
+            // button, then back
             session.Play("SQYUIController OnBtnPartWithIndex 3");
-            foreach (int egg in new[] { 0, 2, 3 })
+            foreach (int egg in new[] { 0, 2, 3, 4 })
             {
                 session.Play("TALVENOPart4Controller OnClickIndex " + egg, "LotterBtnIndex onBtnDwon", "SQYUIController OnBtnBack");
             }
-            Assert.Equal(pets + 1 + 1 + 12, Pets());
-            Assert.Equal(1000 - GameUtils.getEggLottery() - GameUtils.getSuperEggLottery(), Pc.ur_stone);
+            Assert.Equal(pets + 1 + 1 + 12 + 1, Pets());
+            Assert.Equal(1000 - GameUtils.getEggLottery() - GameUtils.getSuperEggLottery() - GameUtils.getHollwenStore(), Pc.ur_stone);
             Assert.Equal(1000 - GameUtils.getFpLottery(), Pc.ur_fvalue);
             Assert.Equal(session.Me.FriendPoints, Pc.ur_fvalue);
             foreach (Pet pet in onApplicationLaunched.petController.ownedPetsArray)
@@ -161,7 +162,7 @@ public class ShopTapsTests
         {
             session.Server.Shop(session.Me).DragonSouls = 1000;
             int pets = Pets();
-            session.Play("SQYUIController OnBtnPartWithIndex 3", "TALVENOPart4Controller OnClickIndex 4");
+            session.Play("SQYUIController OnBtnPartWithIndex 3", "TALVENOPart4Controller OnClickIndex 5");
             TALVENODraggonSoulView view = (TALVENODraggonSoulView)UnityEngine.Object.FindObjectOfType(typeof(TALVENODraggonSoulView));
             Assert.True(view.items.Count > 1);
             int cost = view.items[0].DragonSoulCount + view.items[1].DragonSoulCount;
