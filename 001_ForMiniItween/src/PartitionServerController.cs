@@ -4,7 +4,8 @@ using UnityEngine;
 
 /// <summary>
 /// The server list from GET_PARTITION_SERVER, the server chosen for this session and the servers
-/// the player has logged into before (kept in a file, most recent first).
+/// the player has logged into before (kept in a file, most recent first); the text and link of an
+/// update come with the list's reply (SERVER_NEED_UPDATE).
 /// </summary>
 public class PartitionServerController
 {
@@ -34,6 +35,11 @@ public class PartitionServerController
 
     public void fullfillByNetwork(GetPartitionServerResponse response)
     {
+        if (response != null)
+        {
+            updateVersionStr = response.updateVersionStr;
+            updateVersionURL = response.updateVersionURL;
+        }
         if (response == null || response.status == Response.ERROR || response.data == null)
         {
             return;

@@ -16,6 +16,15 @@ namespace GameServer
         public object data;
     }
 
+    /// <summary>
+    /// SERVER_NEED_UPDATE: the text the player is shown and where the new app is.
+    /// </summary>
+    public class UpdateReply : Reply
+    {
+        public string updateVersionStr;
+        public string updateVersionURL;
+    }
+
     public class PartitionServerDto
     {
         public string id;

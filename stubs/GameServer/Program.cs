@@ -10,10 +10,11 @@ namespace GameServer
         public const int DEFAULT_PORT = 8800;
 
         /// <summary>
-        /// GameServer [--port N] [--data DIR] [--players N] [--min-version N] [--start-level N] [--start-teams N] [--start-help 0|1] [--applies N] [--cdn URL] [--taobao 0|1] [--start-floor N]. DIR is the game's AssetText
+        /// GameServer [--port N] [--data DIR] [--players N] [--min-version N] [--update-version N] [--start-level N] [--start-teams N] [--start-help 0|1] [--applies N] [--cdn URL] [--taobao 0|1] [--start-floor N]. DIR is the game's AssetText
         /// folder; by default the one of this repository, found from the working folder upwards. N other players
         /// register first (through the registration request), so a newcomer finds helpers and PVP
-        /// opponents. A client older than --min-version is told to update (Server.MinVersion). Players who
+        /// opponents. A client older than --min-version is told to update (Server.MinVersion), one older than
+        /// --update-version to download the new app (Server.UpdateVersion). Players who
         /// register later begin at --start-level with --start-teams teams (4: the extended ones open). The
         /// partitions' resources are at --cdn (by default this server's "cdn/").
         /// </summary>
@@ -23,6 +24,7 @@ namespace GameServer
             string data = null;
             int players = 0;
             int minVersion = 0;
+            int updateVersion = 0;
             int startLevel = 1;
             int startFloor = 0;
             int startTeams = 0;
@@ -47,6 +49,10 @@ namespace GameServer
                 else if (args[i] == "--min-version")
                 {
                     minVersion = int.Parse(args[i + 1]);
+                }
+                else if (args[i] == "--update-version")
+                {
+                    updateVersion = int.Parse(args[i + 1]);
                 }
                 else if (args[i] == "--start-floor")
                 {
@@ -78,7 +84,7 @@ namespace GameServer
                 }
                 else
                 {
-                    Console.Error.WriteLine("usage: GameServer [--port N] [--data DIR] [--players N] [--min-version N] [--start-level N] [--start-teams N] [--start-help 0|1] [--applies N] [--cdn URL] [--taobao 0|1] [--start-floor N]");
+                    Console.Error.WriteLine("usage: GameServer [--port N] [--data DIR] [--players N] [--min-version N] [--update-version N] [--start-level N] [--start-teams N] [--start-help 0|1] [--applies N] [--cdn URL] [--taobao 0|1] [--start-floor N]");
                     return 2;
                 }
             }
@@ -88,6 +94,7 @@ namespace GameServer
             }
             Server server = new Server(port, Tables.Load(data));
             server.MinVersion = minVersion;
+            server.UpdateVersion = updateVersion;
             server.Cdn = cdn;
             for (int i = 1; i <= players; i++)
             {

@@ -15,8 +15,9 @@ namespace GameServer
     /// bulletin (the notice board: tc picture file, lty jump type, tl link) and systemreward (the
     /// operators' gifts each new player finds in the inbox: coin, stone, pets), systemmail (the
     /// operators' mail in each new player's mailbox: title, message), limitedtime (the
-    /// bundles on sale each day between startHour and endHour: message, prices, banner) and
-    /// festival (the festival on, its egg: title, subtitle, stone its price, pets drawn).
+    /// bundles on sale each day between startHour and endHour: message, prices, banner),
+    /// festival (the festival on, its egg: title, subtitle, stone its price, pets drawn) and update
+    /// (what an app too old is told: text, and url where the new app is).
     /// A missing file gives an empty table.
     /// </summary>
     public class Tables
@@ -37,6 +38,7 @@ namespace GameServer
         public List<JsonObject> SystemMails = new List<JsonObject>();
         public List<JsonObject> LimitedTimeBundles = new List<JsonObject>();
         public List<JsonObject> Festivals = new List<JsonObject>();
+        public List<JsonObject> Updates = new List<JsonObject>();
 
         public static Tables Load(string folder)
         {
@@ -54,6 +56,7 @@ namespace GameServer
             tables.SystemMails = ReadLines(folder, "systemmail");
             tables.LimitedTimeBundles = ReadLines(folder, "limitedtime");
             tables.Festivals = ReadLines(folder, "festival");
+            tables.Updates = ReadLines(folder, "update");
             return tables;
         }
 

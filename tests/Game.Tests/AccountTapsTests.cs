@@ -200,6 +200,22 @@ public class AccountTapsTests
     }
 
     [Fact]
+    public void AServerThatNeedsANewerAppShowsItsTextAndOkDownloadsFromItsLink()
+    {
+        using (TapSession s = new TapSession())
+        {
+            // the server updated while the app was away: its next start is told to download the new app
+            s.Server.UpdateVersion = NoticeController.NOTICE_VERSION + 1;
+            s.Restart();
+            List<string> lines = s.Play("TALVENOAlertView OnBtnOk");
+            System.Text.Json.Nodes.JsonObject update = s.Server.Tables.Updates[0];
+            Assert.Contains("alert: " + GameServer.Tables.Str(update, "text"), lines);
+            Assert.Contains(lines, l => l.Contains("downloadNewApp") && l.Contains(GameServer.Tables.Str(update, "url")));
+            Assert.False(onApplicationLaunched.hasLoggedIn);
+        }
+    }
+
+    [Fact]
     public void StaminaComesBackOnTheClientsTickAndTheServerCountsTheSame()
     {
         using (TapSession s = new TapSession())
