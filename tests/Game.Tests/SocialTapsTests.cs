@@ -67,7 +67,7 @@ public class SocialTapsTests
             // the reply: empty, refused; written, it reaches the writer
             lines = s.Play("TALVENOAlertView OnBtnOk", "EditAlertView OnBtnOk");
             Assert.Contains(lines, l => l.StartsWith("alert: ") && l.Contains(StringsController.GetString((int)DialogLabel.MailLabel.NOTCONTENT)));
-            Assert.Empty(s.Server.MailOf(first.send_id).Where(m => m.system == 0));
+            Assert.DoesNotContain(s.Server.MailOf(first.send_id), m => m.system == 0);
             s.Play("TALVENOAlertView OnBtnOk", "type Thank you!", "EditAlertView OnBtnOk", "TALVENOAlertView OnBtnOk");
             GameServer.MailDto reply = s.Server.MailOf(first.send_id).Single(m => m.system == 0);
             Assert.Equal("Thank you!", reply.message);
