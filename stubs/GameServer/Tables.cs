@@ -13,8 +13,11 @@ namespace GameServer
     /// userlevel (player levels), task (daily tasks), text_MainTask (main-task steps), dungeous
     /// (dungeons: cityid, type), subdungeous (floors: floorid, waves, costPower), shop (shopId, stone)
     /// bulletin (the notice board: tc picture file, lty jump type, tl link) and systemreward (the
-    /// operators' gifts each new player finds in the inbox: coin, stone, pets) and limitedtime (the
-    /// bundles on sale each day between startHour and endHour: message, prices, banner).
+    /// operators' gifts each new player finds in the inbox: coin, stone, pets), systemmail (the
+    /// operators' mail in each new player's mailbox: title, message), limitedtime (the
+    /// bundles on sale each day between startHour and endHour: message, prices, banner),
+    /// festival (the festival on, its egg: title, subtitle, stone its price, pets drawn) and update
+    /// (what an app too old is told: text, and url where the new app is).
     /// A missing file gives an empty table.
     /// </summary>
     public class Tables
@@ -32,7 +35,10 @@ namespace GameServer
         public List<JsonObject> Shop = new List<JsonObject>();
         public List<JsonObject> Bulletins = new List<JsonObject>();
         public List<JsonObject> SystemRewards = new List<JsonObject>();
+        public List<JsonObject> SystemMails = new List<JsonObject>();
         public List<JsonObject> LimitedTimeBundles = new List<JsonObject>();
+        public List<JsonObject> Festivals = new List<JsonObject>();
+        public List<JsonObject> Updates = new List<JsonObject>();
 
         public static Tables Load(string folder)
         {
@@ -47,7 +53,10 @@ namespace GameServer
             tables.Shop = ReadLines(folder, "shop");
             tables.Bulletins = ReadLines(folder, "bulletin");
             tables.SystemRewards = ReadLines(folder, "systemreward");
+            tables.SystemMails = ReadLines(folder, "systemmail");
             tables.LimitedTimeBundles = ReadLines(folder, "limitedtime");
+            tables.Festivals = ReadLines(folder, "festival");
+            tables.Updates = ReadLines(folder, "update");
             return tables;
         }
 

@@ -79,19 +79,28 @@ public class PetTapsTests
     [Fact]
     public void APetJoinsEachOfTwoTeamsAndTheRankIsFetched()
     {
+        // the other players' pets strong: their teams rank above the player's
         using (TapSession s = new TapSession(server =>
         {
             server.StartPets.AddRange(new[] { new[] { 4, 1 }, new[] { 5, 1 } });
-            server.StartTeams = 4;
+            foreach (GameServer.Player other in server.State.Players.Values)
+            {
+                other.Pets.ForEach(p => p.Attack = 100000);
+            }
         }))
         {
             int[] extra = s.Me.Pets.Skip(3).Select(p => p.Id).ToArray();
-            // slot 3 is empty: a tap opens the box on it, whose first cell is "none"; the rank
-            // button turns to the next team
-            List<string> lines = s.Play(PART2, TEAM, "TALVENOPetTeamEController OnBtnSelectPet 3", "row TALVENOPetBoxController 4",
+            // the offer to extend the teams declined; slot 3 is empty: a tap opens the box on it,
+            // whose first cell is "none"; the rank button turns to the next team
+            List<string> lines = s.Play(PART2, TEAM, "TALVENOAlertView OnBtnCancel", "TALVENOPetTeamEController OnBtnSelectPet 3", "row TALVENOPetBoxController 4",
                 "SQYUIController OnBtnRank", "TALVENOPetTeamEController OnBtnSelectPet 3", "row TALVENOPetBoxController 5",
-                "TALVENOPetTeamEController OnBtnFresh", BACK);
+                "TALVENOPetTeamEController OnBtnFresh");
             Assert.Contains(lines, l => l.Contains("TALVENOPetTeamView"));
+            // the rank shown is the server's: behind the other players' second teams
+            Assert.Null(UnityEngine.Object.FindObjectOfType(typeof(TALVENOAlertView)));
+            Assert.Equal(TapSession.PLAYERS + 1, ((TALVENOTeamCombatInfo)UnityEngine.Object.FindObjectOfType(typeof(TALVENOTeamCombatInfo))).rank);
+            Assert.Equal(TapSession.PLAYERS + 1, s.Me.Teams.Single(t => t.Type == 2).Rank);
+            s.Play(BACK);
 
             for (int i = 0; i < 2; i++)
             {
@@ -262,17 +271,23 @@ public class PetTapsTests
     {
         using (TapSession s = new TapSession(server => server.StartPets.AddRange(new[]
         {
-            new[] { 4, 1 }, new[] { 3001, 1 }, new[] { 3001, 1 }, new[] { 3003, 1 },
+            new[] { 4, 1 }, new[] { 3001, 1 }, new[] { 3001, 1 }, new[] { 3003, 1 }, new[] { 5, 1 },
         })))
         {
             int pet = s.Me.Pets[3].Id;
-            int[] books = s.Me.Pets.Skip(4).Select(p => p.Id).ToArray();
+            int[] books = s.Me.Pets.Skip(4).Take(3).Select(p => p.Id).ToArray();
+            int slime = s.Me.Pets[7].Id;
             int stone = s.Me.Stone;
             s.Play(PART2, SKILL);
             s.Play(Cell(pet), "SQYUISkillController OnBtnStudyNewSkill 0");
             s.Play(Cell(books[0]), "TALVENOStudyBookView OnBtnOk");
             s.Until(() => SQYUIController.CanTouch);
             int slots = Pets.getPetObjectFromID(pet).slot;
+            // with too few gems the locked slot is refused, and the refusal is what shows
+            s.Me.Stone = 0;
+            Assert.Contains("alert: " + StringsController.GetString(GameServer.Server.NOT_ENOUGH_STONE), s.Play("SQYUISkillController OnBtnStudyNewSkill 1"));
+            s.Play("TALVENOAlertView OnBtnOk");
+            s.Me.Stone = stone;
             // the locked slot bought; a second skill learned in it
             s.Play("SQYUISkillController OnBtnStudyNewSkill 1", "TALVENOAlertView OnBtnOk", "SQYUISkillController OnBtnStudyNewSkill 0");
             s.Play(Cell(books[2]), "TALVENOStudyBookView OnBtnOk");
@@ -292,6 +307,10 @@ public class PetTapsTests
             Assert.Equal(slots + 1, s.Me.Pet(pet).Slots);
             Assert.All(books, id => Assert.Null(s.Me.Pet(id)));
             Assert.True(s.Me.Stone < stone);
+
+            // the slime's screen: its passive (at its top level) and after it its open slot and the locked one
+            s.Play(BACK, Cell(slime));
+            Assert.Equal(2, UnityEngine.Object.FindObjectsOfType(typeof(TALVENOCellsSkillNoLearned)).Length);
             Agree(s);
         }
     }
