@@ -10,7 +10,8 @@ namespace Launch
     /// floor's city and the floor (twice: a new player's first tap asks for the helpers), the first
     /// helper, then OK on the fight confirmation (its own OnBtnOK: its load and colour checks, then
     /// FightConfirmOK, which sends GET_BATTLE_INFO and loads "Game" on the reply). In a PVE fight
-    /// there is no touch: the auto button is taken and the game's own auto battle makes the moves;
+    /// the auto button is taken and the game's own auto battle makes the moves (where it offers
+    /// none, the player drags the gems);
     /// the result screens are tapped through; back in "Menu2_" the menu reports the result
     /// (WIN_BATTLE).
     /// </summary>
@@ -80,13 +81,15 @@ namespace Launch
         /// <summary>
         /// The auto button, once the board waits for the player's move and the game offers auto
         /// battle (GamingUI.IsAutoBattleEnable): BanAutoBattleManager then makes a move each time
-        /// the board waits for one.
+        /// the board waits for one. Where it offers none (the tutorial's floors, no auto battles
+        /// left) the player moves by hand (Move).
         /// </summary>
         internal static void Auto()
         {
             Manager manager = Manager.St_Self;
             if (manager == null || GamingUI.St_Self == null || manager.GetState() != Manager.State.Input || BanAutoBattleManager.InUse())
             {
+                busy = Time.time;
                 return;
             }
             if (!GamingUI.St_Self.IsAutoBattleEnable())
@@ -95,12 +98,108 @@ namespace Launch
                 {
                     noAuto = true;
                     Console.WriteLine("player: no auto battle offered (level " + onApplicationLaunched.playerController.ur_level
-                        + ", " + onApplicationLaunched.playerController.autoBattleCount + " auto battles)");
+                        + ", " + onApplicationLaunched.playerController.autoBattleCount + " auto battles): moves by hand");
                 }
+                Move(manager);
                 return;
             }
             Console.WriteLine("player: taps AUTO");
             Tap(() => BanAutoBattleManager.Instance.Show());
+        }
+
+        /// <summary>
+        /// A move by hand under way: the place the finger goes to, and the frame of its last step;
+        /// the last time the board was not waiting for a move (the player looks at it a moment
+        /// first, as the round's start still has its effects to play).
+        /// </summary>
+        private static Vector3 dragTo;
+        private static int dragStep;
+        private static float dragTime = -1f;
+        private static float busy;
+        private const float LOOK_SECONDS = 1f;
+
+        /// <summary>
+        /// The player's move on the board (Manager.data, row by column): a gem dragged onto its
+        /// neighbour's place where that makes a line of three (else the first gem one place right),
+        /// as a finger put down on it, moved and lifted, one step a frame.
+        /// </summary>
+        private static void Move(Manager board)
+        {
+            if (Time.time == dragTime || dragStep == 0 && Time.time - busy < LOOK_SECONDS)
+            {
+                return;
+            }
+            dragTime = Time.time;
+            if (dragStep == 1)
+            {
+                EngineHost.PointAt(dragTo);
+                dragStep = 2;
+                return;
+            }
+            if (dragStep == 2)
+            {
+                EngineHost.Release();
+                dragStep = 0;
+                return;
+            }
+            int[] move = { 0, 0, 0, 1 };
+            for (int i = 0; i < board.I_Hang; i++)
+            {
+                for (int j = 0; j < board.I_Lie; j++)
+                {
+                    if (j + 1 < board.I_Lie && Lines(board, i, j, i, j + 1))
+                    {
+                        move = new[] { i, j, i, j + 1 };
+                    }
+                    else if (i + 1 < board.I_Hang && Lines(board, i, j, i + 1, j))
+                    {
+                        move = new[] { i, j, i + 1, j };
+                    }
+                }
+            }
+            Console.WriteLine("player: drags the gem at " + move[0] + "," + move[1] + " to " + move[2] + "," + move[3]);
+            EngineHost.Press(Camera.mainCamera.WorldToScreenPoint(board.GetPos(move[0], move[1])));
+            dragTo = Camera.mainCamera.WorldToScreenPoint(board.GetPos(move[2], move[3]));
+            dragStep = 1;
+        }
+
+        /// <summary>
+        /// The two gems swapped make a line of three through one of them (a gem's kind is its
+        /// number of the six kinds; 10000, the useless pearl, is a kind of its own).
+        /// </summary>
+        private static bool Lines(Manager board, int i, int j, int i2, int j2)
+        {
+            int[][] data = new int[board.I_Hang][];
+            for (int r = 0; r < data.Length; r++)
+            {
+                data[r] = Array.ConvertAll(board.data[r], v => v == 10000 ? -1 : v % Manager.I_AllPearlCount);
+            }
+            int kept = data[i][j];
+            data[i][j] = data[i2][j2];
+            data[i2][j2] = kept;
+            return Line(data, i, j) || Line(data, i2, j2);
+        }
+
+        private static bool Line(int[][] data, int i, int j)
+        {
+            int left = j, right = j, up = i, down = i;
+            while (left > 0 && data[i][left - 1] == data[i][j])
+            {
+                left--;
+            }
+            while (right + 1 < data[i].Length && data[i][right + 1] == data[i][j])
+            {
+                right++;
+            }
+            while (up > 0 && data[up - 1][j] == data[i][j])
+            {
+                up--;
+            }
+            while (down + 1 < data.Length && data[down + 1][j] == data[i][j])
+            {
+                down++;
+            }
+            return right - left >= 2 || down - up >= 2;
         }
 
         /// <summary>

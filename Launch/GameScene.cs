@@ -32,7 +32,9 @@ namespace Launch
             manager.myPetManager.myBattleEffect.prefab_ShanDian = Inspector.Asset("prefab_ShanDian");
             manager.myPetManager.myBattleEffect.prefab_ShanGuang = Inspector.Asset("prefab_ShanGuang");
             manager.CubeWeight = new float[Inspector.LIST_LENGTH];
-            manager.CubeWeightThree = new float[Inspector.LIST_LENGTH];
+            // the tutorial's floors' board (GamingUI.NotBeginner): the three kinds of the first pets,
+            // fire, water and wood (attributes 1, 2, 3 at their places, BanTools.TypeConvert)
+            manager.CubeWeightThree = new float[] { 0, 0, 1, 0, 1, 1 };
             manager.prefab_PvpManager = Inspector.Asset<PvpManager>("PvpManager").gameObject;
             manager.gamingUI = gamingUI;
             manager.camera3D = camera3D;
@@ -128,6 +130,10 @@ namespace Launch
             if (sprite.atlas == null)
             {
                 sprite.atlas = Inspector.Child(sprite.gameObject, "atlas").AddComponent<UIAtlas>();
+            }
+            // (an atlas the inspector filled has no picture yet)
+            if (sprite.atlas.texture == null)
+            {
                 sprite.atlas.texture = new Drawing(64, 64);
             }
         }

@@ -29,6 +29,9 @@ namespace GameServer
 
         // rules of the stand-in
         public const int START_COIN = 5000;
+        // the tutorial's fights end on this floor: a player past it has cleared the floors up to it
+        // (the client's PlayerController.fullfillByNetwork counts them so from ur_help 1)
+        public const int TUTORIAL_LAST_FLOOR = 5001;
         public const int START_STONE = 50;
         public const int START_PET_BOX = 30;
         public const int STARTER_PET_COUNT = 3;
@@ -68,6 +71,7 @@ namespace GameServer
                 case GET_PET_LIST: return Ok(PetList(player));
                 case FINISHED_USERGUIDE:
                     player.Help = 1;
+                    player.FinishedFloor = Math.Max(player.FinishedFloor, TUTORIAL_LAST_FLOOR);
                     return Ok(PetList(player));
                 case GET_PET_TEAM_INFO: return Ok(TeamList(player));
                 case GET_AIM_INFO: return Ok(new AimInfoDto[] { AimInfo(player) });
@@ -233,7 +237,7 @@ namespace GameServer
             player.Created = call.Now;
             player.Level = StartLevel;
             player.Help = StartHelp;
-            player.FinishedFloor = StartFloor;
+            player.FinishedFloor = StartHelp == 1 ? Math.Max(StartFloor, TUTORIAL_LAST_FLOOR) : StartFloor;
             player.Power = MaxPower(player.Level);
             player.PowerTime = call.Now;
             foreach (int number in StarterPets(Tables.Int(call.Param, "pet_num")))

@@ -42,6 +42,7 @@ namespace UnityEngine
             Object.RunPendingDestroys(false);
             inFrame = false;
             Input.pressed = KeyCode.None;
+            Input.finger = Input.finger == 1 ? 2 : Input.finger == 3 ? 0 : Input.finger;
             Application.RunPendingLoad();
         }
 
@@ -55,6 +56,19 @@ namespace UnityEngine
         public static void PressKey(KeyCode key)
         {
             Input.pressed = key;
+        }
+
+        // The finger put down at a screen point for the next frames (the mouse button down with it),
+        // and lifted.
+        public static void Press(Vector3 screenPoint)
+        {
+            Input.mouse = screenPoint;
+            Input.finger = 1;
+        }
+
+        public static void Release()
+        {
+            Input.finger = 3;
         }
 
         // The finger (the mouse) at a screen point, as a press on a list reads it.
@@ -76,6 +90,7 @@ namespace UnityEngine
             TouchScreenKeyboard.Clear();
             Time.Clear();
             Input.mouse = Vector3.zero;
+            Input.finger = 0;
         }
 
         internal static void RaiseSceneLoad(string levelName)

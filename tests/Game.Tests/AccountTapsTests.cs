@@ -200,14 +200,15 @@ public class AccountTapsTests
             s.Until(() => EmptyLoad.str_LoadedLevelName == "Game" && Manager.St_Self != null && Manager.St_Self.GetState() == Manager.State.Input);
             Player helper = TALVENODataManager.getInstance().curFriendHelper;
             int points = s.Me.FriendPoints;
+            int coin = s.Me.Coin;
             s.Restart();
             Assert.False(onApplicationLaunched.hasLoggedIn);
             // OK: the saved board, the player logged in under it, the auto battle to the win, and
             // the menu reports it for the floor and the helper (friend points)
             List<string> lines = s.Play("TALVENOAlertView OnBtnOk", "fight");
-            Assert.Contains("fight: floor 101, helper " + helper.id + " " + helper.name, lines);
+            Assert.Contains("fight: floor 1001, helper " + helper.id + " " + helper.name, lines);
             s.Until(() => UnityEngine.Object.FindObjectOfType(typeof(TALVENOFightWin)) != null && onApplicationLaunched.networkEngine.httpEngine.pending == 0);
-            Assert.Equal(101, s.Me.FinishedFloor);
+            Assert.True(s.Me.Coin > coin);
             Assert.True(s.Me.FriendPoints > points);
             Assert.Equal(s.Me.Coin, onApplicationLaunched.playerController.ur_coin);
             Assert.Equal(s.Me.Pets.Count, onApplicationLaunched.petController.ownedPetsArray.Count);

@@ -624,9 +624,9 @@ public class BattleServerTests
     {
         GameServer.Player player = server.State.ById(uid);
         int before = player.Power;
-        JsonObject reply = Call(3, "{\"floorid\":501}");
+        JsonObject reply = Call(3, "{\"floorid\":5001}");
         Assert.Equal(0, (int)reply["status"]);
-        Assert.Equal(before - 4, player.Power);          // floor 501 costs 4
+        Assert.Equal(before - 4, player.Power);          // floor 5001 costs 4
         Assert.Equal(player.Power, (int)reply["data"]["power"]);
         Assert.Equal(3, reply["data"]["fl"].AsArray().Count); // 3 waves
         JsonArray last = reply["data"]["fl"][2].AsArray();
@@ -639,7 +639,7 @@ public class BattleServerTests
         GameServer.Player player = server.State.ById(uid);
         int coin = player.Coin;
         int pets = player.Pets.Count;
-        JsonObject enter = Call(3, "{\"floorid\":101}");
+        JsonObject enter = Call(3, "{\"floorid\":1001}");
         int coins = 0, exp = 0;
         foreach (JsonNode wave in enter["data"]["fl"].AsArray())
         {
@@ -649,7 +649,7 @@ public class BattleServerTests
                 exp += (int)m["baseExp"];
             }
         }
-        JsonObject win = Call(39, "{\"floorid\":101,\"flag\":1}");
+        JsonObject win = Call(39, "{\"floorid\":1001,\"flag\":1}");
         Assert.Equal(0, (int)win["status"]);
         Assert.Equal(coins, (int)win["data"][0]["gainCoin"]);
         Assert.Equal(coin + coins, player.Coin);
@@ -659,7 +659,7 @@ public class BattleServerTests
         Assert.Single(win["Pets"].AsArray());
         Assert.Equal(10, player.FriendPoints);
         // The battle is over: a second win for it is refused.
-        Assert.Equal(1, (int)Call(39, "{\"floorid\":101}")["status"]);
+        Assert.Equal(1, (int)Call(39, "{\"floorid\":1001}")["status"]);
     }
 
     [Fact]
@@ -667,12 +667,12 @@ public class BattleServerTests
     {
         GameServer.Player player = server.State.ById(uid);
         int stone = player.Stone;
-        Call(3, "{\"floorid\":101}");
+        Call(3, "{\"floorid\":1001}");
         Assert.Equal(stone - GameUtils.getRevive(), (int)Call(41, "{}")["data"][0]["ur_stone"]);
         // only a cleared floor is won at once, as the client offers it
-        Assert.Equal(1, (int)Call(48, "{\"floorid\":101}")["status"]);
-        player.FinishedFloor = 101;
-        Assert.Equal(0, (int)Call(48, "{\"floorid\":101}")["status"]);
+        Assert.Equal(1, (int)Call(48, "{\"floorid\":1001}")["status"]);
+        player.FinishedFloor = 1001;
+        Assert.Equal(0, (int)Call(48, "{\"floorid\":1001}")["status"]);
         Assert.Equal(stone - GameUtils.getRevive() - GameUtils.getQuickWinFee(), player.Stone);
         // No battle under way: nothing to revive.
         Assert.Equal(1, (int)Call(41, "{}")["status"]);
@@ -684,14 +684,14 @@ public class BattleServerTests
         GameServer.Player player = server.State.ById(uid);
         player.Power = 1;
         player.PowerTime = DateTimeOffset.UtcNow.ToUnixTimeSeconds();
-        Assert.Equal(1, (int)Call(3, "{\"floorid\":501}")["status"]);
+        Assert.Equal(1, (int)Call(3, "{\"floorid\":5001}")["status"]);
         int stone = player.Stone;
         JsonObject rec = Call(12, "{}");
         Assert.True((int)rec["data"]["power"] >= 4);
         Assert.Equal(stone - GameServer.Server.RECOVER_POWER_PRICE, player.Stone);
-        Assert.Equal(0, (int)Call(3, "{\"floorid\":501}")["status"]);
+        Assert.Equal(0, (int)Call(3, "{\"floorid\":5001}")["status"]);
         Assert.Equal(0, (int)Call(42, "{}")["status"]); // give up
-        Assert.Equal(1, (int)Call(39, "{\"floorid\":501}")["status"]);
+        Assert.Equal(1, (int)Call(39, "{\"floorid\":5001}")["status"]);
     }
 
     [Fact]

@@ -26,7 +26,7 @@ public class DungeonTapsTests
     [Fact]
     public void TheConfirmationsOwnOkEntersTheFloorAndTheFightsResultReachesBothSides()
     {
-        // the other players lend pets at level 20: a helper strong enough to win floor 101
+        // the other players lend pets at level 20: a helper strong enough to win floor 1001
         using (TapSession session = new TapSession(server =>
         {
             foreach (GameServer.Player other in server.State.Players.Values)
@@ -36,7 +36,7 @@ public class DungeonTapsTests
         }))
         {
             session.Play(ToConfirmation(0));
-            Assert.Equal(101, TALVENODataManager.getInstance().mSubDungonesID);
+            Assert.Equal(1001, TALVENODataManager.getInstance().mSubDungonesID);
             int power = session.Me.Power;
             int coin = session.Me.Coin;
             int pets = session.Me.Pets.Count;
@@ -59,7 +59,6 @@ public class DungeonTapsTests
                 // floor may follow), and the player has what the server has
                 Assert.Contains(lines, l => l.Contains("\"gainCoin\":150,"));
                 Assert.Equal(pets + 1, session.Me.Pets.Count);
-                Assert.Equal(101, session.Me.FinishedFloor);
             }
             else
             {
@@ -107,10 +106,15 @@ public class DungeonTapsTests
     [Fact]
     public void AClearedFloorIsWonAtOnceForItsFeeThroughTheConfirmationsQuickWin()
     {
-        // the floor won once (its monsters fall at a hit), its win screens tapped through, No to the
-        // helper's friendship and to the share prompt (hidden, not destroyed): the floor is cleared
+        // a player past the tutorial: its floors (up to 5001) cleared on both sides, the next not
         using (TapSession session = new TapSession(TapSession.MonstersFallAtAHit))
         {
+            Assert.Equal(5001, session.Me.FinishedFloor);
+            Assert.Equal(session.Me.FinishedFloor, onApplicationLaunched.playerController.finishedSubDungonsId);
+            int fee = 0;
+            Assert.False(onApplicationLaunched.dungeonsController.canYiYangZhi(5002, ref fee));
+            // floor 1001 fought once (its monsters fall at a hit), its win screens tapped through,
+            // No to the helper's friendship and to the share prompt (hidden, not destroyed)
             session.Play(ToConfirmation(0));
             // (the win screen's tap waits while the fight plays)
             session.Play("TALVENOFightConfirmation OnBtnOK", "TALVENOFightWin OnBtnClose");
@@ -159,12 +163,12 @@ public class DungeonTapsTests
     [Fact]
     public void ALostFightIsRevivedForGemsOnTheFailedScreenThenGivenUp()
     {
-        // a level 5 player (a revive costs gems from level 5); the pets' attack at their top level
-        // made huge, so floor 101's monsters of level 2 outhit the starter team
+        // a level 5 player (a revive costs gems from level 5); floor 1001's monsters of level 2
+        // outhit and outlast the starter team
         using (TapSession session = new TapSession(server =>
         {
             server.StartLevel = 5;
-            server.Tables.Pets.ForEach(p => p["maxAtt"] = 1000000);
+            OutlastTheStarters(server);
         }))
         {
             session.Play(ToConfirmation(0));
@@ -184,6 +188,15 @@ public class DungeonTapsTests
             Assert.Equal(stone - GameUtils.getRevive(), session.Me.Stone);
             Assert.Equal(session.Me.Stone, onApplicationLaunched.playerController.ur_stone);
         }
+    }
+
+    /// <summary>
+    /// Every pet's attack and hp 1 at level 1 and huge at its top level: the monsters above level 1
+    /// (from the second wave on) outhit and outlast the player's pets of level 1.
+    /// </summary>
+    private static void OutlastTheStarters(GameServer.Server server)
+    {
+        server.Tables.Pets.ForEach(p => { p["minAtt"] = 1; p["minHP"] = 1; p["maxAtt"] = 1000000; p["maxHP"] = 1000000; });
     }
 
     [Fact]
@@ -214,7 +227,7 @@ public class DungeonTapsTests
     [Fact]
     public void AFourthFightInARowStartsWithTheHelpersRenewedOnceEachIsUsed()
     {
-        // the pets' attack and hp made 1 at every level (floor 101's monsters hit for little and
+        // the pets' attack and hp made 1 at every level (floor 1001's monsters hit for little and
         // fall at a hit), the three other players lend pets of huge attack: each fight is won
         using (TapSession session = new TapSession(TapSession.MonstersFallAtAHit))
         {
@@ -254,8 +267,8 @@ public class DungeonTapsTests
     [Fact]
     public void ALostFightIsRevivedFreeBelowLevelFive()
     {
-        // a level 1 player; the monsters outhit the starter team as above
-        using (TapSession session = new TapSession(server => server.Tables.Pets.ForEach(p => p["maxAtt"] = 1000000)))
+        // a level 1 player; the monsters outhit and outlast the starter team as above
+        using (TapSession session = new TapSession(OutlastTheStarters))
         {
             session.Play(ToConfirmation(0));
             session.Play("TALVENOFightConfirmation OnBtnOK");
@@ -272,7 +285,7 @@ public class DungeonTapsTests
     [Fact]
     public void AFloorWonShowsItsTeamOnTheCitysRaidersRow()
     {
-        // the pets' attack and hp made 1 at every level (floor 101's monsters hit for little and
+        // the pets' attack and hp made 1 at every level (floor 1001's monsters hit for little and
         // fall at a hit), the other players lend pets of huge attack: the helper wins
         using (TapSession session = new TapSession(TapSession.MonstersFallAtAHit))
         {
@@ -284,9 +297,8 @@ public class DungeonTapsTests
                 session.Play("TALVENOFightWin OnBtnClose");
             }
             session.Play("TALVENOAddFriendView OnBtnCancel", "TALVENOAlertView OnBtnCancel");
-            Assert.Equal(101, session.Me.FinishedFloor);
             // the raiders row after the city's one floor: the teams that won its last floor
-            // (CHANLLEGE_TEAM 101): the player's, first, of most power, of fewest rounds and latest
+            // (CHANLLEGE_TEAM 1001): the player's, first, of most power, of fewest rounds and latest
             session.Play("row TALVENOSubDungeonsListView 1");
             session.Until(() => UserRaidersManager.Instance.scroll.GetComponentsInChildren<UserRaidersItem>().Length == 4);
             List<string> rows = new List<string>();
@@ -295,7 +307,7 @@ public class DungeonTapsTests
                 rows.Add(row._name.text + ", " + row._round.text);
             }
             ChallengeTeam teams = null;
-            Assert.True(ChallengeTeamController.getInstance().getChallengeTeam(101, ref teams));
+            Assert.True(ChallengeTeamController.getInstance().getChallengeTeam(1001, ref teams));
             string rounds = ", Rounds: " + teams.FinishedTeam[0].player_battle_round;
             string me = session.Me.Name;
             Assert.Equal(new[] { "First clear: " + me + rounds, "Power: " + me + rounds, "Fewest rounds: " + me + rounds, "Latest: " + me + rounds }, rows);

@@ -232,7 +232,7 @@ public class TaskTapsTests
     [Fact]
     public void AFloorWonAdvancesTheDayAndStoryTasksAndTheTierIsClaimed()
     {
-        // the pets' attack and hp made 1 (floor 101's monsters fall at a hit), the other players
+        // the pets' attack and hp made 1 (floor 1001's monsters fall at a hit), the other players
         // lend pets of huge attack: the floor is won
         using (TapSession s = new TapSession(TapSession.MonstersFallAtAHit))
         {
@@ -316,7 +316,7 @@ public class TaskTapsTests
             // (UserGuide.HeroTrial, the server not asked), the floor's power paid
             s.Play("TALVENOFightConfirmation OnBtnOK");
             s.Until(() => EmptyLoad.str_LoadedLevelName == "Game");
-            Assert.Equal(101, TALVENODataManager.getInstance().mSubDungonesID);
+            Assert.Equal(1001, TALVENODataManager.getInstance().mSubDungonesID);
             Assert.Equal(power - 3, Pc.ur_power);
             // won: the boss's egg hatched; the win screen is tapped where the hand points (its
             // level-up, its new pet) until it closes; the hand goes on to Part 2's button
@@ -347,7 +347,7 @@ public class TaskTapsTests
             Assert.Equal(0, s.Me.Help);
             // the second fight: the dungeons, city 2 (opened by the first fight's floor), its floor,
             // a helper, OK
-            GuideFight(s, 201);
+            GuideFight(s, 2001);
             // won: the guide's words, the hand on the win screen (tapped until it closes), then on
             // Part 2's button, then on its feeding cell: the pet box
             Assert.Equal(TALVENO_HELP_STATE.HS_WillMerge, TALVENOHelpManager.self.helpIndex);
@@ -404,7 +404,7 @@ public class TaskTapsTests
             Assert.Equal(TALVENO_HELP_STATE.HS_TryDungeons, TALVENOHelpManager.self.helpIndex);
             s.Play("SQYUIController OnBtnPartWithIndex 0");
             HandOn(s, "GT_CommonDungeon");
-            GuideFight(s, 501);
+            GuideFight(s, 5001);
             CloseWinScreen(s);
             // the talents: the hand on the top bar's XQ button, then on a gift and on its learn
             // (UserGuide's reply, a point the guide's fights gave); the egg: Part 4, the stone egg,
