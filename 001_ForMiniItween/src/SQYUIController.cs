@@ -429,16 +429,28 @@ public class SQYUIController : MonoBehaviour
     }
 
     /// <summary>
-    /// The back button of the title bar: one step back in the part on show.
+    /// The back button of the title bar: one step back in the part on show. A back asked for while
+    /// the part handles one is that same back (ShowSpoils.close, which a part's OnBack calls to
+    /// close an egg's prize, asks for one).
     /// </summary>
     public void OnBtnBack()
     {
-        if (CurrentPart == null || IsSwitching)
+        if (CurrentPart == null || IsSwitching || backing)
         {
             return;
         }
-        CurrentPart.OnBack();
+        backing = true;
+        try
+        {
+            CurrentPart.OnBack();
+        }
+        finally
+        {
+            backing = false;
+        }
     }
+
+    bool backing;
 
     public void OnBtnRank()
     {
