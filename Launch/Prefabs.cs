@@ -616,16 +616,27 @@ namespace Launch
             {
                 ScrollBars(GalbelixLoadPrefab.GetPrefab(view));
             }
-            // the places of the recruit grid are tapped (their colliders)
-            foreach (RecruitPlayerGridInfo place in GalbelixLoadPrefab.GetPrefab("RecruitInfo").GetComponentsInChildren<RecruitPlayerGridInfo>(true))
+            // the places of the recruit grid and the senior's place are tapped (their colliders)
+            foreach (string view in new[] { "RecruitInfo", "RecruitDetail" })
             {
-                if (place.GetComponent<Collider>() == null)
+                foreach (RecruitPlayerGridInfo place in GalbelixLoadPrefab.GetPrefab(view).GetComponentsInChildren<RecruitPlayerGridInfo>(true))
                 {
-                    place.gameObject.AddComponent<BoxCollider>();
+                    if (place.GetComponent<Collider>() == null)
+                    {
+                        place.gameObject.AddComponent<BoxCollider>();
+                    }
                 }
             }
-            // the invitations: a list of rows it holds itself (no delegate), which does not scroll
+            // a reward row's level state takes the tap that claims the level's reward (its collider)
+            GameObject levelState = GalbelixLoadPrefab.GetPrefab("RecruitRewardItem").GetComponent<RecruitRewardItem>().levelState;
+            if (levelState.GetComponent<Collider>() == null)
+            {
+                levelState.AddComponent<BoxCollider>();
+            }
+            // the invitations: a list of rows it holds itself (no delegate), which does not scroll;
+            // an accepted one's egg prize is shown by its ShowSpoils (RecruitInviteInfo.StartLottery)
             GalbelixLoadPrefab.GetPrefab("RecruitInviteInfo").GetComponent<RecruitInviteInfo>().list.b_MoveEnable = false;
+            Carries<ShowSpoils>(GalbelixLoadPrefab.GetPrefab("RecruitInviteInfo"));
             foreach (string view in new[] { "KKFriendListView", "KKRankFriendView", "KKInviteFriendView" })
             {
                 ScrollBars((GameObject)TALVENO.YEObject(view));

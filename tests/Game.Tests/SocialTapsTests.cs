@@ -168,7 +168,7 @@ public class SocialTapsTests
     }
 
     [Fact]
-    public void RecruitInvitationsAreShownAndOneAccepted()
+    public void RecruitInvitationsAreShownOneAcceptedAndTheSeniorsRewardsListed()
     {
         using (TapSession s = new TapSession())
         {
@@ -184,6 +184,7 @@ public class SocialTapsTests
             Assert.Equal(new[] { Other(s, "Player 1").Id, Other(s, "Player 2").Id }, invitations.Select(i => i.playerID).OrderBy(i => i));
             Assert.Equal(2, Shown<RecruitInviteInfoItem>().Length);
             int pets = s.Me.Pets.Count;
+            GameServer.Player senior = s.Server.State.ById(invitations[0].playerID);
             s.Play("row RecruitInviteInfo list 0", "RecruitInviteDeal ButtonClick 0");
             // the server has the senior (the state it tells), the gift pet is on both sides
             System.Text.Json.Nodes.JsonNode state = System.Text.Json.Nodes.JsonNode.Parse(s.Server.Handle("{\"type\":" + GameServer.Server.RECRUIT_STATE
@@ -191,6 +192,22 @@ public class SocialTapsTests
             Assert.Equal((int)ERecruitInvite.Inviting, (int)state["state"]);
             Assert.Equal(pets + 1, s.Me.Pets.Count);
             Assert.Equal(s.Me.Pets.Count, onApplicationLaunched.petController.ownedPetsArray.Count);
+
+            // OK on the success prompt, the egg's lever: the egg's prize, the gift pet on its stage
+            s.Play("TALVENOAlertView OnBtnOk", "SlotMachine StartRotate");
+            int gift = s.Me.Pets.Last().Number;
+            s.Until(() => Shown<ShowOne>().Any(stage => stage.ShowCharacterID == gift));
+            // back: the recruiting screen, with the senior's place
+            s.Play("SQYUIController OnBtnBack");
+            Assert.Equal(senior.Name + "/LV" + senior.Level, Shown<RecruitDetail>().Single().senior.info.text);
+            // the senior's place tapped: the invitation's rewards, a row a level of its table, as
+            // the server tells their states
+            s.Play("RecruitDetail OnClickedSenior 0");
+            System.Text.Json.Nodes.JsonArray levels = System.Text.Json.Nodes.JsonNode.Parse(s.Server.Handle("{\"type\":" + GameServer.Server.RECRUIT_GIFT_LIST
+                + ",\"param\":{\"ur_id\":" + s.Me.Id + ",\"values\":[" + senior.Id + ",1]}}"))["data"].AsArray();
+            Assert.Equal(levels.Count, Shown<RecruitRewardItem>().Length);
+            Assert.Equal(levels.Select(l => (int)l[0] + ":" + (int)l[1]),
+                RecruitDataManager.Instance.recruitGiftList.levelDict.Select(l => l.Key + ":" + l.Value));
         }
     }
 
