@@ -85,9 +85,15 @@ public class SQYUIController : MonoBehaviour
     public UIMOVE mUIMoveStatus = UIMOVE.NONE;
     public bool bCanClickButtons = true;
     /// <summary>
-    /// Which adventure list Part 1 shows: 0 dungeons, 1 time dungeons, 2 TJP, 3 YXP.
+    /// Which adventure list Part 1 shows: 0 dungeons, 1 time dungeons, 2 TJP, 3 YXP. It is the
+    /// player's prefs' adventureType, where Part 1 keeps a fight's list across the scene loads (the
+    /// failed view's raiders button reopens the fight's city from its list).
     /// </summary>
-    public int AdventureType = 0;
+    public int AdventureType
+    {
+        get { return onApplicationLaunched.playerController.prefs.adventureType; }
+        set { onApplicationLaunched.playerController.prefs.adventureType = value; }
+    }
     /// <summary>
     /// While set, the rank button calls this instead of the part (the egg results use it as "next").
     /// </summary>

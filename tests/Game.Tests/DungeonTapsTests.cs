@@ -157,17 +157,22 @@ public class DungeonTapsTests
     }
 
     [Fact]
-    public void ALostFightIsRevivedForGemsOnTheFailedScreenThenGivenUp()
+    public void ALostHeroFightIsRevivedForGemsOnTheFailedScreenThenGivenUpAndItsRaidersShown()
     {
         // a level 5 player (a revive costs gems from level 5); the pets' attack at their top level
-        // made huge, so floor 101's monsters of level 2 outhit the starter team
+        // made huge, so the hero city's monsters (of level 2 and up) outhit the starter team
         using (TapSession session = new TapSession(server =>
         {
             server.StartLevel = 5;
             server.Tables.Pets.ForEach(p => p["maxAtt"] = 1000000);
         }))
         {
-            session.Play(ToConfirmation(0));
+            // the hero list (the adventure button: the heavens, then the heroes), its first city's
+            // first floor
+            session.Play("TALVENOPart1Controller OnBtnMainView 4", "SQYUIController OnBtnAdventure", "SQYUIController OnBtnAdventure",
+                "row TALVENOAdventureYXPView 0", "row TALVENOSubDungeonsListView 0", "row TALVENOSubDungeonsListView 0", "row TALVENOHelperListView 0");
+            Dungeons hero = onApplicationLaunched.dungeonsController.getCommHeroDungoneList()[0].dungeons;
+            Assert.Equal(onApplicationLaunched.dungeonsController.getCommSubDungoneList(hero.cityid)[0].floorid, TALVENODataManager.getInstance().mSubDungonesID);
             session.Play("TALVENOFightConfirmation OnBtnOK");
             int stone = session.Me.Stone;
             // the loss: Yes on the failed screen's revive offer (REVIVE), the fight goes on
@@ -183,6 +188,15 @@ public class DungeonTapsTests
             session.Play();
             Assert.Equal(stone - GameUtils.getRevive(), session.Me.Stone);
             Assert.Equal(session.Me.Stone, onApplicationLaunched.playerController.ur_stone);
+            // its raiders button (after the menu's scene load): the raiders of the hero city's last
+            // floor (CHANLLEGE_TEAM), which no one has won on the server: rows with no player
+            session.Play("TALVENOAdventureFailVIew OnBtnRaiders");
+            int last = hero.lastfloorid[hero.lastfloorid.Length - 1];
+            ChallengeTeam teams = null;
+            Assert.True(ChallengeTeamController.getInstance().getChallengeTeam(last, ref teams));
+            Assert.All(teams.FinishedTeam, raider => Assert.Equal(0, raider.player_id));
+            Assert.True(UserRaidersManager.Instance.transform.position.x < 50);
+            Assert.Equal(teams.FinishedTeam.Count, UserRaidersManager.Instance.scroll.GetComponentsInChildren<UserRaidersItem>().Length);
         }
     }
 
