@@ -32,6 +32,9 @@ namespace Launch
             manager.myPetManager.myBattleEffect.prefab_ShanDian = Inspector.Asset("prefab_ShanDian");
             manager.myPetManager.myBattleEffect.prefab_ShanGuang = Inspector.Asset("prefab_ShanGuang");
             manager.CubeWeight = new float[Inspector.LIST_LENGTH];
+            // the board: six gems across the portrait screen's 6.4 units (a gem is a unit), five down
+            manager.I_Lie = 6;
+            manager.I_Hang = 5;
             // the tutorial's floors' board (GamingUI.NotBeginner): the three kinds of the first pets,
             // fire, water and wood (attributes 1, 2, 3 at their places, BanTools.TypeConvert)
             manager.CubeWeightThree = new float[] { 0, 0, 1, 0, 1, 1 };

@@ -55,10 +55,26 @@ namespace Launch
                 }
             }
 
-            // tasks: the bottom bar's adventure button (Part 1) is the tutorial's GT_AdventureBtn
-            // (the hub makes the others)
+            // the bottom bar's buttons, each sending its Part's index to the hub, and the top bar's
+            // XQ button (the talents), where the tutorial's hand points at them; the adventure
+            // button (Part 1) is the tutorial's GT_AdventureBtn
             ui.go_PartButtons = new GameObject[SQYUIController.PART_COUNT];
-            ui.go_PartButtons[0] = Inspector.Child(ui.gameObject, GUIDE_TARGET.GT_AdventureBtn.ToString());
+            for (int i = 0; i < ui.go_PartButtons.Length; i++)
+            {
+                ui.go_PartButtons[i] = Inspector.Child(ui.gameObject, i == 0 ? GUIDE_TARGET.GT_AdventureBtn.ToString() : "PartButton" + (i + 1));
+                HubButton(ui, ui.go_PartButtons[i], "OnBtnPartWithIndex").value = i;
+            }
+            ui.go_XQButton = Inspector.Child(ui.gameObject, "XQButton");
+            HubButton(ui, ui.go_XQButton, "OnBtnXQ").b_SendValue = false;
+        }
+
+        private static TALVENOButton HubButton(SQYUIController ui, GameObject go, string send)
+        {
+            TALVENOButton button = go.AddComponent<TALVENOButton>();
+            button.go_Receive = ui.gameObject;
+            button.str_Send = send;
+            button.b_SendValue = true;
+            return button;
         }
     }
 }

@@ -8,7 +8,8 @@ namespace Launch
     /// The player's part where the game waits for a tap (there is no touch input here): each frame,
     /// what is on the screen decides the tap, made through the handler the button would call.
     /// First launch: login, "play as guest", the guide girl's messages, a name and ENTER_NAME, then
-    /// ENTER_PET for the pet the game picked. A known device is logged in by the game itself.
+    /// ENTER_PET for the pet the game picked; the win screen of a tutorial fight where the guide's
+    /// hand is. A known device is logged in by the game itself.
     /// </summary>
     public static class Player
     {
@@ -45,7 +46,27 @@ namespace Launch
             TapLogin();
             TapGuest();
             TapGuide();
+            TapWinScreen();
             Register();
+        }
+
+        private static int winScreenWait;
+
+        /// <summary>
+        /// The win screen of a tutorial fight, where the guide's hand is: tapped each time its
+        /// replies are in (its level-up, its new pets) until it closes and the hand moves on.
+        /// </summary>
+        private static void TapWinScreen()
+        {
+            GameObject on = BanHelpTool.HasInstance && BanHelpTool.Active() ? BanHelpTool.Instance.Target : null;
+            RedUILisener button = on != null && on.name == GUIDE_TARGET.GT_FightWin.ToString() ? on.GetComponent<RedUILisener>() : null;
+            if (button == null || ++winScreenWait < Taps.QUIET_FRAMES)
+            {
+                return;
+            }
+            winScreenWait = 0;
+            Console.WriteLine("player: taps the win screen");
+            Battle.Tap(() => { button.OnRedMouseDown(Vector3.zero); button.OnRedMouseUp(Vector3.zero); });
         }
 
         /// <summary>
@@ -171,7 +192,7 @@ namespace Launch
             }
         }
 
-        private static bool TALVENOHelpWomanShowing()
+        internal static bool TALVENOHelpWomanShowing()
         {
             TALVENOHelpWoman woman = UnityEngine.Object.FindObjectOfType(typeof(TALVENOHelpWoman)) as TALVENOHelpWoman;
             return woman != null && woman.isShowing;

@@ -90,6 +90,8 @@ namespace Launch
             held = null;
             waited = 0;
             announced = false;
+            handOn = null;
+            handPut = false;
             quiet = 0;
             fighting = false;
             screens = alert = bar = "";
@@ -98,6 +100,15 @@ namespace Launch
 
         public static void Frame()
         {
+            // where the tutorial's hand is, and whether it was put there (or shown again) since
+            GameObject hand = BanHelpTool.HasInstance && BanHelpTool.Active() ? BanHelpTool.Instance.Target : null;
+            // (after the guide's words, the hand moves on)
+            if (hand != handOn || Player.TALVENOHelpWomanShowing())
+            {
+                handPut = hand != null && (handPut || hand != handOn);
+                handOn = hand;
+                handSince = Time.time;
+            }
             HttpThread http = onApplicationLaunched.networkEngine != null ? onApplicationLaunched.networkEngine.httpEngine : null;
             quiet = http != null && http.pending > 0 ? 0 : quiet + 1;
             // (before login, taps on the login and register screens and in a resumed fight; the menu's
@@ -108,6 +119,7 @@ namespace Launch
             }
             string line = lines.Peek();
             string[] words = line.Split(new[] { ' ' }, 3);
+
             if (!announced)
             {
                 announced = true;
@@ -142,6 +154,7 @@ namespace Launch
             if (played)
             {
                 lines.Dequeue();
+                handPut = false;
                 announced = false;
                 waited = 0;
                 quiet = 0;
@@ -260,25 +273,94 @@ namespace Launch
         }
 
         /// <summary>
-        /// "hand METHOD": a tap where the tutorial's hand points, METHOD sent to the object it is on
-        /// ("hand tap": the button there pressed and let go).
+        /// The tutorial's hand: the object it was last seen on (null: not on show), whether it was
+        /// put there (or shown again) since the last tap, and since when it is there.
+        /// </summary>
+        private static GameObject handOn;
+        private static bool handPut;
+        private static float handSince;
+
+        /// <summary>
+        /// How long the hand stays where it is, with the guide silent, before a player taps it (the
+        /// guide moves it on after its words with a delay: TALVENOHelpManager.showTargetWithKey).
+        /// </summary>
+        private const float HAND_STILL_SECONDS = 1.5f;
+
+        /// <summary>
+        /// "hand METHOD": a tap where the tutorial's hand points, once it has been put there since
+        /// the last tap and stays, METHOD sent to the object it is on ("hand tap": the button there pressed
+        /// and let go, or the list's row there tapped).
         /// </summary>
         private static bool Hand(string method)
         {
-            GameObject on = BanHelpTool.Active() ? BanHelpTool.Instance.Target : null;
-            if (on == null || !on.activeInHierarchy)
+            GameObject on = handOn;
+            SQYUIController hub = SQYUIController.uiCtrlInstance;
+            // (the win screen's taps are the player's: Player; the bottom bar takes none while the menu moves)
+            if (on == null || !handPut || Time.time - handSince < HAND_STILL_SECONDS || !on.activeInHierarchy || on.name == GUIDE_TARGET.GT_FightWin.ToString()
+                || hub != null && System.Array.IndexOf(hub.go_PartButtons, on) >= 0
+                    && (!SQYUIController.CanTouch || SQYUIController.LockTouch || hub.IsSwitching || !hub.bCanClickButtons))
             {
                 return false;
             }
             RedUILisener button = on.GetComponent<RedUILisener>();
-            if (method == "tap" && button != null)
+            TALVENOScrollView list = Above<TALVENOScrollView>(on.transform);
+            int row = list != null ? RowOf(list, on.transform) : -1;
+            Console.WriteLine("hand: on " + on.name + (row >= 0 ? " (" + list.name + " row " + row + ")" : ""));
+            if (method == "tap" && row >= 0)
+            {
+                // a list's row under the hand: tapped where the list draws it
+                Press(list, row, false);
+            }
+            else if (method == "tap" && button != null)
             {
                 // a button under the hand: pressed and let go
                 Battle.Tap(() => { button.OnRedMouseDown(Vector3.zero); button.OnRedMouseUp(Vector3.zero); });
-                return true;
             }
-            Battle.Tap(() => on.SendMessage(method, SendMessageOptions.RequireReceiver));
+            else
+            {
+                Battle.Tap(() => on.SendMessage(method, SendMessageOptions.RequireReceiver));
+            }
             return true;
+        }
+
+        /// <summary>
+        /// The row of the list that holds the object (a cell's place, else the place of its item),
+        /// else -1.
+        /// </summary>
+        private static int RowOf(TALVENOScrollView list, Transform on)
+        {
+            TALVENOScrollViewCell cell = Above<TALVENOScrollViewCell>(on);
+            if (cell != null)
+            {
+                // where the list put it (TALVENOScrollView.GetPos; reloadData keeps no index)
+                Vector3 at = cell.transform.localPosition;
+                int across = Mathf.RoundToInt((at.x - list.f_EndSpace - list.f_TileWidth / 2f) / (list.f_TileWidth + list.f_LieSpace));
+                int down = Mathf.RoundToInt((-at.y - list.f_EndSpace - list.f_TileHeight / 2f) / (list.f_TileHeight + list.f_HangSpace));
+                return down * list.I_Lie + across;
+            }
+            for (int i = 0; i < list.GetScrollListCount(); i++)
+            {
+                for (Transform t = on; t != null; t = t.parent)
+                {
+                    if (t.gameObject == list.GetObjUseIndex(i))
+                    {
+                        return i;
+                    }
+                }
+            }
+            return -1;
+        }
+
+        private static T Above<T>(Transform t) where T : Component
+        {
+            for (; t != null; t = t.parent)
+            {
+                if (t.GetComponent<T>() != null)
+                {
+                    return t.GetComponent<T>();
+                }
+            }
+            return null;
         }
 
         /// <summary>
@@ -339,6 +421,15 @@ namespace Launch
             {
                 return false;
             }
+            return Press(list, index, hold);
+        }
+
+        /// <summary>
+        /// A press on row N of the list where it is drawn (TALVENOScrollView.ClickWhat), and its
+        /// release at once (a tap, true) or after the hold time (false: Row lets go).
+        /// </summary>
+        private static bool Press(TALVENOScrollView list, int index, bool hold)
+        {
             int across = index % list.I_Lie;
             int down = index / list.I_Lie;
             Vector3 point = new Vector3(list.f_EndSpace + list.f_TileWidth / 2f + across * (list.f_TileWidth + list.f_LieSpace),

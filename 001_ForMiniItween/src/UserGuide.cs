@@ -28,6 +28,10 @@ public class UserGuide
     private const int GIFT_POINTS_PER_LEVEL = 1;
     // a plain feeding: the food's exp as it is (1.5 and 2 are the great successes)
     private const float PLAIN_FEEDING = 1f;
+    // the guide fight whose feeding and evolution follow it (HS_WillMerge, HS_WillEvolution)
+    private const int FEEDING_FIGHT = 2;
+    // PetData.type of a material pet (the feeding box takes none as the pet to feed)
+    private const int MATERIAL_TYPE = 7;
 
     private static UserGuide _guide;
 
@@ -194,7 +198,7 @@ public class UserGuide
         BattleResponse resp = new BattleResponse();
         resp.act = RequestFactory.actOf(RequestType.GET_BATTLE_INFO, null);
         resp.data = new HttpBattleData();
-        resp.data.fl = trialWaves(floor);
+        resp.data.fl = trialWaves(floor, n == FEEDING_FIGHT ? feedingPets() : new List<PetData>());
         resp.data.power = Math.Max(0, player.ur_power - floor.costPower);
         resp.handleResponse();
         player.GetBattle_OnResponse(resp);
@@ -202,20 +206,21 @@ public class UserGuide
     }
 
     /// <summary>
-    /// The monsters of a guide fight, an easy one (a team of starters always wins it): one monster
+    /// The monsters of a guide fight, an easy one (a starter and its helper win it): one monster
     /// a wave, the starter pets in turn from the floor's place in the floor table, at the starter level
     /// (the server's floors take the whole petData table, at the place plus the wave, where a new
     /// player's team could lose). The last monster of the last wave is the boss and drops its egg.
-    /// Each gives coins (price x level) and exp (feedExp x level).
+    /// The waves begin with the pets given, each dropping its egg. Each gives coins (price x level)
+    /// and exp (feedExp x level).
     /// </summary>
-    private static Monster[][] trialWaves(SubDungeons floor)
+    private static Monster[][] trialWaves(SubDungeons floor, List<PetData> given)
     {
         List<PetData> table = starters();
         int place = onApplicationLaunched.dungeonsController.getFloorPlace(floor.floorid);
         Monster[][] fl = new Monster[floor.waves][];
         for (int w = 1; w <= floor.waves; w++)
         {
-            PetData pet = table[(place + w - 1) % table.Count];
+            PetData pet = w <= given.Count ? given[w - 1] : table[(place + w - 1) % table.Count];
             Monster m = new Monster();
             m.num = pet.number;
             m.lev = STARTER_LEVEL;
@@ -227,11 +232,52 @@ public class UserGuide
             if (w == floor.waves)
             {
                 m.isboss = NonFixationGameParam.ISBOSS;
-                m.egg = 1;
             }
+            m.egg = w == floor.waves || w <= given.Count ? 1 : 0;
             fl[w - 1] = new Monster[] { m };
         }
         return fl;
+    }
+
+    /// <summary>
+    /// The pets the guide's feeding and evolution take, which the player has only from the guide's
+    /// fights (the boxes' places in id order: the first pet, the first fight's pet put in the team,
+    /// then these): the material pet that gives the most exp, then the materials that the first
+    /// pet evolves with.
+    /// </summary>
+    private static List<PetData> feedingPets()
+    {
+        PetDataController pets = onApplicationLaunched.petController;
+        List<PetData> given = new List<PetData>();
+        PetData food = null;
+        foreach (PetData data in pets.petDataArray.Values)
+        {
+            if (data.type == MATERIAL_TYPE && (food == null || data.feedExp > food.feedExp))
+            {
+                food = data;
+            }
+        }
+        if (food != null)
+        {
+            given.Add(food);
+        }
+        Pet first = null;
+        foreach (Pet p in pets.ownedPetsArray)
+        {
+            first = first == null || p.id < first.id ? p : first;
+        }
+        PetData starter = first != null ? pets.getPetDataFromNum(first.number) : null;
+        if (starter != null)
+        {
+            foreach (int num in new int[] { starter.evoMaterial_1, starter.evoMaterial_2, starter.evoMaterial_3, starter.evoMaterial_4, starter.evoMaterial_5 })
+            {
+                if (num > 0)
+                {
+                    given.Add(pets.getPetDataFromNum(num));
+                }
+            }
+        }
+        return given;
     }
 
     /// <summary>

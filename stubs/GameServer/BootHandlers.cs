@@ -285,6 +285,13 @@ namespace GameServer
             return Ok(id);
         }
 
+        /// <summary>
+        /// The pet chosen on the register screen and, for a player past the tutorial (StartHelp 1)
+        /// or one seeded with none chosen, the first others of the table up to STARTER_PET_COUNT, as
+        /// the tutorial's fights would have given; a player who will play the tutorial has the
+        /// chosen pet only, as its guide expects (it points at the pet box's places in id order:
+        /// TALVENOPetBoxController).
+        /// </summary>
         private List<int> StarterPets(int chosen)
         {
             List<int> numbers = new List<int>();
@@ -292,9 +299,10 @@ namespace GameServer
             {
                 numbers.Add(chosen);
             }
+            int count = numbers.Count > 0 && StartHelp == 0 ? 1 : STARTER_PET_COUNT;
             foreach (JsonObject row in Tables.Pets)
             {
-                if (numbers.Count >= STARTER_PET_COUNT)
+                if (numbers.Count >= count)
                 {
                     break;
                 }

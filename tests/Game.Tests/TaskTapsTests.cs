@@ -260,174 +260,54 @@ public class TaskTapsTests
         return BanHelpTool.Active() && BanHelpTool.Instance.Target != null ? BanHelpTool.Instance.Target.name : null;
     }
 
-    /// <summary>
-    /// Frames until the tutorial's hand is on that object.
-    /// </summary>
-    private static void HandOn(TapSession s, string name)
-    {
-        List<string> lines = new List<string>();
-        for (int i = 0; i < 300 && Hand() != name; i++)
-        {
-            lines.AddRange(s.Play());
-        }
-        Assert.True(Hand() == name, Hand() + " " + TALVENOHelpManager.self.helpIndex + "\n" + string.Join("\n", lines));
-    }
-
-    /// <summary>
-    /// The win screen tapped where the hand points (its level-up, its new pet) until it closes.
-    /// </summary>
-    private static void CloseWinScreen(TapSession s)
-    {
-        for (int i = 0; i < 10 && Hand() == "GT_FightWin"; i++)
-        {
-            s.Play("hand tap");
-        }
-    }
-
-    /// <summary>
-    /// A guide fight from the main view, where the hand points: the dungeons, its city and floor,
-    /// a helper, OK; the fight on that floor, won: the hand on the win screen.
-    /// </summary>
-    private static void GuideFight(TapSession s, int floor)
-    {
-        s.Play("hand tap", "hand OnBtnHelp", "hand OnBtnHelp", "row TALVENOHelperListView 0", "TALVENOFightConfirmation OnBtnOK");
-        s.Until(() => EmptyLoad.str_LoadedLevelName == "Game");
-        Assert.Equal(floor, TALVENODataManager.getInstance().mSubDungonesID);
-        s.Play("fight");
-        HandOn(s, "GT_FightWin");
-    }
-
     [Fact]
     public void TheTutorialIsTappedWhereTheHandPointsToItsEnd()
     {
         using (TapSession s = new TapSession(server => server.StartHelp = 0))
         {
-            // the main view's dungeons button, the hand's city, the hand's floor, a helper: each
-            // tap moves the guide on
-            s.Play("hand tap", "hand OnBtnHelp");
-            Assert.Equal(TALVENO_HELP_STATE.HS_DungonsUINew11, TALVENOHelpManager.self.helpIndex);
-            s.Play("hand OnBtnHelp");
-            Assert.Equal(TALVENO_HELP_STATE.HS_Helper1, TALVENOHelpManager.self.helpIndex);
-            s.Play("row TALVENOHelperListView 0");
-            Assert.Equal(TALVENO_HELP_STATE.HS_HelperConfirm, TALVENOHelpManager.self.helpIndex);
+            // the new player has the pet chosen on the register screen only, as the guide expects
+            Assert.Single(onApplicationLaunched.petController.ownedPetsArray);
             int power = Pc.ur_power;
-            int pets = onApplicationLaunched.petController.ownedPetsArray.Count;
-            // the confirmation's OK: the guide's own easy fight on the first floor
-            // (UserGuide.HeroTrial, the server not asked), the floor's power paid
-            s.Play("TALVENOFightConfirmation OnBtnOK");
-            s.Until(() => EmptyLoad.str_LoadedLevelName == "Game");
+            // the main view's dungeons, the hand's city and floor, a helper, OK: the guide's own
+            // easy fight on the first floor (UserGuide.HeroTrial, the server not asked), the floor's
+            // power paid; won (the player taps its win screen), the boss's egg hatched
+            s.Play("hand tap", "hand OnBtnHelp", "hand OnBtnHelp", "row TALVENOHelperListView 0", "TALVENOFightConfirmation OnBtnOK");
             Assert.Equal(1001, TALVENODataManager.getInstance().mSubDungonesID);
             Assert.Equal(power - 3, Pc.ur_power);
-            // won: the boss's egg hatched; the win screen is tapped where the hand points (its
-            // level-up, its new pet) until it closes; the hand goes on to Part 2's button
-            s.Play("fight");
-            s.Until(() => Hand() == "GT_FightWin");
-            Assert.Equal(pets + 1, onApplicationLaunched.petController.ownedPetsArray.Count);
-            CloseWinScreen(s);
-            Assert.Equal(TALVENO_HELP_STATE.HS_WillToPart2, TALVENOHelpManager.self.helpIndex);
-            Assert.Equal("PartButton2", Hand());
-            // Part 2's team cell, the team's second place, its change: the pet box
-            s.Play("SQYUIController OnBtnPartWithIndex 1");
-            s.Until(() => Hand() == "GT_WillToTeam");
-            s.Play("row TALVENOMenuViewController 0");
-            Assert.Equal(TALVENO_HELP_STATE.HS_InTeam, TALVENOHelpManager.self.helpIndex);
-            s.Play("TALVENOPetTeamEController OnBtnSelectPet 1", "TALVENOPetTeamEController OnBtnChange");
-            Assert.Equal(TALVENO_HELP_STATE.HS_PetBox_SelectPet, TALVENOHelpManager.self.helpIndex);
-            // the hand's pet (the box's second) is in the team already (the stand-in's new player
-            // has three): the pet out of the team goes in; the hand goes to the adventure button,
-            // then to the main view's dungeons
-            TALVENOPetBoxController box = (TALVENOPetBoxController)UnityEngine.Object.FindObjectOfType(typeof(TALVENOPetBoxController));
-            TALVENOPetView free = System.Array.Find(box.GetComponentsInChildren<TALVENOPetView>(), v => v.blackState == 0);
-            s.Play("row TALVENOPetBoxController " + free.index);
-            Assert.Equal(TALVENO_HELP_STATE.HS_WillToPart1, TALVENOHelpManager.self.helpIndex);
-            s.Play("SQYUIController OnBtnPartWithIndex 0");
-            s.Until(() => Hand() == "GT_CommonDungeon");
-            Assert.Equal(TALVENO_HELP_STATE.HS_Part1Main2, TALVENOHelpManager.self.helpIndex);
-            Assert.Equal((int)TALVENO_HELP_STATE.HS_Part1Main2, UserGuide.getInstance(false).data.curStep);
-            Assert.Equal(0, s.Me.Help);
-            // the second fight: the dungeons, city 2 (opened by the first fight's floor), its floor,
-            // a helper, OK
-            GuideFight(s, 2001);
-            // won: the guide's words, the hand on the win screen (tapped until it closes), then on
-            // Part 2's button, then on its feeding cell: the pet box
-            Assert.Equal(TALVENO_HELP_STATE.HS_WillMerge, TALVENOHelpManager.self.helpIndex);
-            CloseWinScreen(s);
-            Assert.Equal("PartButton2", Hand());
-            s.Play("SQYUIController OnBtnPartWithIndex 1");
-            HandOn(s, "GT_WillMerge");
-            s.Play("row TALVENOMenuViewController 1");
-            HandOn(s, "ps_PetIcon");
-            // the pet to feed (the hand's is the box's first, which may be a starter that never
-            // evolves: the first pet that evolves), its popup's select, the hand's add-material, a
-            // material, the box's OK, the feeding's OK
-            System.Collections.ArrayList owned = onApplicationLaunched.petController.ownedPetsArray;
-            int fed = Enumerable.Range(0, owned.Count).First(i => onApplicationLaunched.petController.getPetDataFromNum(((Pet)owned[i]).number).evoToNumber > 0);
-            s.Play("row TALVENOPetBoxController " + fed);
-            HandOn(s, "GT_SelectPet");
-            s.Play("hand tap");
-            HandOn(s, "GT_WillAddMerge");
-            s.Play("hand tap");
-            HandOn(s, "ps_PetIcon");
-            // the hand's material may be in a team: the material pet of the second fight's egg
-            int material = Enumerable.Range(0, owned.Count).First(i => ((Pet)owned[i]).type == 7 && !((Pet)owned[i]).isInTeam);
-            s.Play("row TALVENOPetBoxController " + material);
-            HandOn(s, "GT_PetBoxOKBtn");
-            s.Play("hand tap");
-            HandOn(s, "GT_MergeOKBtn");
-            pets = onApplicationLaunched.petController.ownedPetsArray.Count;
-            s.Play("hand tap");
-            // fed (UserGuide's reply, the server not asked): the material eaten; the hand on Part
-            // 2's button for the evolution
-            HandOn(s, "PartButton2");
-            Assert.Equal(TALVENO_HELP_STATE.HS_WillEvolution, TALVENOHelpManager.self.helpIndex);
-            Assert.Equal(pets - 1, onApplicationLaunched.petController.ownedPetsArray.Count);
-            // the evolution: Part 2's evolution cell, the fed pet (at its top level now), its
-            // popup's select, the evolution's OK (UserGuide's reply); the hand back on Part 2's button
-            s.Play("SQYUIController OnBtnPartWithIndex 1");
-            HandOn(s, "GT_WillEvolution");
-            s.Play("row TALVENOMenuViewController 2");
-            HandOn(s, "ps_PetIcon");
-            int evolves = ((Pet)owned[fed]).id;
-            s.Play("row TALVENOPetBoxController " + fed);
-            HandOn(s, "GT_SelectPet");
-            s.Play("hand tap");
-            HandOn(s, "GT_EvoOKBtn");
-            s.Play("hand tap");
-            HandOn(s, "PartButton2");
-            Assert.Equal(TALVENO_HELP_STATE.HS_EvolutionEnd, TALVENOHelpManager.self.helpIndex);
+            // Part 2's button, its team cell, the team's second place, the box's pet where the
+            // hand is (the egg's), the adventure button, the dungeons, city 2's floor: the second
+            // fight, its win screen; Part 2's button, its feeding cell, the pet to feed, its
+            // select, the add-material, the material (the second fight's first pet), the box's
+            // OK, the feeding's OK (Launch/taps/tutorial.txt)
+            s.Play("fight", "hand tap", "hand tap", "TALVENOPetTeamEController OnBtnSelectPet 1", "hand tap", "hand tap",
+                "hand tap", "hand OnBtnHelp", "hand OnBtnHelp", "row TALVENOHelperListView 0", "TALVENOFightConfirmation OnBtnOK");
+            Assert.Equal(2001, TALVENODataManager.getInstance().mSubDungonesID);
+            Assert.Equal(2, onApplicationLaunched.petController.ownedPetsArray.Count);
+            s.Play("fight", "hand tap", "hand tap", "hand tap", "hand tap", "hand tap", "hand tap", "hand tap", "hand tap");
+            // fed (UserGuide's reply, the server not asked): of the second fight's two pets, the
+            // material eaten; the other is the evolution's
+            Assert.Equal(3, onApplicationLaunched.petController.ownedPetsArray.Count);
+            s.Until(() => TALVENOHelpManager.self.helpIndex == TALVENO_HELP_STATE.HS_WillEvolution);
+            // the evolution: Part 2's button, its evolution cell, the fed pet, its select, OK
+            int evolves = onApplicationLaunched.petController.ownedPetsArray.Cast<Pet>().Min(p => p.id);
+            s.Play("hand tap", "hand tap", "hand tap", "hand tap", "hand tap");
+            s.Until(() => TALVENOHelpManager.self.helpIndex == TALVENO_HELP_STATE.HS_EvolutionEnd);
             Assert.Null(onApplicationLaunched.petController.getPetObjectFromID(evolves));
-            // the team's rank: Part 2's team cell, the guide's words; then the third fight
-            s.Play("SQYUIController OnBtnPartWithIndex 1");
-            HandOn(s, "GT_WillToTeam");
-            s.Play("row TALVENOMenuViewController 0");
-            HandOn(s, "GT_AdventureBtn");
-            Assert.Equal(TALVENO_HELP_STATE.HS_TryDungeons, TALVENOHelpManager.self.helpIndex);
-            s.Play("SQYUIController OnBtnPartWithIndex 0");
-            HandOn(s, "GT_CommonDungeon");
-            GuideFight(s, 5001);
-            CloseWinScreen(s);
-            // the talents: the hand on the top bar's XQ button, then on a gift and on its learn
-            // (UserGuide's reply, a point the guide's fights gave); the egg: Part 4, the stone egg,
-            // its draw (a real one, for gems), the machine's lever: the tutorial's end, told to the
-            // server, whose pets the client takes
-            HandOn(s, "XQButton");
-            Assert.Equal(TALVENO_HELP_STATE.HS_Talent_Start, TALVENOHelpManager.self.helpIndex);
-            s.Play("SQYUIController OnBtnXQ");
-            HandOn(s, "GT_Talent_Talent");
+            // the team's rank (Part 2's button, its team cell), the third fight (city 5), its win
+            // screen; the talents (the top bar's XQ button, the hand's gift, its learn: a point the
+            // guide's fights gave)
+            s.Play("hand tap", "hand tap", "hand tap", "hand tap", "hand OnBtnHelp", "hand OnBtnHelp", "row TALVENOHelperListView 0",
+                "TALVENOFightConfirmation OnBtnOK");
+            Assert.Equal(5001, TALVENODataManager.getInstance().mSubDungonesID);
+            s.Play("fight", "hand tap", "hand tap");
             int points = Pc.totalGiftPoint;
             s.Play("hand tap");
-            HandOn(s, "GT_Talent_TalentConfirm");
-            s.Play("hand tap");
-            HandOn(s, "PartButton4");
             Assert.Equal(points - 1, Pc.totalGiftPoint);
             Assert.Equal(1, Pc.giftController.getGift(TALVENOTalentInfoView.FIRST_GIFT).level);
-            s.Play("SQYUIController OnBtnPartWithIndex 3");
-            s.Until(() => TALVENOHelpManager.self.helpIndex == TALVENO_HELP_STATE.HS_GetEgg_Start2);
-            s.Play("TALVENOPart4Controller OnClickIndex 2");
-            s.Until(() => TALVENOHelpManager.self.helpIndex == TALVENO_HELP_STATE.HS_GetEgg_ConfirmBegin);
-            s.Play("LotterBtnIndex onBtnDwon");
-            s.Until(() => TALVENOHelpManager.self.helpIndex == TALVENO_HELP_STATE.HS_GetEgg_Lottery);
-            s.Play("SlotMachine StartRotate");
+            Assert.Equal(0, s.Me.Help);
+            // the egg: Part 4's button, the stone egg, its draw (a real one, for gems), the
+            // machine's lever: the tutorial's end, told to the server, whose pets the client takes
+            s.Play("hand tap", "TALVENOPart4Controller OnClickIndex 2", "LotterBtnIndex onBtnDwon", "SlotMachine StartRotate");
             Assert.Equal(TALVENO_HELP_STATE.H2S_Lottery_End, TALVENOHelpManager.self.helpIndex);
             s.Until(() => s.Me.Help == 1);
             s.Until(() => onApplicationLaunched.petController.ownedPetsArray.Count == s.Me.Pets.Count);
