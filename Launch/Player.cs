@@ -58,7 +58,7 @@ namespace Launch
         /// </summary>
         private static void TapWinScreen()
         {
-            GameObject on = BanHelpTool.HasInstance && BanHelpTool.Active() ? BanHelpTool.Instance.Target : null;
+            GameObject on = Taps.HandOn;
             RedUILisener button = on != null && on.name == GUIDE_TARGET.GT_FightWin.ToString() ? on.GetComponent<RedUILisener>() : null;
             if (button == null || ++winScreenWait < Taps.QUIET_FRAMES)
             {
@@ -66,7 +66,7 @@ namespace Launch
             }
             winScreenWait = 0;
             Console.WriteLine("player: taps the win screen");
-            Battle.Tap(() => { button.OnRedMouseDown(Vector3.zero); button.OnRedMouseUp(Vector3.zero); });
+            Taps.Press(button);
         }
 
         /// <summary>

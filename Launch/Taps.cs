@@ -100,9 +100,9 @@ namespace Launch
 
         public static void Frame()
         {
-            // where the tutorial's hand is, and whether it was put there (or shown again) since
+            // where the tutorial's hand is, and whether it was put there (or shown again) since the
+            // last tap (after the guide's words, the hand moves on)
             GameObject hand = BanHelpTool.HasInstance && BanHelpTool.Active() ? BanHelpTool.Instance.Target : null;
-            // (after the guide's words, the hand moves on)
             if (hand != handOn || Player.TALVENOHelpWomanShowing())
             {
                 handPut = hand != null && (handPut || hand != handOn);
@@ -119,7 +119,6 @@ namespace Launch
             }
             string line = lines.Peek();
             string[] words = line.Split(new[] { ' ' }, 3);
-
             if (!announced)
             {
                 announced = true;
@@ -278,6 +277,14 @@ namespace Launch
         /// </summary>
         private static GameObject handOn;
         private static bool handPut;
+
+        /// <summary>
+        /// The object the tutorial's hand was on at the last frame (null: not on show).
+        /// </summary>
+        internal static GameObject HandOn
+        {
+            get { return handOn; }
+        }
         private static float handSince;
 
         /// <summary>
@@ -313,14 +320,21 @@ namespace Launch
             }
             else if (method == "tap" && button != null)
             {
-                // a button under the hand: pressed and let go
-                Battle.Tap(() => { button.OnRedMouseDown(Vector3.zero); button.OnRedMouseUp(Vector3.zero); });
+                Press(button);
             }
             else
             {
                 Battle.Tap(() => on.SendMessage(method, SendMessageOptions.RequireReceiver));
             }
             return true;
+        }
+
+        /// <summary>
+        /// A button pressed and let go.
+        /// </summary>
+        internal static void Press(RedUILisener button)
+        {
+            Battle.Tap(() => { button.OnRedMouseDown(Vector3.zero); button.OnRedMouseUp(Vector3.zero); });
         }
 
         /// <summary>
