@@ -445,6 +445,11 @@ namespace Launch
             // the reward window's pet and book cells (a dragon-soul exchange's pet)
             Sprites(Carries<TALVENOMsRewardView>(TALVENO.YENotLanguageObj("TALVENOMsRewardView_Pet")));
             Sprites(Carries<TALVENOMsRewardView>(TALVENO.YENotLanguageObj("TALVENOMsRewardView_book")));
+            // a rare pet's hatch effects, by rarity (TALVENOPart4Controller.AnimationObj)
+            foreach (string rare in new[] { "pb11Rare", "pb12VeryRare", "pb13SuperRare", "pb14SuperRare", "pb15SuperRare" })
+            {
+                Carries<PlayRareEggAnimation>("Rare/" + rare);
+            }
             // the stages a drawn pet (and a shop's pet) is shown on
             Stage(Carries<ShowOne>(PrefabLoader.getCommonPrefab("Pack/RalsalixResources/OneCharacterShow_NewEgg_nl", LoadType.GAMEOBJECT)));
             Stage(Carries<ShowOne>(PrefabLoader.getCommonPrefab("Pack/RalsalixResources/OneCharacterShow_nl", LoadType.GAMEOBJECT)));
@@ -468,7 +473,12 @@ namespace Launch
             {
                 if (egg.GetComponent<OneAminPlay>() == null)
                 {
-                    Inspector.Fill(egg.AddComponent<OneAminPlay>());
+                    // the egg plays its animation and goes, which ends the showcase (ShowOne.OverEggAnimation)
+                    OneAminPlay play = egg.AddComponent<OneAminPlay>();
+                    Inspector.Fill(play);
+                    play.Main_Key = true;
+                    play.Delete_Key = true;
+                    egg.AddComponent<Animation>();
                 }
             }
         }

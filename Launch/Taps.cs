@@ -195,6 +195,9 @@ namespace Launch
             }
         }
 
+        private static readonly object[] WIN_SCREEN_RESTS = { 0, 1, 3, 15 };
+        private static readonly FieldInfo WinScreenStage = typeof(TALVENOFightWin).GetField("mStateView", BindingFlags.Instance | BindingFlags.NonPublic);
+
         private static bool Tap(string target, string method, string arg)
         {
             System.Type type = typeof(InstanceOnce).Assembly.GetType(target);
@@ -220,6 +223,12 @@ namespace Launch
                 {
                     return false;
                 }
+            }
+            // the win screen takes a tap only between its animations (OnBtnClose: its level-up, its
+            // gems, its share card, its end), as a player taps it once each comes to rest
+            if (c is TALVENOFightWin && Array.IndexOf(WIN_SCREEN_RESTS, WinScreenStage.GetValue(c)) < 0)
+            {
+                return false;
             }
             // the argument as the method takes it: text stays text
             object value = arg;

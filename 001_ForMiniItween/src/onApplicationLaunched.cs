@@ -127,7 +127,13 @@ public class onApplicationLaunched
         {
             PvpManager pvp = manager.myPvpManager;
             BattleData data = pvp.techBattle.getBattleDataCopy();
+            // a board saved while a match is cleared has empty cells (-1) that Manager.Start can't
+            // draw: the fight is then resumed on a new board
             data.pearlList = manager.GetData();
+            if (Array.IndexOf(data.pearlList, -1) >= 0)
+            {
+                data.pearlList = null;
+            }
             data.cubeWeight = manager.CubeWeight;
             float[] halt = manager.GetHaltTimeData();
             data.inHalt = halt != null;

@@ -196,8 +196,9 @@ public class AccountTapsTests
         {
             s.Play("TALVENOPart1Controller OnBtnMainView 4", "row TALVENODungeonsListView 0", "row TALVENOSubDungeonsListView 0",
                 "row TALVENOSubDungeonsListView 0", "row TALVENOHelperListView 0", "TALVENOFightConfirmation OnBtnOK");
-            // killed at the fight's first move
-            s.Until(() => EmptyLoad.str_LoadedLevelName == "Game" && Manager.St_Self != null && Manager.St_Self.GetState() == Manager.State.Input);
+            // killed while the fight's first match is cleared (empty cells on the board)
+            s.Until(() => EmptyLoad.str_LoadedLevelName == "Game" && Manager.St_Self != null && Manager.St_Self.data != null
+                && System.Array.IndexOf(Manager.St_Self.GetData(), -1) >= 0);
             Player helper = TALVENODataManager.getInstance().curFriendHelper;
             int points = s.Me.FriendPoints;
             int coin = s.Me.Coin;

@@ -143,6 +143,21 @@ public class DungeonTapsTests
     }
 
     [Fact]
+    public void AQuickWinsFirstSeenPetIsShowcasedThenTheWinScreensGoOnToTheSharePrompt()
+    {
+        // floor 2001's boss egg is a kind the new player has not had: past the level-up, the egg
+        // hatches on the stage and the pet's information shows; back, and the win screens go on
+        using (TapSession session = new TapSession())
+        {
+            session.Play(ToConfirmation(1));
+            session.Play("TALVENOFightConfirmation OnBtnQuick", "TALVENOAlertView OnBtnOk", "TALVENOFightWin OnBtnClose",
+                "TALVENOPetInformation OnBtnBack", "TALVENOFightWin OnBtnClose", "TALVENOAddFriendView OnBtnCancel", "TALVENOAlertView OnBtnCancel");
+            Assert.Contains(session.Me.Pets, p => p.Number == 6);
+            Assert.Equal(session.Me.Pets.Count, onApplicationLaunched.petController.ownedPetsArray.Count);
+        }
+    }
+
+    [Fact]
     public void AHelperHeldShowsItsPet()
     {
         using (TapSession session = new TapSession())
