@@ -11,7 +11,6 @@ public static class GameUtils
     //价格 (gems)
     public const int EGG_LOTTERY = 30;
     public const int SUPER_BOOK_LOTTERY = 300;
-    public const int HOLLWEN_STORE = 30;
     public const int REVIVE = 10;
     public const int QUICK_WIN_FEE = 5;
     public const int EXTEND_PET_BOX = 10;
@@ -76,9 +75,14 @@ public static class GameUtils
         return SUPER_BOOK_LOTTERY;
     }
 
+    /// <summary>
+    /// The festival draw's price: the login's festival entry (fname[2]), as Lottery.drawFeastLottery
+    /// reads it; 0 without one.
+    /// </summary>
     public static int getHollwenStore()
     {
-        return HOLLWEN_STORE;
+        string[] fname = onApplicationLaunched.playerController.fname;
+        return fname != null && fname.Length > 2 ? int.Parse(fname[2]) : 0;
     }
 
     public static int getFpLottery()

@@ -131,7 +131,8 @@ public class ShopTapsTests
     [Fact]
     public void LotteryDrawsEachEggOfTheMenuItsPetsFromTheTables()
     {
-        using (TapSession session = new TapSession())
+        // a festival at 25 gems
+        using (TapSession session = new TapSession(s => s.Tables.Festivals[0]["stone"] = 25))
         {
             GiveGems(session, 1000);
             session.Me.FriendPoints = 1000;
@@ -146,7 +147,7 @@ public class ShopTapsTests
                 session.Play("TALVENOPart4Controller OnClickIndex " + egg, "LotterBtnIndex onBtnDwon", "SQYUIController OnBtnBack");
             }
             Assert.Equal(pets + 1 + 1 + 12 + 1, Pets());
-            Assert.Equal(1000 - GameUtils.getEggLottery() - GameUtils.getSuperEggLottery() - GameUtils.getHollwenStore(), Pc.ur_stone);
+            Assert.Equal(1000 - GameUtils.getEggLottery() - GameUtils.getSuperEggLottery() - 25, Pc.ur_stone);
             Assert.Equal(1000 - GameUtils.getFpLottery(), Pc.ur_fvalue);
             Assert.Equal(session.Me.FriendPoints, Pc.ur_fvalue);
             foreach (Pet pet in onApplicationLaunched.petController.ownedPetsArray)
