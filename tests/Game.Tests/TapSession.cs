@@ -36,6 +36,8 @@ public class TapSession : IDisposable
         GameBoot.Clear();
         Server = new GameServer.Server(NetworkFixture.FreePort(),
             GameServer.Tables.Load(Path.Combine(GameBoot.Root, GameServer.Tables.DEFAULT_RELATIVE_FOLDER)));
+        // bound before the options, so that a port they pick the same way (FreePort) is another
+        Server.Start();
         for (int i = 1; i <= PLAYERS; i++)
         {
             Server.Handle("{\"type\":" + GameServer.Server.REGISTER_NEW_ACCOUNT + ",\"uid\":-1,\"param\":{\"mac\":\"player-" + i
@@ -43,20 +45,28 @@ public class TapSession : IDisposable
         }
         // the player has done the first tutorial (a test of the tutorial sets StartHelp 0)
         Server.StartHelp = 1;
-        if (options != null)
-        {
-            options(Server);
-        }
-        Server.Start();
-        Environment.SetEnvironmentVariable(HttpThread.SERVER_URL_VARIABLE, Server.Url);
         writer = TextWriter.Synchronized(output);
-        Console.SetOut(writer);
-        Console.SetError(writer);
-        EngineHost.SceneLoadRequested += Launch.Scenes.Create;
-        Launch.Scenes.Create("Menu");
-        Until(() => onApplicationLaunched.hasLoggedIn && (SQYUIController.uiCtrlInstance != null || !mainMenu)
-            && onApplicationLaunched.networkEngine.httpEngine.pending == 0);
-        Play();
+        // a session that fails to start leaves nothing for the next (no using disposes it)
+        try
+        {
+            if (options != null)
+            {
+                options(Server);
+            }
+            Environment.SetEnvironmentVariable(HttpThread.SERVER_URL_VARIABLE, Server.Url);
+            Console.SetOut(writer);
+            Console.SetError(writer);
+            EngineHost.SceneLoadRequested += Launch.Scenes.Create;
+            Launch.Scenes.Create("Menu");
+            Until(() => onApplicationLaunched.hasLoggedIn && (SQYUIController.uiCtrlInstance != null || !mainMenu)
+                && onApplicationLaunched.networkEngine.httpEngine.pending == 0);
+            Play();
+        }
+        catch
+        {
+            Dispose();
+            throw;
+        }
     }
 
     /// <summary>
