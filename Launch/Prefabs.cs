@@ -469,8 +469,10 @@ namespace Launch
             {
                 stage.C_Camera = Inspector.Child(stage.gameObject, "C_Camera").AddComponent<Camera>();
             }
-            foreach (GameObject egg in stage.EggObj)
+            for (int i = 0; i < stage.EggObj.Length; i++)
             {
+                // an egg prefab the stage points at, out of the stage (a copy is made each showcase)
+                GameObject egg = stage.EggObj[i] = Inspector.Asset("EggObj" + i);
                 if (egg.GetComponent<OneAminPlay>() == null)
                 {
                     // the egg plays its animation and goes, which ends the showcase (ShowOne.OverEggAnimation)

@@ -96,6 +96,7 @@ namespace Launch
             fighting = false;
             screens = alert = bar = "";
             held = null;
+            seen.Clear();
         }
 
         public static void Frame()
@@ -242,13 +243,18 @@ namespace Launch
             {
                 value = Find(c.transform, arg).gameObject;
             }
+            if (OnScreen(c))
+            {
+                seen.Add(c);
+            }
             Battle.Tap(() => c.gameObject.SendMessage(method, value, SendMessageOptions.RequireReceiver));
             return true;
         }
 
         /// <summary>
-        /// Not on show: shrunk to nothing (a dialog hidden and not destroyed), or a list's row moved
-        /// off the list (a row the list keeps for later).
+        /// Not on show: shrunk to nothing (a dialog hidden and not destroyed), a list's row moved off
+        /// the list (a row the list keeps for later), or a view a tap found on the screen that the game
+        /// has moved off it since (a view it keeps to show again).
         /// </summary>
         private static bool OnShow(Component c)
         {
@@ -259,7 +265,28 @@ namespace Launch
                     return false;
                 }
             }
-            return true;
+            return !seen.Contains(c) || OnScreen(c);
+        }
+
+        /// <summary>
+        /// The views taps went to while they were on the screen.
+        /// </summary>
+        private static readonly HashSet<Component> seen = new HashSet<Component>();
+
+        /// <summary>
+        /// The view on the main camera's screen (one under a camera of its own, a view stack's, is
+        /// placed by its stack; with no main camera it is taken as on the screen).
+        /// </summary>
+        private static bool OnScreen(Component c)
+        {
+            for (Transform t = c.transform; t != null; t = t.parent)
+            {
+                if (t.GetComponent<Camera>() != null)
+                {
+                    return true;
+                }
+            }
+            return Camera.mainCamera == null || OnScreen(c.transform.position);
         }
 
         private static bool OnScreen(Vector3 position)

@@ -145,13 +145,24 @@ public class DungeonTapsTests
     [Fact]
     public void AQuickWinsFirstSeenPetIsShowcasedThenTheWinScreensGoOnToTheSharePrompt()
     {
-        // floor 2001's boss egg is a kind the new player has not had: past the level-up, the egg
-        // hatches on the stage and the pet's information shows; back, and the win screens go on
-        using (TapSession session = new TapSession())
+        // floors 5002 and 2001 cleared by a level 4 player; their boss eggs are kinds it has not had:
+        // past the level-up (to the last level), the egg hatches on the stage and the pet's
+        // information shows; back, and the win screens go on
+        using (TapSession session = new TapSession(server =>
         {
-            session.Play(ToConfirmation(1));
+            server.StartLevel = 4;
+            server.StartFloor = 5002;
+        }))
+        {
+            session.Play("TALVENOPart1Controller OnBtnMainView 4", "row TALVENODungeonsListView 2", "row TALVENOSubDungeonsListView 1",
+                "row TALVENOSubDungeonsListView 1", "row TALVENOHelperListView 1");
             session.Play("TALVENOFightConfirmation OnBtnQuick", "TALVENOAlertView OnBtnOk", "TALVENOFightWin OnBtnClose",
                 "TALVENOPetInformation OnBtnBack", "TALVENOFightWin OnBtnClose", "TALVENOAddFriendView OnBtnCancel", "TALVENOAlertView OnBtnCancel");
+            // the second showcase's view is the first's, moved off the screen until the new egg hatches
+            session.Play("SQYUIController OnBtnBack", "row TALVENODungeonsListView 1", "row TALVENOSubDungeonsListView 0",
+                "row TALVENOHelperListView 0", "TALVENOFightConfirmation OnBtnQuick", "TALVENOAlertView OnBtnOk",
+                "TALVENOPetInformation OnBtnBack", "TALVENOFightWin OnBtnClose", "TALVENOAddFriendView OnBtnCancel", "TALVENOAlertView OnBtnCancel");
+            Assert.Contains(session.Me.Pets, p => p.Number == 5);
             Assert.Contains(session.Me.Pets, p => p.Number == 6);
             Assert.Equal(session.Me.Pets.Count, onApplicationLaunched.petController.ownedPetsArray.Count);
         }

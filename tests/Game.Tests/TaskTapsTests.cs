@@ -121,6 +121,11 @@ public class TaskTapsTests
             s.Play("TALVENOPart1Controller OnBtnMainView 16");
             for (int wish = 0; wish < GameServer.Server.WISHES_PER_DAY; wish++)
             {
+                if (wish == GameServer.Server.WISHES_PER_DAY - 1)
+                {
+                    // the wheel went back to the list with one wish left: opened again from it
+                    s.Play("ExcessManager OnClickItem 0");
+                }
                 s.Play("WishManager OnButtonClicked 1", "RewardWindow Close");
                 Agree(s);
             }
@@ -167,8 +172,8 @@ public class TaskTapsTests
             Assert.NotNull(UnityEngine.Object.FindObjectOfType(typeof(TALVENOMissionView)));
             Assert.Equal(3, onApplicationLaunched.taskController.todayTaskList.Count);
             Assert.Equal(s.Server.TaskScore(s.Me), onApplicationLaunched.taskController.totalScore);
-            // the first story task not done yet
-            s.Play("Mission OnBtnIndex 1");
+            // back to the menu (the tasks' view moves off), the first story task not done yet
+            s.Play("SQYUIController OnBtnBack", "Mission OnBtnIndex 1");
             SecretMission story = (SecretMission)UnityEngine.Object.FindObjectOfType(typeof(SecretMission));
             Assert.Equal(s.Server.MainTaskProgress(s.Me, story.task.MainTaskId), story.progress);
         }
