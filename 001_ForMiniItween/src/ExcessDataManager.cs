@@ -53,6 +53,19 @@ public class ExcessDataManager : MonoBehaviour
         get { return wishState != null ? wishState.count : 0; }
     }
 
+    // A wish the server has answered, taken off the day's count only when the wheel or the list is
+    // asked for after its reward: WishManager.RequestList reads the count as it stood before it.
+    private bool wishMade;
+
+    static void CountWishMade()
+    {
+        if (Instance.wishMade && Instance.wishState != null && Instance.wishState.count > 0)
+        {
+            Instance.wishState.count--;
+        }
+        Instance.wishMade = false;
+    }
+
     // The callback waiting for each kind of reply; a new request of the same kind replaces it.
     private Dictionary<RequestType, System.Delegate> waiting = new Dictionary<RequestType, System.Delegate>();
     private Queue<Response> replies = new Queue<Response>();
@@ -125,6 +138,7 @@ public class ExcessDataManager : MonoBehaviour
         {
             case RequestType.WISH_STATE:
                 wishState = ((WishStateResponse)response).data;
+                wishMade = false;
                 if (wishState != null)
                 {
                     wishState.overTime = DateHelper.UnixTimeStampToDateTime(wishState.end, false);
@@ -137,11 +151,7 @@ public class ExcessDataManager : MonoBehaviour
                 break;
             case RequestType.AWARD_RESULT:
                 int[] result = ((AwardResultResponse)response).data;
-                // A wish is used up: one fewer left today.
-                if (wishState != null && wishState.count > 0)
-                {
-                    wishState.count--;
-                }
+                wishMade = true;
                 ((WishResult)callback)(result != null && result.Length > 0 ? result[0] : 0);
                 break;
             case RequestType.BLESSING_STATE:
@@ -233,6 +243,7 @@ public class ExcessDataManager : MonoBehaviour
 
     public static void requestWishListInfo(ExcessOpen callback)
     {
+        CountWishMade();
         Send(RequestType.AWARD_LIST, new RequestOnlyWithPlayerID(), callback);
     }
 
@@ -269,6 +280,7 @@ public class ExcessDataManager : MonoBehaviour
     /// </summary>
     public static void requestExcessList()
     {
+        CountWishMade();
         Request request = RequestFactory.instanceHttpRequest(RequestType.EXCESS_LIST, new RequestOnlyWithPlayerID());
         onApplicationLaunched.networkEngine.httpEngine.sendHttpRequest(request);
     }

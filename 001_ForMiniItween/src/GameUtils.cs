@@ -76,7 +76,8 @@ public static class GameUtils
     }
 
     /// <summary>
-    /// The festival draw's price: the login's festival entry (fname[2]); 0 without one.
+    /// The festival draw's price: the login's festival entry (fname[2]), as Lottery.drawFeastLottery
+    /// reads it; 0 without one.
     /// </summary>
     public static int getHollwenStore()
     {

@@ -269,9 +269,13 @@ public class Lottery : MonoBehaviour
     {
         status = START_Feast_LOTTERY;
         int money = player.ur_stone;
+        int cost = 0;
         // The cost comes from the third fname entry; with fewer than three entries the cost is 0
         // and the request is always sent. int.Parse throws on non-numeric text.
-        int cost = GameUtils.getHollwenStore();
+        if (player.fname != null && player.fname.Length > 2)
+        {
+            cost = int.Parse(player.fname[2]);
+        }
         if (money >= cost)
         {//正常处理
 

@@ -110,6 +110,15 @@ public class TaskTapsTests
         }
     }
 
+    /// <summary>
+    /// The wishes the server has seen the player make today.
+    /// </summary>
+    private static int WishesUsed(TapSession s)
+    {
+        System.Reflection.FieldInfo events = typeof(GameServer.Server).GetField("events", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic);
+        return ((Dictionary<int, GameServer.EventRecord>)events.GetValue(s.Server))[s.Me.Id].WishesUsed;
+    }
+
     [Fact]
     public void TheActivitiesGiveWhatTheirViewsShow()
     {
@@ -117,22 +126,21 @@ public class TaskTapsTests
         using (TapSession s = new TapSession(server => { server.AmStart = 0; server.AmEnd = 24; }))
         {
             ExcessDataManager excess = ExcessDataManager.Instance;
-            // the day's wishes: their gems paid and the gems won, on both sides
+            // the day's wishes in a row: their gems paid and the gems won, the wishes left, on both sides
             s.Play("TALVENOPart1Controller OnBtnMainView 16");
-            for (int wish = 0; wish < GameServer.Server.WISHES_PER_DAY; wish++)
+            ExcessManager activities = (ExcessManager)UnityEngine.Object.FindObjectOfType(typeof(ExcessManager));
+            for (int left = GameServer.Server.WISHES_PER_DAY - 1; left >= 0; left--)
             {
-                if (wish == GameServer.Server.WISHES_PER_DAY - 1)
-                {
-                    // the wheel went back to the list with one wish left: opened again from it
-                    s.Play("ExcessManager OnClickItem 0");
-                }
                 s.Play("WishManager OnButtonClicked 1", "RewardWindow Close");
                 Agree(s);
+                Assert.Equal(left, excess.wishCurrRemainCount);
+                Assert.Equal(left, GameServer.Server.WISHES_PER_DAY - WishesUsed(s));
+                // the wheel stays open while wishes are left; after the last the activities' list is back
+                Assert.Equal(left > 0, activities.current is WishManager);
             }
-            Assert.Equal(0, excess.wishCurrRemainCount);
             // the blessing (a pet), then the convention (power)
             int pets = onApplicationLaunched.petController.ownedPetsArray.Count;
-            s.Play("ExcessManager CloseExcessView", "ExcessManager OnClickItem 1", "BlessingManager GetPrize");
+            s.Play("ExcessManager OnClickItem 1", "BlessingManager GetPrize");
             Assert.True(excess.blessingState.used);
             Assert.Equal(pets + 1, onApplicationLaunched.petController.ownedPetsArray.Count);
             Assert.Equal(s.Me.Pets.Count, onApplicationLaunched.petController.ownedPetsArray.Count);
