@@ -111,12 +111,12 @@ public class TaskTapsTests
     }
 
     /// <summary>
-    /// The wishes the server has seen the player make today.
+    /// The wishes left today as the server answers the wheel's WISH_STATE.
     /// </summary>
-    private static int WishesUsed(TapSession s)
+    private static int WishesLeft(TapSession s)
     {
-        System.Reflection.FieldInfo events = typeof(GameServer.Server).GetField("events", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic);
-        return ((Dictionary<int, GameServer.EventRecord>)events.GetValue(s.Server))[s.Me.Id].WishesUsed;
+        Request state = RequestFactory.instanceHttpRequest(RequestType.WISH_STATE, new RequestOnlyWithPlayerID());
+        return ((WishStateResponse)ResponseFactory.HandleResponse(state.Type, s.Server.Handle(state.toJson()))).data.count;
     }
 
     [Fact]
@@ -134,7 +134,7 @@ public class TaskTapsTests
                 s.Play("WishManager OnButtonClicked 1", "RewardWindow Close");
                 Agree(s);
                 Assert.Equal(left, excess.wishCurrRemainCount);
-                Assert.Equal(left, GameServer.Server.WISHES_PER_DAY - WishesUsed(s));
+                Assert.Equal(left, WishesLeft(s));
                 // the wheel stays open while wishes are left; after the last the activities' list is back
                 Assert.Equal(left > 0, activities.current is WishManager);
             }
