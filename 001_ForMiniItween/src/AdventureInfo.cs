@@ -113,7 +113,7 @@ public class AdventureInfo
 				// Cycles through the city's entries and wraps around. With 3 entries, refreshes
 				// show IDlist[1], IDlist[2], IDlist[0], IDlist[1] and so on. With 1 entry the
 				// cursor is 0 after the first refresh, so the same entry is shown again.
-				num = IDlist[AdventureBossListIndex];
+				num = (AdventureBossListIndex < IDlist.Count) ? IDlist[AdventureBossListIndex] : ((IDlist.Count > 0) ? IDlist[0] : 0);
 				if (AdventureBossListIndex < IDlist.Count - 1)
 				{
 					AdventureBossListIndex++;
@@ -405,7 +405,7 @@ public class AdventureInfo
 			else
 			{
 				// Cycles through the city's timed entries and wraps back to 0 after the last one.
-				num = IDlist[AdventureCommonListIndex];
+				num = (AdventureCommonListIndex < IDlist.Count) ? IDlist[AdventureCommonListIndex] : ((IDlist.Count > 0) ? IDlist[0] : 0);
 				if (AdventureCommonListIndex < IDlist.Count - 1)
 				{
 					AdventureCommonListIndex++;
