@@ -125,8 +125,8 @@ public class TowTouchKey : MonoBehaviour
 					num = 1f;
 				}
 				float num2 = Vector2.Distance(Input.touches[0].position, Input.touches[1].position);
-				// The change is measured from the distance at pinch start and scaled by 0.0001. A
-				// 200 px spread with DataScale 1 adds 0.02. Invert flips the sign.
+				// The change is measured from the distance in the previous frame and scaled by
+				// 0.0001. A 200 px spread with DataScale 1 adds 0.02. Invert flips the sign.
 				this.OutData = base.GetComponent<TransformCurve>().CurveMainKey - num * (this.OLdDistance - num2) * this.DataScale * 0.0001f;
 				// A result outside DataMin..DataMax leaves the key unchanged rather than clamping
 				// it.
@@ -135,6 +135,7 @@ public class TowTouchKey : MonoBehaviour
 					this.OutData = base.GetComponent<TransformCurve>().CurveMainKey;
 				}
 				base.GetComponent<TransformCurve>().CurveMainKey = this.OutData;
+				this.OLdDistance = num2;
 			}
 		}
 	}
@@ -192,10 +193,9 @@ public class ColorTransform : MonoBehaviour
 	{
 		if (this.Color_Key)
 		{
-			// Progress counts from the step's StartTime plus EndTime per earlier cycle. With
-			// EndTime 4, cycle 3 and StartTime 1, the offset is 9 s. Color.Lerp clamps t, so the
+			// Progress counts from the moment the step began. Color.Lerp clamps t, so the
 			// colour holds at the target once t reaches 1.
-			this.Color_Set = Color.Lerp(this.Color_Now, this.Color_Go, (Time.time - (this.MyStarTime + this.EndTime * (float)(this.JiShuQi - 1))) / this.MyTimeLong);
+			this.Color_Set = Color.Lerp(this.Color_Now, this.Color_Go, (Time.time - this.MyStarTime) / this.MyTimeLong);
 			// Color32 channels are bytes, so a difference under 0.01 means the channels are
 			// exactly equal.
 			if (Mathf.Abs(this.Color_Set.r - this.Color_Go.r) < 0.01f && Mathf.Abs(this.Color_Set.g - this.Color_Go.g) < 0.01f && Mathf.Abs(this.Color_Set.b - this.Color_Go.b) < 0.01f && Mathf.Abs(this.Color_Set.a - this.Color_Go.a) < 0.01f)
@@ -220,7 +220,7 @@ public class ColorTransform : MonoBehaviour
 		// Color_Now/Color_Go pair, so a step that starts later replaces one still fading.
 		this.Color_Now = this.InputMat.GetColor(this.MaterColorName);
 		this.Color_Go = Color;
-		this.MyStarTime = StartTime;
+		this.MyStarTime = Time.time;
 		this.MyTimeLong = TimeLong;
 		this.Color_Key = true;
 		yield break;
