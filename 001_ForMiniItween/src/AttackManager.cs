@@ -246,9 +246,8 @@ public class AttackManager
 
         if (infusionType != 10000)
         {
-            // The streak carries the running total for this colour so far, not just this combo's
-            // share.
-            FlyGuangDian(type, v3_Combo, powers[infusionType]);
+            // The streak carries only this combo's share of the power.
+            FlyGuangDian(type, v3_Combo, BeiShuCalcu(clearNum) + extraPower);
         }
 
     }
