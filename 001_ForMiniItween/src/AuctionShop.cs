@@ -78,6 +78,9 @@ public class AuctionShop : MonoBehaviour {
             }
         }
 
+        if (AuctionData == null)
+            return;
+
         // Type is an index into TypeName: 0 for a pet, 1 for a skill book.
         int Type;
         if (AuctionData.detail.pet_num >= 3000 && AuctionData.detail.pet_num < 5000)
