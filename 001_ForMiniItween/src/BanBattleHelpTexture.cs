@@ -234,6 +234,13 @@ public class BanBattleHelpTexture : MonoBehaviour
     {
         EmptyLoad.Check(this.gameObject);
 
+        foreach (GameObject go in list_Split)
+        {
+            Resources.UnloadAsset(go.renderer.sharedMaterial.mainTexture);
+            Destroy(go);
+        }
+        list_Split.Clear();
+
         MiniItween.ColorTo(womanRender.gameObject, new V4(1, 1, 1, 0), F_During, MiniItween.EasingType.Normal);
         MiniItween.ColorTo(boardRender.gameObject, new V4(1, 1, 1, 0), F_During, MiniItween.EasingType.Normal);
 
