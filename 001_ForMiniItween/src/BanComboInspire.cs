@@ -127,6 +127,11 @@ public class BanComboInspire : MonoBehaviour
 		}
 		else if (comboCount > 1)
 		{
+			if (IsInvoking("DestroyCurrent"))
+			{
+				CancelInvoke("DestroyCurrent");
+				DestroyCurrent();
+			}
 			b_AlreadyActive = true;
 			go_TempCore = new GameObject("comboEffect");
 			go_TempCore.layer = 8;
