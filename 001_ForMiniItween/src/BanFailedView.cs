@@ -355,6 +355,14 @@ public class BanFailedView : MonoBehaviour
 				DidReborn();
 			});
 		}
+		else if (response2 != null)
+		{
+			SheduleTask(delegate
+			{
+				Conntecting.HiddenView();
+				b_InReborn = false;
+			});
+		}
 		ExceptionResponse response4 = response as ExceptionResponse;
 		// Failed requests that carry a retry are sent again without showing anything.
 		if (response4 != null && response4.retryRequest != null)
