@@ -325,7 +325,8 @@ public class BanPearlCount
 				}
 			}
 		}
-		power /= attributeCount ;
+		if(attributeCount > 0)
+			power /= attributeCount ;
 	
 		string s = "Add a Sample (Power:" + power +" Combo:" + combo;
 		if(isAuto)
