@@ -838,6 +838,7 @@ public class Battle
 			WaveTh ++;
 			if (WaveTh > subDungeons.waves)
 			{
+				this.staticsBattle();
 				MatchEnd mend = new MatchEnd ();
 				mend.isWin = true;
 				_loop.Enqueue (mend);
@@ -1630,6 +1631,10 @@ public class Battle
 				if(i == new_count-1)
 				{
 					totalPrimitiveDamage *= factor;
+					if (temp_pet.isAlive)
+					{
+						BattleUtility.calculateDamageS (pet, temp_pet, totalPrimitiveDamage, ref primitive, ref hurt);
+					}
 				}
 				if (!temp_pet.isAlive)
 				{
