@@ -1003,6 +1003,7 @@ public class BattleProcess
                             // damage.
                             BattleActionOnceSkillAttack baosa = new BattleActionOnceSkillAttack(we.trigger_pskill, BanTools.TransPropertyType((int)we.Type));
                             baosa.list_Hurts.Add(new BattleActionOnceHurt(we.whoSuffer, 0, we.hurt, we.whoSuffer_curHp, 0, 0, we.Type));
+                            list_SkillAttack.Add(baosa);
                             if (we.whoSuffer_curHp <= 0)
                             {
                                 if (list_DeadPetIndex.Contains(we.whoSuffer) == false)
@@ -1083,6 +1084,7 @@ public class BattleProcess
                                     listbr70.Add(new BattleActionOnceSkillCastOtherDebuff(sufferItem.round, sufferItem.pve_index, brd.trigger_pskill, 13));
                                 }
                             }
+                            list_SkillAttack.Add(baosaa);
                             if (listbr70.Count > 0)
                             {
                                 BattleActionSkill basbr70 = new BattleActionSkill(listbr70);
