@@ -44,11 +44,14 @@ public class BattleResponse:Response {
 
 				public void Anaylize ()
 				{
-								// A null monster in a round reaches oneRound.monsters[a] unchecked
+								// A null monster in a round is skipped
 								// here.
 								for (System.Collections.Generic.LinkedListNode<OneRound> temp=this.rounds.First; temp!=null; temp = temp.Next) {
 												OneRound oneRound = temp.Value;
 												for (int a=0; a<oneRound.monsters.Length; a++) {
+																if (oneRound.monsters [a] == null) {
+																				continue;
+																}
 																oneRound.monsters [a].kind = onApplicationLaunched.petController.getPetDataFromNum (oneRound.monsters [a].num).type;
 																oneRound.monsters [a].property = onApplicationLaunched.petController.getPetDataFromNum (oneRound.monsters [a].num).attribute;
 																oneRound.monsters [a].Ai = data.ai;

@@ -197,8 +197,11 @@ public sealed class PetDataController
         foreach (Monster monster in oneRound.monsters)
         {
             Pet pet = convertToPet(monster);
-            pet.camp = CAMP_TYPE.CAMP_ENMEY_ARMY;
-            pet.enemyType = ENEMEY_TYPE.CAMP_ENEMY_AI_WITHOUT_SKILL;
+            if (pet != null)
+            {
+                pet.camp = CAMP_TYPE.CAMP_ENMEY_ARMY;
+                pet.enemyType = ENEMEY_TYPE.CAMP_ENEMY_AI_WITHOUT_SKILL;
+            }
             copy.Add(pet);
         }
     }

@@ -299,6 +299,10 @@ public class UserGuide
         {
             foreach (Monster m in round.monsters)
             {
+                if (m == null)
+                {
+                    continue;
+                }
                 win.gainCoin += m.coin + m.baseCoin;
                 win.gainExp += m.baseExp;
                 if (m.egg > 0 && pets.ownedPetsArray.Count + resp.Pets.Count < pets._maxCapacityOfPetBox)
