@@ -1631,7 +1631,7 @@ public class Battle
 				if(i == new_count-1)
 				{
 					totalPrimitiveDamage *= factor;
-					if (temp_pet.isAlive)
+					if (temp_pet != null && temp_pet.isAlive)
 					{
 						BattleUtility.calculateDamageS (pet, temp_pet, totalPrimitiveDamage, ref primitive, ref hurt);
 					}

@@ -772,11 +772,6 @@ public class BattleUtility
         {
             if (pet != null && pet.isAlive) //这里行动结束怪物誓言残留，也选择
             {
-                // 属性克制 
-                attack = pet.vulnerable(attack, attacker.attribute);
-                //首领技能守护
-                attack = pet.hasBeenSheep(attack);
-
                 calculateDamageS(attacker, pet, attack, ref primitiveDamage, ref maxDamage);
                 if (BattleType == 0)
                 {
