@@ -59,6 +59,8 @@ public class BindThirdPartAccountController : MonoBehaviour,SinaWeiBoDelegate{
     public void sinaWeiBoDidLogInFail(string error)
 	{
 		TALVENO.Log("sina weibo did login fail");
+		myThirdPartAccountEnd(null,false);
+		Destroy(gameObject);
 	}
 
     public static BindThirdPartAccountController CreateBindAccountController()
