@@ -369,13 +369,13 @@ public class BuyStone : MonoBehaviour {
                     var exchange1 = (ConnectNum >= 0);
                     if (exchange1)
                     {
-                        Debug.LogError(" test iap event  " + response.data.p);
+                        Debug.LogError(" test iap event  " + (response.data != null ? (object)response.data.p : null));
                         Conntecting.HiddenView();
                         // 购买成功后 
                         string Message = null;
                         String[] args = null;
                         // A non-null p adds a second message string after the success text.
-                        if (response.data.p != null)
+                        if (response.data != null && response.data.p != null)
                         {
                             Message = StringsController.GetString(2027) + StringsController.GetString(2037);
 

@@ -188,7 +188,7 @@ public class BuyStonekuaiyong : MonoBehaviour
                 if (ConnectNum > 0)
                 {
                     Debug.Log("====================kuaiyong 9");
-                    if (response.data.p != null)
+                    if (response.data != null && response.data.p != null)
                     {
                         Debug.Log("====================kuaiyong 10");
                         Conntecting.HiddenView();
