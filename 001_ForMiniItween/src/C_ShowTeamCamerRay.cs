@@ -41,6 +41,8 @@ public class C_ShowTeamCamerRay : MonoBehaviour
 
 	private void RandomAction()
 	{
+		if (!(Touch_key || Attack_key || Skill_key || Free1_key || Free2_key || Injure_key))
+			return;
 		switch(Random.Range(0,7))
 		{
 		case 0:
