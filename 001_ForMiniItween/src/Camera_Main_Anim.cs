@@ -189,9 +189,9 @@ public class Camera_Main_Anim : MonoBehaviour {
 				
 				{
 					Vector3 TempLookOffy = Vector3.zero;
-					if(tempAttackOBJ.transform.rotation.y > 0f)
+					if(tempAttackOBJ.transform.eulerAngles.y > 0f)
 					{
-						if(tempAttackOBJ.transform.rotation.y < 180f)
+						if(tempAttackOBJ.transform.eulerAngles.y < 180f)
 						{
 							TempLookOffy = new Vector3(tempAttackOBJ.GetComponent<PlayAnim_FX>().Scaleplate_Long * 0.5f,0,0);
 						}
@@ -221,12 +221,12 @@ public class Camera_Main_Anim : MonoBehaviour {
 					tempCameraAnimObj.animation.Play(PlayAminationName);
 				}
 			}
-			
-			Invoke("PlayCharacterAnim",IntervalTime);
-			
-			Invoke("DeleteCametaAnim",DeleteTime);
-			Invoke("Showinjure",IntervalTime + 0.5f);
 		}
+			
+		Invoke("PlayCharacterAnim",IntervalTime);
+			
+		Invoke("DeleteCametaAnim",DeleteTime);
+		Invoke("Showinjure",IntervalTime + 0.5f);
 	}
 	
 	void PlayCharacterAnim()
