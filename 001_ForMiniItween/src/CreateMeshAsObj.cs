@@ -85,21 +85,24 @@ public class CreateMeshAsObj : MonoBehaviour
 			}
 			
 				sw.WriteLine("g Mesh");
+			bool hasUv = mesh.uv.Length != 0;
+			bool hasNormals = mesh.normals.Length > 0;
 			i_Count = 0;
 			for (int i=0;i<mesh.triangles.Length;i+=3)
 			{				
-				// OBJ indices start at 1, hence +1. Vertex, uv and normal share one index, and the
+				// OBJ indices start at 1, hence +1. Vertex, uv and normal share one index (a missing
+				// uv is left empty and missing normals use the single normal), and the
 				// order 0,2,1 reverses winding after the x flip.
 				string s = String.Concat("f ", //1 2 3 - from 0 1 2
 						mesh.triangles[i] + 1,
-						"/", mesh.triangles[i] + 1,
-						"/", mesh.triangles[i] + 1, " ",
+						"/", hasUv ? (mesh.triangles[i] + 1).ToString() : "",
+						"/", hasNormals ? (mesh.triangles[i] + 1).ToString() : "1", " ",
 						mesh.triangles[i+2] + 1,
-						"/", mesh.triangles[i+2] + 1,
-						"/", mesh.triangles[i+2] + 1, " ",
+						"/", hasUv ? (mesh.triangles[i+2] + 1).ToString() : "",
+						"/", hasNormals ? (mesh.triangles[i+2] + 1).ToString() : "1", " ",
 						mesh.triangles[i+1] + 1,
-						"/", mesh.triangles[i+1] + 1,
-						"/", mesh.triangles[i+1] + 1, " "
+						"/", hasUv ? (mesh.triangles[i+1] + 1).ToString() : "",
+						"/", hasNormals ? (mesh.triangles[i+1] + 1).ToString() : "1", " "
 				);
 				sw.WriteLine(s);
 				if (i-i_Count>=i_Per)
