@@ -99,7 +99,6 @@ public class CyreVik_Move_AdvancedStar : MonoBehaviour
 		if(!StartLine)
 		{
 			GoObj.transform.position = StarPointed[ID];
-			ID ++;
 		}
 		GoMain();
 	}
