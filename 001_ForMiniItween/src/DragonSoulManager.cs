@@ -88,6 +88,7 @@ public class DragonSoulManager
     {
         if (shopList != null && shopList.status != Response.ERROR)
         {
+            onlySendOnce = false;
             // Items with status 2 are dropped; every reply is appended, so a second reply adds
             // duplicates.
             foreach (DragonSoulShopListData item in shopList.EasyData)
@@ -107,12 +108,11 @@ public class DragonSoulManager
 
     public void getDragonSoulShopList()
     {
-        // Only the first call goes to the server; later calls fire isComing at once with the data
-        // already held.
+        // Calls go to the server until a list has arrived; later calls fire isComing at once with
+        // the data already held.
         if (onlySendOnce)
         {
             onApplicationLaunched.networkEngine.httpEngine.sendHttpRequest(RequestFactory.instanceHttpRequest(RequestType.DRAGONSOUL_SHOP_LIST, new DragonSoulShopListParam(onApplicationLaunched.playerController.ur_id)));
-            onlySendOnce = false;
         }
         else if (isComing != null)
         {
