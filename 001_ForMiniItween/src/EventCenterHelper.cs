@@ -54,8 +54,9 @@ public class EventCenterHelper
 	 * 该实例中含有计时器
 	 */ 
 	private void initialize(){
-		// Runs only when no timer exists, so calling this again mid-login neither resets the
-		// scores nor starts a second timer.
+		// The score of successful replies restarts on every call; the rest runs only when no
+		// timer exists, so calling this again mid-login does not start a second timer.
+		curScore = 0;
 		if( null == loginTimer ){
 			totalScore = 0;
 			curScore = 0;
