@@ -215,8 +215,8 @@ public class GetFinishedSubDunTeamResponse : Response
 												foreach(RawTeamData member in rawPlayerData.t){
 														MonsterTeamMember monster = convertToMonster(member);
 														// Number 0 marks an empty slot; a null p gives a
-														// null monster, and this throws.
-														if(monster.pet.number != 0){
+														// null monster, which is skipped.
+														if(monster != null && monster.pet.number != 0){
 																temp.Team.Add(monster);		
 														}
 												}
