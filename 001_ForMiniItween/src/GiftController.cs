@@ -341,7 +341,7 @@ public class GiftController
                 // its chain is also at max. The walk follows upgrade_id[0] until it reaches 0, so
                 // every chain must end in a gift whose upgrade_id[0] is 0, or the loop never stops
                 // or fails on a missing id.
-                var baseGift = this.getBaseGift (gift.upgrade_id [0]);
+                var baseGift = gift;
                 while (baseGift.upgrade_id [0] != 0) {
                     baseGift = this.getBaseGift (baseGift.upgrade_id [0]);
                 }
