@@ -57,10 +57,10 @@ public class HandleNetwork : MonoBehaviour {
 			                        ExceptionResponse eResponse = response as ExceptionResponse; 
 									if (eResponse != null)
 									{
-										// Only the most recent failed request is kept; a second
-										// failure before the user answers replaces the one
-										// retried.
+										// Each alert keeps its own failed request, so OK on that
+										// alert retries the request it was shown for.
 										request = eResponse.retryRequest;
+										Request failedRequest = eResponse.retryRequest;
 										string title = StringsController.GetString(72);
 										string msg = StringsController.GetString(73);
 										string retry = StringsController.GetString(22);
@@ -75,7 +75,14 @@ public class HandleNetwork : MonoBehaviour {
 											server = null;
 										}
 										TALVENOAlertView alertView = TALVENOAlertView.CreateTitleAlertView(1, title, msg, retry, server);
-										alertView.myAlertViewBehaviour += new MDBaseAlertView.AlertViewBehaviour(onBtnOk);
+										alertView.myAlertViewBehaviour += new MDBaseAlertView.AlertViewBehaviour((ab, av) =>
+										{
+											if (ab == MDAlertBehaviour.CLICK_OK)
+											{
+												request = failedRequest;
+											}
+											onBtnOk(ab, av);
+										});
 										alertView.showView();
 									}
 		});

@@ -1241,6 +1241,7 @@ public class Menu : MonoBehaviour, ShowNetWorkErrorDelegate, ReachabilityDelegat
       Conntecting.HiddenView();
       
       request = excpResp.retryRequest;
+      Request failedRequest = excpResp.retryRequest;
       string title = StringsController.GetString(72);
       string message = StringsController.GetString(73);
       string yes = StringsController.GetString(22);
@@ -1248,7 +1249,14 @@ public class Menu : MonoBehaviour, ShowNetWorkErrorDelegate, ReachabilityDelegat
       
       TALVENOAlertView talvenoAlert = TALVENOAlertView.CreateTitleAlertView(1, title, message, yes, no);
       
-      talvenoAlert.myAlertViewBehaviour += new TALVENOAlertView.AlertViewBehaviour(onBtnOk);
+      talvenoAlert.myAlertViewBehaviour += new TALVENOAlertView.AlertViewBehaviour((ab, av) =>
+      {
+        if (ab == MDAlertBehaviour.CLICK_OK)
+        {
+          request = failedRequest;
+        }
+        onBtnOk(ab, av);
+      });
       
       talvenoAlert.showView();
     });
