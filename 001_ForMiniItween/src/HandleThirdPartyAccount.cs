@@ -300,12 +300,15 @@ public class HandleThirdPartyAccount : MonoBehaviour, ShowNetWorkErrorDelegate
 
 	public void handleDeleteUser(Response response)
 	{
-		// Any CommonResponse counts as success here; its status is not checked before the app
-		// quits.
+		// Only a CommonResponse without an error status counts as success and quits the app.
 		CommonResponse commR = response as CommonResponse;
 		if (commR != null) {
 			Conntecting.HiddenView();
-			StartCoroutine(QuitApplicationAnimation());
+			if (commR.status == Response.ERROR) {
+				ShowNetworkError.showAlert(commR.errorCode);
+			} else {
+				StartCoroutine(QuitApplicationAnimation());
+			}
 		}
 	}
 	
