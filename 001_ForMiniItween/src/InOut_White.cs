@@ -102,6 +102,10 @@ public class InOut_White : MonoBehaviour
 	
     public void UpStage() //从白色出现
     {
+        if (list.Count == 0)
+        {
+            MaterialAddWhite();
+        }
         f_CurAlpha = 0.0f;
         f_FromAlpha = 0.0f;
         f_TargetAlpha = 1.0f;
@@ -161,6 +165,7 @@ public class InOut_White : MonoBehaviour
                     fadeParam = 0;
                     // The overlay is removed only after it is fully transparent.
                     MaterialReturnToExist();
+                    list.Clear();
                 }
             }
         }
