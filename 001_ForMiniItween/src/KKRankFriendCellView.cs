@@ -79,6 +79,7 @@ public class KKRankFriendCellView : TALVENOScrollViewCell
 		TALVENO.Log("FreshRankFriendCellUIWithData====" + kkUser.sf);
 		currentIndex = index;
 		currentLevel = kkUser.ur_level;
+		lab_level.Text = "LV." + currentLevel;
 		UI.SetLabelText(lab_name, kkUser.ur_name);
 		string temp = " ";
 		UI.SetLabelText(lab_Des, temp);
