@@ -991,6 +991,7 @@ public class Lottery : MonoBehaviour
 	void ShowCamera()
 	{
 		myMainCamera.enabled = true;
+		SQYUIController.CanTouch = true;
 	}
 	void SlotMachineDone(){
 		if (bestPet != null)
