@@ -33,6 +33,8 @@ using UnityEngine;
             set
             {
                 _scale = value;
+                myInit();
+                resetScale();
                 freshFontText();
 
             }
@@ -550,12 +552,12 @@ using UnityEngine;
             float pixels = 10;
 
             // 20 / 960 ≈ 0.0208 per axis. With textScale (1,1,1) the scale becomes about (0.0208,
-            // 0.0208, current z).
+            // 0.0208, 1).
             float scaleX = pixels*2 / pixlesHeight;
 
             float scaleY = pixels*2 / pixlesHeight;
 
-            _transform.localScale = new Vector3(scaleX * textScale.x,  scaleY * textScale.y, _transform.localScale.z * textScale.z);
+            _transform.localScale = new Vector3(scaleX * textScale.x,  scaleY * textScale.y, textScale.z);
 
         }
 
