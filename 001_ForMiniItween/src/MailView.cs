@@ -196,9 +196,10 @@ public class MailView : MonoBehaviour ,TALVENOScrollDelegate{
 
     void handleDeleteMail(ReadMessageResponse readResp)
     {
+        if (readResp == null) return;
         Task name = new Task(() =>
         {
-            // readResp is used without a null check, unlike handleReadMail.
+            // readResp is checked for null before queuing, as in handleReadMail.
             int delID = readResp.data.msg_id;
             // Found before removal, while the message is still in mMsgList.
             int Index = getIndexFromId(delID);
