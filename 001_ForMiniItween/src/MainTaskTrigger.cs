@@ -187,9 +187,9 @@ public class MainTaskTrigger
 				{
 					foreach(MainSubTaskData subTaskData in tmpData.ListConfig)
 					{
-                        // Matches on the request's own act, so a win and a smash count toward
-                        // different subtasks.
-                        if (subTaskData!=null && request.Act == subTaskData.act && subDungeonid == subTaskData.goal && subTaskData.progress < subTaskData.times)
+                        // Matches on the normalized act, so a win and a smash count toward
+                        // the same subtasks.
+                        if (subTaskData!=null && actId == subTaskData.act && subDungeonid == subTaskData.goal && subTaskData.progress < subTaskData.times)
 						{
 							subTaskData.progress++;
 							if(subTaskData.progress==subTaskData.times)

@@ -272,9 +272,9 @@ namespace GameServer
                             RecordClear(call, player);
                         }
                         int floor = WithoutFirstDigit(Tables.Int(call.Param, "floorid"));
-                        // a smash counts for the daily tasks as a win
+                        // a smash counts for the daily tasks and the main steps as a win
                         CountTasks(player, WINBATTLEREQUEST, row => Tables.Int(row, "goal") == floor);
-                        CountMainSteps(player, call.Act, row => Tables.Int(row, "goal") == floor);
+                        CountMainSteps(player, WINBATTLEREQUEST, row => Tables.Int(row, "goal") == floor);
                     }
                     break;
                 case FRIEND_ACCEPTED:

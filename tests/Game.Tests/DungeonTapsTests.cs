@@ -165,6 +165,10 @@ public class DungeonTapsTests
             Assert.Contains(session.Me.Pets, p => p.Number == 5);
             Assert.Contains(session.Me.Pets, p => p.Number == 6);
             Assert.Equal(session.Me.Pets.Count, onApplicationLaunched.petController.ownedPetsArray.Count);
+            // a floor smashed counts for the story task as a floor won: floors 2001 and 5002 are its
+            // two steps; done on both sides, the client has gone on to the next story task
+            Assert.Equal(100, session.Server.MainTaskProgress(session.Me, 1));
+            Assert.Equal(new[] { 2 }, onApplicationLaunched.mainTaskController.todayMainTaskList.Keys);
         }
     }
 
