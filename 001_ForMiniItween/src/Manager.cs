@@ -1681,7 +1681,7 @@ public class Manager : MonoBehaviour
             if (Input.GetMouseButtonDown(0))
             {
                 Vector3 touchPos = Input.mousePosition;
-                if (touchPos.y > f_SeperateLine && !myBanBattleHelp.inUse && !useHalt)
+                if (touchPos.y > f_SeperateLine && (myBanBattleHelp == null || !myBanBattleHelp.inUse) && !useHalt)
                 {
                     if (GamingUI.St_Self.RayHit())
                     {

@@ -269,7 +269,7 @@ public class PBMInfoController : MonoBehaviour
 			
 			ReadData(pveIndex,true);
 			
-			if(Manager.St_Self.myBanBattleHelp.inUse)
+			if(Manager.St_Self.myBanBattleHelp != null && Manager.St_Self.myBanBattleHelp.inUse)
 			{
 				int i = Manager.St_Self.myBanBattleHelp.curItem.curStep-1;
 				if(Manager.St_Self.myBanBattleHelp.curItem.itemDetails[i].type == BanBattleHelp.ItemDetail.Type.UseSkill)
@@ -301,7 +301,7 @@ public class PBMInfoController : MonoBehaviour
 			
 			ReadData(pveIndex);
 			
-			if(Manager.St_Self.myBanBattleHelp.inUse)
+			if(Manager.St_Self.myBanBattleHelp != null && Manager.St_Self.myBanBattleHelp.inUse)
 			{
 				int i = Manager.St_Self.myBanBattleHelp.curItem.curStep-1;
 				if(Manager.St_Self.myBanBattleHelp.curItem.itemDetails[i].type == BanBattleHelp.ItemDetail.Type.UseSkill)
@@ -666,7 +666,7 @@ public class PBMInfoController : MonoBehaviour
 							
 							model.ConfirmActiveSkill();
 							
-							if(Manager.St_Self.myBanBattleHelp.inUse)
+							if(Manager.St_Self.myBanBattleHelp != null && Manager.St_Self.myBanBattleHelp.inUse)
 							{
 								Manager.St_Self.myBanBattleHelp.DoItem();
 							}
