@@ -309,7 +309,7 @@ public class Menu : MonoBehaviour, ShowNetWorkErrorDelegate, ReachabilityDelegat
         }
         // selectedServer can still be null here when the list arrived empty and no server had been
         // chosen before.
-        if (sc_loginUI != null)
+        if (selectedServer != null && sc_loginUI != null)
         {
           sc_loginUI.setServerName(ShowModifyServerName.showModifiedServerName(selectedServer.name));
         }
@@ -864,6 +864,7 @@ public class Menu : MonoBehaviour, ShowNetWorkErrorDelegate, ReachabilityDelegat
 
     // Subscribes on each call; callCounter in readLocalConfigComplete keeps the follow-up from
     // being queued more than once.
+    callCounter = 0;
     onApplicationLaunched.onFinish+=readLocalConfigComplete;
     instanceOnce.afterSelectServer();
   }
@@ -889,7 +890,7 @@ public class Menu : MonoBehaviour, ShowNetWorkErrorDelegate, ReachabilityDelegat
       }
     });
 
-    // Only the first completion is acted on; callCounter is never reset in this class.
+    // Only the first completion is acted on; callCounter is reset by each readLocalConfig call.
     if (  callCounter == 0 )
     {
       callCounter = 1;
@@ -1140,8 +1141,7 @@ public class Menu : MonoBehaviour, ShowNetWorkErrorDelegate, ReachabilityDelegat
   }
 
   /// <summary>
-  /// selectedServer.name is read without a null check in setLoginTextUI, so a server must already
-  /// be chosen.
+  /// An empty server name is passed to setLoginTextUI while no server is chosen.
   /// </summary>
   void showFontAgainWhenSplitPackage()
   {
@@ -1155,7 +1155,7 @@ public class Menu : MonoBehaviour, ShowNetWorkErrorDelegate, ReachabilityDelegat
     GameObject go_textUI = Instantiate(go_TextUI) as GameObject;
     LoginTextUI login = go_textUI.GetComponent<LoginTextUI>();
     login.setLoginTextUI(
-      selectedServer.name, 
+      selectedServer != null ? selectedServer.name : string.Empty, 
       StringsController.GetString(128),
       StringsController.GetString(127));
   }
