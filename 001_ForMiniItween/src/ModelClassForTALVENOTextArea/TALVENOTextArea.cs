@@ -176,7 +176,7 @@ public class TALVENOTextArea: MonoBehaviour
 				
 				textInfo = CreateText(0,topYposition);
 				currentLineContent = string.Empty+source[i];
-				
+				textInfo.setText(currentLineContent);
 			}
 			
 			oldLinecontent = currentLineContent;
