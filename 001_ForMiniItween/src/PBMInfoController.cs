@@ -604,7 +604,7 @@ public class PBMInfoController : MonoBehaviour
 			
 			// In temporary use the confirm button is hidden after the skill branch may already
 			// have enabled it.
-			sprite_ConfirmSkill.gameObject.SetActive(!tempUse);
+			sprite_ConfirmSkill.gameObject.SetActive(!tempUse && curPetInfo.pSkill != null);
 		}
 		else if(Manager.mode == Manager.Mode.PVEVirtual)
 		{
