@@ -876,7 +876,7 @@ public class PVPSystem : MonoBehaviour
 	private void GotoBattle()
 	{
 		// toBattle guards against a double tap starting two battle requests. It is cleared again
-		// only when a ready view is shown.
+		// when a ready view is shown, or when the power check fails.
 		if(!toBattle)
 		{
 			toBattle = true;
@@ -889,6 +889,10 @@ public class PVPSystem : MonoBehaviour
 				if(CheckPower(data.info.power))
 				{
 					PVPDataManager.RequestPVPContestBattle(ContestBattleCallBack, data.info.player.playerID);
+				}
+				else
+				{
+					toBattle = false;
 				}
 			}
 			else
