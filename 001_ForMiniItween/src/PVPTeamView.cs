@@ -108,6 +108,7 @@ public class PVPTeamView :MonoBehaviour
 			Go_PetInfo.transform.localPosition += new Vector3(0,0,-1.588949f);
 			
 			//创建我的队伍
+			MyTeam = (PetTeam)(onApplicationLaunched.petController.myTeams[0].Clone()); 
 			createMyTeam();
 		}
 		else
