@@ -146,11 +146,11 @@ public class Part6Index6
 
             bCreate[1] = true;
         }
-        // Here the position is compared with the raw out offset, not with one relative to the
-        // parent as in ResetPos.
-        if (MailItem.transform.position != v3_OutPosition)
+        // Here the position is compared with the out offset relative to the parent, as in
+        // ResetPos.
+        if (MailItem.transform.position != ParentObj.transform.position + v3_OutPosition)
         {
-            MailItem.transform.position = v3_OutPosition;
+            MailItem.transform.position = ParentObj.transform.position + v3_OutPosition;
         }
         TALVENOPart6Controller.getInstance().SetMoveMail(false);
         TALVENOPart6Controller.getInstance().OnBtnClickIndex2(0);
