@@ -70,6 +70,7 @@ public class Part6Index7
         // Deactivates the first child of the list object and everything under it.
         menuList[(int)Part6Level.helpIndex0].gameObject.transform.GetChild(0).transform.gameObject.SetActiveRecursively(false);
         // Taps on chapter rows arrive as their row index and go to OnHelpBtnClickIndex.
+        menuList[(int)Part6Level.helpIndex0].myOnTapDeletate -= OnHelpBtnClickIndex;
         menuList[(int)Part6Level.helpIndex0].myOnTapDeletate += OnHelpBtnClickIndex;
         menuList[(int)Part6Level.helpIndex0].UpdateHeight(true);
         // The list itself is a child of the prefab, so the prefab root is the object that gets
