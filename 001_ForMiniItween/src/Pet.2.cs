@@ -166,8 +166,7 @@ public partial class Pet : PetBasicData, ICloneable, IComparable
                         victimPveIndex = selfTeam.getLeader().pveIndex;
                         improvedRatio = effect2.parameter.percent; // 获取改善比率
 
-                        // devote is always called on the leader, even when the aim pet's skill
-                        // fired and the aim pet is the victim.
+                        // devote is called on the pet that is the victim of the skill that fired.
                         improvedRatio = leader.devote(improvedRatio);
                         beSacrificed = true; // 队长技能生效
                     }
@@ -184,7 +183,7 @@ public partial class Pet : PetBasicData, ICloneable, IComparable
                             victimPveIndex = selfTeam.getAimPet().pveIndex;
                             improvedRatio = effect2.parameter.percent;
 
-                            improvedRatio = leader.devote(improvedRatio);
+                            improvedRatio = aimPet.devote(improvedRatio);
                             beSacrificed = true; // 队长技能生效
                             // capSk is overwritten so the recorded trigger_lskill names the skill
                             // that actually fired.
@@ -1139,15 +1138,15 @@ public partial class Pet : PetBasicData, ICloneable, IComparable
                     float fromAttack = d.effect.parameter.pearlfrom * d.effect.parameter.percent1 * 0.01f;
                     float negativeEffect = 0;
 
-                    // Ability 1 ignores defence. Otherwise defence is subtracted without a floor,
-                    // so a negative result would heal.
+                    // Ability 1 ignores defence. Otherwise defence is subtracted with a floor of 0,
+                    // so the curse never heals.
                     if (1 == d.effect.parameter.ability)
                     {
                         negativeEffect = fromAttack;
                     }
                     else
                     {
-                        negativeEffect = fromAttack - curDefense;
+                        negativeEffect = System.Math.Max(0f, fromAttack - curDefense);
                     }
 
                     curHp -= MathHelper.MidpointRounding(negativeEffect);
