@@ -466,9 +466,9 @@ public partial class Pet : PetBasicData, ICloneable, IComparable
                             else
                             {
                                 // When defence is not ignored, the attacker's curDefense is
-                                // subtracted from the reflected amount here with no lower bound.
+                                // subtracted from the reflected amount here, never below zero.
                                 // The logged realDamage stays the full amount before defence.
-                                enemy.curHp -= realDamage - enemy.curDefense;
+                                enemy.curHp -= Math.Max(0, realDamage - enemy.curDefense);
                             }
                             enemy.checkAlive();
                             // PVE
@@ -745,8 +745,10 @@ public partial class Pet : PetBasicData, ICloneable, IComparable
                             sufAtt.damage = MathHelper.MidpointRounding(realRestriAttack);
                             // SufferAttackFromPas decides whether the hit lands. Any landed hit
                             // stops the generic SkillDamage entry from being logged at the end.
+                            int dealtDamage = 0;
                             if (p.SufferAttackFromPas(sufAtt))
                             {
+                                dealtDamage = MathHelper.MidpointRounding(realRestriAttack);
                                 p.curHp -= MathHelper.MidpointRounding(realRestriAttack);
                                 p.checkAlive();
                                 realCanAddDamage = false;
@@ -781,9 +783,10 @@ public partial class Pet : PetBasicData, ICloneable, IComparable
                             fireFrameAttPve.pve_index = p.pveIndex;
                             fireFrameAttPve.trigger_id = fireFrameAttack.id;
                             fireFrameAttPve.curHp = p.curHp;
-                            fireFrameAttPve.sufferDamage = 0;
+                            fireFrameAttPve.sufferDamage = dealtDamage;
                             fireFrameAttPve.roundLast = fireFrameAttackEffect2.parameter.round;
                             enemySkillDamage.arg1 = fireFrameAttackEffect2.parameter.round;
+                            attackInfo.castSkill.Add(fireFrameAttPve);
                         }
                     }
                     if (realCanAddDamage)
@@ -864,7 +867,7 @@ public partial class Pet : PetBasicData, ICloneable, IComparable
                         // therefore revives once and is then removed.
                         if ((--mercyBuff.defendTimes) <= 0)
                         {
-                            removeBuf = mercyBuff;
+                            removeBuf = iBuff;
                         }
                         curHp = MathHelper.MidpointRounding((iBuff.effect.parameter.percent * processHp(selfTeam, this) * 0.01f));
                         isAlive = true;
@@ -964,6 +967,7 @@ public partial class Pet : PetBasicData, ICloneable, IComparable
                             }
                         }
                     }
+                    attackInfo.castSkill.Add(comboEvery);
                 }
             }
         }
