@@ -180,8 +180,7 @@ public partial class Pet : PetBasicData, ICloneable, IComparable
                 hasBWH = findSkill(BWHSkill, skill.BWH, ref BWHEffect);
                 if (hasBWH && BWHEffect != null)
                 {
-                    // Only one Debuff and one BWHBuff object are created. Each matching enemy gets
-                    // that same instance added to its list.
+                    // Each matching enemy gets its own Debuff or BWHBuff object.
                     Debuff BWHDebuff = new Debuff(BWHSkill, BWHEffect, BWHEffect.parameter.round);
                     BWHBuff BWHBuf = new BWHBuff(BWHSkill, BWHEffect, BWHEffect.parameter.round);
                     ReduceDefend reduceDef = new ReduceDefend(45);
@@ -192,6 +191,8 @@ public partial class Pet : PetBasicData, ICloneable, IComparable
                     {
                         if (p != null && p.isAlive && p.attribute == BWHEffect.parameter.type)
                         {
+                            BWHDebuff = new Debuff(BWHSkill, BWHEffect, BWHEffect.parameter.round);
+                            BWHBuf = new BWHBuff(BWHSkill, BWHEffect, BWHEffect.parameter.round);
                             defendRound info = new defendRound(BWHEffect.parameter.round, p.pveIndex);
                             if (BWHEffect.parameter.effectCnt < 0)
                             {

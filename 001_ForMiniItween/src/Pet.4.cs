@@ -524,6 +524,8 @@ public partial class Pet : PetBasicData, ICloneable, IComparable
                         if (!this.checkAdRefleshDebuffEfExist(current, effect2) && !this.checkAdRefleshDebuffEfExist(current, effect))
                         {
                             int num7 = current.findPosInAttackPriority(current.pveIndex, attackPriority);
+                            continuedBuff = new Debuff(skill, effect2, effect2.parameter.round);
+                            debuff2 = new Debuff(skill, effect, effect.parameter.round);
                             // A target acting after the caster in turn order has one round cut
                             // from both debuffs.
                             if (num7 > posInAttackPriority)
