@@ -1013,9 +1013,9 @@ public partial class Pet : PetBasicData, ICloneable, IComparable
                         // both orders give the same effective length.
                         bool effPriorityBe = this.beBeforeAttack(enemy, attackPriority);
 
-                        // iSkill advances only on a successful roll, so the effects list and
-                        // negskills list line up only while every roll succeeds.
-                        skill negskill = negskills[iSkill++];
+                        // iSkill moves forward for every effect, whether or not it fired, so each
+                        // effect keeps its own skill.
+                        skill negskill = negskills[iSkill];
                         Debuff debuff = new Debuff(negskill, effect, effect.parameter.round + (effPriorityBe == true ? -1 : 0));
                         enemy.ownedDebuffArray.Add(debuff);
 
@@ -1023,6 +1023,8 @@ public partial class Pet : PetBasicData, ICloneable, IComparable
                         attackInfo.NegAttack.Add(neg);
                     }
                 }
+
+                iSkill++;
             }
         }
 
