@@ -942,7 +942,7 @@ public partial class Pet : PetBasicData, ICloneable, System.IComparable
             if (sfet.target == (int)Target_Type.anyOne5)
             {
                 Pet lowestPet = null;
-                BattleUtility.selectHpLowest(selfTeam, ref lowestPet);
+                BattleUtility.selectHpLowest(sufAtt.selfTeam, ref lowestPet);
                 if (lowestPet != null && lowestPet.isAlive)
                 {
                     lowestPet.SufferAttack(this, attack, sufAtt.selfTeam, sufAtt.param, ref injAiBak, sufAtt);
