@@ -334,7 +334,7 @@ public partial class Pet : PetBasicData, System.ICloneable, System.IComparable
 
     /// <summary>
     /// Runs the stat-swap passive (effect 90). Target 1 picks one enemy using this pet's own attack
-    /// damage. Target 3 hits every member of the enemy team, with no null or alive check. In PvP
+    /// damage. Target 3 hits every living member of the enemy team. In PvP
     /// the effect strips shields (effect 46 and protectShield) instead of applying the swap buff.
     /// </summary>
     public bool changeBWHSkill(PetTeam selfTeam, PetTeam enemyTeam, ref int curTarget, ref Action attackInfo)
@@ -392,6 +392,8 @@ public partial class Pet : PetBasicData, System.ICloneable, System.IComparable
             {
                 foreach (var member in enemyTeam.team)
                 {
+                    if (member == null || !member.isAlive)
+                        continue;
                     if (TechBattle.beCurBattlePvp)
                     {
                         member.protectShield = 0;
