@@ -2105,9 +2105,8 @@ public class PetBattleModel
 				{
 					myStateView.ReciveveOtherDebuff(curRound, skillID, F_AttackMoveDistance, 3);
 					HurtDelay(F_AttackMoveDistance, aBAOH);
-					// Death here depends on the final hurt amount, not on the remaining hp that
-					// Hurt uses.
-					if (aBAOH.i_FinalHurtHp <= 0)
+					// Death here depends on the remaining hp, as it does in Hurt.
+					if (aBAOH.i_LeftHp <= 0)
 					{
 						OnDie();
 						// The dead enemy is taken out of the pet lists here, but the list entry is
