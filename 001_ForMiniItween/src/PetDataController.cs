@@ -2121,7 +2121,7 @@ public sealed class PetDataController
                 return idx;
             }
         }
-        return idx;
+        return -1;
     }
 
     public SkillBook getSkillBookFromId(int id)
