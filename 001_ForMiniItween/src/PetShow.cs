@@ -4,6 +4,7 @@ using System.Collections.Generic;
 
 public class PetShow : MonoBehaviour {
 	Pet curPet;
+	GameObject go_CurPetIcon;
 	
 	public GameObject go_IconPos;
 	
@@ -50,7 +51,11 @@ public class PetShow : MonoBehaviour {
 		text_AttAdd.text = string.Empty + pet.additionalAtt;
 		text_RecoverAdd.text = string.Empty + pet.additionalCure;
 		
+		if (go_CurPetIcon != null) {
+			Destroy(go_CurPetIcon);
+		}
 		GameObject newPet = (GameObject)Instantiate(prefab_PetIcon);
+		go_CurPetIcon = newPet;
 		PetIcon petIcon = newPet.GetComponent<PetIcon>();
 		petIcon.ID = pet.id;
 		newPet.transform.position = go_IconPos.transform.position;
