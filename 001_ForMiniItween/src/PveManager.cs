@@ -141,9 +141,9 @@ public class PveManager : MonoBehaviour {
 
                 // The six dungeon settings go into CubeWeight in a fixed permuted order:
                 // setting[0] goes to slot 3 and setting[5] goes to slot 0. Reordering either side
-                // changes which cube gets which weight. At least six entries are read whenever the
-                // array is non-empty.
-                if (talveno.mDungones.setting != null && talveno.mDungones.setting.Length > 0) {
+                // changes which cube gets which weight. Six entries are read, so at least six are
+                // required.
+                if (talveno.mDungones.setting != null && talveno.mDungones.setting.Length >= 6) {
                     Manager.St_Self.CubeWeight[3] = talveno.mDungones.setting [0];
                     Manager.St_Self.CubeWeight[4] = talveno.mDungones.setting [1];
                     Manager.St_Self.CubeWeight[2] = talveno.mDungones.setting [2];

@@ -97,9 +97,9 @@ public class PvpManager : MonoBehaviour {
 				if (StageManager.defaultStageIndex >= 16) {
 					StageManager.defaultStageIndex = 15;
 				}
-				// Only Length > 0 is checked, yet six entries are read. The order maps setting
+				// Six entries are read, so at least six are required. The order maps setting
 				// 0..5 to weight slots 3,4,2,5,1,0.
-				if(dm.mDungones.setting != null && dm.mDungones.setting.Length > 0) {
+				if(dm.mDungones.setting != null && dm.mDungones.setting.Length >= 6) {
 					Manager.St_Self.CubeWeight[3] = dm.mDungones.setting[0];
 					Manager.St_Self.CubeWeight[4] = dm.mDungones.setting[1];
 					Manager.St_Self.CubeWeight[2] = dm.mDungones.setting[2];
