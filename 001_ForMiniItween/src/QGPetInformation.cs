@@ -199,6 +199,7 @@ public class QGPetInformation : MonoBehaviour {
 
 
         OtherAttackObj.SetActiveRecursively(false);
+        bAuction = false;
         // Clears both skill books first, so a skill from a previously shown pet cannot remain when
         // the new one has none.
         BookView.bookID = BookView2.bookID = BookView.skillType = BookView2.skillType = -1;
