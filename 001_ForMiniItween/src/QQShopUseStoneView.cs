@@ -197,6 +197,7 @@ public class QQShopUseStoneView : MonoBehaviour {
                     // Title string ids are 30000 plus the shop tag, so each tag needs a matching
                     // string.
                     string title = TALVENO.Replace(30092, info.price) + StringsController.GetString(30000 + tag) + "\n" + StringsController.GetString(30099);
+                    mNumber = 1;
                     alert = TALVENOAlertView.CreateTitleAlertView(tag, itemName, title, StringsController.GetString(22), StringsController.GetString(20));
                 }
             }
