@@ -1,4 +1,5 @@
 using UnityEngine;
+using System.Collections.Generic;
 
 /// <summary>
 /// 招募奖励条目
@@ -33,6 +34,8 @@ public class RecruitRewardItem : TALVENOScrollViewCell
     private int mLevel;
     private int mLevelState;
 
+    private List<GameObject> mItems = new List<GameObject>();
+
 	// Use this for initialization
 	void Start () {
 	
@@ -49,6 +52,12 @@ public class RecruitRewardItem : TALVENOScrollViewCell
             return;
 
         // 创建物品并设置位置
+        for (int i = 0; i < mItems.Count; i++)
+        {
+            if (mItems[i] != null)
+                Destroy(mItems[i]);
+        }
+        mItems.Clear();
         for (int i = 0; i < data.items.Length; i ++)
         {
             // CreateItem returns null for a null entry or an unknown type, so that slot is skipped
@@ -58,6 +67,7 @@ public class RecruitRewardItem : TALVENOScrollViewCell
             {
                 item.transform.parent = this.transform;
                 item.transform.localPosition = CalcPos(data.items.Length, i);
+                mItems.Add(item);
             }
         }
 
