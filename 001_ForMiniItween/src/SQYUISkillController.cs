@@ -434,9 +434,14 @@ public class SQYUISkillController : MonoBehaviour {
                 }
                 break;
             case MDAlertBehaviour.CLICK_CANCEL:
-                if (tag == 1 || tag == 10 || tag == 11)
+                if (tag == 1 || tag == 10 || tag == 11 || tag == 31)
                 {
                     alertView.hiddenView();
+                }
+                else if (tag == 20)
+                {
+                    alertView.hiddenView();
+                    GameObject.Destroy(alertView.gameObject);
                 }
                 break;
 
