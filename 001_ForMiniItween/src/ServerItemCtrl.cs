@@ -50,10 +50,12 @@ public class ServerItemCtrl : TALVENOScrollViewCell {
         if(serList != null && serList.Count > index) {
             txtServerTips.text = string.Empty;
             leftServer = serList[index++];
-            // On an odd-length list the last row has no right server. rightServer is not cleared
-            // here, so a reused cell keeps its previous right server.
+            // On an odd-length list the last row has no right server. rightServer is cleared
+            // here, so a reused cell does not keep its previous right server.
             if(index < serList.Count) {
                 rightServer = serList[index];
+            } else {
+                rightServer = null;
             }
 
             if(leftServer != null) {
