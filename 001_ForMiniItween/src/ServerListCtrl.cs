@@ -38,7 +38,7 @@ public class ServerListCtrl : MonoBehaviour, TALVENOScrollDelegate {
 
     /// <summary>
     /// The scroll view returns a cached cell if it has one. The cached cell is then refreshed
-    /// through cellList by index, so cellList must hold one cell per created index in order.
+    /// through cellList by index, so it is first stored in cellList at that index.
     /// </summary>
     public TALVENOScrollViewCell TALVENOScrollCellWithIndex(TALVENOScrollView scrView, int index) {
         TALVENOScrollViewCell ret;	//UI项
@@ -47,6 +47,12 @@ public class ServerListCtrl : MonoBehaviour, TALVENOScrollDelegate {
             ret = Create(index);
             ret.identifier = ServerItemCtrl.SERVRE_LIST;	//设置可重用标识
         } else {
+            ServerItemCtrl cachedCell = (ServerItemCtrl)ret;
+            cachedCell.index = index;
+            while(cellList.Count <= index) {
+                cellList.Add(null);
+            }
+            cellList[index] = cachedCell;
             ret = FleshUI(index);
         }
 
