@@ -138,6 +138,9 @@ public class ShowFamily : MonoBehaviour {
 			MyPlayAnim_fx[i].GenerateCollider();
 		}
 		
+		for (int i=0;i<TeamID.Length;i++) {
+			Stance[i].transform.position = GetOldPos(Stance[i].transform.position);
+		}
 		pos_X_Add = 0;
 		Stance[0].transform.position = new Vector3(0,0,MyPlayAnim_fx[0].Scaleplate_Long * 0.5f);
 		if(TeamID.Length>1){
