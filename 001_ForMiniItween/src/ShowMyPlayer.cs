@@ -258,56 +258,56 @@ public class ShowMyPlayer : MonoBehaviour {
 				if(GUI.Button(new Rect(0,Screen.height/coloum*myRow+offset/2 ,outLength ,Screen.height/coloum-offset ), "Attack"))
 				{
 					foreach(PlayAnim_FX NowE in list_Enemy){
-						NowE.Attack(false);
+						if(NowE != null) NowE.Attack(false);
 					}
 				}
 				myRow+=1;
 				if(GUI.Button(new Rect(0,Screen.height/coloum*myRow+offset/2 ,outLength ,Screen.height/coloum-offset ), "Skill"))
 				{
 					foreach(PlayAnim_FX NowE in list_Enemy){
-						NowE.Skill();
+						if(NowE != null) NowE.Skill();
 					}
 				}
 				myRow+=1;
 				if(GUI.Button(new Rect(0,Screen.height/coloum*myRow+offset/2 ,outLength ,Screen.height/coloum-offset ), "Free1"))
 				{
 					foreach(PlayAnim_FX NowE in list_Enemy){
-						NowE.Free1();
+						if(NowE != null) NowE.Free1();
 					}
 				}
 				myRow+=1;
 				if(GUI.Button(new Rect(0,Screen.height/coloum*myRow+offset/2 ,outLength ,Screen.height/coloum-offset ), "Free2"))
 				{
 					foreach(PlayAnim_FX NowE in list_Enemy){
-						NowE.Free2();
+						if(NowE != null) NowE.Free2();
 					}
 				}
 				myRow+=1;
 				if(GUI.Button(new Rect(0,Screen.height/coloum*myRow+offset/2 ,outLength ,Screen.height/coloum-offset ), "Touch"))
 				{
 					foreach(PlayAnim_FX NowE in list_Enemy){
-						NowE.Touch();
+						if(NowE != null) NowE.Touch();
 					}
 				}
 				myRow+=1;
 				if(GUI.Button(new Rect(0,Screen.height/coloum*myRow+offset/2 ,outLength ,Screen.height/coloum-offset ), "Injure"))
 				{
 					foreach(PlayAnim_FX NowE in list_Enemy){
-						NowE.Injure();
+						if(NowE != null) NowE.Injure();
 					}
 				}
 				myRow+=1;
 				if(GUI.Button(new Rect(0,Screen.height/coloum*myRow+offset/2 ,outLength ,Screen.height/coloum-offset ), "Die"))
 				{
 					foreach(PlayAnim_FX NowE in list_Enemy){
-						NowE.Die();
+						if(NowE != null) NowE.Die();
 					}
 				}
 				myRow+=1;
 				for(int i=0;i<list_Enemy.Count;i++){
 					// Buttons split the screen height evenly across all entries; destroying a
-					// model leaves its entry in list_Enemy.
-					if(GUI.Button(new Rect(Screen.width*6/7,Screen.height/list_Enemy.Count*i+offset/2 ,outLength ,Screen.height/list_Enemy.Count-offset ), "No."+(i+1)+" ID:"+list_Enemy[i].i_Num))
+					// model leaves its entry in list_Enemy, and a destroyed entry shows no button.
+					if(list_Enemy[i] != null && GUI.Button(new Rect(Screen.width*6/7,Screen.height/list_Enemy.Count*i+offset/2 ,outLength ,Screen.height/list_Enemy.Count-offset ), "No."+(i+1)+" ID:"+list_Enemy[i].i_Num))
 					{
 						Destroy(list_Enemy[i].gameObject);
 					}
