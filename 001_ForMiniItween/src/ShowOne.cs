@@ -102,7 +102,7 @@ public class ShowOne : MonoBehaviour
         MiniItween_GO = false;
         Vector3 tempVector = OBJ_CharacterStance.transform.rotation.eulerAngles;
         NowRot += AddRota;
-        OBJ_CharacterStance.transform.rotation = Quaternion.Euler(new Vector3(0, tempVector.y - NowRot, 0));
+        OBJ_CharacterStance.transform.rotation = Quaternion.Euler(new Vector3(0, tempVector.y - AddRota, 0));
     }
 
     private static ShowOne _lotteryInstance;
@@ -220,6 +220,7 @@ public class ShowOne : MonoBehaviour
     /// </summary>
     public void ClearShowOne()
     {
+        CancelInvoke("tempPlayObjUp");
         if (tempPlayAnim_FX != null)
         {
             Destroy(tempPlayAnim_FX.gameObject);
