@@ -49,6 +49,11 @@ public class ShowPetAndBook : MonoBehaviour
 
     void Awake()
     {
+        // The skill-book host object has no labels assigned.
+        if (lab_hp == null)
+        {
+            return;
+        }
         lab_hp.text = StringsController.GetString(2123);
         lab_attack.text = StringsController.GetString(2122);
         lab_back.text = StringsController.GetString(2125);
