@@ -36,8 +36,8 @@ public class ShowSpoils : MonoBehaviour {
     private int kindOfCall;
 
     void Start() {
-        // The rank button acts as the next button. showSingelNext ignores it unless the mode is
-        // CALL_SINGLE_NEXT.
+        // The rank button acts as the next button. In CALL_NEXT mode showSingelNext only uses it
+        // to leave a skill book panel.
         SQYUIController.uiCtrlInstance.myOnBtnRank += showSingelNext;
     }
 
@@ -80,7 +80,7 @@ public class ShowSpoils : MonoBehaviour {
                     Debug.Log("#### show skill book number = " + skill.number);
                     sc_skInfo = Panel_Skill_Information.createSkillPanel();
                     sc_skInfo.show(skill);
-                    sc_skInfo.Close += close;
+                    sc_skInfo.Close += showNext;
 
                     SQYUIController.uiCtrlInstance.SetTitleName(skill.name, false);
                     SQYUIController.uiCtrlInstance.Title_Cur2Sub();
@@ -334,11 +334,19 @@ public class ShowSpoils : MonoBehaviour {
                 GeneralDebugger.ConsoleDebug("#### Destory Spoils prefabs.");
                 close();
             }
+        } else if(kindOfCall == CALL_NEXT && sc_skInfo != null) {
+            showNext();
         }
     }
 
     public void showNext() {
         if(kindOfCall == CALL_NEXT) {
+            // A skill book's panel is closed first, whichever button moved on.
+            if(sc_skInfo != null) {
+                sc_skInfo.animDestory();
+                sc_skInfo = null;
+                SQYUIController.uiCtrlInstance.showRankButton(false);
+            }
             if(curIndex < Count - 1) {
                 ++curIndex;
                 showSpoil();
