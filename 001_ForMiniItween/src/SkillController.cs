@@ -178,6 +178,7 @@ public class SkillController
             sk = skillConfig[pasSk.id];
             upgrade_passive_skill passive_skill = null;
             if (upgradeSkillConfig.TryGetValue(getUpgradeSkillKey(pasSk.id, pasSk.level), out passive_skill)) {
+                sk = fastJSON.JSON.Instance.ToObject<skill>(fastJSON.JSON.Instance.ToJSON(sk));
                 sk.cooldown = passive_skill.skillround;
             }
         }

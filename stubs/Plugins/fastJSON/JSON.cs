@@ -4,7 +4,7 @@ using Newtonsoft.Json;
 namespace fastJSON
 {
     /// <summary>
-    /// Fills an object of the asked type from JSON text: public fields and properties are set by
+    /// Writes an object's public fields and properties as JSON text, and fills an object of the asked type from JSON text: public fields and properties are set by
     /// name, members missing from the text keep their defaults and names the type lacks are skipped.
     /// Malformed text throws.
     /// </summary>
@@ -26,6 +26,11 @@ namespace fastJSON
         public T ToObject<T>(string json)
         {
             return JsonConvert.DeserializeObject<T>(json, settings);
+        }
+
+        public string ToJSON(object obj)
+        {
+            return JsonConvert.SerializeObject(obj, settings);
         }
     }
 }
