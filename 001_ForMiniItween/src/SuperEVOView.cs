@@ -299,10 +299,12 @@ public class SuperEVOView : MonoBehaviour {
             List<int> list = new List<int>();
 
             // This check runs after touch is turned off and the callback is registered, so an
-            // early return here leaves both in place.
+            // early return here restores both.
             if (costList.Count != data.config.foodList.Length)
             {
                 Debug.LogError("SuperEVO data Error!");
+                TALVENONetController.netCtrlInstance.DeleteRespondEventMethod(CallBackEVO);
+                SQYUIController.CanTouch = true;
                 return;
             }
 
