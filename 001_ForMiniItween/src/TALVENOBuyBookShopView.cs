@@ -58,8 +58,7 @@ public class TALVENOBuyBookShopView : MonoBehaviour, TALVENOScrollDelegate
     }
 
     /// <summary>
-    /// Price is not refreshed here, unlike TALVENOScrollCellWithIndex, so a reused cell keeps the price
-    /// from its last full setup.
+    /// Icon, name and price are refreshed here, as in TALVENOScrollCellWithIndex, for a reused cell.
     /// </summary>
     public void updataShowScrollViewCell(TALVENOScrollViewCell aCell, int index)
     {
@@ -67,6 +66,7 @@ public class TALVENOBuyBookShopView : MonoBehaviour, TALVENOScrollDelegate
         tmpSkillView.iconID = lstBookShop[index].item_petnum[0];
         tmpSkillView.bSkillNameActive = true;
         tmpSkillView.skillName = lstBookShop[index].itemname;
+        tmpSkillView.price = lstBookShop[index].price;
     }
 
     public void selectScrollViewCellAndIndex(TALVENOScrollViewCell aCell, int index)
