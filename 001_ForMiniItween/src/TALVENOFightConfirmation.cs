@@ -280,6 +280,7 @@ public class TALVENOFightConfirmation : MonoBehaviour
         // mTeamState is reset to team 0 before switching, so a reopened screen always starts on
         // the first team.
         mTeamState = 0;
+        currentIdx = 1;
         OnBtnChangeTeam(0);
 
         checkTeamColor();
