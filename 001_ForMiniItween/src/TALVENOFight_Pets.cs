@@ -45,6 +45,7 @@ public class TALVENOFight_Pets : MonoBehaviour {
 			listEggView = new List<TALVENOEggView>();
 		}
 		listEggView.Clear();
+		curIndex = 0;
 		PetDataController pc = onApplicationLaunched.petController;
 		SkillController sc = onApplicationLaunched.skillController;
 		listPetInfo = pInfo;
