@@ -69,8 +69,8 @@ public class TALVENOLimitedTimeEventView : MDBaseAlertView {
 			time_seconds.text = mTimeLeft.Seconds.ToString();
 		}
 		
-		double newPrice  = double.Parse(obj.new_price);
-		double oldPrice  = double.Parse(obj.old_price);
+		double newPrice  = double.Parse(obj.new_price, System.Globalization.CultureInfo.InvariantCulture);
+		double oldPrice  = double.Parse(obj.old_price, System.Globalization.CultureInfo.InvariantCulture);
 		
 		// Example: old 10, new 7 gives 30, which picks the 30 badge. The badges round to the
 		// nearest ten. Values of 0 or below, or above 95, leave the sprite unchanged.
