@@ -858,7 +858,7 @@ public class TALVENOMergeController : MonoBehaviour {
 			// While the pet is still below its final level, the count only runs to the experience
 			// threshold of the level being reached. Each pass through MergeOtherAnimationEnd moves
 			// curPetLevel up by one until it reaches curMergePet.level.
-			mTotalExp=pd.getPrivotExp(curPetLevel);
+			mTotalExp=pd.getPrivotExp(curPetLevel+1);
 		}
 		else
 		{
@@ -885,11 +885,11 @@ public class TALVENOMergeController : MonoBehaviour {
 			lab_NextLevelNum.text=string.Empty+nextLvExp;
 		}
 		
-		lab_GetExpNum.text=string.Empty+(pd.getPrivotExp(curPetLevel)-fCurPetExp);
+		lab_GetExpNum.text=string.Empty+(mTotalExp-fCurPetExp);
 		
-		// The threshold just counted becomes the base, so the next pass shows only the experience
+		// The value just counted to becomes the base, so the next pass shows only the experience
 		// gained after it.
-		fCurPetExp=pd.getPrivotExp(curPetLevel);
+		fCurPetExp=mTotalExp;
 	}
 	
 	void MergeOtherAnimationEnd()
@@ -920,11 +920,18 @@ public class TALVENOMergeController : MonoBehaviour {
 		{
 			PetData pd=onApplicationLaunched.petController.getPetDataFromNum(curMergePet.number);
 			
-			// Reads add[0..3] without the length check used in AnimationEndWithFlagID.
-			int speed=2*mPetUpgrade.add[3];
-			int resovery=3*mPetUpgrade.add[2];
-			int atk=20*mPetUpgrade.add[0];
-			int hp=3*mPetUpgrade.add[1];
+			// Reads add[0..3] with the same length check used in AnimationEndWithFlagID.
+			int speed=0;
+			int resovery=0;
+			int atk=0;
+			int hp=0;
+			if(mPetUpgrade.add.Length>3)
+			{
+				speed=2*mPetUpgrade.add[3];
+				resovery=3*mPetUpgrade.add[2];
+				atk=20*mPetUpgrade.add[0];
+				hp=3*mPetUpgrade.add[1];
+			}
 			
 			TALVENO.Log("lv="+curPetLevel+";num="+curMergePet.number);
 			
