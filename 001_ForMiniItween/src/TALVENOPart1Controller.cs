@@ -1322,6 +1322,10 @@ public class TALVENOPart1Controller : TALVENOPartBaseController {
         }
 
         AssisPet assisPet = aPlayer.assisPet;
+        if (assisPet == null)
+        {
+            return;
+        }
         curHelperPet = onApplicationLaunched.petController.getPetObject(assisPet);
         ShowOne.soInstance.GenerateEnemy(assisPet.petNum);
         mViewState = VIEWState.LookPetInfo;
@@ -2703,7 +2707,7 @@ public class TALVENOPart1Controller : TALVENOPartBaseController {
             {
                 UnityEngine.Debug.LogError("ResponseMonthlyReward callback2");
                 TALVENOMonthlyRewardEventView view = TALVENOMonthlyRewardEventView.CreateMonthlyRewardEventView();
-                view.alertTag = 999;
+                view.alertTag = 50;
                 view.myAlertViewBehaviour += AlertViewWithBehaviourEnd;
                 view.showView();
                 UnityEngine.Debug.LogError(" data 0  " + resp.data[0]);
@@ -2978,6 +2982,7 @@ public class TALVENOPart1Controller : TALVENOPartBaseController {
         if (isComingNotice)
         {
             Debug.LogError("in notice");
+            CheckForLimitedTimeEvent();
         }
     }
 

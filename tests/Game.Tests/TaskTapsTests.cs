@@ -34,13 +34,14 @@ public class TaskTapsTests
             Assert.Contains(lines, l => l.Contains("TALVENODailyRewardView"));
             Assert.True(Pc.ur_coin > coins);
             Agree(s);
-            // the bundle on sale today (the limitedtime table), then the month card's view, once;
-            // OK ends the chain on the home screen
+            // the bundle on sale today (the limitedtime table), then the month card's view, once:
+            // its OK closes it and asks for nothing more; the bundle's confirmation ends the chain
             lines = s.Play("TALVENODailyRewardView OnBtnOk", "TALVENOLimitedTimeEventView OnBtnOk", "TALVENOMonthlyRewardEventView OnBtnOk",
-                "LimitedTimeConfirmDialog OnBtnOk", "LimitedTimeConfirmDialog OnBtnOk");
+                "LimitedTimeConfirmDialog OnBtnOk");
             Assert.Equal("0.99", onApplicationLaunched.shopController.mLimitedTimeBundle.new_price);
-            Assert.Single(UnityEngine.Object.FindObjectsOfType(typeof(TALVENOMonthlyRewardEventView)));
-            Assert.Contains(lines, l => l.Contains("ResponseMonthlyReward callback1"));
+            Assert.Empty(UnityEngine.Object.FindObjectsOfType(typeof(TALVENOMonthlyRewardEventView)));
+            Assert.Single(lines, l => l.Contains("ResponseMonthlyReward callback2"));
+            Assert.DoesNotContain(lines, l => l.Contains("ResponseMonthlyReward callback1"));
             Agree(s);
         }
     }
