@@ -361,11 +361,13 @@ public class TALVENOPart3Controller : TALVENOPartBaseController {
         else if (mGameState == VIEWSTATES.IN_USE_STONE) {
 			EaseEffect(menuView.gameObject, shopUseShoneView.gameObject);
             SQYUIController.uiCtrlInstance.showRankButton(false);
+			mGameState = VIEWSTATES.IN_MENU;
 			SQYUIController.uiCtrlInstance.Title_Cur2Super();
 		}
         else if (mGameState == VIEWSTATES.IN_VIPINFO) {
 			EaseEffect(menuView.gameObject, vipInfoView.gameObject);
 			SQYUIController.uiCtrlInstance.showRankButton( false);
+			mGameState = VIEWSTATES.IN_MENU;
 			SQYUIController.uiCtrlInstance.Title_Cur2Super();
 		}else if (mGameState == VIEWSTATES.IN_MERCHANT) {
         }

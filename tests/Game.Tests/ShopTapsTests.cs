@@ -88,6 +88,10 @@ public class ShopTapsTests
             lines = session.Play("SQYUIController OnBtnBack", "QQShopMenuView onBtnShopMenu 5");
             Assert.NotNull(VIPShop.me);
             Assert.Contains(lines, l => l.StartsWith("screens: ") && l.Contains("part2"));
+            // the shop's tab from the VIP info goes back to the shop menu, whose buttons answer
+            lines = session.Play("SQYUIController OnBtnBack", "QQShopMenuView onBtnShopMenu 4", "SQYUIController OnBtnPartWithIndex 2",
+                "QQShopMenuView onBtnShopMenu 1");
+            Assert.Contains(lines, l => l.StartsWith("screens: ") && l.Contains("XQShopUseView"));
             Agree(session);
         }
     }
