@@ -479,7 +479,7 @@ public class TALVENOPart6Controller : TALVENOPartBaseController
                     mGRView.transform.localPosition = v3_OutPosition;
                 }
                 // The raiders view moves the title and hides the top info bar. OnBack case 7 and
-                // uiResetPart case 6 restore both.
+                // uiResetPart case 7 restore both.
                 uiCtrl.Title_Position(1);
                 uiCtrl.SetTopInfoActive(false);
                 uiCtrl.ObjectEase(menuList[0].transform.parent.gameObject, transform.position + v3_OutPosition);
@@ -653,7 +653,7 @@ public class TALVENOPart6Controller : TALVENOPartBaseController
                 }
                 // keyBoard is only assigned by OnGUI. If this button runs before a keyboard has
                 // been opened, keyBoard is null here.
-                keyBoard.active = false;
+                HideKeyboard();
                 break;
             case 1:
                 //战友召唤
@@ -669,15 +669,15 @@ public class TALVENOPart6Controller : TALVENOPartBaseController
                     uiCtrl.ObjectEase(Part6Index6.getInstance().GetObj(), transform.position + v3_InPosition);
                     bBtnDown = true; 
                 } 
-                keyBoard.active = false;
+                HideKeyboard();
                 break;
             case 2:
                 // bReturn stops the mail branch of OnGUI from sending when the keyboard closes
                 // after leaving. bBtnDown blocks the manual send.
                 bReturn = true;
-                keyBoard.active = false;
+                HideKeyboard();
                 bBtnDown = true;
-                mGameState = 5;
+                mGameState = 6;
                 uiCtrl.freshCurrentTitleWithHidde();
                 uiCtrl.Title_Cur2Sub();
                 // Only x and z come from the off-screen offset. The panel keeps its current
@@ -1284,7 +1284,7 @@ public class TALVENOPart6Controller : TALVENOPartBaseController
                     uiCtrl.Title_Cur2Super();
                     bBtnDown = true;
                     // keyBoard is null if OnGUI never opened one in this visit.
-                    keyBoard.active = false;
+                    HideKeyboard();
 
                     uiCtrl.ObjectEase(Part6Index9.getInstance().GetObj(), transform.position + v3_OutPosition);
                     uiCtrl.ObjectEaseDelay(menuList[0].transform.parent.gameObject, transform.position + v3_InPosition, 0.2f);
@@ -1333,14 +1333,14 @@ public class TALVENOPart6Controller : TALVENOPartBaseController
                 break;
             case 20:
                 //积分转金币
-                mGameState = 5;
+                mGameState = 6;
                 uiCtrl.freshCurrentTitleWithHidde();
                 uiCtrl.Title_Cur2Sub();
                 // Only x and z are taken from the off-screen offset. The panel keeps its current
                 // y, because OnGUI may have lifted it.
                 Vector3 pos = v3_OutPosition;
                 bBtnDown = true;
-                keyBoard.active = false;
+                HideKeyboard();
                 pos.y = Part6Index6.getInstance().GetObj().transform.position.y;
                 uiCtrl.ObjectEase(Part6Index6.getInstance().GetObj(), transform.position + pos);
                 uiCtrl.ObjectEaseDelay(Part6Index6.getInstance().GetScrollList(0).transform.parent.gameObject, transform.position + v3_InPosition, 0.2f);
@@ -1856,21 +1856,21 @@ public class TALVENOPart6Controller : TALVENOPartBaseController
                 uiCtrl.ObjectEase(Part6Index1.getInstance().GetScrollList(0).transform.parent.gameObject, transform.position + v3_OutPosition);
                 uiCtrl.ObjectEaseDelay(menuList[0].transform.parent.gameObject, transform.position + v3_InPosition, 0.2f);
                 break;
-            case 1:
+            case 2:
                 mGameState = -1;
                 uiCtrl.freshCurrentTitleWithHidde();
                 uiCtrl.Title_Cur2Super();
                 uiCtrl.ObjectEase(Part6Index2.getInstance().GetObj(), transform.position + v3_OutPosition);
                 uiCtrl.ObjectEaseDelay(menuList[0].transform.parent.gameObject, transform.position + v3_InPosition, 0.2f);
                 break;
-            case 2:
+            case 3:
                 mGameState = -1;
                 uiCtrl.freshCurrentTitleWithHidde();
                 uiCtrl.Title_Cur2Super();
                 uiCtrl.ObjectEase(Part6Index3.getInstance().GetScrollList(0).transform.parent.gameObject, transform.position + v3_OutPosition);
                 uiCtrl.ObjectEaseDelay(menuList[0].transform.parent.gameObject, transform.position + v3_InPosition, 0.2f);
                 break;
-            case 3:
+            case 4:
                 mGameState = -1;
                 uiCtrl.freshCurrentTitleWithHidde();
                 uiCtrl.Title_Cur2Super();
@@ -1881,7 +1881,7 @@ public class TALVENOPart6Controller : TALVENOPartBaseController
 
                 uiCtrl.ObjectEaseDelay(menuList[0].transform.parent.gameObject, transform.position + v3_InPosition, 0.2f);
                 break;
-            case 4:
+            case 5:
                 if (!bLoad[2])
                 {
                     mGameState = -1;
@@ -1896,14 +1896,14 @@ public class TALVENOPart6Controller : TALVENOPartBaseController
                     uiCtrl.ObjectEaseDelay(menuList[0].transform.parent.gameObject, transform.position + v3_InPosition, 0.2f);
                 }
                 break;
-            case 5:
+            case 6:
                 mGameState = -1;
                 uiCtrl.freshCurrentTitleWithHidde();
                 uiCtrl.Title_Cur2Super();
                 uiCtrl.ObjectEase(Part6Index6.getInstance().GetScrollList(0).transform.parent.gameObject, transform.position + v3_OutPosition);
                 uiCtrl.ObjectEaseDelay(menuList[0].transform.parent.gameObject, transform.position + v3_InPosition, 0.2f);
                 break;
-            case 6:
+            case 7:
                 mGameState = -1;
                 uiCtrl.Title_Position(0);
                 uiCtrl.SetTopInfoActive(true);
@@ -1912,7 +1912,7 @@ public class TALVENOPart6Controller : TALVENOPartBaseController
                 uiCtrl.ObjectEase(mGRView.gameObject, transform.position + v3_OutPosition);
                 uiCtrl.ObjectEaseDelay(menuList[0].transform.parent.gameObject, transform.position + v3_InPosition, 0.2f);
                 break;
-            case 7:
+            case 8:
                 if (onApplicationLaunched.playerController.taobaoFlag == 0)
                 {
                     mGameState = -1;
@@ -1927,13 +1927,13 @@ public class TALVENOPart6Controller : TALVENOPartBaseController
                     uiCtrl.freshCurrentTitleWithHidde();
                     uiCtrl.Title_Cur2Super();
                     bBtnDown = true;
-                    keyBoard.active = false;
+                    HideKeyboard();
 
                     uiCtrl.ObjectEase(Part6Index9.getInstance().GetObj(), transform.position + v3_OutPosition);
                     uiCtrl.ObjectEaseDelay(menuList[0].transform.parent.gameObject, transform.position + v3_InPosition, 0.2f);
                 }
                 break;
-            case 8:
+            case 9:
                 if (onApplicationLaunched.playerController.taobaoFlag == 0)
                 {
                     mGameState = -1;
@@ -1951,14 +1951,14 @@ public class TALVENOPart6Controller : TALVENOPartBaseController
                     uiCtrl.ObjectEaseDelay(menuList[0].transform.parent.gameObject, transform.position + v3_InPosition, 0.2f);
                 }
                 break;
-            case 9:
+            case 10:
                 mGameState = -1;
                 uiCtrl.freshCurrentTitleWithHidde();
                 uiCtrl.Title_Cur2Super();
                 uiCtrl.ObjectEase(Part6Index10.getInstance().GetScrollList(0).transform.parent.gameObject, transform.position + v3_OutPosition);
                 uiCtrl.ObjectEaseDelay(menuList[0].transform.parent.gameObject, transform.position + v3_InPosition, 0.2f);
                 break;
-            case 10:
+            case 11:
                 //我有体力
                 mGameState = -1;
                 uiCtrl.freshCurrentTitleWithHidde();
@@ -1966,7 +1966,7 @@ public class TALVENOPart6Controller : TALVENOPartBaseController
                 uiCtrl.ObjectEase(Part6Index1.getInstance().GetScrollList(1).transform.parent.gameObject, transform.position + v3_OutPosition);
                 uiCtrl.ObjectEaseDelay(menuList[0].transform.parent.gameObject, transform.position + v3_InPosition, 0.2f);
                 break;
-            case 11:
+            case 12:
                 //如何获得
                 mGameState = -1;
                 uiCtrl.freshCurrentTitleWithHidde();
@@ -1982,7 +1982,7 @@ public class TALVENOPart6Controller : TALVENOPartBaseController
                 Vector3 pos = v3_OutPosition;
                 bBtnDown = true;
                 // keyBoard is null if OnGUI never opened one in this visit.
-                keyBoard.active = false;
+                HideKeyboard();
                 pos.y = Part6Index6.getInstance().GetObj().transform.position.y;
                 uiCtrl.ObjectEase(Part6Index6.getInstance().GetObj(), transform.position + pos);
                 uiCtrl.ObjectEaseDelay(menuList[0].transform.parent.gameObject, transform.position + v3_InPosition, 0.2f);

@@ -111,6 +111,10 @@ public class SocialTapsTests
                 s.Play("TALVENOAlertView OnBtnOk", "SQYUIController OnBtnBack");
             }
             Assert.Equal(2, s.Server.MailOf(GameServer.Server.FEEDBACK_ID).Count);
+            // Back again leaves the community menu for Part 6's own: the community menu is moved off
+            s.Play("SQYUIController OnBtnBack");
+            Assert.NotEqual(TALVENOPart6Controller.getInstance().transform.position.x,
+                Part6Index6.getInstance().GetScrollList(0).transform.parent.position.x);
         }
     }
 
