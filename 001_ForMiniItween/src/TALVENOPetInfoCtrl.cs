@@ -326,17 +326,16 @@ public class TALVENOPetInfoCtrl : MonoBehaviour {
         }
         else
         {
-            mEndAttack = curPet.getAttack();
-            mEndHp = curPet.getHp();
-            mEndSpeed = curPet.getSpeed();
-            mEndCure    = curPet.getRecover();
+            mEndAttack = apet.getAttack();
+            mEndHp = apet.getHp();
+            mEndSpeed = apet.getSpeed();
+            mEndCure    = apet.getRecover();
             lab_AttackAddNum.text = "+" + apet.additionalAtt;
             lab_HPAddNum.text = "+" + apet.additionalHP;
             lab_BackHPAddNum.text = "+" + apet.additionalCure;
             lab_SpeedAddNum.text = "+" + apet.additionalSpeed;
         }
-        // Stored only after the end values are worked out, because the else branch above still
-        // needs the pet that was shown before.
+        // Stored after the end values are worked out.
         curPet = apet;
         curPetLevel = level;
 
