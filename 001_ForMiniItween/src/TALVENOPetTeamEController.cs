@@ -351,12 +351,11 @@ public class TALVENOPetTeamEController : TALVENOBaseMonoBehaviour
 	}
 
 	/// <summary>
-	/// Wraps through four teams (0 to 3) whatever ownTeams.Count is, so a list with fewer teams
-	/// will throw an index error in UpdateTeamInformation.
+	/// Wraps through the teams in ownTeams, back to 0 after the last one.
 	/// </summary>
 	public void OnBtnRank()
 	{
-		this.mTeamIndex = (++this.mTeamIndex) % 4;
+		this.mTeamIndex = (++this.mTeamIndex) % this.ownTeams.Count;
 		this.UpdateTeamInformation();
 		this.OnBtnSelectPet(0);
 	}
@@ -509,10 +508,11 @@ public class TALVENOPetTeamEController : TALVENOBaseMonoBehaviour
 				}
 			}
 			
-			// Compares only as many slots as the snapshot has; a null snapshot entry here throws.
-			int count = oldTeam.Count;
+			// Compares every current slot, treating slots beyond the snapshot as empty; a null snapshot entry here throws.
+			int count = currentTeam.Count;
 			for(int i=0; i < count; ++i) {
-				if (oldTeam[i] != currentTeam[i]) {
+				int oldId = i < oldTeam.Count ? oldTeam[i] : -1;
+				if (oldId != currentTeam[i]) {
 					isChanged = true;
 					break;
 				}
