@@ -278,10 +278,11 @@ public class TALVENOPetView : TALVENOScrollViewCell
 			_active = value;
 			if(_active)
 			{
-				// State is reapplied before the object is activated.
+				// State is reapplied before and after the object and its children are activated.
 				OnEnable();
-				gameObject.active = true;
+				gameObject.SetActiveRecursively(true);
 				ps_PetIcon.active = true;
+				OnEnable();
 			}
 			else
 			{
