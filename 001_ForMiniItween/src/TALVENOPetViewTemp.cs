@@ -285,9 +285,9 @@ public class TALVENOPetViewTemp : MonoBehaviour
 			_active = value;
 			if(_active)
 			{
-				OnEnable();
-				gameObject.active = true;
+				gameObject.SetActiveRecursively(true);
 				ps_PetIcon.active = true;
+				OnEnable();
 			}
 			else
 			{
