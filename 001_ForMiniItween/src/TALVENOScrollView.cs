@@ -374,6 +374,10 @@ public class TALVENOScrollView : RedUILisener
 			cell.transform.parent = transform;
 		}
 		dic_ScrollCells.Clear();
+		foreach(TALVENOScrollViewCell cachedCell in list_CacheCells)
+		{
+			cachedCell.transform.parent = transform;
+		}
 		#region 内部
 
 		if(go_ScrollParent != null)
