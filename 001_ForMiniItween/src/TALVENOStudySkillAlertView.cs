@@ -117,10 +117,11 @@ public class TALVENOStudySkillAlertView : MDBaseAlertView {
 	}
 	
 	public override void OnBtnOk(){
+		list_skillIds.Clear();
 		for(int i=0;i<mNumber;i++){
 			// Guards against mNumber being larger than the usable book list.
 			if(i < list_SkillBook.Count){
-				// list_skillIds is never cleared here, so pressing OK again appends more ids.
+				// list_skillIds is cleared before this loop, so it holds only the current choice.
 				list_skillIds.Add(list_SkillBook[i].id);
 			}
 		}
