@@ -16,7 +16,7 @@ public class TaskController
 	public bool hasTaskTriggerOk=false;
     public int max_ID=0;
 	/// <summary>
-	/// Every fullfillByNetwork call appends again, so calling it twice repeats the entries.
+	/// Each task id is appended once, when it first enters todayTaskList.
 	/// </summary>
 	public Dictionary<int, List<SimpleTask>> taskConvenient = new Dictionary<int, List<SimpleTask>> ();//缓存服务端返回的数据 己与配置文件对应 key-act value-List<SimpleTask>
 	public Dictionary<int,TaskDataUI> todayTaskList=new Dictionary<int, TaskDataUI>();//logic 通过请求发送结果 记录下来的今天任务结果 key-id value-TaskDataUI
@@ -195,7 +195,8 @@ public class TaskController
 						throw new DragonException(" No such Task! ");
 					}
 					//填充class进展数据
-					if(!todayTaskList.ContainsKey(tmpData.id))
+					bool isNewTask=!todayTaskList.ContainsKey(tmpData.id);
+					if(isNewTask)
 					{
 						TaskDataUI tmpTaskData=new TaskDataUI();
 						tmpTaskData.configData=configTask;
@@ -213,10 +214,10 @@ public class TaskController
 
 					//填充task容器
 					List<SimpleTask> tmpTaskList=null;
-					if(taskConvenient.TryGetValue(tmpData.act,out tmpTaskList))
+					if(isNewTask&&taskConvenient.TryGetValue(tmpData.act,out tmpTaskList))
 					{
 						tmpTaskList.Add(new SimpleTask(tmpData.id,tmpData.act));
-					}else
+					}else if(isNewTask)
 					{
 						if(tmpTaskList==null)
 						{

@@ -34,14 +34,15 @@ public class TaskRewardController
 			GeneralDebugger.ConsoleDebug ("#### read task reward..####");
 
 			TaskController taskCtrl=onApplicationLaunched.taskController;
+			taskRewardList.Clear();
+			taskCtrl.topLimitScore=0;
 			foreach(TaskPerDayReward tmpReward in response.data.gift)
 			{
 				if(tmpReward!=null)
 				{
 					TaskRewardData tmpData=new TaskRewardData();
 					tmpData.score=tmpReward.k;
-					// topLimitScore is the sum of all tier scores, so repeated calls add to it
-					// again.
+					// topLimitScore is the sum of all tier scores of the last reply.
 					taskCtrl.topLimitScore+=tmpData.score;
 					// A tier at or below the current score is marked claimed, e.g. score 40 marks
 					// tiers 20 and 40.
