@@ -418,6 +418,10 @@ public class TechBattle
 			// curRoundInPvp reaching 10.
 			curRoundInPvp = 0;
 		}
+		else
+		{
+			BattleUtility.attackPriorityBySpeed (selfTeam, InitData.enemyTeam, null, null, ref attackPriority);
+		}
 
 		if (!beBattlePVP)
 		{//pve
