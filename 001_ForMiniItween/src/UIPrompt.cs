@@ -86,13 +86,14 @@ public class UIPrompt
 
     static void AlertViewDeal(MDAlertBehaviour ab, MDBaseAlertView alertView)
     {
-        // The dialog is destroyed first, and the callback is cleared after it runs, so it fires
+        // The dialog is destroyed first, and the callback is cleared before it runs, so it fires
         // once per prompt.
         UnityEngine.Object.Destroy(alertView.gameObject);
         if (OnPromptClose != null)
         {
-            OnPromptClose();
+            promptColsed callback = OnPromptClose;
             OnPromptClose = null;
+            callback();
         }
     }
 
@@ -102,8 +103,9 @@ public class UIPrompt
         if (OnPromptDeal != null)
         {
             // Every answer other than OK is passed as false, including closing the dialog.
-            OnPromptDeal(ab == MDAlertBehaviour.CLICK_OK);
+            promptDeal callback = OnPromptDeal;
             OnPromptDeal = null;
+            callback(ab == MDAlertBehaviour.CLICK_OK);
         }
     }
 
