@@ -66,8 +66,8 @@ public class EzUIPagedScrollList : EzUIScrollList
 	float onePiece = 1f/4;
 	override public void PointerReleased() {
 		// Pages are evenly spaced over 0..1. For example, 5 scene items give a step of 0.25. A
-		// single item divides by zero.
-		onePiece = 1f/(sceneItems.Length-1);
+		// single item uses a step of 1.
+		onePiece = 1f/Mathf.Max(1, sceneItems.Length-1);
 		if(autoSetPos == 1) {
 			if(target < sceneItems.Length-1)
 				target++;
