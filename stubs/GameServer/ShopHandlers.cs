@@ -184,7 +184,7 @@ namespace GameServer
         public const int ANDROID_PURCHASE = 154;
         public const int LIMITED_TIME_PURCHASE = 157;
 
-        // errorCode values the game's screens know (gaps/network.md 1.8)
+        // errorCode values the game's screens know
         public const int NOT_ENOUGH_GEMS = 4008;
         public const int SECRET_ITEM_SOLD = 7020;
         public const int SECRET_ITEM_GONE = 7021;

@@ -55,7 +55,6 @@ public class PetTapsTests
         Assert.Equal(s.Me.Stone, Pc.ur_stone);
     }
 
-    // job 22
     [Fact]
     public void TheBoxSortsAndTwoPetsAreMadeFavourites()
     {
@@ -75,7 +74,6 @@ public class PetTapsTests
         }
     }
 
-    // job 23
     [Fact]
     public void APetJoinsEachOfTwoTeamsAndTheRankIsFetched()
     {
@@ -115,7 +113,6 @@ public class PetTapsTests
         }
     }
 
-    // job 24
     [Fact]
     public void APetEatsTwoPetsAndLevelsUp()
     {
@@ -134,7 +131,6 @@ public class PetTapsTests
         }
     }
 
-    // job 25
     [Fact]
     public void APetsPassiveSkillEatsPetsOfTheSamePassiveAndLevelsUp()
     {
@@ -161,7 +157,6 @@ public class PetTapsTests
         }
     }
 
-    // job 26
     [Fact]
     public void TwoMaxLevelPetsEvolveForTheirMaterials()
     {
@@ -191,7 +186,6 @@ public class PetTapsTests
         }
     }
 
-    // job 27
     [Fact]
     public void TwoSuperEvolutionsEatTheirFoodsAndMakeTheirPets()
     {
@@ -238,7 +232,6 @@ public class PetTapsTests
         return "row TALVENOPetBoxController " + index;
     }
 
-    // job 28
     [Fact]
     public void TwoPetsLearnTheSkillsOfTwoBooks()
     {
@@ -265,7 +258,6 @@ public class PetTapsTests
         }
     }
 
-    // job 29
     [Fact]
     public void ASkillSlotIsAddedTheSkillUpgradedAndAnotherReset()
     {
@@ -315,7 +307,6 @@ public class PetTapsTests
         }
     }
 
-    // job 30
     [Fact]
     public void TwoPetsAndABookAreSold()
     {
@@ -336,7 +327,6 @@ public class PetTapsTests
         }
     }
 
-    // job 31
     [Fact]
     public void ThePetBoxIsExtendedTwiceForGems()
     {
@@ -361,7 +351,6 @@ public class PetTapsTests
         }
     }
 
-    // job 32
     [Fact]
     public void TwoPetsInfoFromTheBoxAndTwoFromTheBookShowTheirModels()
     {
@@ -392,7 +381,6 @@ public class PetTapsTests
         }
     }
 
-    // job 33
     [Fact]
     public void TalentsAreLearnedFromTheTopBarAndResetForGems()
     {

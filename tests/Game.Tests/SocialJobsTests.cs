@@ -138,7 +138,7 @@ public class SocialJobsTests : IDisposable
         Assert.Contains(other, Server(Me).Friends);
     }
 
-    #region mail (job 48) and feedback (job 49)
+    #region mail and feedback
 
     [Fact]
     public void MailThatIsNotThereOrToNobodyIsRefused()
@@ -152,7 +152,7 @@ public class SocialJobsTests : IDisposable
 
     #endregion
 
-    #region recruiting (job 50)
+    #region recruiting
 
     [Fact]
     public void RecruitRequestsOutsideTheRulesAreRefused()
@@ -172,7 +172,7 @@ public class SocialJobsTests : IDisposable
 
     #endregion
 
-    #region Kakao (job 51) and Facebook (job 52)
+    #region Kakao and Facebook
 
     [Fact]
     public void FacebookFriendsAreAskedByTheirIdAndTheShareIsRewardedOnce()
@@ -204,7 +204,7 @@ public class SocialJobsTests : IDisposable
 
     #endregion
 
-    #region rankings (job 53)
+    #region rankings
 
     [Fact]
     public void PvpLeaderboardHoldsTheBestAndTheAttackers()
