@@ -35,16 +35,16 @@ public class KKRankFriendCellView : TALVENOScrollViewCell
 	private bool b_CanSendGift = true;
 	
 	public delegate void OnBtnRankFriendCellWithIndex(int index, int type);
-	private OnBtnRankFriendCellWithIndex uo;
+	private OnBtnRankFriendCellWithIndex rankCellHandlers;
 	public event OnBtnRankFriendCellWithIndex myRankCellWithIndexAndType
     {
         add
         {
-            uo += value;
+            rankCellHandlers += value;
         }
         remove
         {
-            uo -= value;
+            rankCellHandlers -= value;
         }
     }
 	
@@ -58,8 +58,8 @@ public class KKRankFriendCellView : TALVENOScrollViewCell
 	
 	void OnBtnAddFriend()
 	{
-		if(uo != null)
-			uo(currentIndex, ADD_FRIEND);
+		if(rankCellHandlers != null)
+			rankCellHandlers(currentIndex, ADD_FRIEND);
 		
 	}
 	
@@ -68,8 +68,8 @@ public class KKRankFriendCellView : TALVENOScrollViewCell
 		// A tap on the gift button is ignored when the row's sf value was not 0.
 		if(b_CanSendGift)
 		{
-			if(uo != null)
-				uo(currentIndex, SEND_GIFT);
+			if(rankCellHandlers != null)
+				rankCellHandlers(currentIndex, SEND_GIFT);
 		}
 			
 	}

@@ -38,16 +38,16 @@ public class Message91 : MonoBehaviour {
 	public const int PAY_FAILE = 1;
 	public const int PAY_ERROR = 2;
 	
-    private loginFinished uq;
+    private loginFinished loginFinishedHandlers;
     public event loginFinished myloginFinished
     {
         add
         {
-            uq += value;
+            loginFinishedHandlers += value;
         }
         remove
         {
-            uq -= value;
+            loginFinishedHandlers -= value;
         }
     }
 

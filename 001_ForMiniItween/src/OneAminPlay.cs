@@ -34,15 +34,15 @@ public class OneAminPlay : MonoBehaviour
 
 
 
-    OverAnimation ph;
+    OverAnimation overAnimationHandlers;
 
     /// <summary>
     /// Handlers run once, just before the object is destroyed, and only when Delete_Key is set.
     /// </summary>
     public event OverAnimation myOverAnimation
     {
-        add { ph += value; }
-        remove { ph -= value; }
+        add { overAnimationHandlers += value; }
+        remove { overAnimationHandlers -= value; }
     }
     // Use this for initialization
     void Start()
@@ -77,7 +77,7 @@ public class OneAminPlay : MonoBehaviour
     IEnumerator isOver(float time)
     {
         yield return new WaitForSeconds(time);
-        if (ph != null) ph();
+        if (overAnimationHandlers != null) overAnimationHandlers();
         Object.Destroy(gameObject);
     }
 

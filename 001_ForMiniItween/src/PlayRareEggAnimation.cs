@@ -12,11 +12,11 @@ public class PlayRareEggAnimation : MonoBehaviour {
     public delegate void ShowInfo();
     private float OverTime;
     private bool bAddTime;
-    private ShowInfo vs;
+    private ShowInfo showInfoHandlers;
     public event ShowInfo myShowInfo
     {
-        add { vs += value; }
-        remove { vs -= value; }
+        add { showInfoHandlers += value; }
+        remove { showInfoHandlers -= value; }
     }
 
     /// <summary>
@@ -68,8 +68,8 @@ public class PlayRareEggAnimation : MonoBehaviour {
     IEnumerator Hidde(float time)
     {
         yield return new WaitForSeconds(time);
-        if (vs != null)
-            vs();
+        if (showInfoHandlers != null)
+            showInfoHandlers();
         gameObject.SetActiveRecursively(false);
     }
 

@@ -23,11 +23,11 @@ public class SlotMachine : MonoBehaviour
     {
         add
         {
-            pe += value;
+            delegateFuncHandlers += value;
         }
         remove
         {
-            pe -= value;
+            delegateFuncHandlers -= value;
         }
     }
     
@@ -338,13 +338,13 @@ public class SlotMachine : MonoBehaviour
         // Cleared so the next Instance access builds a fresh machine.
         _Instance = null;
         
-        if(pe!=null)
+        if(delegateFuncHandlers!=null)
         {
-            pe();
+            delegateFuncHandlers();
         }
     }
     
-    DelegateFunc pe;
+    DelegateFunc delegateFuncHandlers;
     
     void Update ()
     {

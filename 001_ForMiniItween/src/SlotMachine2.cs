@@ -30,11 +30,11 @@ public class SlotMachine2 : MonoBehaviour
     {
         add
         {
-            pe += value;
+            delegateFuncHandlers += value;
         }
         remove
         {
-            pe -= value;
+            delegateFuncHandlers -= value;
         }
     }
 
@@ -160,7 +160,7 @@ public class SlotMachine2 : MonoBehaviour
 
     private LotterySound sc_Sound;
 
-    DelegateFunc pe;
+    DelegateFunc delegateFuncHandlers;
 
     void Start()
     {
@@ -394,9 +394,9 @@ public class SlotMachine2 : MonoBehaviour
         // continuous draw.
         _Instance = null;
 
-        if (pe != null)
+        if (delegateFuncHandlers != null)
         {
-            pe();
+            delegateFuncHandlers();
         }
     }
 

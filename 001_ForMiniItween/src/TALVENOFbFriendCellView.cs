@@ -17,17 +17,17 @@ public class TALVENOFbFriendCellView : TALVENOScrollViewCell
 	private MDFBFriend currentFBFriend;
 
 	public delegate void OnBtnInviteWithType(MDFBFriend data);
-	private OnBtnInviteWithType vt = null;
+	private OnBtnInviteWithType inviteHandlers = null;
 	/// <summary>
 	/// Handlers are kept in a private delegate and only invoked by OnBtnInvite, with the friend
 	/// from the last freshCellWithData.
 	/// </summary>
 	public event OnBtnInviteWithType myOnBtnInviteWithType{
 		add{
-			vt += value;
+			inviteHandlers += value;
 		}
 		remove{
-			vt -= value;
+			inviteHandlers -= value;
 		}
 	}
 
@@ -41,9 +41,9 @@ public class TALVENOFbFriendCellView : TALVENOScrollViewCell
 
 	void OnBtnInvite()
 	{
-		if(vt != null)
+		if(inviteHandlers != null)
 		{
-			vt(currentFBFriend);
+			inviteHandlers(currentFBFriend);
 			//埋点代码：FB分享次数
 			GooglePlusAccountManager.doSendPangeaEvent (GooglePlusAccountManager.PANGEA_EVENTS.DT_TAP_INVITE, null, null);
 		}

@@ -46,16 +46,16 @@ public class TALVENONetController : MonoBehaviour {
 	}
 
     List<RespondEnd> lstResponeEnd = new List<RespondEnd>();
-    RespondEnd ur;
+    RespondEnd respondEnd;
     /// <summary>
-    /// Private wrapper over ur; outside code attaches through RegisterRespondMethod instead.
+    /// Private wrapper over respondEnd; outside code attaches through RegisterRespondMethod instead.
     /// </summary>
     private event RespondEnd myRespondEnd {
         add {
-            ur += value;
+            respondEnd += value;
         }
         remove {
-            ur -= value;
+            respondEnd -= value;
         }
     }
     void http_OnReceive(Response response) {
@@ -68,11 +68,11 @@ public class TALVENONetController : MonoBehaviour {
     }
 
     void TaskHttp_OnReceive(Response response) {
-        // Only the first listener in lstResponeEnd is ever attached here, and only while ur is
+        // Only the first listener in lstResponeEnd is ever attached here, and only while respondEnd is
         // empty; later registrations stay in the list until earlier ones are deleted and a new
         // reply arrives.
-        if (lstResponeEnd.Count > 0 && ur == null) {
-            ur += lstResponeEnd[0];
+        if (lstResponeEnd.Count > 0 && respondEnd == null) {
+            respondEnd += lstResponeEnd[0];
         }
         TALVENO.Log("##==" + JsonFx.Json.JsonWriter.Serialize(response));
         ExceptionResponse ex = response as ExceptionResponse;
@@ -80,95 +80,95 @@ public class TALVENONetController : MonoBehaviour {
         SQYUIPlayer.playerInstanse.freshPlayerInfo();
         switch (response.act) {
             case 299:
-                if (null != ur) {
-                    ur(response);
+                if (null != respondEnd) {
+                    respondEnd(response);
                 }
                 break;
             case 304:
-                if (null != ur) {
-                    ur(response);
+                if (null != respondEnd) {
+                    respondEnd(response);
                 }
                 break;
             case 305:
-                if (null != ur) {
-                    ur(response);
+                if (null != respondEnd) {
+                    respondEnd(response);
                 }
                 break;
             case 306:
-                if (null != ur) {
-                    ur(response);
+                if (null != respondEnd) {
+                    respondEnd(response);
                 }
                 break;
             case 307:
-                if (null != ur) {
-                    ur(response);
+                if (null != respondEnd) {
+                    respondEnd(response);
                 }
                 break;
             case 308:
-                if (null != ur) {
-                    ur(response);
+                if (null != respondEnd) {
+                    respondEnd(response);
                 }
                 break;
             case 309:
-                if (null != ur) {
-                    ur(response);
+                if (null != respondEnd) {
+                    respondEnd(response);
                 }
                 break;
-            // 303 only hides the connecting view and is not forwarded to ur.
+            // 303 only hides the connecting view and is not forwarded to respondEnd.
             case 303:
                 Conntecting.HiddenView();
                 break;
             case 310:
-                if (null != ur) {
-                    ur(response);
+                if (null != respondEnd) {
+                    respondEnd(response);
                 }
                 break;
             case 301:
-                if (null != ur) {
-                    ur(response);
+                if (null != respondEnd) {
+                    respondEnd(response);
                 }
                 break;
             case 300:
-                if (null != ur) {
-                    ur(response);
+                if (null != respondEnd) {
+                    respondEnd(response);
                 }
                 break;
             case 200:
-                if (null != ur) {
-                    ur(response);
+                if (null != respondEnd) {
+                    respondEnd(response);
                 }
                 break;
             case 206:
-                if (null != ur) {
-                    ur(response);
+                if (null != respondEnd) {
+                    respondEnd(response);
                 }
                 break;
             case 207:
-                if (null != ur) {
-                    ur(response);
+                if (null != respondEnd) {
+                    respondEnd(response);
                 }
                 break;
             case 201:
-                if (null != ur) {
-                    ur(response);
+                if (null != respondEnd) {
+                    respondEnd(response);
                 }
                 break;
             case 302:
-                if (null != ur) {
-                    ur(response);
+                if (null != respondEnd) {
+                    respondEnd(response);
                 }
                 break;
             case 122:
-                if (null != ur) {
-                    ur(response);
+                if (null != respondEnd) {
+                    respondEnd(response);
                 }
                 break;
             case 123:
-                if (null != ur) {
-                    ur(response);
+                if (null != respondEnd) {
+                    respondEnd(response);
                 }
                 break;
-            // 126 and 129 bypass ur and go to the mission controller. They differ only in bSecret,
+            // 126 and 129 bypass respondEnd and go to the mission controller. They differ only in bSecret,
             // which is false for 126 and true for 129, and it must be set before
             // showMissionRewardComplete reads the reply.
             case 126:
@@ -183,92 +183,92 @@ public class TALVENONetController : MonoBehaviour {
                 break;
 
             case 112:
-                if (null != ur) {
-                    ur(response);
+                if (null != respondEnd) {
+                    respondEnd(response);
                 }
                 break;
             case 113:
-                if (null != ur) {
-                    ur(response);
+                if (null != respondEnd) {
+                    respondEnd(response);
                 }
                 break;
             case 109:
-                if (null != ur) {
-                    ur(response);
+                if (null != respondEnd) {
+                    respondEnd(response);
                 }
                 break;
             case 216:
-                if (null != ur) {
-                    ur(response);
+                if (null != respondEnd) {
+                    respondEnd(response);
                 }
                 break;
             case 213:
-                if (null != ur) {
-                    ur(response);
+                if (null != respondEnd) {
+                    respondEnd(response);
                 }
                 break;
 
             case 103:
-                if (null != ur) {
-                    ur(response);
+                if (null != respondEnd) {
+                    respondEnd(response);
                 }
                 break;
             case 105:
-                if (null != ur) {
-                    ur(response);
+                if (null != respondEnd) {
+                    respondEnd(response);
                 }
                 break;
             case 1001:
-                if (null != ur) {
-                    ur(response);
+                if (null != respondEnd) {
+                    respondEnd(response);
                 }
                 break;
             case 1000:
-                if (null != ur) {
-                    ur(response);
+                if (null != respondEnd) {
+                    respondEnd(response);
                 }
                 break;
             case 1002:
-                if (null != ur) {
-                    ur(response);
+                if (null != respondEnd) {
+                    respondEnd(response);
                 }
                 break;
             case 710:
-                if (null != ur) {
-                    ur(response);
+                if (null != respondEnd) {
+                    respondEnd(response);
                 }
                 break;
             case 712:
-                if (null != ur) {
-                    ur(response);
+                if (null != respondEnd) {
+                    respondEnd(response);
                 }
                 break;
             case 1010:
-                if (null != ur) {
-                    ur(response);
+                if (null != respondEnd) {
+                    respondEnd(response);
                 }
                 break;
             case 1011:
-                if (null != ur) {
-                    ur(response);
+                if (null != respondEnd) {
+                    respondEnd(response);
                 }
                 break;
             case 1012:
-                if (null != ur) {
-                    ur(response);
+                if (null != respondEnd) {
+                    respondEnd(response);
                 }
                 break;
             case 400:
-                if (null != ur) {
-                    ur(response);
+                if (null != respondEnd) {
+                    respondEnd(response);
                 }
                 break;
             case 401:
-                if (null != ur) {
-                    ur(response);
+                if (null != respondEnd) {
+                    respondEnd(response);
                 }
                 break;
-            // 118 is not forwarded to ur. It only refreshes the daily reward count, and only when
+            // 118 is not forwarded to respondEnd. It only refreshes the daily reward count, and only when
             // part one and its main view both exist.
             case 118:
                 if (null != TALVENOPart1Controller.part1Instance && null != TALVENOPart1Controller.part1Instance.csMainView) {
@@ -276,16 +276,16 @@ public class TALVENONetController : MonoBehaviour {
                 }
                 break;
             case 408:
-                if (null != ur) {
-                    ur(response);
+                if (null != respondEnd) {
+                    respondEnd(response);
                 }
                 break;
 
-            // Any act not listed also reaches ur, so a new code needs a case only if it must be
+            // Any act not listed also reaches respondEnd, so a new code needs a case only if it must be
             // handled differently.
             default:
-                if (null != ur) {
-                    ur(response);
+                if (null != respondEnd) {
+                    respondEnd(response);
                 }
                 break;
         }
@@ -734,7 +734,7 @@ public class TALVENONetController : MonoBehaviour {
 
     /// <summary>
     /// Adds to the candidate list only. The listener becomes active when TaskHttp_OnReceive next
-    /// finds ur empty and this is the first entry.
+    /// finds respondEnd empty and this is the first entry.
     /// </summary>
     public void RegisterRespondMethod(RespondEnd aMethod) {
         lstResponeEnd.Add(aMethod);
@@ -752,7 +752,7 @@ public class TALVENONetController : MonoBehaviour {
     /// again by the next reply.
     /// </summary>
     public void DeleteRespondEventMethod(RespondEnd aMethod) {
-        ur -= aMethod;
+        respondEnd -= aMethod;
         lstResponeEnd.Remove(aMethod);
     }
 

@@ -22,16 +22,16 @@ public class TALVENOShopBuyNavigationView : MonoBehaviour
     private int previousIndex;  //!之前页面的下标.
 
     public delegate void OnBehaviourNavigationWithIndex(int idx, int old);
-    private OnBehaviourNavigationWithIndex vq;
+    private OnBehaviourNavigationWithIndex navigationHandlers;
     public event OnBehaviourNavigationWithIndex myNavigationIndex
     {
         add
         {
-            vq += value;
+            navigationHandlers += value;
         }
         remove
         {
-            vq -= value;
+            navigationHandlers -= value;
         }
     }
 
@@ -63,9 +63,9 @@ public class TALVENOShopBuyNavigationView : MonoBehaviour
         lstButtons[previousIndex].setSpriteName(grayFrameName);
         lstButtons[currentIndex].setSpriteName(selectFrameName);
 
-        if (vq != null)
+        if (navigationHandlers != null)
         {
-            vq(index, previousIndex);
+            navigationHandlers(index, previousIndex);
         }
         previousIndex = currentIndex;
     }

@@ -35,7 +35,7 @@ public class VipBuyBook : MonoBehaviour {
     //数据声明阶段
     Vector3 v3_AlertViewTempPosition;
 
-    private ShowAndHidd vr;
+    private ShowAndHidd showAndHideHandlers;
     public delegate void ShowAndHidd();
 
     public event ShowAndHidd myShowAndHidd
@@ -43,12 +43,12 @@ public class VipBuyBook : MonoBehaviour {
         [MethodImpl(MethodImplOptions.Synchronized)]
         add
         {
-            vr += value;
+            showAndHideHandlers += value;
         }
         [MethodImpl(MethodImplOptions.Synchronized)]
         remove
         {
-            vr -= value;
+            showAndHideHandlers -= value;
         }
     }
 
@@ -231,9 +231,9 @@ public class VipBuyBook : MonoBehaviour {
     public void hiddenViewEnd()
     {
        
-        if (vr != null)
+        if (showAndHideHandlers != null)
         {
-            vr();
+            showAndHideHandlers();
         }
 
         DeleteMe();

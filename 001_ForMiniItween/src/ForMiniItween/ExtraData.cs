@@ -34,14 +34,14 @@ namespace ForMiniItween
         }
 		
 		/// <summary>
-		/// Only the delegate constructor or myV4Delegate sets rx, so HandleV4Delegate throws on an
+		/// Only the delegate constructor or myV4Delegate sets v4Handlers, so HandleV4Delegate throws on an
 		/// instance built any other way with no subscribers.
 		/// </summary>
-		private V4Delegate rx;
+		private V4Delegate v4Handlers;
         public ExtraData(V4Delegate v4Delegate)
         {
-            rx = null;
-            rx += v4Delegate;
+            v4Handlers = null;
+            v4Handlers += v4Delegate;
         }
 
         public event V4Delegate myV4Delegate
@@ -50,18 +50,18 @@ namespace ForMiniItween
             [MethodImpl(MethodImplOptions.Synchronized)]
             add
             {
-                rx += value;
+                v4Handlers += value;
             }
             [MethodImpl(MethodImplOptions.Synchronized)]
             remove
             {
-                rx -= value;
+                v4Handlers -= value;
             }
         }
 
         public void HandleV4Delegate(V4 v4)
         {
-            rx(v4);
+            v4Handlers(v4);
         }
     }
 }
