@@ -939,8 +939,8 @@ public class Battle
 
 		kill_recover = 0f;
 		object_nef = null;
-		bool oker = false;
-		kill_recover = self.RecoveryHpEveryRound (self.processRecoery (selfTeam, self, ref oker), ref object_nef);
+		bool reinforced = false;
+		kill_recover = self.RecoveryHpEveryRound (self.processRecoery (selfTeam, self, ref reinforced), ref object_nef);
 		if (kill_recover > 0)
 		{
 			self.curHp += MathHelper.MidpointRounding (kill_recover);//add in recover section

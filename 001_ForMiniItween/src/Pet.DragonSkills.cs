@@ -130,28 +130,28 @@ public partial class Pet : PetBasicData, ICloneable, IComparable
                         int restrictionType = GameUtils.isRestriction((Property_Type)attacker.attribute, (Property_Type)enemy.attribute);
                         // Per-enemy damage is the restriction-scaled attack minus the target's
                         // current defense.
-                        float irurt = GameUtils.restrainAttack(attackHurt, restrictionType) - enemy.curDefense;
+                        float enemyHurt = GameUtils.restrainAttack(attackHurt, restrictionType) - enemy.curDefense;
                         // Any hit that defense would reduce below zero still deals 1; e.g. attack
                         // 80 against defense 100 deals 1, not 0. A result of exactly 0 is kept as
                         // 0.
-                        irurt = irurt < 0 ? 1 : irurt;
+                        enemyHurt = enemyHurt < 0 ? 1 : enemyHurt;
 
                         /**
                          * sufferAtt is used to enumerate the appraise on enemy process
                          */
                         sufAtt.attacker = this;
-                        sufAtt.damage = MathHelper.MidpointRounding(irurt);
+                        sufAtt.damage = MathHelper.MidpointRounding(enemyHurt);
                         bool beCovered = enemy.SufferAttackFromPas(sufAtt);
                         if (beCovered) // 如果是掩护则不受伤害
                         {
-                            enemy.curHp -= MathHelper.MidpointRounding(irurt);
+                            enemy.curHp -= MathHelper.MidpointRounding(enemyHurt);
                             enemy.checkAlive();
 
                             //desc: recored skill Attack Info
                             Attack_Skill_Cast attack_skill = new Attack_Skill_Cast((int)SKILLCAST_TYPE.ATTACK);
                             attack_skill.trigger_pskill = attacker.pSkill.id;
                             attack_skill.attack_type = attacker.attribute;
-                            Suffer su = new Suffer(enemy.pveIndex, enemy.curHp, MathHelper.MidpointRounding(attackHurt), MathHelper.MidpointRounding(irurt));
+                            Suffer su = new Suffer(enemy.pveIndex, enemy.curHp, MathHelper.MidpointRounding(attackHurt), MathHelper.MidpointRounding(enemyHurt));
                             attack_skill.suffer = su;
                             attackInfo.castSkill.Add(attack_skill);
 

@@ -45,14 +45,14 @@ public class TALVENOMissionController : MonoBehaviour
 		GetTaskRewardResponse responData = missionRewardResponse as GetTaskRewardResponse;
 		if(responData != null && responData.status != Response.ERROR)
 		{
-			TALVENOMissionCompleteReward tterview = TALVENOMissionCompleteReward.CreateMissionRewardView();
-			tterview.alertTag = 1;
-			tterview.bSecret = bSecret;
-			tterview.myAlertViewBehaviour += AlertViewBehaviourEnd;
+			TALVENOMissionCompleteReward rewardView = TALVENOMissionCompleteReward.CreateMissionRewardView();
+			rewardView.alertTag = 1;
+			rewardView.bSecret = bSecret;
+			rewardView.myAlertViewBehaviour += AlertViewBehaviourEnd;
 		
-			tterview.freshUIWithRewardRespone(responData);
+			rewardView.freshUIWithRewardRespone(responData);
 			missionRewardResponse = null;
-			tterview.showView();
+			rewardView.showView();
 		}
 	}
 	

@@ -485,10 +485,10 @@ public class TALVENOPart3Controller : TALVENOPartBaseController {
 					VIPShop.Instance.transform.position = menuList.GetPos( 1);
 					
 					for ( int i = 0; i < 14; i++) {
-						GameObject sdfsdf = new GameObject();
-						sdfsdf.name = "ptemp2";
-						sdfsdf.transform.position = menuList.GetPos( 2 + i);
-																menuList.AddScrollItem( sdfsdf);
+						GameObject fillerRow = new GameObject();
+						fillerRow.name = "ptemp2";
+						fillerRow.transform.position = menuList.GetPos( 2 + i);
+																menuList.AddScrollItem( fillerRow);
 					}
 					menuList.UpdateHeight( true);
 					menuList.myOnTapDeletate += OnClickIndex1;
