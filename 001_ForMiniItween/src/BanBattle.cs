@@ -9,7 +9,7 @@ public class BanBattle
 {
     /// <summary>
     /// Besides its name, this value is also the depth offset that pulls the help arrow toward the
-    /// camera in SetArrowOnIcon and GetArrowOnIcon.
+    /// camera in SetArrowOnIcon and RestoreArrowOnIcon.
     /// </summary>
     public const float F_PvpRecoverRate = 0.1f;
 
@@ -585,7 +585,7 @@ public class BanBattle
     }
 
     /// <summary>
-    /// Saves the arrow flag for this user so GetArrowOnIcon can bring the arrow back later, then
+    /// Saves the arrow flag for this user so RestoreArrowOnIcon can bring the arrow back later, then
     /// places it on the icon of the pet with the highest index. Layer 8 and the collider are needed
     /// for the arrow to receive clicks the same way the icon does.
     /// </summary>
@@ -656,7 +656,7 @@ public class BanBattle
     /// duplicate arrows from being created across calls. It must use the same setup as
     /// SetArrowOnIcon.
     /// </summary>
-    public static void GetArrowOnIcon()
+    public static void RestoreArrowOnIcon()
     {
         if (CanShowArrowOnIcon())
         {

@@ -1102,10 +1102,10 @@ public class Battle
 						skill sk = onApplicationLaunched.skillController.getSkill(pet.pSkill);
 						if (sk != null)
 						{
-							float kkk = pet.BreathSkill(pet, selfTeam, enemyTeam, BattleUtility.getSelfDeadCount(selfTeam), _curTarget, ref attackInfo);
-							ret = kkk > 0? true : ret;
-							kkk = pet.betterBreath (pet, selfTeam, enemyTeam, BattleUtility.getSelfDeadCount (selfTeam), ref attackInfo);
-							ret = kkk > 0 ? true : ret;
+							float breathDamage = pet.BreathSkill(pet, selfTeam, enemyTeam, BattleUtility.getSelfDeadCount(selfTeam), _curTarget, ref attackInfo);
+							ret = breathDamage > 0? true : ret;
+							breathDamage = pet.betterBreath (pet, selfTeam, enemyTeam, BattleUtility.getSelfDeadCount (selfTeam), ref attackInfo);
+							ret = breathDamage > 0 ? true : ret;
 							float recover = pet.recoverHp(pet, selfTeam, ref attackInfo);
 							ret = recover > 0 ? true : ret;
 							recover = pet.DreamForTurns (selfTeam, attackPriority, ref attackInfo);
@@ -1250,7 +1250,7 @@ public class Battle
 						attack = _pet.doIcePiece(0f, null, enemyTeam, PassiveSkillEffectByIcemirror,ref attackInfo) ? true : attack;
 						float multiple = -1.0f;
 						int wipeOffCount = -1;
-						BattleUtility.canAttack(param, _pet, ref multiple, ref wipeOffCount);
+						BattleUtility.findComboForAttribute(param, _pet, ref multiple, ref wipeOffCount);
 						if (multiple >= 0f)
 						{
 							calculateAttack(_pet, multiple, enemyTeam, param, attackInfo, wipeOffCount);

@@ -364,7 +364,7 @@ public class BattleUtility
         // finalDamage includes them.
         primitiveDamage = calculateDamage(attack,target.effectDefense);
         attack = target.vulnerable(attack, attacker.attribute);
-        attack = target.hasBeenSheep(attack);
+        attack = target.reduceBySheep(attack);
 
         // Pets with bePetEnemy set skip the type-restraint step. Only the other side gets
         // restrainAttack applied.
@@ -641,7 +641,7 @@ public class BattleUtility
         return ret;
     }
 
-    public static void canAttack(AttackParameter param, Pet attacker, ref float multiple, ref int wipeOffCount)
+    public static void findComboForAttribute(AttackParameter param, Pet attacker, ref float multiple, ref int wipeOffCount)
     {
         // -1 in both outputs means the attacker's attribute matched no combo entry.
         multiple = -1;
@@ -840,8 +840,8 @@ public class BattleUtility
                 {
                     if (pet != null && pet.isAlive)
                     {
-                        bool bfast = false;
-                        float r = pet.processRecoery(enemyTeam, pet, ref bfast);
+                        bool reinforced = false;
+                        float r = pet.processRecoery(enemyTeam, pet, ref reinforced);
                         if (r > cr && targets.IndexOf(pet) == -1)
                         {
                             cr = r;

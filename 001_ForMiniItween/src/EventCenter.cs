@@ -896,7 +896,7 @@ public class EventCenter
 					    && readMsgResp.data != null
 					    && readMsgResp.data != null)
 					{
-						onApplicationLaunched.mailController.hasRead(readMsgResp);
+						onApplicationLaunched.mailController.markRead(readMsgResp);
 					}
                     dispatchMsg(DelegateType.HTTP_DELEGATE, EventReceiver.READMAIL, readMsgResp);
 				}

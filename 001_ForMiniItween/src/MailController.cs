@@ -117,7 +117,7 @@ public class MailController
         send(RequestType.READ_MESSAGE, new MessageParam(onApplicationLaunched.playerController.ur_id, id));
     }
 
-    public void hasRead(ReadMessageResponse response)
+    public void markRead(ReadMessageResponse response)
     {
         RetrieveMsgList mail = getMail(response.data.msg_id);
         if (mail != null)

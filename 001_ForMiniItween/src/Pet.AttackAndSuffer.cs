@@ -152,7 +152,7 @@ public partial class Pet
         if (skips(skill.SKIP_DEFENSE, sufAtt))
         {
             primitiveDamage = BattleUtility.calculateDamage(attack, 0);
-            float hit = hasBeenSheep(vulnerable(attack, attacker.attribute));
+            float hit = reduceBySheep(vulnerable(attack, attacker.attribute));
             if (!attacker.bePetEnemy)
             {
                 hit = GameUtils.restrainAttack(hit, GameUtils.isRestriction((Property_Type)attacker.attribute, (Property_Type)attribute));

@@ -1261,7 +1261,7 @@ public partial class Pet : PetBasicData, ICloneable, IComparable
     /// <summary>
     /// A sheep pet's outgoing damage is cut by the first live sheep debuff and kept at 1 or more.
     /// </summary>
-    public float hasBeenSheep(float damage)
+    public float reduceBySheep(float damage)
     {
         using (List<Debuff>.Enumerator enumerator = ownedDebuffArray.GetEnumerator())
         {

@@ -1180,7 +1180,7 @@ public partial class Pet : PetBasicData, ICloneable, IComparable<Pet>
             {
                 float outAttriAttRate = -1;
                 int combocnt = -1;
-                BattleUtility.canAttack(param, this, ref outAttriAttRate, ref combocnt);
+                BattleUtility.findComboForAttribute(param, this, ref outAttriAttRate, ref combocnt);
 
                 // A negative rate means the combo does not let this pet attack. Violent rage or
                 // energy focus still forces one attack at rate 1.

@@ -281,7 +281,7 @@ public class PetManager
 			}
 		}
 
-		BanBattle.GetArrowOnIcon ();
+		BanBattle.RestoreArrowOnIcon ();
 
 		BanBattle.myOurPetInfomation = null;
 	}

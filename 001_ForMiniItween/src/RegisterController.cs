@@ -438,7 +438,7 @@ public class RegisterController : MonoBehaviour {
 	void guideGirlFinished()
 	{
 		gameObject.SetActiveRecursively(true);
-		getCoverPrefs();
+		createCovers();
 		TALVENOHelpWoman.self.myHelpDidHidden -= guideGirlFinished;
 	}
 	void showGuide_Pet()
@@ -489,7 +489,7 @@ public class RegisterController : MonoBehaviour {
 		UserGuide.getInstance().registerUserGuide();
 	}
 	
-	void getCoverPrefs()
+	void createCovers()
 	{
 		// Creates the three covers only once, off to the side at x 15.084, until coverAllPet puts
 		// them on the pets.

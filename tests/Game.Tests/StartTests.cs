@@ -117,7 +117,7 @@ public class StartTests : IDisposable
         ReadMessageResponse read = new ReadMessageResponse();
         read.data = new ReadMsgData();
         read.data.msg_id = 3;
-        mail.hasRead(read);
+        mail.markRead(read);
         mail.removeMail(4);
 
         Assert.Equal(0, mail.getUnreadMailCount(1));
