@@ -452,7 +452,7 @@ namespace GameServer
             }
             int count = record.GiftsWaiting.Count;
             record.GiftsWaiting.Clear();
-            player.Batteries[GIFT_BOTTLE - 6001] += count;
+            player.Batteries[GIFT_BOTTLE - BOTTLE_SMALL] += count;
             PetDto bottles = new PetDto();
             bottles.pet_num = GIFT_BOTTLE;
             bottles.pet_level = count;

@@ -605,7 +605,7 @@ public class BattleServerTests
             dir = Path.GetDirectoryName(dir);
         }
         server = new GameServer.Server(0, GameServer.Tables.Load(Path.Combine(dir, GameServer.Tables.DEFAULT_RELATIVE_FOLDER)));
-        JsonObject reg = Call(7, -1, "{\"mac\":\"battle\",\"ur_name\":\"B\",\"pet_num\":1}");
+        JsonObject reg = Call(GameServer.Server.REGISTER_NEW_ACCOUNT, -1, "{\"mac\":\"battle\",\"ur_name\":\"B\",\"pet_num\":1}");
         uid = (int)reg["data"]["ur_id"];
     }
 
@@ -624,8 +624,8 @@ public class BattleServerTests
     {
         GameServer.Player player = server.State.ById(uid);
         int before = player.Power;
-        JsonObject reply = Call(3, "{\"floorid\":5001}");
-        Assert.Equal(0, (int)reply["status"]);
+        JsonObject reply = Call(GameServer.Server.GET_BATTLE_INFO, "{\"floorid\":5001}");
+        Assert.Equal(Response.OK, (int)reply["status"]);
         Assert.Equal(before - 4, player.Power);          // floor 5001 costs 4
         Assert.Equal(player.Power, (int)reply["data"]["power"]);
         Assert.Equal(3, reply["data"]["fl"].AsArray().Count); // 3 waves
@@ -639,7 +639,7 @@ public class BattleServerTests
         GameServer.Player player = server.State.ById(uid);
         int coin = player.Coin;
         int pets = player.Pets.Count;
-        JsonObject enter = Call(3, "{\"floorid\":1001}");
+        JsonObject enter = Call(GameServer.Server.GET_BATTLE_INFO, "{\"floorid\":1001}");
         int coins = 0, exp = 0;
         foreach (JsonNode wave in enter["data"]["fl"].AsArray())
         {
@@ -649,8 +649,8 @@ public class BattleServerTests
                 exp += (int)m["baseExp"];
             }
         }
-        JsonObject win = Call(39, "{\"floorid\":1001,\"flag\":1}");
-        Assert.Equal(0, (int)win["status"]);
+        JsonObject win = Call(GameServer.Server.WIN_BATTLE, "{\"floorid\":1001,\"flag\":1}");
+        Assert.Equal(Response.OK, (int)win["status"]);
         Assert.Equal(coins, (int)win["data"][0]["gainCoin"]);
         Assert.Equal(coin + coins, player.Coin);
         Assert.Equal(exp, player.Exp);
@@ -659,7 +659,7 @@ public class BattleServerTests
         Assert.Single(win["Pets"].AsArray());
         Assert.Equal(10, player.FriendPoints);
         // The battle is over: a second win for it is refused.
-        Assert.Equal(1, (int)Call(39, "{\"floorid\":1001}")["status"]);
+        Assert.Equal(Response.ERROR, (int)Call(GameServer.Server.WIN_BATTLE, "{\"floorid\":1001}")["status"]);
     }
 
     [Fact]
@@ -667,15 +667,15 @@ public class BattleServerTests
     {
         GameServer.Player player = server.State.ById(uid);
         int stone = player.Stone;
-        Call(3, "{\"floorid\":1001}");
-        Assert.Equal(stone - GameUtils.getRevive(), (int)Call(41, "{}")["data"][0]["ur_stone"]);
+        Call(GameServer.Server.GET_BATTLE_INFO, "{\"floorid\":1001}");
+        Assert.Equal(stone - GameUtils.getRevive(), (int)Call(GameServer.Server.REVIVE, "{}")["data"][0]["ur_stone"]);
         // only a cleared floor is won at once, as the client offers it
-        Assert.Equal(1, (int)Call(48, "{\"floorid\":1001}")["status"]);
+        Assert.Equal(Response.ERROR, (int)Call(GameServer.Server.QUICK_WIN, "{\"floorid\":1001}")["status"]);
         player.FinishedFloor = 1001;
-        Assert.Equal(0, (int)Call(48, "{\"floorid\":1001}")["status"]);
+        Assert.Equal(Response.OK, (int)Call(GameServer.Server.QUICK_WIN, "{\"floorid\":1001}")["status"]);
         Assert.Equal(stone - GameUtils.getRevive() - GameUtils.getQuickWinFee(), player.Stone);
         // No battle under way: nothing to revive.
-        Assert.Equal(1, (int)Call(41, "{}")["status"]);
+        Assert.Equal(Response.ERROR, (int)Call(GameServer.Server.REVIVE, "{}")["status"]);
     }
 
     [Fact]
@@ -684,23 +684,23 @@ public class BattleServerTests
         GameServer.Player player = server.State.ById(uid);
         player.Power = 1;
         player.PowerTime = DateTimeOffset.UtcNow.ToUnixTimeSeconds();
-        Assert.Equal(1, (int)Call(3, "{\"floorid\":5001}")["status"]);
+        Assert.Equal(Response.ERROR, (int)Call(GameServer.Server.GET_BATTLE_INFO, "{\"floorid\":5001}")["status"]);
         int stone = player.Stone;
-        JsonObject rec = Call(12, "{}");
+        JsonObject rec = Call(GameServer.Server.RECOVERY_MANA, "{}");
         Assert.True((int)rec["data"]["power"] >= 4);
         Assert.Equal(stone - GameServer.Server.RECOVER_POWER_PRICE, player.Stone);
-        Assert.Equal(0, (int)Call(3, "{\"floorid\":5001}")["status"]);
-        Assert.Equal(0, (int)Call(42, "{}")["status"]); // give up
-        Assert.Equal(1, (int)Call(39, "{\"floorid\":5001}")["status"]);
+        Assert.Equal(Response.OK, (int)Call(GameServer.Server.GET_BATTLE_INFO, "{\"floorid\":5001}")["status"]);
+        Assert.Equal(Response.OK, (int)Call(GameServer.Server.DEATH, "{}")["status"]); // give up
+        Assert.Equal(Response.ERROR, (int)Call(GameServer.Server.WIN_BATTLE, "{\"floorid\":5001}")["status"]);
     }
 
     [Fact]
     public void ExtendingTeamsOpensTypesThreeAndFourOnce()
     {
-        JsonObject reply = Call(124, "{}");
+        JsonObject reply = Call(GameServer.Server.EXTEND_TEAM_COUNT, "{}");
         Assert.Equal(2, reply["data"].AsArray().Count);
         Assert.Equal(3, (int)reply["data"][0]["type"]);
         Assert.Equal(4, (int)reply["data"][1]["type"]);
-        Assert.Equal(1, (int)Call(124, "{}")["status"]);
+        Assert.Equal(Response.ERROR, (int)Call(GameServer.Server.EXTEND_TEAM_COUNT, "{}")["status"]);
     }
 }

@@ -29,7 +29,7 @@ public class PvpBattleRunTests : IDisposable
         server = new GameServer.Server(NetworkFixture.FreePort(), GameServer.Tables.Load(Path.Combine(root.FullName, GameServer.Tables.DEFAULT_RELATIVE_FOLDER)));
         server.Start();
         // the opponent, a player of the starter level
-        server.Handle("{\"type\":7,\"uid\":-1,\"param\":{\"mac\":\"rival\",\"ur_name\":\"Rival\",\"pet_num\":0}}");
+        server.Handle("{\"type\":" + GameServer.Server.REGISTER_NEW_ACCOUNT + ",\"uid\":-1,\"param\":{\"mac\":\"rival\",\"ur_name\":\"Rival\",\"pet_num\":0}}");
         server.StartLevel = 20;
         server.StartTeams = 4;
         dataFolder = Path.Combine(Path.GetTempPath(), "pvp-run-" + Guid.NewGuid().ToString("N"));

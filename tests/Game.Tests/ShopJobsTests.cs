@@ -150,8 +150,8 @@ public class ShopJobsTests : IDisposable
 
         GiveGems(1);
         Response poor = Dungeons<Response>(() => net.RequestBuyShopItem(2, 1));
-        Assert.Equal(4008, poor.errorCode);
-        Assert.Equal(4008, Dungeons<SecretItemResponse>(() => net.Refresh_Merchant()).errorCode);
+        Assert.Equal(GameServer.Server.NOT_ENOUGH_GEMS, poor.errorCode);
+        Assert.Equal(GameServer.Server.NOT_ENOUGH_GEMS, Dungeons<SecretItemResponse>(() => net.Refresh_Merchant()).errorCode);
         Assert.Equal(1, Me.Stone);
     }
 
@@ -161,9 +161,9 @@ public class ShopJobsTests : IDisposable
         GiveGems(GameUtils.getEggLottery() - 1);
         Me.FriendPoints = 0;
         int pets = Me.Pets.Count;
-        Assert.Equal(4008, Draw("stone").errorCode);
+        Assert.Equal(GameServer.Server.NOT_ENOUGH_GEMS, Draw("stone").errorCode);
         Assert.Equal(GameServer.Server.NOT_ENOUGH_FRIEND_POINTS, Draw("friendShip").errorCode);
-        Assert.Equal(4008, Draw("feast").errorCode);
+        Assert.Equal(GameServer.Server.NOT_ENOUGH_GEMS, Draw("feast").errorCode);
         Assert.Equal(pets, Me.Pets.Count);
         Assert.Equal(GameUtils.getEggLottery() - 1, Me.Stone);
     }
@@ -178,14 +178,14 @@ public class ShopJobsTests : IDisposable
         AuctionDetail byCoin = Array.Find(list.data, a => a.cashType == 1);
         AuctionDetail byGem = Array.Find(list.data, a => a.cashType != 1);
 
-        Assert.Equal(7200, Dungeons<RiseAuctionResponse>(() => net.AuctionBuy(byCoin.id, byCoin.floorPrice + byCoin.stepPrice, 1)).errorCode);
+        Assert.Equal(GameServer.Server.AUCTION_COIN_SHORT, Dungeons<RiseAuctionResponse>(() => net.AuctionBuy(byCoin.id, byCoin.floorPrice + byCoin.stepPrice, 1)).errorCode);
         // a first bid is the floor and a step at least (AuctionBuy's rule)
-        Assert.Equal(7202, Dungeons<RiseAuctionResponse>(() => net.AuctionBuy(byGem.id, byGem.floorPrice, byGem.cashType)).errorCode);
+        Assert.Equal(GameServer.Server.AUCTION_PRICE_CHANGED, Dungeons<RiseAuctionResponse>(() => net.AuctionBuy(byGem.id, byGem.floorPrice, byGem.cashType)).errorCode);
         int pets = Me.Pets.Count;
         RiseAuctionResponse top = Dungeons<RiseAuctionResponse>(() => net.AuctionBuy(byGem.id, byGem.ceilPrice, byGem.cashType));
         Assert.True(top.data);
         Assert.Equal(pets + 1, Me.Pets.Count);
-        Assert.Equal(7201, Dungeons<RiseAuctionResponse>(() => net.AuctionBuy(byGem.id, byGem.ceilPrice, byGem.cashType)).errorCode);
+        Assert.Equal(GameServer.Server.AUCTION_ENDED, Dungeons<RiseAuctionResponse>(() => net.AuctionBuy(byGem.id, byGem.ceilPrice, byGem.cashType)).errorCode);
         Assert.Equal(100000 - byGem.ceilPrice, Pc.ur_stone);
     }
 
