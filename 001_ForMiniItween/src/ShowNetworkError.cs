@@ -48,8 +48,8 @@ public class ShowNetworkError : MonoBehaviour {
 			if(csDelegate != null) {
 				csDelegate.OnBtnOkDownEnd(Convert.ToString(ErrorCode));
 				csDelegate = null;
-				ErrorCode=0;
 			}
+			ErrorCode=0;
         } else if(ab == MDAlertBehaviour.VIEW_DID_HIDDEN){	
 			Destroy(alertView.gameObject);
         }
