@@ -182,7 +182,7 @@ public class TALVENOChangeAvatarView : MDBaseAlertView,TALVENOScrollDelegate {
 	void OnClickOkSelect()
 	{
 		// If both the name and the avatar are unchanged, nothing is sent.
-		if(oldName.Equals(mdInputArea.Content.text) && mCurIndex == mPrevious)
+		if(string.Equals(oldName, mdInputArea.Content.text) && mCurIndex == mPrevious)
 		{
 			return ;
 		}
@@ -210,8 +210,8 @@ public class TALVENOChangeAvatarView : MDBaseAlertView,TALVENOScrollDelegate {
 			sName = sName.Substring(0,7);
 		}
 		TALVENONetController.netCtrlInstance.RegisterRespondMethod(ResponseChangeAvatarAndNickName);
-		// If mCurIndex is still -1, this index is out of range.
-		TALVENONetController.netCtrlInstance.RequestChangeAvatarAndNickName(list_ArcData[mCurIndex].ID,sName);
+		// While no avatar is selected (mCurIndex -1), the current icon is sent unchanged.
+		TALVENONetController.netCtrlInstance.RequestChangeAvatarAndNickName(mCurIndex < 0 ? pCtrl.ur_icon : list_ArcData[mCurIndex].ID,sName);
 		Conntecting.ShowView(2036);
 	}
 	
