@@ -71,6 +71,19 @@ public class PVPShopBuyOne : UnityEngine.MonoBehaviour
 			{
 			case EPVPShopType.Pet:
 			{
+				// As in the shop's cell, a param count other than one shows the pet-package prefab.
+				if (_data.param.Count != 1)
+				{
+					UnityEngine.GameObject package = (UnityEngine.GameObject)GalbelixLoadPrefab.GetPrefab("RewardItem_PetPackage");
+					if (package != null)
+					{
+						package = (UnityEngine.GameObject)UnityEngine.Object.Instantiate(package);
+						package.transform.parent = this.petPos;
+						package.transform.localPosition = UnityEngine.Vector3.zero;
+						package.transform.localScale = UnityEngine.Vector3.one;
+					}
+					break;
+				}
 				int num = _data.param[0];
 				// Ids strictly between 3000 and 5000 get a skill icon; every other id, including
 				// 3000 and 5000, gets a pet icon.
