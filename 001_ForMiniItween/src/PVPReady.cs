@@ -194,9 +194,7 @@ public class PVPReady : MonoBehaviour {
 
     private void UpdateReSearch(int _cost, int _total, int _used)
     {
-        // The incoming cost is overwritten, so open is always false here: the stone is shown, the
-        // free counter is hidden, and the displayed cost is 5.
-        _cost = 5;
+        // A cost of 0 (a free search left) shows the free counter; otherwise the stone and its cost.
         bool open = _cost <= 0;
         NGUITools.SetActive(stone, !open);
         NGUITools.SetActive(free.gameObject, open);

@@ -311,7 +311,15 @@ public class SocialTapsTests
         {
             // a fight the server scores after the guided one
             TheGuidedFight(s);
-            List<string> lines = s.Play("PVPPrimary OnClicked 1", "PVPReady OnClicked 12", "fight");
+            s.Play("PVPPrimary OnClicked 1");
+            // a free search left: the ready screen counts it instead of showing a stone cost
+            s.Until(() => UnityEngine.Object.FindObjectOfType(typeof(PVPReady)) != null);
+            PVPReady ready = (PVPReady)UnityEngine.Object.FindObjectOfType(typeof(PVPReady));
+            PVPBaseInfo searches = PVPDataManager.Instance.baseInfo;
+            Assert.Equal(0, searches.costStone);
+            Assert.True(ready.free.gameObject.activeSelf);
+            Assert.Equal((searches.totalSCount - searches.leftSCount) + "/" + searches.totalSCount, ready.free.text);
+            List<string> lines = s.Play("PVPReady OnClicked 12", "fight");
             Assert.Contains("scene Game", lines);
             GameServer.PvpRecord record = s.Server.PvpOf(s.Me.Id);
             Assert.Equal(2, record.Fights);
