@@ -132,9 +132,12 @@ public class PVPSaveInformation {
                 if (item.state == EPVPInfoItemState.DefendLose)
                 {
                     item.state = win ? EPVPInfoItemState.RevengeWin : EPVPInfoItemState.RevengeLose;
-                    // Both outcomes set score and honor from the win values.
-                    item.score = item.winScore;
-                    item.honor = item.winHonor;
+                    // Only a win sets score and honor from the win values; a loss takes nothing.
+                    if (win)
+                    {
+                        item.score = item.winScore;
+                        item.honor = item.winHonor;
+                    }
                     SaveData();
                     return true;
                 }

@@ -141,6 +141,34 @@ public class SocialPvpTests : IClassFixture<NetworkFixture>
     }
 
     [Fact]
+    public void ALostRevengeKeepsTheReportsScoreAndHonourAndAWinTakesWhatItPromised()
+    {
+        PVPSaveInformation saved = PVPSaveInformation.Instance;
+        List<PVPInformationItemData> information = saved.information;
+        PVPBackupData backup = saved.backup;
+        try
+        {
+            PVPInformationItemData report = new PVPInformationItemData { GUID = 77, state = EPVPInfoItemState.DefendLose, score = -20, honor = 0, winScore = 30, winHonor = 5 };
+            saved.information = new List<PVPInformationItemData> { report };
+            saved.backup = new PVPBackupData { battleID = 77 };
+            Assert.True(saved.PVPInformationRevenge(false));
+            Assert.Equal(EPVPInfoItemState.RevengeLose, report.state);
+            Assert.Equal(-20, report.score);
+            Assert.Equal(0, report.honor);
+            Assert.True(saved.PVPInformationRevenge(true));
+            Assert.Equal(EPVPInfoItemState.RevengeWin, report.state);
+            Assert.Equal(30, report.score);
+            Assert.Equal(5, report.honor);
+        }
+        finally
+        {
+            saved.information = information;
+            saved.backup = backup;
+            PVPSaveInformation.SaveData();
+        }
+    }
+
+    [Fact]
     public void PearlGradeAndScoreWonFollowTheirSteps()
     {
         Assert.Equal(0, RankDataManager.GatRankBeadGrade(0));
