@@ -1700,10 +1700,9 @@ public class TALVENOPart6Controller : TALVENOPartBaseController
                     }
                     menuList[0].AddScrollItem(pObj);
                     int c = i;
-                    // Here the slot index comes from c: row 1 uses slot 0, row 2 keeps slot 2, and
-                    // rows past 2 use i - 2 (row 9 uses slot 7).
-                    if (i > 0 && i < 2) c--;
-                    if (i > 2) c = c - 2;
+                    // Slots close the gap left by skipped row 3: rows past 2 use i - 1 (row 9 uses
+                    // slot 8).
+                    if (i > 2) c--;
                     pObj.transform.position = menuList[0].GetPos(c);
                 }
             }

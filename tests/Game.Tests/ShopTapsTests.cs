@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Linq;
 using Xunit;
 
 /// <summary>
@@ -295,6 +296,12 @@ public class ShopTapsTests
         // the login's flag shows the code entry on the options' row 7 (case 8)
         using (TapSession session = new TapSession(server => server.TaobaoFlag = 1))
         {
+            // the options' rows, the code entry's among them, each in a place of its own
+            session.Play("SQYUIController OnBtnPartWithIndex 5");
+            TALVENOScrollView menu = ((UnityEngine.Component)UnityEngine.Object.FindObjectOfType(typeof(TALVENOPart6Controller))).GetComponentsInChildren<TALVENOScrollView>().First(l => l.name == "list");
+            int rows = menu.GetScrollListCount();
+            Assert.Equal(rows, Enumerable.Range(0, rows).Select(r => menu.GetObjUseIndex(r).transform.position).Select(at => (at.x, at.y)).Distinct().Count());
+            session.Play("SQYUIController OnBtnPartWithIndex 0");
             int stone = Pc.ur_stone;
             foreach (string code in new[] { "12345678", "87654321" })
             {
