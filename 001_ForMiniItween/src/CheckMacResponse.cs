@@ -40,9 +40,9 @@ public class CheckMacResponse:Response {
 				
 				GooglePlusAccountManager gpA = GooglePlusAccountManager.getInstance();
 				
-				// Only the signed-out status is saved here.
 				if(gpA != null && gpA.profile != null){
 						loginStatus = new LoginStatus(1,gpA.profile.id,onApplicationLaunched.playerController.ur_id);
+						prefs.saveValue(loginStatus,100,true);
 				}else{
 						loginStatus = new LoginStatus(0);
 						prefs.saveValue(loginStatus,100,true);
