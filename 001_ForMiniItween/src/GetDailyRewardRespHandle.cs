@@ -43,10 +43,14 @@ public class GetDailyRewardRespHandle
 		  		response = JsonFx.Json.JsonReader.Deserialize<GetContinueRewardResp>(json);
 					
 			  }
+		  else if(flag == FLAG_STONE || flag == FLAG_COIN){
+				// A stone or coin amount is a number, so it takes the integer gift form.
+				response = JsonFx.Json.JsonReader.Deserialize<GetTotalRewardResp1>(json);
+		  }
 		}
 		else{
 			
-		// Only taken when "flag" is missing or at position 0; flags 3 and 4 return null.
+		// Only taken when "flag" is missing or at position 0.
 		response = JsonFx.Json.JsonReader.Deserialize<Response>(json);
 	
 		}
