@@ -169,11 +169,10 @@ public class TALVENOFacebookListView : MonoBehaviour,TALVENOScrollDelegate
 		try
 		{
 			FB_Friend fbf = JsonFx.Json.JsonReader.Deserialize<FB_Friend>(json);
-			// An empty or missing data array leaves the connecting view shown and the lists
-			// unchanged.
+			Conntecting.HiddenView();
+			// An empty or missing data array leaves the lists unchanged.
 			if(fbf != null && fbf.data != null && fbf.data.Length>0)
 			{
-				Conntecting.HiddenView();
 				foreach(FB_Friend_Itenm item in fbf.data)
 				{
 					if(item != null)
