@@ -282,8 +282,8 @@ public class ShowFamily : MonoBehaviour {
 				}
 			}else{
 				// FOV = 2 * atan(halfSize / distance). A half size of 5 at distance 5 gives 90°.
-				// MyCamear_FOV_Scale is applied again below.
-				tempFOV = Mathf.Atan(tempSize  / temp_TargetSizeZ) * 180 / Mathf.PI * 2 * MyCamear_FOV_Scale;
+				// MyCamear_FOV_Scale is applied below.
+				tempFOV = Mathf.Atan(tempSize  / temp_TargetSizeZ) * 180 / Mathf.PI * 2;
 			}
 		}else{
 			// A single model puts the camera ten widths back.
