@@ -50,7 +50,7 @@ public class Merchant
 
     /// <summary>
     /// Builds the list only once per bCreate cycle; later calls reuse the existing list and only
-    /// re-position it and hook the tap handler again.
+    /// re-position it and hook the tap handler once more in place of the old hook.
     /// </summary>
     public void CreateView(SecretItemResponse res)
     {
@@ -126,8 +126,8 @@ public class Merchant
         menuList[0].transform.gameObject.transform.GetChild(0).transform.gameObject.SetActiveRecursively(false);
         menuList[0].UpdateHeight(true);
         menuList[0].transform.parent.position = ParentObj.transform.position + v3_OutPosition;
-        // Adds the handler on each call without removing it first, so repeated calls subscribe
-        // OnClickIndex more than once.
+        // Removed first, so a reused list calls OnClickIndex once per tap.
+        menuList[0].myOnTapDeletate -= new TALVENOScrollView.OnTapDelegate(OnClickIndex);
         menuList[0].myOnTapDeletate += new TALVENOScrollView.OnTapDelegate(OnClickIndex);
     }
 
